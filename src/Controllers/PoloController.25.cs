@@ -1,0 +1,154 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using DalnoVia.Models;
+using System;
+using System.Threading.Tasks;
+using Microsoft.Extensions.Caching.Distributed;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.AspNetCore.WebUtilities;
+using System.Net.Mail;
+using Microsoft.AspNetCore.Mvc.Routing;
+
+namespace DalnoVia.Controllers
+{
+    public partial class PoloController : Controller
+    {
+        /// <summary>
+        /// Creates one service call for tenant ten from that company's template call and returns it
+        /// as read back from the tenant's database. ten2 is used only when ten is "VIRTU", where it
+        /// names the company whose configuration and template are read.
+        /// </summary>
+        public async Task<Chiamate_out> setChiamate(string ten, 
+            string tecnico, 
+            string codimp, 
+            string serLetto, 
+            string progLetto, 
+            string ten2, 
+            char? codice_commessa)
+        {
+            var outChiamata = new DalnoVia.Models.Chiamate_out();
+            string serialeTemplate = string.Empty;
+            _chiatable = this.getChiamateTableByTenant(ten);
+            DalnoVia.Models.ChiamateTable t = new DalnoVia.Models.ChiamateTable();
+            var lstRet = new List<ChiamateTable>();
+            // For "VIRTU" the configuration and the template are looked up under ten2 rather than
+            // ten, while the call is still saved to the "VIRTU" context below.
+            if (ten == "VIRTU")
+            {
+                _confLette = await readConf(ten2);
+                serialeTemplate = _confLette.seriale_template_chi;
+                // The null checks come before Equals so that rows with a null company or serial
+                // are skipped instead of throwing. An empty result makes FirstOrDefault below pass
+                // null as the template.
+                lstRet = await _chiatable.Where(t=>t.chcodazi != null && t.chcodazi.Equals(ten2) &&
+                    t.chserial != null && t.chserial.Equals(serialeTemplate)).ToListAsync();
+            }
+            else
+            {
+                _confLette = await readConf(ten);
+                serialeTemplate = _confLette.seriale_template_chi;
+                lstRet = await _chiatable.Where(t=>t.chcodazi != null && t.chcodazi.Equals(ten) &&
+                     t.chserial != null && t.chserial.Equals(serialeTemplate)).ToListAsync();
+            }
+            // Each known tenant writes to its own context, so the lookup context from
+            // getChiamateTableByTenant is not reused for the save. A tenant missing from this list
+            // falls to default: nothing is filled or saved, and t stays the empty ChiamateTable
+            // made above.
+            switch (ten)
+                       {
+                           case "LORMEDEX":
+                           t= this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                           // The insert and SaveChangesAsync run inside one transaction per
+                           // tenant. If either step throws, Commit is never reached and disposing
+                           // the transaction leaves nothing committed.
+                           using (var trans = _Lormedex_chiatable.Database.BeginTransaction())
+                            {
+                               await _Lormedex_chiatable.Chi.AddAsync(t);
+                               await _Lormedex_chiatable.SaveChangesAsync();
+                               trans.Commit();
+                            }
+                            break;
+                           case "OBVOVIK2":
+                           t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                           using (var trans = _Obvovik_chiatable.Database.BeginTransaction())
+                           {
+                               await _Obvovik_chiatable.Chi.AddAsync(t);
+                               await _Obvovik_chiatable.SaveChangesAsync();
+                               trans.Commit();
+                           }
+                               break;
+                           case "LORROREL":
+                           t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                           using (var trans = _Sicilia_chiatable.Database.BeginTransaction())
+                           {
+                               await _Sicilia_chiatable.Chi.AddAsync(t);
+                               await _Sicilia_chiatable.SaveChangesAsync();
+                               trans.Commit();
+                           }
+                               break;
+                           case "DORLELIO00":
+                           t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                           using (var trans = _Dorlelio_chiatable.Database.BeginTransaction())
+                           {
+                               await _Dorlelio_chiatable.Chi.AddAsync(t);
+                               await _Dorlelio_chiatable.SaveChangesAsync();
+                               trans.Commit();
+                           }
+                               break;
+                           case "VIRTU":
+                           t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                           using (var trans = _VT_chiatable.Database.BeginTransaction())
+                           {
+                               await _VT_chiatable.Chi.AddAsync(t);
+                               await _VT_chiatable.SaveChangesAsync();
+                               trans.Commit();
+                           }
+                               break;
+                           case "BELRITRO":
+                           t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                           using (var trans = _Belritro_chiatable.Database.BeginTransaction())
+                           {
+                               await _Belritro_chiatable.Chi.AddAsync(t);
+                               await _Belritro_chiatable.SaveChangesAsync();
+                               trans.Commit();
+                           }
+                               break;
+                           case "DEMO":
+                           t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                           using (var trans = _LW_chiatable.Database.BeginTransaction())
+                           {
+                               await _LW_chiatable.Chi.AddAsync(t);
+                               await _LW_chiatable.SaveChangesAsync();
+                               trans.Commit();
+                           }
+                               break;
+                           case "A0001":
+                           t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                           using (var trans = _Sys_chiatable.Database.BeginTransaction())
+                           {
+                               await _Sys_chiatable.Chi.AddAsync(t);
+                               await _Sys_chiatable.SaveChangesAsync();
+                               trans.Commit();
+                           }
+                               break;
+                           default:
+                               break;
+            
+                       }
+                       // The call is read back by its serial so the reply shows the stored row
+                       // rather than the object that was built. If nothing matches, for instance
+                       // after the default case, chiamata is null when it reaches fillChiamateOut.
+                       _chiamate = this.getChiamateByTenant(ten);
+                       // This matches on t.chserial alone without filtering on company, so any row
+                       // sharing that serial may be returned. Equals is called on each row's
+                       // chserial, which needs a non-null value if the filter runs in memory.
+                       var chiamata = _chiamate.Where(x => x.chserial.Equals(t.chserial)).FirstOrDefault();
+                       outChiamata = this.fillChiamateOut(chiamata, ten);
+                       return outChiamata;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.ComponentModel.DataAnnotations;
+using Microsoft.EntityFrameworkCore;
+
+namespace DalnoVia.Models
+{
+    /// <summary>
+    /// Keyless, so EF Core can only read this type from queries and cannot track or update it.
+    /// </summary>
+    [Keyless]
+    public class AziendaPres
+    {
+          public string tccodazi { get; set; }
+    }
+
+    /// <summary>
+    /// Composite key of piazihoc, picodtec and pirifazi. With more than one [Key], EF Core needs
+    /// the key set with HasKey in the model builder.
+    /// </summary>
+    public class AziendaRif
+    {
+        [Key]
+        public string piazihoc { get; set; }
+
+        [Key]
+        public string picodtec { get; set; }
+
+        [Key]
+        public string pirifazi { get; set; }
+
+        public string pinomede { get; set; }
+
+        public string pilogurl { get; set; }
+
+        public string pitextin { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using DalnoVia.Models;
+using Microsoft.EntityFrameworkCore;
+using System.Runtime.ConstrainedExecution;
+
+
+namespace DalnoVia.Models.Discovery_dbcontext
+{
+    /// <summary>
+    /// Context over the API_SOSTITUZIONI view. It shares Sostituzione with the Priroza context, so
+    /// both views must expose matching columns.
+    /// </summary>
+    public class DISCO_SOSTITUZIONIDbcontext : DbContext
+    {
+        public DISCO_SOSTITUZIONIDbcontext(DbContextOptions<DISCO_SOSTITUZIONIDbcontext> options) : base(options)
+        {
+        }
+
+        public DbSet<Sostituzione> Sost { get; set; }
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            // The view name is matched exactly. A missing view in this database fails only when
+            // Sost is first queried.
+            modelBuilder.Entity<Sostituzione>().ToView("API_SOSTITUZIONI"); // Nome della vista nel database
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using DalnoVia.Models;
+using Microsoft.EntityFrameworkCore;
+
+
+namespace DalnoVia.Models.Discovery_dbcontext
+{
+    /// <summary>
+    /// Context over the API_TECNICI view. Tecnici is shared with the Priroza context, so both
+    /// views must match.
+    /// </summary>
+    public class DISCO_TECNICIDbContext : DbContext
+    {
+        public DbSet<Tecnici> Tecnici { get; set; }
+
+        public DISCO_TECNICIDbContext(DbContextOptions<DISCO_TECNICIDbContext> options) : base(options)
+        {
+        }
+
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            // The view name is matched exactly. A missing view surfaces only when Tecnici is first
+            // queried.
+            modelBuilder.Entity<Tecnici>().ToView("API_TECNICI"); // Nome della vista nel database
+        }
+    }
+}

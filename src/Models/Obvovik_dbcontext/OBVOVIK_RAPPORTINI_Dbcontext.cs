@@ -1,0 +1,20 @@
+using DalnoVia.Models.Obvovik;
+using Microsoft.EntityFrameworkCore;
+namespace DalnoVia.Models.Obvovik_dbcontext
+{
+    public class OBVOVIK_RAPPORTINI_DbContext : DbContext
+    {
+        public DbSet<Rappmast> rapp { get; set; }
+        public OBVOVIK_RAPPORTINI_DbContext(DbContextOptions<OBVOVIK_RAPPORTINI_DbContext> options)
+        : base(options)
+        {
+        }
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            // API_RAPPORTINI is mapped as a view; new work reports are written through the
+            // RAPP_NEW table context instead.
+            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+        }
+
+    }
+}

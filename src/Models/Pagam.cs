@@ -1,0 +1,20 @@
+using Microsoft.EntityFrameworkCore;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Web;
+
+
+namespace DalnoVia.Models
+{
+    /// <summary>
+    /// Keyless lookup of payment codes and descriptions, readable through EF Core but never written
+    /// back by it.
+    /// </summary>
+    [Keyless]
+    public class Pagam
+    {
+        public string? pacodice { get; set; }
+        public string? padescri { get; set; }
+
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Web;
+
+namespace DalnoVia.Models
+{
+    public class Prese
+    {
+        /// <summary>
+        /// With several [Key] attributes, EF Core 6 does not build a composite key; the key must be
+        /// set with HasKey in the model configuration.
+        /// </summary>
+        [Key]
+        public string? picodazi { get; set; }
+        [Key]
+        public string? pimpianto { get; set; }
+        [Key]
+        public string? picodint { get; set; }
+
+        public string? picodtec { get; set; }
+        /// <summary>
+        /// pidatman is part of the key. Two entries that differ only by time of day are distinct
+        /// rows.
+        /// </summary>
+        [Key]
+        public DateTime? pidatman { get; set; }
+        public string? pizona { get; set; }
+        public string? pichkpre { get; set; }
+        public string? cpccchk { get; set; }
+
+    }
+}

@@ -1,0 +1,26 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace DalnoVia.Models.Security_dbcontext
+{
+    /// <summary>
+    /// Maps customers to the API_CLIENTI view; the typed options let each company context get its
+    /// own connection.
+    /// </summary>
+    public class SECURITY_CLIENTI_DbContext : DbContext
+    {
+        public DbSet<Anag> Clienti { get; set; }
+
+        public SECURITY_CLIENTI_DbContext(
+            DbContextOptions<SECURITY_CLIENTI_DbContext> options)
+            : base(options) { }
+
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            // ToView maps a read-only source, so EF migrations do not create or alter this view.
+            modelBuilder.Entity<Anag>().ToView("API_CLIENTI");
+
+
+        }
+
+    }
+}

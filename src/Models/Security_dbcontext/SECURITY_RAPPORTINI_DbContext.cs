@@ -1,0 +1,24 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace DalnoVia.Models.Security_dbcontext
+{
+    /// <summary>
+    /// Reports read from the API_RAPPORTINI view through a context with its own typed options.
+    /// </summary>
+    public class SECURITY_RAPPORTINI_DbContext : DbContext
+    {
+        public DbSet<Rappmast> rapp { get; set; }
+
+        public SECURITY_RAPPORTINI_DbContext(
+            DbContextOptions<SECURITY_RAPPORTINI_DbContext> options)
+            : base(options) { }
+
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            // A view mapping, so migrations never create or change it.
+            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+
+        }
+
+    }
+}

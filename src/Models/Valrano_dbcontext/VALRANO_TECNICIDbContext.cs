@@ -1,0 +1,20 @@
+using DalnoVia.Models.Valrano;
+using Microsoft.EntityFrameworkCore;
+namespace DalnoVia.Models.Valrano_dbcontext
+{
+    public class VALRANO_TECNICIDbContext : DbContext
+    {
+        public DbSet<Tecnici> Tecnici { get; set; }
+        public VALRANO_TECNICIDbContext(DbContextOptions<VALRANO_TECNICIDbContext> options)
+        : base(options)
+        {
+
+        }
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            // Valrano's Tecnici reads the API_TECNICI view; it is a separate type from the
+            // Zalvonor one, even though both use the same view name.
+            modelBuilder.Entity<Tecnici>().ToView("API_TECNICI");
+        }
+    }
+}

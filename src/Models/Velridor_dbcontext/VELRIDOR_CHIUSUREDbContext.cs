@@ -1,0 +1,26 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace DalnoVia.Models.Velridor_dbcontext
+{
+    /// <summary>
+    /// Closures read from the API_CHIUSURE view, with typed options so this company keeps its
+    /// connection.
+    /// </summary>
+    public class VELRIDOR_CHIUSUREDbContext : DbContext
+    {
+        public DbSet<Chiusure> Chiusure { get; set; }
+
+        public VELRIDOR_CHIUSUREDbContext(
+            DbContextOptions<VELRIDOR_CHIUSUREDbContext> options)
+            : base(options) { }
+
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+
+            // A view mapping, so migrations never create or change it.
+            modelBuilder.Entity<Chiusure>().ToView("API_CHIUSURE");
+
+        }
+
+    }
+}

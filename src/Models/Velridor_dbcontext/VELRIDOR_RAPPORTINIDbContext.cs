@@ -1,0 +1,25 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace DalnoVia.Models.Velridor_dbcontext
+{
+    /// <summary>
+    /// Reports for this company, using the shared entity and view name through separate typed
+    /// options.
+    /// </summary>
+    public class VELRIDOR_RAPPORTINIDbContext : DbContext
+    {
+        public DbSet<Rappmast> rapp { get; set; }
+
+        public VELRIDOR_RAPPORTINIDbContext(
+            DbContextOptions<VELRIDOR_RAPPORTINIDbContext> options)
+            : base(options) { }
+
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            // A view mapping, so migrations leave it untouched.
+            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+
+        }
+
+    }
+}
