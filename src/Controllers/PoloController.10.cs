@@ -1,9 +1,7 @@
-using ApiPolo.Interface;
 using DalnoVia.Models;
 using DalnoVia.Models.Priroza_dbcontext;
 using DalnoVia.Models.Telvelio_dbcontext;
 using DalnoVia.Models.Discovery_dbcontext;
-using DalnoVia.Models.Lifta_dbcontext;
 using DalnoVia.Models.Lift_web_dbcontext;
 using DalnoVia.Models.Evredex_dbcontext;
 using DalnoVia.Models.DORLELIO_dbcontext;
@@ -419,10 +417,10 @@ namespace DalnoVia.Controllers
                             }
                             break;
                         case "LIFTA":
-                            using (var transaction = this._Lifta_rapp.Database.BeginTransaction())
+                            using (var transaction = this._LW_rapp.Database.BeginTransaction())
                             {
-                                await _Lifta_rapp.Rapps.AddAsync(r);
-                                await _Lifta_rapp.SaveChangesAsync();
+                                await _LW_rapp.Rapps.AddAsync(r);
+                                await _LW_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
                             break;
@@ -610,10 +608,10 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                             }
                             break;
                         case "LIFTA":
-                            using (var transaction = this._Lifta_rapp.Database.BeginTransaction())
+                            using (var transaction = this._LW_rapp.Database.BeginTransaction())
                             {
-                                await _Lifta_rapp.Rapps.AddAsync(r);
-                                await _Lifta_rapp.SaveChangesAsync();
+                                await _LW_rapp.Rapps.AddAsync(r);
+                                await _LW_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
                             break;

@@ -2,7 +2,6 @@ using Cronos;
 using FirebaseAdmin.Messaging;
 using Microsoft.AspNetCore.Mvc;
 using DalnoVia.Models;
-using DalnoVia.Models.Telefoni;
 using System.Text;
 using System.Net.Mail;
 using System.Net.Sockets;
@@ -10,13 +9,11 @@ using Microsoft.AspNetCore.StaticFiles;
 using System.Security.Cryptography.X509Certificates;
 using DalnoVia.Models.Zalvonor_dbcontext;
 using System.Runtime.Serialization.Json;
-using DalnoVia.Models.Entities_AuthApi;
 using System.Data.Common;
 using System.Data;
 using Microsoft.EntityFrameworkCore;
 using DalnoVia.Controllers;
 using static DalnoVia.Models.Zalvonor_dbcontext.BELRITRO_IMPIANTIDbContext;
-using DalnoVia.Models.Interfaces;
 
 namespace DalnoVia.Controllers
 {

@@ -12,9 +12,6 @@ using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;
 using Microsoft.AspNetCore.DataProtection.AuthenticatedEncryption;
 using Microsoft.Extensions.Options;
-using ApiPolo.ModelLogin;
-using ApiPolo.Utils;
-using ApiPolo.Errors;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.Extensions.Primitives;
 using Microsoft.Extensions.Configuration;
@@ -284,9 +281,9 @@ namespace DalnoVia.Controllers
             {
                 // The literal "2" is passed as given, together with plant, date and internal code.
                 // Note that this order differs from the take-charge check.
-                int c = await checkManutenzioneChiusa(ten, "2", model.pimpianto, model.pidatman, model.picodint);
+                int chiusa = await checkManutenzioneChiusa(ten, "2", model.pimpianto, model.pidatman, model.picodint);
 
-                if (c == 0)
+                if (chiusa == 0)
                 {
                     // The configuration must be loaded before the report is filled, because the
                     // report builder receives it.

@@ -223,7 +223,7 @@ namespace DalnoVia.Controllers
         private static void SFtpSend(string url, string ftp_usr, string ftp_pwd, IFormFile files)
         {
             // The connection uses password authentication on the host given in url.
-            ConnectionInfo conn = new ConnectionInfo(url,"sftp", new PasswordAuthenticationMethod(ftp_usr, ftp_pwd));
+            Renci.SshNet.ConnectionInfo conn = new Renci.SshNet.ConnectionInfo(url,"sftp", new PasswordAuthenticationMethod(ftp_usr, ftp_pwd));
             using (var sftp = new SftpClient(conn))
             {
 

@@ -1,6 +1,4 @@
-using ApiPolo.Classi;
 using DalnoVia.Models;
-using ApiPolo.Token;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

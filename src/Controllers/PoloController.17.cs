@@ -14,13 +14,11 @@ using DalnoVia.Models.Sicilia_dbcontext;
 using DalnoVia.Models.Valrano_dbcontext;
 using DalnoVia.Models.Zalvonor_dbcontext;
 using DalnoVia.Models.VT_dbcontext;
-using ApiPolo.Utils;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.IdentityModel.Tokens;
-using Microsoft.Data.SqlClient;
 
 namespace DalnoVia.Controllers
 {

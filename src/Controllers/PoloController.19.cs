@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using static DalnoVia.InDataInterface;
-using static DalnoVia.Models.VT_dbcontext;
 
 namespace DalnoVia.Controllers
 {
@@ -812,6 +810,91 @@ namespace DalnoVia.Controllers
              return val;
          }
     
+        /// <summary>
+        /// Billing valuation (code, description) of a job-order category. No company database maps a
+        /// valuation table, so none is found and the caller leaves both values empty.
+        /// </summary>
+        private Task<Tuple<string, string>> recuperaValorizzazione(decimal categoria)
+        {
+            return Task.FromResult<Tuple<string, string>>(null);
+        }
+
+        /// <summary>
+        /// VIRTU's call counters for the company ten2, from the VT PROGRESSIVI table: the serial
+        /// (SER_CHIAMA) and the call number (NUM_CHIAMA); a counter with no row gives an empty string.
+        /// </summary>
+        private async Task<Tuple<string, string>> recuperaBaseoLastSerialeVT(string ten2)
+        {
+            var prog = await _VT_progtable.progr.Where(t => t.azienda == ten2).ToListAsync();
+            string ser = Convert.ToString(prog.FirstOrDefault(t => t.tipo_prog == "SER_CHIAMA")?.val_prog);
+            string num = Convert.ToString(prog.FirstOrDefault(t => t.tipo_prog == "NUM_CHIAMA")?.val_prog);
+            return Tuple.Create(ser, num);
+        }
+
+        /// <summary>
+        /// Last call serial of the company, read as WChiamate reads it: the SERCHI counter, or for
+        /// LORMEDEX its serial table. A company with no counter gives an empty string.
+        /// </summary>
+        private async Task<string> recuperaLastSeriale(string ten)
+        {
+            switch (ten)
+            {
+                case "LORMEDEX":
+                    return (await getChiamateSerialeByTenant(ten).FirstAsync()).pinumero;
+                case "OBVOVIK2":
+                    return Convert.ToString((await leggiCpwarnSeriale(ten, @"prog\SERCHI\")).autonum);
+                case "LABSE":
+                case "DORLELIO00":
+                case "DEMO":
+                case "BELRITRO":
+                case "A0001":
+                    return Convert.ToString((await leggiCpwarnSerialeDecimal(ten, @"prog\SERCHI\")).autonum);
+                default:
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Last call number of the company for the current year (the NUMCHI counter), read as
+        /// WChiamate reads it; VIRTU's comes from its PROGRESSIVI row NUM_CHIAMA.
+        /// </summary>
+        private async Task<string> recuperaLastProgressivoSeriale(string ten)
+        {
+            string anno = Convert.ToString(DateTime.Today.Year);
+            switch (ten)
+            {
+                case "LORMEDEX":
+                case "OBVOVIK2":
+                    return Convert.ToString((await leggiCpwarnProg(ten, @"prog\NUMCHI\", anno)).autonum);
+                case "LABSE":
+                case "DORLELIO00":
+                case "DEMO":
+                case "BELRITRO":
+                case "A0001":
+                    return Convert.ToString((await leggiCpwarnProgDecimal(ten, @"prog\NUMCHI\", anno)).autonum);
+                case "VIRTU":
+                    return (await recuperaBaseoLastSerialeVT(ten)).Item2;
+                default:
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The day of d with hours and minutes set to zero, as text.
+        /// </summary>
+        private static string azzeraOreMinutiDate(DateTime d)
+        {
+            return d.Date.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>
+        /// VIRTU's companies keep their calls in the VT call table, told apart by chcodazi.
+        /// </summary>
+        private DbSet<ChiamateTable> getChiamateTableVTByTenant(string tenant2)
+        {
+            return string.IsNullOrEmpty(tenant2) ? null : _VT_chiatable.Chi;
+        }
+
         /// <summary>
         /// Writes one new call row for the tenant. Any other "VIRTU" tenant uses the VIRTU call
         /// table selected by ten2. Failures come back as a Chiamate_out with err_status_code "500"

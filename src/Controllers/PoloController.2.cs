@@ -1,5 +1,3 @@
-using ApiPolo.Authentication;
-using ApiPolo.Helpers;
 using DalnoVia.Models;
 #region " Priroza "
 using DalnoVia.Models.Priroza_dbcontext;
@@ -33,7 +31,6 @@ using DalnoVia.Models.DORLELIO_dbcontext;
 using DalnoVia.Services;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
-using Microsoft.Data.SqlClient;
 using Microsoft.Extensions.Configuration;
 using Microsoft.IdentityModel.Tokens;
 using System.IdentityModel.Tokens.Jwt;
@@ -52,19 +49,13 @@ using DalnoVia.Models.Zalvonor_dbcontext;
 using DalnoVia.Models.Security_dbcontext;
 #endregion
 #region " CLASSI COMUNI "
-using DalnoVia.Models.Classi_Comuni;
-using DalnoVia.Models.Classi_Comuni.Interfacce;
 #endregion
 #region " ASP.NET "
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.Net.Http.Headers;
 using Renci.SshNet;
-using Chiavi = ApiPolo.Classi.Chiavi;
 #endregion
 #region " Usings obliqui "
-using DalnoVia.Models.Evredex_dbcontext.Calcoli_Automatici;
-using DalnoVia.Models.VT_dbcontext.Calcoli_Automatici;
-using api_POLO.Helpers;
 #endregion
 
 namespace DalnoVia.Controllers

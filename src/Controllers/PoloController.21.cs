@@ -1,6 +1,5 @@
 using DalnoVia.Models;
 using DalnoVia.Models.VT_dbcontext;
-using DalnoVia.Models.VT_dbcontext.Logic;
 using FirebaseAdmin.Messaging;
 using Google.Apis.Auth.OAuth2;
 using Microsoft.AspNetCore.Authorization;
@@ -23,8 +22,6 @@ using Google.Apis.Requests;
 using System.Net.Security;
 using System.Net.Http;
 using System.Net.Mail;
-using ApiPolo.Utilita;
-using Log = DalnoVia.Models.VT_dbcontext.Logic.Log;
 using System.Linq;
 
 namespace DalnoVia.Controllers

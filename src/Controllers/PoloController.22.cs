@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage;
-using FirebaseAdmin.Auth;
 using DalnoVia.Models;
 
 using Microsoft.Extensions.DependencyInjection;
@@ -22,8 +21,6 @@ using Microsoft.EntityFrameworkCore.Query;
 
 namespace DalnoVia.Controllers
 {
-    [Route("api/[controller]")]
-    [ApiController]
     public partial class PoloController : Controller
     {
 

@@ -9,10 +9,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ModelBinding.Binders;
 using Microsoft.AspNetCore.StaticFiles;
-using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.IdentityModel.Tokens;
-using Microsoft.OpenApi.Writers;
 using Renci.SshNet;
 using System;
 using System.Collections.Generic;
@@ -22,7 +20,6 @@ using System.Security.Claims;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Threading.Tasks;
-using static DalnoVia.Controllers.SendMailController;
 
 namespace DalnoVia.Controllers
 {
@@ -295,11 +292,11 @@ namespace DalnoVia.Controllers
         {
                 List<AziendaPres> ilist = new List<AziendaPres>();
                 
-                _VT_azi.Database.SetCommandTimeout(300);
+                _VT_AziPres.Database.SetCommandTimeout(300);
                 var sqlQuery = "SELECT piazihoc,pidenazi,picodtec,TEB_NAME001,pirifazi" +
                            " FROM AZI08 INNER JOIN POL05 ON pirifazi = pricodazi " +
                            "  WHERE piflgcan = 'N' AND pidataan >= '2019-01-01 00:00:00.000' AND pidataan IS NOT NULL";
-                var listpres =  await _VT_azi.AziendePres.FromSqlRaw(sqlQuery).ToListAsync();
+                var listpres =  await _VT_AziPres.Aziende.FromSqlRaw(sqlQuery).ToListAsync();
                 foreach (AziendaPres rowric in listpres)
                 {
                     ilist.Add(rowric);
@@ -431,6 +428,21 @@ namespace DalnoVia.Controllers
                 var err = "Errore: " + ex.Message;
                 return StatusCode(500, err);
             }
+        }
+
+        /// <summary>
+        /// Reads the logo file that the company data names (url_logo, in the company's voucher path)
+        /// into its logo column, saves the row and returns it.
+        /// </summary>
+        private async Task<DatiAzienda> readImgAndSave(string azienda, string tecnico, string path)
+        {
+            DatiAzienda dati = await _VT_DatiAzienda.Dati.FirstAsync(t => t.azienda == azienda && t.tecnico == tecnico);
+            if (!string.IsNullOrEmpty(dati.url_logo))
+            {
+                dati.logo = await System.IO.File.ReadAllBytesAsync(Path.Combine(path ?? string.Empty, dati.url_logo));
+                await _VT_DatiAzienda.SaveChangesAsync();
+            }
+            return dati;
         }
 
         [HttpPost]

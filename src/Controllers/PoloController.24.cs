@@ -1,14 +1,11 @@
 using DalnoVia;
-using ApiPolo.Context;
 using DalnoVia.Models;
-using ApiPolo.Src.Helpers.Auth;
 using Google.Apis.Auth.OAuth2;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.IdentityModel.Tokens;
-using Microsoft.OpenApi.Models;
 using System;
 using System.IdentityModel.Tokens.Jwt;
 using System.Linq;
@@ -35,7 +32,7 @@ namespace DalnoVia.Controllers
         /// <returns></returns>
         [HttpPost]
         [Route("WChiamate")]
-        public async Task<ActionResult<Chiamate_out>> WChiamate(string token, string? codice_commessa, int codimp)
+        public async Task<ActionResult<Chiamate_out>> WChiamate(string token, string? codice_commessa, string codimp)
         {
             // The error branch returns ou.uscita, so it is created up front and is never null when
             // the catch block fills in its error fields.

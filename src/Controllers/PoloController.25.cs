@@ -22,13 +22,14 @@ namespace DalnoVia.Controllers
         /// as read back from the tenant's database. ten2 is used only when ten is "VIRTU", where it
         /// names the company whose configuration and template are read.
         /// </summary>
+        [NonAction]
         public async Task<Chiamate_out> setChiamate(string ten, 
             string tecnico, 
             string codimp, 
             string serLetto, 
             string progLetto, 
             string ten2, 
-            char? codice_commessa)
+            string codice_commessa)
         {
             var outChiamata = new DalnoVia.Models.Chiamate_out();
             string serialeTemplate = string.Empty;

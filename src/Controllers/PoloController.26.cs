@@ -11,7 +11,7 @@ namespace DalnoVia.Controllers
     public partial class PoloController : Controller
     {
 
-        [HttpGet]
+        [HttpGet("ApriMagazzini")]
         public async Task<ActionResult<IEnumerable<Magazzini>>> ApriMagazzini(string token)
         {
             List<Magazzini> Magazz = new List<Magazzini>();
@@ -67,7 +67,7 @@ namespace DalnoVia.Controllers
             public const string ChiamataDaCommessa = "4";
         }
 
-        [HttpGet]
+        [HttpGet("ElencoRegistrazioni")]
         public async Task<ActionResult<IEnumerable<Registrazione>>> ElencoRegistrazioni(string key)
         {
             try

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ApiPolo.Attributes;
 using DalnoVia.Models;
 using DalnoVia.Services;
 using Cronos;
-using FirebaseAdmin.Auth;
 using FirebaseAdmin.Messaging;
 using Google.Apis.Auth;
 using Microsoft.AspNetCore.Authorization;
@@ -15,7 +13,6 @@ using Microsoft.AspNetCore.Cors.Infrastructure;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
-using static DalnoVia.Models.EntityExtensions;
 
 namespace DalnoVia.Controllers
 {

@@ -11,7 +11,6 @@ using Google.Apis.Auth.OAuth2;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.StaticFiles;
-using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.IdentityModel.Tokens;
@@ -621,9 +620,8 @@ namespace DalnoVia.Controllers
         }
 
         /// <summary>
-        /// Counts punches for the same technician, plant, intervention and punch type; a nonzero
-        /// result means the punch is already recorded. Stored codes are trimmed before comparing,
-        /// and the null checks skip rows missing any of them.
+        /// Counts entries for the same technician, company, job order, day and times; a nonzero
+        /// result means the entry is already recorded. The null check skips rows with no technician.
         /// </summary>
         private async Task<int> checkTimbraturaPresente(string ten, Timbratura model)
         {
@@ -632,14 +630,12 @@ namespace DalnoVia.Controllers
             var timbr = getTimbratureByTenant(ten);//sostituzione della variabile di classe con una variabile interna, così evito accavallamenti tra chiamate differenti
             var timbrTaks = await timbr
                 .Where(t =>
-            t.cod_tecnico != null &&
-                        t.cod_tecnico == model.picodtec &&
-            t.cod_impianto != null &&
-                        t.cod_impianto.Trim() == model.pimpianto.Trim() &&
-            t.cod_interv != null &&
-                        t.cod_interv.Trim() == model.picodint.Trim() &&
-            t.tipo_timbr != null &&
-                        t.tipo_timbr.Trim().Equals(model.pitipo_timbr.Trim()))
+            t.tecnico != null &&
+                        t.tecnico == model.tecnico &&
+                        t.azienda == model.azienda && t.commessa == model.commessa &&
+                        t.data_timbratura == model.data_timbratura &&
+                        t.ora_ini == model.ora_ini && t.min_ini == model.min_ini &&
+                        t.ora_fin == model.ora_fin && t.min_fin == model.min_fin)
                 .ToListAsync();
             if (timbrTaks.Any())
             {

@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using DalnoVia.Models;
 using DalnoVia.Models.Discovery_dbcontext;
 using DalnoVia.Models.Priroza_dbcontext;
@@ -336,14 +337,15 @@ namespace DalnoVia.Controllers
         private readonly SECURITY_CHIAMATA_SERIALE_DbContext _Sys_chiaser;
 
         /// <summary>
-        /// Obvovik and Sicilia each have both a CHIAMATA_PROG and a CPWARN context. DORLELIO, Lift Web,
-        /// Belritro and Security have only CPWARN, and Lormedex has only CHIAMATA_PROG.
+        /// Obvovik and Sicilia each have both a CHIAMATA_PROG and a CPWARN context. Security has both as well.
+        /// DORLELIO, Lift Web and Belritro have only CPWARN, and Lormedex has only CHIAMATA_PROG.
         /// </summary>
         private readonly LORMEDEX_CHIAMATA_PROG_DbContext _Lormedex_chiaprog;
         private readonly OBVOVIK_CHIAMATA_PROG_DbContext _Obvovik_chiaprog;
         private readonly OBVOVIK_CPWARN_DbContext _Obvovik_cpwarn;
         private readonly SICILIA_CHIAMATA_PROG_DbContext _Sicilia_chiaprog;
         private readonly SICILIA_CPWARN_DbContext _Sicilia_cpwarn;
+        private readonly SECURITY_CHIAMATA_PROG_DbContext _Sys_chiaprog;
         private readonly DORLELIO_CPWARN_DbContext _DORLELIO_cpwarn;
         private readonly LIFT_WEB_CPWARN_DbContext _LW_cpwarn;
         private readonly BELRITRO_CPWARN_DbContext _Belritro_cpwarn;
@@ -445,6 +447,12 @@ namespace DalnoVia.Controllers
         private DbSet<Impianto> _impianto { get; set; }
         private DbSet<Sostituzione> _sostituzione { get; set; }
         private DbSet<ChiamateTable> _chiatable { get; set; }
+        // The call table that inserimentoChiamata2 writes to, and the context that saves it.
+        private DbSet<ChiamateTable> _schedaTecnico { get; set; }
+        private DbContext _ctxSchedaTecnico => _schedaTecnico.GetService<ICurrentDbContext>().Context;
+        private DbSet<ChiamateTable> _schedaTecnicoVT { get; set; }
+        private DbContext _ctxSchedaTecnicoVT => _schedaTecnicoVT.GetService<ICurrentDbContext>().Context;
+        private static readonly Random random = new Random();
         private DbSet<ChiamataSeriale> _chiamateser { get; set; }
         private DbSet<Prog> _chiamateprogr { get; set; }
         private DbSet<Prog2> _cpwarns { get; set; }

@@ -46,6 +46,9 @@ namespace DalnoVia.Models
     public string chrifer { get; set; }
     public string chtelef { get; set; }
     public string chcodseg { get; set; }
+    public string chdescr1 { get; set; }
+    public string chdescr2 { get; set; }
+    public string chcodcli { get; set; }
     public string chstopi { get; set; }
     public string chnote { get; set; }
     public DateTime? chdtass { get; set; }

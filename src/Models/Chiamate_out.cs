@@ -113,5 +113,17 @@ namespace DalnoVia.Models
 
     public string impianto_list { get; set; }//varchar(20, 0)
     public string riferimento_impianto { get; set; }//varchar(20, 0)
+
+    // Job-order data of a call opened on a job order (chiamata/inserisci).
+    public string ht_str { get; set; }
+    public string val_str { get; set; }
+    public string t_str { get; set; }
+    public string c_str { get; set; }
+    public string a_str { get; set; }
+    public string d_str { get; set; }
+    public string q_str { get; set; }
+    public string tr_str { get; set; }
+    public string coa_str { get; set; }
+    public string anIsTipo { get; set; }
   }
 }

@@ -27,6 +27,13 @@ namespace DalnoVia.Models
     public string imlocali { get; set; }//varchar(50, 0)
     public string imcodcap { get; set; }//varchar(12, 0)
     public string improvin { get; set; }//varchar(2, 0)
+    public string averagent { get; set; }
+    public string analisiContrattoDescr { get; set; }
+    public string analisisDescrizione { get; set; }
+    public decimal? lacodcat { get; set; }
+    public string rescodcon { get; set; }
+    public string analisiIsTipo { get; set; }
+    public decimal latecass { get; set; }
   }
 
   /// <summary>

@@ -32,6 +32,11 @@ namespace DalnoVia.Models
 
     public string lacodimp { get; set; }//varchar(20, 0)
     public string lacomgen { get; set; }//char(1)
+    public string averagent { get; set; }
+    public string analisiContrattoDescr { get; set; }
+    public decimal? lacodcat { get; set; }
+    public string rescodcon { get; set; }
+    public string analisiIsTipo { get; set; }
   }
 
   /// <summary>

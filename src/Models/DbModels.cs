@@ -207,6 +207,15 @@ namespace DalnoVia.Models
     /// Token has no key configured here, so EF Core must infer one by convention or model building
     /// fails.
     /// </summary>
+    public class Token
+    {
+        public int Id { get; set; }
+        public string? tenant { get; set; }
+        public string? usr { get; set; }
+        public string? token { get; set; }
+        public DateTime? ts { get; set; }
+    }
+
     public class TokenDbContext : DbContext
     {
         public DbSet<Token> tok { get; set; }
@@ -336,6 +345,29 @@ namespace DalnoVia.Models
         /// Defaults to 0 when the source row supplies no value.
         /// </summary>
         public int tccodute { get; set; } = 0;
+    }
+
+    /// <summary>
+    /// Writable technician table (TECNICI) behind the API_TECNICI view; company plus code is its key.
+    /// </summary>
+    public class TecniciTable
+    {
+        public string tccodazi { get; set; } = string.Empty;
+        public string tccodice { get; set; } = string.Empty;
+        public string? tcuser { get; set; }
+        public string? tcpwd { get; set; }
+        public DateTime? tcdatobs { get; set; }
+        [Column(TypeName = "decimal(18, 4)")]
+        public decimal? tccoor { get; set; }
+    }
+
+    /// <summary>
+    /// Registration row of the REGISTRAZIONI table.
+    /// </summary>
+    public class Registrazione
+    {
+        public int Id { get; set; }
+        public DateTime? Data { get; set; }
     }
 
     [Keyless]

@@ -30,6 +30,9 @@ namespace DalnoVia.Models
         public string? imultcli { get; set; }
         public string? descCliente { get; set; }
         public DateTime? imfinatt { get; set; }
+        public string? imdescri1 { get; set; }
+        public string? imdescri2 { get; set; }
+        public string? imcodcli { get; set; }
     }
 
     public partial class ImpiantoTable

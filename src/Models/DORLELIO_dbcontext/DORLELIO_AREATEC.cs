@@ -301,7 +301,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
     public class DORLELIO_RAPPORTINI_DbContext : DbContext
     {
 
-        public DbSet<Rappmast> rapp { get; set; }
+        public DbSet<Rapportino> rapp { get; set; }
         public DORLELIO_RAPPORTINI_DbContext(DbContextOptions<DORLELIO_RAPPORTINI_DbContext> options) : base(options)
         {
 
@@ -309,7 +309,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
         }
 
     }

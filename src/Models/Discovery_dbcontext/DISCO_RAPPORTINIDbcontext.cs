@@ -5,21 +5,21 @@ using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models.Discovery_dbcontext
 {
     /// <summary>
-    /// Context over the API_RAPPORTINI view. It uses the same Rappmast entity as the Priroza
+    /// Context over the API_RAPPORTINI view. It uses the same Rapportino entity as the Priroza
     /// context.
     /// </summary>
     public class DISCO_RAPPORTINIDbContext : DbContext
     {
-        public DbSet<Rappmast> rapp { get; set; }
+        public DbSet<Rapportino> rapp { get; set; }
 
         public DISCO_RAPPORTINIDbContext(DbContextOptions<DISCO_RAPPORTINIDbContext> options) : base(options)
         {
         }
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Both companies' views must expose the same columns, because Rappmast is shared
+            // Both companies' views must expose the same columns, because Rapportino is shared
             // between them.
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI"); // Nome della vista nel database
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI"); // Nome della vista nel database
         }
     }
 

@@ -1,4 +1,3 @@
-using ApiPolo.Models_Evredex;
 using Microsoft.EntityFrameworkCore;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -136,7 +135,7 @@ namespace DalnoVia.Models.Evredex_dbcontext
 {
     public class LORMEDEX_RAPPORTINIDbContext : DbContext
     {
-        public DbSet<Rappmast> rapp { get; set; } = null!;
+        public DbSet<Rapportino> rapp { get; set; } = null!;
         public LORMEDEX_RAPPORTINIDbContext(DbContextOptions<LORMEDEX_RAPPORTINIDbContext> options) : base(options)
         {
 
@@ -146,7 +145,7 @@ namespace DalnoVia.Models.Evredex_dbcontext
         {
             // Reports are read from the view API_RAPPORTINI. RAPP_NEW in another context is the
             // table that gets written.
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
 
         }
     }

@@ -1,6 +1,3 @@
-using ApiPolo.Models_Evredex;
-using ApiPolo.Models_Lift_web;
-using ApiPolo.Model;
 using Microsoft.EntityFrameworkCore;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -399,7 +396,7 @@ namespace DalnoVia.Models.Lift_web_dbcontext
 {
     public class LIFT_WEB_RAPPORTINIDbContext : DbContext
     {
-        public DbSet<Rappmast> rapp { get; set; } = null!;
+        public DbSet<Rapportino> rapp { get; set; } = null!;
         public LIFT_WEB_RAPPORTINIDbContext(DbContextOptions<LIFT_WEB_RAPPORTINIDbContext> options) : base(options)
         {
 
@@ -407,7 +404,7 @@ namespace DalnoVia.Models.Lift_web_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
 
         }
     }
@@ -464,6 +461,57 @@ namespace DalnoVia.Models.Lift_web_dbcontext
         {
             // Replacements are read from the API_SOSTITUZIONI view of this database.
             modelBuilder.Entity<Sostituzione>().ToView("API_SOSTITUZIONI");
+        }
+    }
+}
+
+namespace DalnoVia.Models.Lift_web_dbcontext
+{
+    public class LIFT_WEB_TECNICIDbContext : DbContext
+    {
+        public DbSet<Tecnici> Tecnici { get; set; }
+        public LIFT_WEB_TECNICIDbContext(DbContextOptions<LIFT_WEB_TECNICIDbContext> options) : base(options)
+        {
+        }
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<Tecnici>().ToView("API_TECNICI");
+        }
+    }
+
+    public class LIFT_WEB_STO_RAPPDbContext : DbContext
+    {
+        public DbSet<Sto_Rapp> StoRapp { get; set; }
+        public LIFT_WEB_STO_RAPPDbContext(DbContextOptions<LIFT_WEB_STO_RAPPDbContext> options) : base(options)
+        {
+        }
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<Sto_Rapp>().ToView("API_STO_RAPP");
+        }
+    }
+
+    public class LIFT_WEB_TIMBRATUREDbContext : DbContext
+    {
+        public DbSet<Timbratura> Timbr { get; set; }
+        public LIFT_WEB_TIMBRATUREDbContext(DbContextOptions<LIFT_WEB_TIMBRATUREDbContext> options) : base(options)
+        {
+        }
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<Timbratura>().ToTable("TIMBRATURE");
+        }
+    }
+
+    public class LIFT_WEB_STO_IMPDbContext : DbContext
+    {
+        public DbSet<Sto_Imp> StoImp { get; set; }
+        public LIFT_WEB_STO_IMPDbContext(DbContextOptions<LIFT_WEB_STO_IMPDbContext> options) : base(options)
+        {
+        }
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<Sto_Imp>().ToView("API_STO_IMP");
         }
     }
 }

@@ -1,4 +1,3 @@
-using DalnoVia.Models.Obvovik;
 using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models.Obvovik_dbcontext
 {

@@ -1,10 +1,9 @@
-using DalnoVia.Models.Obvovik;
 using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models.Obvovik_dbcontext
 {
     public class OBVOVIK_RAPPORTINI_DbContext : DbContext
     {
-        public DbSet<Rappmast> rapp { get; set; }
+        public DbSet<Rapportino> rapp { get; set; }
         public OBVOVIK_RAPPORTINI_DbContext(DbContextOptions<OBVOVIK_RAPPORTINI_DbContext> options)
         : base(options)
         {
@@ -13,7 +12,7 @@ namespace DalnoVia.Models.Obvovik_dbcontext
         {
             // API_RAPPORTINI is mapped as a view; new work reports are written through the
             // RAPP_NEW table context instead.
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
         }
 
     }

@@ -10,16 +10,16 @@ namespace DalnoVia.Models.Priroza_dbcontext
     /// </summary>
     public class CALVEBEX_RAPPORTINIDbContext : DbContext
     {
-        public DbSet<Rappmast> rapp { get; set; }
+        public DbSet<Rapportino> rapp { get; set; }
 
         public CALVEBEX_RAPPORTINIDbContext(DbContextOptions<CALVEBEX_RAPPORTINIDbContext> options) : base(options)
         {
         }
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name must match the database exactly, and the Rappmast properties must
+            // The view name must match the database exactly, and the Rapportino properties must
             // match the view's column names.
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI"); // Nome della vista nel database
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI"); // Nome della vista nel database
         }
     }
 

@@ -7,7 +7,7 @@ namespace DalnoVia.Models.Security_dbcontext
     /// </summary>
     public class SECURITY_RAPPORTINI_DbContext : DbContext
     {
-        public DbSet<Rappmast> rapp { get; set; }
+        public DbSet<Rapportino> rapp { get; set; }
 
         public SECURITY_RAPPORTINI_DbContext(
             DbContextOptions<SECURITY_RAPPORTINI_DbContext> options)
@@ -16,7 +16,7 @@ namespace DalnoVia.Models.Security_dbcontext
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // A view mapping, so migrations never create or change it.
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
 
         }
 

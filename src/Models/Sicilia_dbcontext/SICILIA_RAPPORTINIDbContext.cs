@@ -5,7 +5,7 @@ namespace DalnoVia.Models.Sicilia_dbcontext
 {
     public class SICILIA_RAPPORTINIDbContext : DbContext
     {
-        public DbSet<Rappmast> rapp { get; set; }
+        public DbSet<Rapportino> rapp { get; set; }
 
         public SICILIA_RAPPORTINIDbContext(DbContextOptions<SICILIA_RAPPORTINIDbContext> options) : base(options)
         {
@@ -14,9 +14,9 @@ namespace DalnoVia.Models.Sicilia_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Rappmast is read from the API_RAPPORTINI view. Migrations do not create or alter
+            // Rapportino is read from the API_RAPPORTINI view. Migrations do not create or alter
             // this view, so it must already exist in the database under this name.
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
         }
     }
 }

@@ -1,4 +1,3 @@
-using DalnoVia.Models.Valrano;
 using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models.Valrano_dbcontext
 {

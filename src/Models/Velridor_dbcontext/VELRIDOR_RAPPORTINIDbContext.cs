@@ -8,7 +8,7 @@ namespace DalnoVia.Models.Velridor_dbcontext
     /// </summary>
     public class VELRIDOR_RAPPORTINIDbContext : DbContext
     {
-        public DbSet<Rappmast> rapp { get; set; }
+        public DbSet<Rapportino> rapp { get; set; }
 
         public VELRIDOR_RAPPORTINIDbContext(
             DbContextOptions<VELRIDOR_RAPPORTINIDbContext> options)
@@ -17,7 +17,7 @@ namespace DalnoVia.Models.Velridor_dbcontext
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // A view mapping, so migrations leave it untouched.
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
 
         }
 

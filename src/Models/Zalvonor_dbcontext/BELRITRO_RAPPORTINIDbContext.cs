@@ -9,12 +9,12 @@ namespace DalnoVia.Models.Zalvonor_dbcontext
         {
         }
 
-        public DbSet<Rappmast> rapp { get; set; }
+        public DbSet<Rapportino> rapp { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // Keyless view mapping; reports here are query-only.
-            modelBuilder.Entity<Rappmast>().ToView("API_RAPPORTINI");
+            modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
         }
     }
 }

@@ -1,4 +1,3 @@
-using DalnoVia.Models.Zalvonor;
 using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models.Zalvonor_dbcontext
 {
