@@ -131,6 +131,7 @@ namespace DalnoVia.Controllers
                 // The extra product description stays hidden unless explicitly enabled, the
                 // reverse of the price visibility default.
                 conf.desc_supp_prodotti_visibile = c.desc_supp_prodotti_visibile.HasValue ? c.desc_supp_prodotti_visibile : false;
+                conf.azienda_adhoc = c.azienda_adhoc != null ? c.azienda_adhoc.Trim() : string.Empty;
 
             }
             return conf;
