@@ -436,14 +436,14 @@ namespace DalnoVia.Controllers
             {
                 var cod_azi = getClaimValueByToken(token, "tenant");
                 var tecnico = getClaimValueByToken(token, "tccodice");
-                // The duplicate check runs with the raw tenant from the token. For "VIRTU" this is
-                // not the tenant2 value that fillTimbratura writes into azienda.
-                int timbratura_presente = await checkTimbraturaPresente(cod_azi, model);
+                // The duplicate check picks the set by the raw tenant from the token and compares
+                // the entry as fillTimbratura builds it (technician and company from the token).
+                Timbratura timIn = await fillTimbratura(model, token);
+                int timbratura_presente = await checkTimbraturaPresente(cod_azi, timIn);
                 // Only a count of zero lets the entry through. Any existing match returns the
                 // "timbratura presente." response and nothing is saved.
                 if (timbratura_presente == 0)
                 {
-                    Timbratura timIn = await fillTimbratura(model, token);
                     // Each tenant code writes to its own context. A tenant code not listed here
                     // saves nothing, yet still gets a 200 response carrying the generated id.
                     switch (cod_azi)
