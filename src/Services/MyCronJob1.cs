@@ -372,7 +372,7 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
                 var senderId = "<FCM_SENDER_ID>";
                 string message = body;
 
-                WebRequest tRequest = WebRequest.Create("https://fcm.googleapis.com/fcm/send");
+                WebRequest tRequest = WebRequest.Create(Configuration["CronJobs:MyCronJob1:FcmSendUrl"]);
                 tRequest.Method = "post";
                 tRequest.Method = "post";
                 tRequest.ContentType = "application/json";
@@ -453,7 +453,7 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             var senderId = "<FCM_SENDER_ID>";
             string message = body;
 
-            WebRequest tRequest = WebRequest.Create("https://fcm.googleapis.com/fcm/send");
+            WebRequest tRequest = WebRequest.Create(Configuration["CronJobs:MyCronJob1:FcmSendUrl"]);
             tRequest.Method = "post";
             tRequest.Method = "post";
             tRequest.ContentType = "application/json";
