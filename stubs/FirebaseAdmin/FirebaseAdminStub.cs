@@ -14,20 +14,13 @@ namespace FirebaseAdmin
     public sealed class FirebaseApp
     {
         public static FirebaseApp? DefaultInstance { get; private set; }
-        public AppOptions Options { get; }
-
-        private FirebaseApp(AppOptions options) => Options = options;
 
         public static FirebaseApp Create(AppOptions options)
         {
             if (DefaultInstance != null) throw new ArgumentException("The default FirebaseApp already exists.");
-            return DefaultInstance = new FirebaseApp(options);
+            return DefaultInstance = new FirebaseApp();
         }
     }
-}
-
-namespace FirebaseAdmin.Auth
-{
 }
 
 namespace FirebaseAdmin.Messaging
@@ -74,7 +67,6 @@ namespace FirebaseAdmin.Messaging
     public sealed class FirebaseMessaging
     {
         private static FirebaseMessaging? _default;
-        private int _sent;
 
         public static FirebaseMessaging? DefaultInstance =>
             FirebaseApp.DefaultInstance == null ? null : _default ??= new FirebaseMessaging();
@@ -82,7 +74,7 @@ namespace FirebaseAdmin.Messaging
         public Task<string> SendAsync(Message message)
         {
             if (string.IsNullOrEmpty(message.Token)) throw new ArgumentException("Message must have a token.");
-            var name = $"projects/standin/messages/{Interlocked.Increment(ref _sent)}-{Guid.NewGuid():N}";
+            var name = $"projects/standin/messages/{Guid.NewGuid():N}";
             Console.WriteLine("FirebaseAdmin stand-in: " + name + " " + JsonSerializer.Serialize(message));
             return Task.FromResult(name);
         }
