@@ -158,7 +158,7 @@ namespace DalnoVia.Controllers
                                 transaction.Commit();
                             }
                             break;
-                        case "LORROREL":
+                        case "LABSE":
                             using (var transaction = _Sicilia_prese.Database.BeginTransaction())
                             {
                                 await _Sicilia_prese.Prese.AddAsync(prese);
@@ -174,7 +174,7 @@ namespace DalnoVia.Controllers
                                 transaction.Commit();
                             }
                             break;
-                        case "BRIROVIA":
+                        case "GITSR":
                             using (var transaction = _Telvelio_prese.Database.BeginTransaction())
                             {
                                 await _Telvelio_prese.Prese.AddAsync(prese);
@@ -295,7 +295,7 @@ namespace DalnoVia.Controllers
                     newSerial = await getSeriale(token);
 
                     Rapp_New rapp = await fillRappNewChiudiManByInput(model, token, newSerial, _confLette);
-                    // Only LORROREL, OBVOVIK2, DORLELIO00, DEMO, BELRITRO and A0001 write stock rows.
+                    // Only LABSE, OBVOVIK2, DORLELIO00, DEMO, BELRITRO and A0001 write stock rows.
                     // The other tenants get the report only, even when parts are sent. A tenant
                     // not listed gets nothing written, yet still receives a "200" reply.
                     switch (ten)
@@ -324,7 +324,7 @@ namespace DalnoVia.Controllers
                                 transaction.Commit();
                             }
                             break;
-                        case "LORROREL":
+                        case "LABSE":
                             // The report is committed in its own transaction before any stock row
                             // is written. A failure while saving parts leaves the report saved and
                             // the parts unsaved. The exception then gives a 500 reply, and any
@@ -391,7 +391,7 @@ namespace DalnoVia.Controllers
                                 transaction.Commit();
                             }
                             break;
-                        case "BRIROVIA":
+                        case "GITSR":
                             using (var transaction = _Telvelio_rapp.Database.BeginTransaction())
                             {
                                 await _Telvelio_rapp.Rapps.AddAsync(rapp);
@@ -414,7 +414,7 @@ namespace DalnoVia.Controllers
                                 await _Obvovik_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
-                            // Same order and numbering as the LORROREL branch: report first, then
+                            // Same order and numbering as the LABSE branch: report first, then
                             // added parts, then removed parts, with one counter shared by both
                             // lists.
                             int rigaObvovik = 0;

@@ -77,7 +77,7 @@ namespace DalnoVia.Controllers
                                 transact.Commit();
                             }
                             break;
-                        case "BRIROVIA":
+                        case "GITSR":
                             using (var transact = _Telvelio_prese.Database.BeginTransaction())
                             {
                                 _Telvelio_prese.Prese.Remove(pre);
@@ -314,7 +314,7 @@ namespace DalnoVia.Controllers
                         pwd = _confLette.ftp_pwd != null ? _confLette.ftp_pwd : string.Empty;
                         FtpSend(url, usr, pwd, files);
                         break;
-                    case "BRIROVIA":
+                    case "GITSR":
                         url = _confLette.ftp_url + nomefile2;
                         usr = _confLette.ftp_usr != null ? _confLette.ftp_usr : string.Empty;
                         pwd = _confLette.ftp_pwd != null ? _confLette.ftp_pwd : string.Empty;
