@@ -314,7 +314,7 @@ namespace DalnoVia.Controllers
                         pwd = _confLette.ftp_pwd != null ? _confLette.ftp_pwd : string.Empty;
                         FtpSend(url, usr, pwd, files);
                         break;
-                    case "BRIROVIA":
+                    case "GITSR":
                         url = _confLette.ftp_url + nomefile2;
                         usr = _confLette.ftp_usr != null ? _confLette.ftp_usr : string.Empty;
                         pwd = _confLette.ftp_pwd != null ? _confLette.ftp_pwd : string.Empty;
