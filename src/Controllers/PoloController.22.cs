@@ -334,12 +334,11 @@ namespace DalnoVia.Controllers
             try
             {
                 //creo la transazione tramite comando using (...){}
-                using (var transaction = _Lormedex_rapp.Database.BeginTransaction())
+                using (var transaction = _VT_rapptable.Database.BeginTransaction())
                 {
-                    // The entity loaded from one context is attached to another context here. The
-                    // Deleted state issues the DELETE by primary key.
-                    _Lormedex_rapp.Entry(model).State = EntityState.Deleted;
-                    await _Lormedex_rapp.SaveChangesAsync();
+                    // The Deleted state issues the DELETE by primary key.
+                    _VT_rapptable.Entry(model).State = EntityState.Deleted;
+                    await _VT_rapptable.SaveChangesAsync();
                     transaction.Commit();
                 }
 
