@@ -35,7 +35,7 @@ namespace DalnoVia.Controllers
             try
             {
 
-                int chiuso = await checkChiamataChiusa(ten, model.seriale_chiamata, "3");
+                int chiuso = await checkChiamataChiusa(ten, model.seriale_chiamata, "3", ten2);
 
                 if (chiuso == 0)
                 {

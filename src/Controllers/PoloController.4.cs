@@ -589,16 +589,14 @@ namespace DalnoVia.Controllers
         /// <summary>
         /// Report types "3" and "4" count as closing the call, whatever the incarico flag.
         /// </summary>
-        private async Task<int> checkChiamataChiusa(string ten, string serChiamata, string tipo)
+        private async Task<int> checkChiamataChiusa(string ten, string serChiamata, string tipo,string ten2)
         {
             int trovati = 0;
 
-            // Unlike the other checks this one takes no tenant2, so azienda_impianto is compared
-            // with the tenant as passed in.
             if (ten.Equals("VIRTU"))
             {
                 _rapp_new = _VT_rapptable.Rapps;
-
+                ten = ten2;
             }
             else
             {

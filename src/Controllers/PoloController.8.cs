@@ -324,7 +324,7 @@ namespace DalnoVia.Controllers
                     dict.Add( "Data costruzione", string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString() );
                     dict.Add( "Numero telesoccorso ", string.IsNullOrEmpty(i.imteleso) ? string.Empty : i.imteleso );
                     dict.Add( "Email cliente", string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email );
-                    dict.Add( "Ultimo cliente", string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email );
+                    dict.Add( "Ultimo cliente", string.IsNullOrEmpty(i.imultcli) ? string.Empty : i.imultcli );
                     dict.Add( "Codice cliente", string.IsNullOrEmpty(i.ancodice) ? string.Empty : i.ancodice );
                     dict.Add( "Tipo anagrafica", string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon );
                     break;
@@ -385,7 +385,7 @@ namespace DalnoVia.Controllers
                     dict.Add( "Data costruzione", string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString() );
                     dict.Add( "Numero telesoccorso ", string.IsNullOrEmpty(i.imteleso) ? string.Empty : i.imteleso );
                     dict.Add( "Email cliente", string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email );
-                    dict.Add( "Ultimo cliente", string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email );
+                    dict.Add( "Ultimo cliente", string.IsNullOrEmpty(i.imultcli) ? string.Empty : i.imultcli );
                     dict.Add( "Codice cliente", string.IsNullOrEmpty(i.ancodice) ? string.Empty : i.ancodice );
                     dict.Add( "Tipo anagrafica", string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon );
                     break;
@@ -446,7 +446,7 @@ namespace DalnoVia.Controllers
                     dict.Add( "Data costruzione", string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString() );
                     dict.Add( "Numero telesoccorso ", string.IsNullOrEmpty(i.imteleso) ? string.Empty : i.imteleso );
                     dict.Add( "Email cliente", string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email );
-                    dict.Add( "Ultimo cliente", string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email );
+                    dict.Add( "Ultimo cliente", string.IsNullOrEmpty(i.imultcli) ? string.Empty : i.imultcli );
                     dict.Add( "Codice cliente", string.IsNullOrEmpty(i.ancodice) ? string.Empty : i.ancodice );
                     dict.Add( "Tipo anagrafica", string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon );
                     break;
@@ -507,7 +507,7 @@ namespace DalnoVia.Controllers
                     dict.Add( "Data costruzione", string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString() );
                     dict.Add( "Numero telesoccorso ", string.IsNullOrEmpty(i.imteleso) ? string.Empty : i.imteleso );
                     dict.Add( "Email cliente", string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email );
-                    dict.Add( "Ultimo cliente", string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email );
+                    dict.Add( "Ultimo cliente", string.IsNullOrEmpty(i.imultcli) ? string.Empty : i.imultcli );
                     dict.Add( "Codice cliente", string.IsNullOrEmpty(i.ancodice) ? string.Empty : i.ancodice );
                     dict.Add( "Tipo anagrafica", string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon );
                     break;

@@ -238,9 +238,7 @@ namespace DalnoVia.Controllers
                     altri.Add("Data costruzione", (string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString()));
                     altri.Add("Numero telesoccorso ", (string.IsNullOrEmpty(i.imteleso) ? string.Empty : i.imteleso));
                     altri.Add("Email cliente", (string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email));
-                    // This label takes its value from the same field as "Email cliente". A change
-                    // to either line does not change the other.
-                    altri.Add("Ultimo cliente", (string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email));
+                    altri.Add("Ultimo cliente", (string.IsNullOrEmpty(i.imultcli) ? string.Empty : i.imultcli));
                     altri.Add("Codice cliente", (string.IsNullOrEmpty(i.ancodice) ? string.Empty : i.ancodice));
                     altri.Add("Tipo anagrafica", (string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon));
                     break;
@@ -303,7 +301,7 @@ namespace DalnoVia.Controllers
                     altri.Add("Data costruzione", (string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString()));
                     altri.Add("Numero telesoccorso ", (string.IsNullOrEmpty(i.imteleso) ? string.Empty : i.imteleso));
                     altri.Add("Email cliente", (string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email));
-                    altri.Add("Ultimo cliente", (string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email));
+                    altri.Add("Ultimo cliente", (string.IsNullOrEmpty(i.imultcli) ? string.Empty : i.imultcli));
                     altri.Add("Codice cliente", (string.IsNullOrEmpty(i.ancodice) ? string.Empty : i.ancodice));
                     altri.Add("Tipo anagrafica", (string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon));
                     break;
@@ -365,7 +363,7 @@ namespace DalnoVia.Controllers
                     altri.Add("Data costruzione", (string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString()));
                     altri.Add("Numero telesoccorso ", (string.IsNullOrEmpty(i.imteleso) ? string.Empty : i.imteleso));
                     altri.Add("Email cliente", (string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email));
-                    altri.Add("Ultimo cliente", (string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email));
+                    altri.Add("Ultimo cliente", (string.IsNullOrEmpty(i.imultcli) ? string.Empty : i.imultcli));
                     altri.Add("Codice cliente", (string.IsNullOrEmpty(i.ancodice) ? string.Empty : i.ancodice));
                     altri.Add("Tipo anagrafica", (string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon));
                     break;
@@ -428,7 +426,7 @@ namespace DalnoVia.Controllers
                     altri.Add("Data costruzione", (string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString()));
                     altri.Add("Numero telesoccorso ", (string.IsNullOrEmpty(i.imteleso) ? string.Empty : i.imteleso));
                     altri.Add("Email cliente", (string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email));
-                    altri.Add("Ultimo cliente", (string.IsNullOrEmpty(i.an_email) ? string.Empty : i.an_email));
+                    altri.Add("Ultimo cliente", (string.IsNullOrEmpty(i.imultcli) ? string.Empty : i.imultcli));
                     altri.Add("Codice cliente", (string.IsNullOrEmpty(i.ancodice) ? string.Empty : i.ancodice));
                     altri.Add("Tipo anagrafica", (string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon));
                     break;
