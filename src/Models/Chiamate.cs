@@ -1,3 +1,4 @@
+#nullable disable // the view's text columns may be NULL: outside a nullable context EF Core reads them as optional
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

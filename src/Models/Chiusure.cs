@@ -23,9 +23,10 @@ namespace DalnoVia.Models
     public string ccdessup { get; set; }//varchar(65, 0)
 
     /// <summary>
-    /// A List&lt;string&gt; has no column mapping. It must be filled after the query and excluded
+    /// A List&lt;string&gt; has no column mapping. It is filled after the query and excluded
     /// from the EF model.
     /// </summary>
+    [NotMapped]
     public List<string> tipologieMan { get; set; }
 
   }
