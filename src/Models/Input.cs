@@ -112,8 +112,8 @@ namespace DalnoVia.Models
         /// compo_add lists components added to the plant and compo_del those removed; both are null
         /// when the client omits them.
         /// </summary>
-        public List<Saldiart>? compo_add { get;set;}
-        public List<Compo_Impia>? compo_del { get;set;}
+        public List<Saldiart> compo_add { get;set;}
+        public List<Compo_Impia> compo_del { get;set;}
 
     }
 }
