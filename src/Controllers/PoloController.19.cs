@@ -208,7 +208,7 @@ namespace DalnoVia.Controllers
                      }
                      catch (Exception e)
                      {
-                         Impianto_out errori = new Impianto_out();
+                         Output_Ricerca errori = output_Ricerca;
                          errori.err_title = "Errore in ricerca impianti2.";
                          errori.err_detail = e.Message;
                          errori.err_status_code = "500";
@@ -275,7 +275,7 @@ namespace DalnoVia.Controllers
                  }
                  catch (Exception e)
                  {
-                     Impianto_out errori = new Impianto_out();
+                     Output_Ricerca errori = output_Ricerca;
                      errori.err_title = "Errore in ricerca impianti2.";
                      errori.err_detail = e.Message;
                      errori.err_status_code = "500";
