@@ -68,10 +68,10 @@ namespace DalnoVia.Models
     public int? cprownum { get; set; }//int(4, 0)
     [Column(TypeName = "decimal(10, 6)")]
     public decimal? coqtaart { get; set; }//decimal(10, 6)
-    public string cocodart { get; set; }//varchar(20, 0)
-    public string co__note { get; set; }//varchar(35, 0)
+    public string? cocodart { get; set; }//varchar(20, 0)
+    public string? co__note { get; set; }//varchar(35, 0)
 
-    public string pilotto { get; set; }//varchar(15, 0)
-    public string pimatric { get; set; }
+    public string? pilotto { get; set; }//varchar(15, 0)
+    public string? pimatric { get; set; }
   }
 }
