@@ -126,7 +126,7 @@ namespace DalnoVia.Controllers
     /// filters apply to item code, description and serial number.
     /// </summary>
     [HttpGet("saldi_articolo")]
-    public async Task<ActionResult<IEnumerable<Saldiart>>> saldi_articolo(string token, string? art, string? desart, string? matric, string maga, string codcli, string? codimp)
+    public async Task<ActionResult<IEnumerable<Saldiart>>> saldi_articolo(string token, string art, string desart, string matric, string maga, string codcli, string codimp)
     {
       int cap = 1;
       try

@@ -76,7 +76,7 @@ namespace DalnoVia.Controllers
         }
 
         [HttpGet("ricerca_impianti")]
-        public async Task<ActionResult<IEnumerable<Impianto_out>>> ricerca_impianti(string token, string? codimp, string? indirizzo_imp)
+        public async Task<ActionResult<IEnumerable<Impianto_out>>> ricerca_impianti(string token, string codimp, string indirizzo_imp)
         {
 
             try
@@ -151,7 +151,7 @@ namespace DalnoVia.Controllers
 
         //storico delle visite dell'impianto
         [HttpGet("storico_interventi")]
-        public async Task<ActionResult<IEnumerable<Sto_Rapp_out>>> storico_interventi(string token, string? codimp, bool rapp_tec = true)
+        public async Task<ActionResult<IEnumerable<Sto_Rapp_out>>> storico_interventi(string token, string codimp, bool rapp_tec = true)
         {
 
             try

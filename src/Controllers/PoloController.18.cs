@@ -192,7 +192,7 @@ namespace DalnoVia.Controllers
 #endregion
         #region storico impianto 
         [HttpGet("storico_impianto")]
-        public async Task<ActionResult<IEnumerable<Sto_Imp_out>>> storico_impianto(string token, string? codimp)
+        public async Task<ActionResult<IEnumerable<Sto_Imp_out>>> storico_impianto(string token, string codimp)
         {
             try
             {
@@ -242,7 +242,7 @@ namespace DalnoVia.Controllers
         /// the err_* fields.
         /// </summary>
         [HttpGet("ricerca_commessa_impianto")]
-        public async Task<ActionResult<IEnumerable<Output_Ricerca>>> ricerca_commessa_impianto(int tipo, string token, string? codimp, string? indirizzo_imp, string? cli, string? comm)
+        public async Task<ActionResult<IEnumerable<Output_Ricerca>>> ricerca_commessa_impianto(int tipo, string token, string codimp, string indirizzo_imp, string cli, string comm)
         {
             Output_Ricerca uscita = new Output_Ricerca();
             int sc = 200;
