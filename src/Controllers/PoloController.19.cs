@@ -334,7 +334,7 @@ namespace DalnoVia.Controllers
         try
              {
                  ten = getClaimValueByToken(token, "tenant");
-                 tecnico= getClaimValueByToken(token, "tecnico");
+                 tecnico= getClaimValueByToken(token, "tccodice");
 
 
                  Console.WriteLine("Tenant " + ten);
