@@ -939,6 +939,7 @@ namespace DalnoVia.Controllers
                         // The plant is looked up by code alone through the non-VIRTU plant set,
                         // with no tenant filter. A failure here is only logged, so the call is
                         // still saved without chdescr1, chdescr2 and chcodcli.
+                        this._impianto = getImpiantiByTenant(ten);
                         var tus = await this._impianto.Where(t => t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
                         if (tus is not null)
                         {
@@ -973,6 +974,11 @@ namespace DalnoVia.Controllers
                         e.err_detail = "Righe 1.";
                         e.err_status_code = "200";
                     }
+                    e.chserial = chiamate.chserial;
+                    e.chnumero = chiamate.chnumero;
+                    e.chcodimp = chiamate.chcodimp;
+                    e.chora = chiamate.chora;
+                    e.chmin = chiamate.chmin;
 
                 }
                 else
@@ -1000,10 +1006,9 @@ namespace DalnoVia.Controllers
 
                     try
                     {
-                        // The VIRTU branch also reads the plant through _impianto, not through the
-                        // VIRTU plant set. Any failure is only logged, and the insert still goes
-                        // ahead.
-                        var tus = await this._impianto.Where(t => t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
+                        // The VIRTU branch reads the plant of the company ten2 from the VIRTU plant
+                        // set. Any failure is only logged, and the insert still goes ahead.
+                        var tus = await _VT_impia.Impia.Where(t => t.imcodazi == ten2 && t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
                         if (tus is not null)
                         { 
                          chiamate.chdescr1 = tus.imdescri1;
@@ -1034,6 +1039,11 @@ namespace DalnoVia.Controllers
                         e.err_detail = "Righe 2.";
                         e.err_status_code = "200";
                     }
+                    e.chserial = chiamate.chserial;
+                    e.chnumero = chiamate.chnumero;
+                    e.chcodimp = chiamate.chcodimp;
+                    e.chora = chiamate.chora;
+                    e.chmin = chiamate.chmin;
 
                 }
 
