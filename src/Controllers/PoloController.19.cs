@@ -428,8 +428,7 @@ namespace DalnoVia.Controllers
 
 
                  // Serial and progressive are read before inserting and are only used when both
-                 // are non-empty. The VIRTU serial comes from recuperaBaseoLastSerialeVT using
-                 // ten2, but the progressive is always read with ten.
+                 // are non-empty. The VIRTU serial and progressive are those of the company ten2.
                  if (esiste)
                  {
                      DateTime d = DateTime.Now;
@@ -448,7 +447,7 @@ namespace DalnoVia.Controllers
                          
                      }
                          // This runs for both tenant kinds, after the serial has been chosen.
-                         string progLetto = await recuperaLastProgressivoSeriale(ten);
+                         string progLetto = await recuperaLastProgressivoSeriale(ten, ten2);
 
                          // If either value is empty, no row is written and a "400" body goes back
                          // with the HTTP status still 200.
@@ -856,9 +855,9 @@ namespace DalnoVia.Controllers
 
         /// <summary>
         /// Last call number of the company for the current year (the NUMCHI counter), read as
-        /// WChiamate reads it; VIRTU's comes from its PROGRESSIVI row NUM_CHIAMA.
+        /// WChiamate reads it; VIRTU's comes from the PROGRESSIVI row NUM_CHIAMA of the company ten2.
         /// </summary>
-        private async Task<string> recuperaLastProgressivoSeriale(string ten)
+        private async Task<string> recuperaLastProgressivoSeriale(string ten, string ten2)
         {
             string anno = Convert.ToString(DateTime.Today.Year);
             switch (ten)
@@ -873,7 +872,7 @@ namespace DalnoVia.Controllers
                 case "A0001":
                     return Convert.ToString((await leggiCpwarnProgDecimal(ten, @"prog\NUMCHI\", anno)).autonum);
                 case "VIRTU":
-                    return (await recuperaBaseoLastSerialeVT(ten)).Item2;
+                    return (await recuperaBaseoLastSerialeVT(ten2)).Item2;
                 default:
                     return string.Empty;
             }
@@ -985,11 +984,11 @@ namespace DalnoVia.Controllers
                 {
                    
 
-                    // For VIRTU the call table is chosen by ten2. The template row is read from
-                    // that table.
+                    // For VIRTU the call table is chosen by ten2. The template row is the first
+                    // call of the company ten2 in that table.
                     this._schedaTecnicoVT = getChiamateTableVTByTenant(ten2);
 
-                    ChiamateTable ct = await this._schedaTecnicoVT.FirstOrDefaultAsync();
+                    ChiamateTable ct = await this._schedaTecnicoVT.Where(t => t.chcodazi == ten2).FirstOrDefaultAsync();
 
                     if (ct is null)
                     {
