@@ -128,7 +128,7 @@ namespace DalnoVia.Controllers
                             }
                         }
                         break;
-                    case "BRIROVIA":
+                    case "GITSR":
                         using (var transaction = _Telvelio_rapp.Database.BeginTransaction())
                         {
                             {

@@ -82,7 +82,7 @@ namespace DalnoVia.Controllers
                                trans.Commit();
                            }
                                break;
-                           case "LORROREL":
+                           case "LABSE":
                            t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                            using (var trans = _Sicilia_chiatable.Database.BeginTransaction())
                            {
