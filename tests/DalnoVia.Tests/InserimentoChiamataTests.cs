@@ -1,0 +1,180 @@
+using System.Text.Json;
+using DalnoVia.Models;
+using DalnoVia.Models.DORLELIO_dbcontext;
+using DalnoVia.Models.Lift_web_dbcontext;
+using DalnoVia.Models.Obvovik_dbcontext;
+using DalnoVia.Models.Sicilia_dbcontext;
+using DalnoVia.Models.VT_dbcontext;
+using Microsoft.EntityFrameworkCore;
+
+namespace DalnoVia.Tests;
+
+/// <summary>
+/// J27 (chiamata/inserisci) and J28 (WChiamate): a technician opens a call on a job order. Each test
+/// uses a company of its own, since the class shares one set of databases.
+/// </summary>
+public class InserimentoChiamataTests : IClassFixture<ApiFactory>
+{
+    private readonly ApiFactory _api;
+    public InserimentoChiamataTests(ApiFactory api) => _api = api;
+
+    private static readonly string Anno = DateTime.Today.Year.ToString();
+
+    // A job order C1 on plant IMP1 of customer CLI1, the plant, and the template call (first row of CHIAMATE).
+    private void Seed<TComm, TImp, TChi>(string azi, string imp = "IMP1")
+        where TComm : DbContext where TImp : DbContext where TChi : DbContext
+    {
+        _api.Sql<TComm>("INSERT INTO API_COMMESSE (laserial, lacodcom, imcodimp, lacodcli, averagent, analisiContrattoDescr, lacodcat, rescodcon, analisiIsTipo) " +
+                        "VALUES ('0000000077', 'C1', {0}, 'CLI1', 'AG1', 'Full', 3, 'CO1', 'T')", imp);
+        _api.Sql<TImp>("INSERT INTO API_IMPIANTI (imcodimp, imcodazi, imdescri1, imdescri2, imcodcli) VALUES ({0}, {1}, 'Ascensore A', 'Scala B', 'CLI1')", imp, azi);
+        _api.Sql<TChi>("INSERT INTO CHIAMATE (chcodazi, chserial, chtelef, chvalfat) VALUES ({0}, '0000000001', '0910000000', 'VF')", azi);
+    }
+
+    // The call counters as cpwarn holds them: the serial SERCHI and this year's number NUMCHI.
+    private void Counters<TCpwarn>(string azi, int serial, int numero) where TCpwarn : DbContext
+    {
+        _api.Sql<TCpwarn>("INSERT INTO cpwarn (tablecode, warncode, autonum) VALUES ({0}, 'W', {1})", $"prog\\SERCHI\\{azi}", serial);
+        _api.Sql<TCpwarn>("INSERT INTO cpwarn (tablecode, warncode, autonum) VALUES ({0}, 'W', {1})", $"prog\\NUMCHI\\{azi}\\{Anno}", numero);
+    }
+
+    // VIRTU's company ten2: job order, plant, template call and its PROGRESSIVI counters.
+    private void SeedVirtu(string ten2)
+    {
+        _api.Sql<VT_COMMESSE_DbContext>("INSERT INTO API_COMMESSE (laserial, lacodazi, lacodcom, imcodimp, lacodcli, averagent, analisiContrattoDescr, lacodcat, rescodcon, analisiIsTipo) " +
+                                        "VALUES ('0000000077', {0}, 'C1', 'IMP1', 'CLI1', 'AG1', 'Full', 3, 'CO1', 'T')", ten2);
+        _api.Sql<VT_IMPIANTI_DbContext>("INSERT INTO API_IMPIANTI (imcodimp, imcodazi, imdescri1, imdescri2, imcodcli) VALUES ('IMP1', {0}, 'Ascensore A', 'Scala B', 'CLI1')", ten2);
+        _api.Sql<VT_CHIAMATE_TABLE_DbContext>("INSERT INTO CHIAMATE (chcodazi, chserial, chtelef) VALUES ({0}, '0000000001', '0910000000')", ten2);
+        _api.Sql<VT_PROGRESSIVI_DbContext>("INSERT INTO PROGRESSIVI (azienda, tipo_prog, val_prog) VALUES ({0}, 'SER_CHIAMA', 41), ({0}, 'NUM_CHIAMA', 7)", ten2);
+    }
+
+    // Seeded first in the shared VT tables: another company's call and plant of the same code, and a counter under the name VIRTU itself.
+    private void SeedAltraVirtu()
+    {
+        _api.Sql<VT_CHIAMATE_TABLE_DbContext>("INSERT INTO CHIAMATE (chcodazi, chserial) VALUES ('ALTRA', '0000000005')");
+        _api.Sql<VT_IMPIANTI_DbContext>("INSERT INTO API_IMPIANTI (imcodimp, imcodazi, imdescri1, imdescri2, imcodcli) VALUES ('IMP1', 'ALTRA', 'Altro', 'Altra', 'CLI9')");
+        _api.Sql<VT_PROGRESSIVI_DbContext>("INSERT INTO PROGRESSIVI (azienda, tipo_prog, val_prog) VALUES ('VIRTU', 'NUM_CHIAMA', 500)");
+    }
+
+    // The stand-in keeps the API_CHIAMATE view as a table of its own: the new call is seeded there as the view would show it.
+    private void Vista<TView>(string azi, string serial) where TView : DbContext
+        => _api.Sql<TView>("INSERT INTO API_CHIAMATE (chcodazi, chserial, chcodimp, chstato) VALUES ({0}, {1}, 'IMP1', 'C')", azi, serial);
+
+    private async Task<(int Status, JsonElement Body)> Post(string route, string token, string codimp, string commessa)
+    {
+        var res = await _api.CreateClient().PostAsync($"/api/Polo/{route}?token={token}&codimp={codimp}&codice_commessa={commessa}", null);
+        return ((int)res.StatusCode, JsonDocument.Parse(await res.Content.ReadAsStringAsync()).RootElement);
+    }
+
+    private List<ChiamateTable> Calls<TChi>() where TChi : DbContext
+        => _api.Rows<TChi, ChiamateTable>(c => c.Set<ChiamateTable>().AsNoTracking());
+
+    private decimal?[] Cpwarn<TCpwarn>(string azi) where TCpwarn : DbContext
+    {
+        var rows = _api.Rows<TCpwarn, Prog2>(c => c.Set<Prog2>().AsNoTracking());
+        return new[] { rows.Single(r => r.tablecode == $"prog\\SERCHI\\{azi}").autonum, rows.Single(r => r.tablecode == $"prog\\NUMCHI\\{azi}\\{Anno}").autonum };
+    }
+
+    private int?[] Progressivi(string ten2)
+    {
+        var rows = _api.Rows<VT_PROGRESSIVI_DbContext, Progressivo>(c => c.progr.AsNoTracking().Where(p => p.azienda == ten2));
+        return new[] { rows.Single(r => r.tipo_prog == "SER_CHIAMA").val_prog, rows.Single(r => r.tipo_prog == "NUM_CHIAMA").val_prog };
+    }
+
+    [Fact]
+    public async Task Inserisci_opens_a_call_on_the_job_order_numbered_from_the_counters()
+    {
+        Seed<DORLELIO_COMMESSE_DbContext, DORLELIO_IMPIANTI_DbContext, DORLELIO_CHIAMATE_TABLE_DbContext>("DORLELIO00");
+        Counters<DORLELIO_CPWARN_DbContext>("DORLELIO00", 41, 7);
+
+        var (status, body) = await Post("chiamata/inserisci", _api.Token("DORLELIO00", "T01"), "IMP1", "C1");
+
+        Assert.Equal(200, status);
+        Assert.Equal("200", body.GetProperty("err_status_code").GetString());
+        Assert.Equal("0000000042", body.GetProperty("chserial").GetString());
+        Assert.Equal("T01", body.GetProperty("t_str").GetString());
+        Assert.Equal("CLI1", body.GetProperty("c_str").GetString());
+        Assert.Equal($"{DateTime.Today:yyyy-MM-dd} 00:00:00", body.GetProperty("ht_str").GetString());
+        var call = Calls<DORLELIO_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000042");
+        Assert.Equal(("DORLELIO00", 8m, "IMP1", "T01", "C1", "C", Anno), (call.chcodazi, call.chnumero!.Value, call.chcodimp, call.chtchiam, call.chrifer, call.chstato, call.chcodese));
+        Assert.Equal(("Ascensore A", "CLI1", "0910000000"), (call.chdescr1, call.chcodcli, call.chtelef));
+    }
+
+    [Fact]
+    public async Task WChiamate_creates_the_call_advances_the_counters_once_and_takes_it_in_charge()
+    {
+        Seed<SICILIA_COMMESSEDbContext, SICILIA_IMPIANTIDbContext, SICILIA_CHIAMATE_TABLE_DbContext>("LABSE");
+        Counters<SICILIA_CPWARN_DbContext>("LABSE", 41, 7);
+        Vista<SICILIA_CHIAMATEDbContext>("LABSE", "0000000042");
+
+        var (status, body) = await Post("WChiamate", _api.Token("LABSE", "T01"), "IMP1", "C1");
+
+        Assert.Equal(200, status);
+        Assert.Equal("0000000042", body.GetProperty("chserial").GetString());
+        var call = Calls<SICILIA_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000042");
+        Assert.Equal(("LABSE", 8m, "IMP1", "T01", "0000000077"), (call.chcodazi, call.chnumero!.Value, call.chcodimp, call.chtchiam, call.chrifer));
+        Assert.Equal(new decimal?[] { 42, 8 }, Cpwarn<SICILIA_CPWARN_DbContext>("LABSE"));
+        var rapp = _api.Rows<SICILIA_RAPP_NEWDbContext, Rapp_New>(c => c.Rapps.AsNoTracking()).Single();
+        Assert.Equal(("0000000042", "IMP1", "LABSE", "T01", "S", "J000000000"), (rapp.seriale_chiamata, rapp.codice_impianto, rapp.azienda_impianto, rapp.codice_tecnico, rapp.incarico, rapp.seriale_rapportino));
+        Assert.Equal((call.chora.ToString(), call.chmin.ToString()), (rapp.ora_ini_rapportino, rapp.min_ini_rapportino));
+    }
+
+    [Fact]
+    public async Task WChiamate_for_OBVOVIK2_sets_its_counters_to_the_saved_serial_and_number()
+    {
+        Seed<OBVOVIK_COMMESSE_DbContext, OBVOVIK_IMPIANTI_DbContext, OBVOVIK_CHIAMATE_TABLE_DbContext>("OBVOVIK2");
+        Counters<OBVOVIK_CHIAMATA_PROG_DbContext>("OBVOVIK2", 41, 7);
+        Vista<OBVOVIK_CHIAMATE_DbContext>("OBVOVIK2", "0000000042");
+
+        var (status, body) = await Post("WChiamate", _api.Token("OBVOVIK2", "T01"), "IMP1", "C1");
+
+        Assert.Equal(200, status);
+        Assert.Equal("0000000042", body.GetProperty("chserial").GetString());
+        Assert.Equal(8m, Calls<OBVOVIK_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000042").chnumero);
+        var prog = _api.Rows<OBVOVIK_CHIAMATA_PROG_DbContext, Prog>(c => c.Progressivi.AsNoTracking()).OrderByDescending(p => p.tablecode).Select(p => p.autonum);
+        Assert.Equal(new double?[] { 42, 8 }, prog);
+        Assert.Equal("0000000042", _api.Rows<OBVOVIK_RAPP_NEW_DbContext, Rapp_New>(c => c.Rapps.AsNoTracking()).Single().seriale_chiamata);
+    }
+
+    [Fact]
+    public async Task VIRTU_calls_take_the_counters_template_and_plant_of_the_company_tenant2()
+    {
+        SeedAltraVirtu();
+        SeedVirtu("VA");
+        SeedVirtu("VB");
+        Vista<VT_CHIAMATE_DbContext>("VB", "0000000042");
+
+        var (status, body) = await Post("chiamata/inserisci", _api.Token("VIRTU", "T01", "VA"), "IMP1", "C1");
+
+        Assert.Equal((200, "200"), (status, body.GetProperty("err_status_code").GetString()));
+        var va = Calls<VT_CHIAMATE_TABLE_DbContext>().Single(c => c.chcodazi == "VA" && c.chserial == "0000000042");
+        Assert.Equal((8m, "Ascensore A", "CLI1"), (va.chnumero!.Value, va.chdescr1, va.chcodcli));
+
+        (status, body) = await Post("WChiamate", _api.Token("VIRTU", "T02", "VB"), "IMP1", "C1");
+
+        Assert.Equal((200, "0000000042"), (status, body.GetProperty("chserial").GetString()));
+        var vb = Calls<VT_CHIAMATE_TABLE_DbContext>().Single(c => c.chcodazi == "VB" && c.chserial == "0000000042");
+        Assert.Equal((8m, "0000000077", "CLI1"), (vb.chnumero!.Value, vb.chrifer, vb.chcodcli));
+        Assert.Equal(new int?[] { 42, 8 }, Progressivi("VB"));
+        var rapp = _api.Rows<VT_RAPP_NEW_TABLE_DbContext, Rapp_New>(c => c.Rapps.AsNoTracking()).Single();
+        Assert.Equal(("0000000042", "VB", "T02", "S"), (rapp.seriale_chiamata, rapp.azienda_impianto, rapp.codice_tecnico, rapp.incarico));
+    }
+
+    [Fact]
+    public async Task A_job_order_that_does_not_exist_for_the_plant_is_answered_with_its_error_and_nothing_is_written()
+    {
+        Seed<LIFT_WEB_COMMESSEDbContext, LIFT_WEB_IMPIANTIDbContext, LIFT_WEB_CHIAMATE_TABLE_DbContext>("DEMO", imp: "IMP2");
+        Counters<LIFT_WEB_CPWARN_DbContext>("DEMO", 41, 7);
+
+        var (status, body) = await Post("chiamata/inserisci", _api.Token("DEMO", "T01"), "IMP1", "C1");
+
+        Assert.Equal((200, "400", "Non esiste commessa con codice C1"), (status, body.GetProperty("err_status_code").GetString(), body.GetProperty("err_detail").GetString()));
+        Assert.Single(Calls<LIFT_WEB_CHIAMATE_TABLE_DbContext>());
+
+        SeedVirtu("VC");
+        (status, body) = await Post("WChiamate", _api.Token("VIRTU", "T01", "VC"), "IMP1", "C9");
+
+        Assert.Equal((500, "500"), (status, body.GetProperty("err_status_code").GetString()));
+        Assert.Single(Calls<VT_CHIAMATE_TABLE_DbContext>().Where(c => c.chcodazi == "VC"));
+        Assert.Equal(new int?[] { 41, 7 }, Progressivi("VC"));
+    }
+}
