@@ -819,63 +819,37 @@ namespace DalnoVia.Controllers
         }
 
         /// <summary>
-        /// VIRTU's call counters for the company ten2, from the VT PROGRESSIVI table: the serial
-        /// (SER_CHIAMA) and the call number (NUM_CHIAMA); a counter with no row gives an empty string.
+        /// The last recorded call of the company ten2 in VIRTU's call table: its serial, or the base
+        /// "0" when the company has no call yet, and the last call number of the current year.
         /// </summary>
         private async Task<Tuple<string, string>> recuperaBaseoLastSerialeVT(string ten2)
         {
-            var prog = await _VT_progtable.progr.Where(t => t.azienda == ten2).ToListAsync();
-            string ser = Convert.ToString(prog.FirstOrDefault(t => t.tipo_prog == "SER_CHIAMA")?.val_prog);
-            string num = Convert.ToString(prog.FirstOrDefault(t => t.tipo_prog == "NUM_CHIAMA")?.val_prog);
-            return Tuple.Create(ser, num);
+            var chiamate = getChiamateTableVTByTenant(ten2).Where(t => t.chcodazi == ten2);
+            return Tuple.Create(await chiamate.MaxAsync(t => t.chserial) ?? "0", await recuperaLastNumero(chiamate));
         }
 
         /// <summary>
-        /// Last call serial of the company, read as WChiamate reads it: the SERCHI counter, or for
-        /// LORMEDEX its serial table. A company with no counter gives an empty string.
+        /// Serial of the last recorded call of the company (the calls' serials are zero-padded, so the
+        /// highest is the last); null when the company has no call.
         /// </summary>
         private async Task<string> recuperaLastSeriale(string ten)
         {
-            switch (ten)
-            {
-                case "LORMEDEX":
-                    return (await getChiamateSerialeByTenant(ten).FirstAsync()).pinumero;
-                case "OBVOVIK2":
-                    return Convert.ToString((await leggiCpwarnSeriale(ten, @"prog\SERCHI\")).autonum);
-                case "LABSE":
-                case "DORLELIO00":
-                case "DEMO":
-                case "BELRITRO":
-                case "A0001":
-                    return Convert.ToString((await leggiCpwarnSerialeDecimal(ten, @"prog\SERCHI\")).autonum);
-                default:
-                    return string.Empty;
-            }
+            return await getChiamateTableByTenant(ten).MaxAsync(t => t.chserial);
         }
 
         /// <summary>
-        /// Last call number of the company for the current year (the NUMCHI counter), read as
-        /// WChiamate reads it; VIRTU's comes from the PROGRESSIVI row NUM_CHIAMA of the company ten2.
+        /// Number of the last call recorded in the current year, "0" before the first; VIRTU's are
+        /// those of the company ten2.
         /// </summary>
         private async Task<string> recuperaLastProgressivoSeriale(string ten, string ten2)
         {
+            return ten.Equals("VIRTU") ? (await recuperaBaseoLastSerialeVT(ten2)).Item2 : await recuperaLastNumero(getChiamateTableByTenant(ten));
+        }
+
+        private static async Task<string> recuperaLastNumero(IQueryable<ChiamateTable> chiamate)
+        {
             string anno = Convert.ToString(DateTime.Today.Year);
-            switch (ten)
-            {
-                case "LORMEDEX":
-                case "OBVOVIK2":
-                    return Convert.ToString((await leggiCpwarnProg(ten, @"prog\NUMCHI\", anno)).autonum);
-                case "LABSE":
-                case "DORLELIO00":
-                case "DEMO":
-                case "BELRITRO":
-                case "A0001":
-                    return Convert.ToString((await leggiCpwarnProgDecimal(ten, @"prog\NUMCHI\", anno)).autonum);
-                case "VIRTU":
-                    return (await recuperaBaseoLastSerialeVT(ten2)).Item2;
-                default:
-                    return string.Empty;
-            }
+            return Convert.ToString(await chiamate.Where(t => t.chcodese == anno).MaxAsync(t => t.chnumero) ?? 0);
         }
 
         /// <summary>

@@ -20,14 +20,14 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
 
     private static readonly string Anno = DateTime.Today.Year.ToString();
 
-    // A job order C1 on plant IMP1 of customer CLI1, the plant, and the template call (first row of CHIAMATE).
+    // A job order C1 on plant IMP1 of customer CLI1, the plant, and the template call (first row of CHIAMATE), the last one recorded: serial 41, number 7 of this year.
     private void Seed<TComm, TImp, TChi>(string azi, string imp = "IMP1")
         where TComm : DbContext where TImp : DbContext where TChi : DbContext
     {
         _api.Sql<TComm>("INSERT INTO API_COMMESSE (laserial, lacodcom, imcodimp, lacodcli, averagent, analisiContrattoDescr, lacodcat, rescodcon, analisiIsTipo) " +
                         "VALUES ('0000000077', 'C1', {0}, 'CLI1', 'AG1', 'Full', 3, 'CO1', 'T')", imp);
         _api.Sql<TImp>("INSERT INTO API_IMPIANTI (imcodimp, imcodazi, imdescri1, imdescri2, imcodcli) VALUES ({0}, {1}, 'Ascensore A', 'Scala B', 'CLI1')", imp, azi);
-        _api.Sql<TChi>("INSERT INTO CHIAMATE (chcodazi, chserial, chtelef, chvalfat) VALUES ({0}, '0000000001', '0910000000', 'VF')", azi);
+        _api.Sql<TChi>("INSERT INTO CHIAMATE (chcodazi, chserial, chcodese, chnumero, chtelef, chvalfat) VALUES ({0}, '0000000041', {1}, 7, '0910000000', 'VF')", azi, Anno);
     }
 
     // The call counters as cpwarn holds them: the serial SERCHI and this year's number NUMCHI.
@@ -37,22 +37,21 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
         _api.Sql<TCpwarn>("INSERT INTO cpwarn (tablecode, warncode, autonum) VALUES ({0}, 'W', {1})", $"prog\\NUMCHI\\{azi}\\{Anno}", numero);
     }
 
-    // VIRTU's company ten2: job order, plant, template call and its PROGRESSIVI counters.
+    // VIRTU's company ten2: job order, plant, template call (its last call) and its PROGRESSIVI counters.
     private void SeedVirtu(string ten2)
     {
         _api.Sql<VT_COMMESSE_DbContext>("INSERT INTO API_COMMESSE (laserial, lacodazi, lacodcom, imcodimp, lacodcli, averagent, analisiContrattoDescr, lacodcat, rescodcon, analisiIsTipo) " +
                                         "VALUES ('0000000077', {0}, 'C1', 'IMP1', 'CLI1', 'AG1', 'Full', 3, 'CO1', 'T')", ten2);
         _api.Sql<VT_IMPIANTI_DbContext>("INSERT INTO API_IMPIANTI (imcodimp, imcodazi, imdescri1, imdescri2, imcodcli) VALUES ('IMP1', {0}, 'Ascensore A', 'Scala B', 'CLI1')", ten2);
-        _api.Sql<VT_CHIAMATE_TABLE_DbContext>("INSERT INTO CHIAMATE (chcodazi, chserial, chtelef) VALUES ({0}, '0000000001', '0910000000')", ten2);
+        _api.Sql<VT_CHIAMATE_TABLE_DbContext>("INSERT INTO CHIAMATE (chcodazi, chserial, chcodese, chnumero, chtelef) VALUES ({0}, '0000000041', {1}, 7, '0910000000')", ten2, Anno);
         _api.Sql<VT_PROGRESSIVI_DbContext>("INSERT INTO PROGRESSIVI (azienda, tipo_prog, val_prog) VALUES ({0}, 'SER_CHIAMA', 41), ({0}, 'NUM_CHIAMA', 7)", ten2);
     }
 
-    // Seeded first in the shared VT tables: another company's call and plant of the same code, and a counter under the name VIRTU itself.
+    // Seeded first in the shared VT tables: another company's later call and a plant of the same code.
     private void SeedAltraVirtu()
     {
-        _api.Sql<VT_CHIAMATE_TABLE_DbContext>("INSERT INTO CHIAMATE (chcodazi, chserial) VALUES ('ALTRA', '0000000005')");
+        _api.Sql<VT_CHIAMATE_TABLE_DbContext>("INSERT INTO CHIAMATE (chcodazi, chserial, chcodese, chnumero) VALUES ('ALTRA', '0000000090', {0}, 50)", Anno);
         _api.Sql<VT_IMPIANTI_DbContext>("INSERT INTO API_IMPIANTI (imcodimp, imcodazi, imdescri1, imdescri2, imcodcli) VALUES ('IMP1', 'ALTRA', 'Altro', 'Altra', 'CLI9')");
-        _api.Sql<VT_PROGRESSIVI_DbContext>("INSERT INTO PROGRESSIVI (azienda, tipo_prog, val_prog) VALUES ('VIRTU', 'NUM_CHIAMA', 500)");
     }
 
     // The stand-in keeps the API_CHIAMATE view as a table of its own: the new call is seeded there as the view would show it.
@@ -81,10 +80,9 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
     }
 
     [Fact]
-    public async Task Inserisci_opens_a_call_on_the_job_order_numbered_from_the_counters()
+    public async Task Inserisci_opens_a_call_on_the_job_order_numbered_from_the_last_recorded_call()
     {
         Seed<DORLELIO_COMMESSE_DbContext, DORLELIO_IMPIANTI_DbContext, DORLELIO_CHIAMATE_TABLE_DbContext>("DORLELIO00");
-        Counters<DORLELIO_CPWARN_DbContext>("DORLELIO00", 41, 7);
 
         var (status, body) = await Post("chiamata/inserisci", _api.Token("DORLELIO00", "T01"), "IMP1", "C1");
 
@@ -97,6 +95,11 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
         var call = Calls<DORLELIO_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000042");
         Assert.Equal(("DORLELIO00", 8m, "IMP1", "T01", "C1", "C", Anno), (call.chcodazi, call.chnumero!.Value, call.chcodimp, call.chtchiam, call.chrifer, call.chstato, call.chcodese));
         Assert.Equal(("Ascensore A", "CLI1", "0910000000"), (call.chdescr1, call.chcodcli, call.chtelef));
+
+        (status, body) = await Post("chiamata/inserisci", _api.Token("DORLELIO00", "T01"), "IMP1", "C1");
+
+        Assert.Equal(("200", "0000000043"), (body.GetProperty("err_status_code").GetString(), body.GetProperty("chserial").GetString()));
+        Assert.Equal(9m, Calls<DORLELIO_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000043").chnumero);
     }
 
     [Fact]
@@ -163,7 +166,6 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
     public async Task A_job_order_that_does_not_exist_for_the_plant_is_answered_with_its_error_and_nothing_is_written()
     {
         Seed<LIFT_WEB_COMMESSEDbContext, LIFT_WEB_IMPIANTIDbContext, LIFT_WEB_CHIAMATE_TABLE_DbContext>("DEMO", imp: "IMP2");
-        Counters<LIFT_WEB_CPWARN_DbContext>("DEMO", 41, 7);
 
         var (status, body) = await Post("chiamata/inserisci", _api.Token("DEMO", "T01"), "IMP1", "C1");
 
