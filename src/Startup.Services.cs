@@ -19,9 +19,7 @@ public partial class Startup
 
     public void ConfigureServices(IServiceCollection services)
     {
-        // The models keep plain string and list members for values a client may leave out, so a
-        // non-nullable member is not taken as required.
-        services.AddControllers(o => o.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true);
+        services.AddControllers();
         services.AddSwaggerGen(c => c.SwaggerDoc("v1", new OpenApiInfo { Title = "POLO API V2", Version = "v1" }));
 
         services.AddAuthentication(JwtBearerDefaults.AuthenticationScheme)

@@ -153,7 +153,7 @@ namespace DalnoVia.Models
         /// <summary>
         /// Gets or sets the annumlis.
         /// </summary>
-        public string? annumlis { get; set; }
+        public string annumlis { get; set; }
 
         /// <summary>
         /// Gets or sets the andtobso.
@@ -220,7 +220,7 @@ namespace DalnoVia.Models
         /// <summary>
         /// Gets or sets the annumlis.
         /// </summary>
-        public string? annumlis { get; set; }
+        public string annumlis { get; set; }
 
         /// <summary>
         /// Gets or sets the andtobso.

@@ -1,4 +1,3 @@
-#nullable disable // the view's text columns may be NULL: outside a nullable context EF Core reads them as optional
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -1,4 +1,3 @@
-#nullable disable // calls copied from a template or written without a plant keep NULL text columns: outside a nullable context EF Core reads them as optional
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

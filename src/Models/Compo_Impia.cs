@@ -10,25 +10,25 @@ namespace DalnoVia.Models
   [Keyless]
   public class Compo_Impia
   {
-    public string? cocodimp { get; set; }//varchar(20, 0)
-    public string? cocodazi { get; set; }//varchar(5, 0)
+    public string cocodimp { get; set; }//varchar(20, 0)
+    public string cocodazi { get; set; }//varchar(5, 0)
     public int? cprownum { get; set; }//int(4, 0)
     /// <summary>
     /// The decimal(10, 6) type gives six decimal places and at most 9999.999999.
     /// </summary>
     [Column(TypeName = "decimal(10, 6)")]
     public decimal? coqtaart { get; set; }//decimal(10, 6)
-    public string? cocodart { get; set; }//varchar(20, 0)
-    public string? co__note { get; set; }//varchar(35, 0)
+    public string cocodart { get; set; }//varchar(20, 0)
+    public string co__note { get; set; }//varchar(35, 0)
 
     /// <summary>
     /// Lot and serial number are read here under plain names, while the table stores them as
     /// pilotto and pimatric.
     /// </summary>
-    public string? lotto { get; set; }//varchar(15, 0)
-    public string? matricola { get; set; }
-    public string? ardesart { get; set; }//varchar(50, 0)
-    public string? desc_sup { get; set; }//varchar(65, 0)
+    public string lotto { get; set; }//varchar(15, 0)
+    public string matricola { get; set; }
+    public string ardesart { get; set; }//varchar(50, 0)
+    public string desc_sup { get; set; }//varchar(65, 0)
   }
 
   [Keyless]
@@ -68,10 +68,10 @@ namespace DalnoVia.Models
     public int? cprownum { get; set; }//int(4, 0)
     [Column(TypeName = "decimal(10, 6)")]
     public decimal? coqtaart { get; set; }//decimal(10, 6)
-    public string? cocodart { get; set; }//varchar(20, 0)
-    public string? co__note { get; set; }//varchar(35, 0)
+    public string cocodart { get; set; }//varchar(20, 0)
+    public string co__note { get; set; }//varchar(35, 0)
 
-    public string? pilotto { get; set; }//varchar(15, 0)
-    public string? pimatric { get; set; }
+    public string pilotto { get; set; }//varchar(15, 0)
+    public string pimatric { get; set; }
   }
 }

@@ -54,7 +54,7 @@ namespace DalnoVia.Models
         public string? immagine { get; set; }
         public string? ser_buono { get; set; }
         public DateTime? data_effettiva { get; set; }
-        public string? codice_intervento { get; set; }
+        public string codice_intervento { get; set; }
         public string? difetti_riscontrati { get; set; }
         public string? lavoro_eseguito { get; set; }
         public string? esito_intervento { get; set; }

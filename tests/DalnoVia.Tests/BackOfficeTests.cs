@@ -42,16 +42,8 @@ public class BackOfficeTests : IClassFixture<ApiFactory>
         return json.EnumerateArray().Select(e => e.GetProperty(member).GetString()).ToList();
     }
 
-    // [ApiController] asks every non-nullable string of a body, so a form sends them all.
-    private static T Full<T>(T model)
-    {
-        foreach (var p in typeof(T).GetProperties().Where(p => p.PropertyType == typeof(string) && p.GetValue(model) == null))
-            p.SetValue(model, "x");
-        return model;
-    }
-
-    private static AnagTable Cliente(string codice, string descr) => Full(new AnagTable { antipcon = "C", ancodice = codice, andescri = descr });
-    private static Rapp_New Rapporto(string serial, string descr) => Full(new Rapp_New { seriale_rapportino = serial, descrizione_intervento = descr, ore_lavoro = 1.5m });
+    private static AnagTable Cliente(string codice, string descr) => new AnagTable { antipcon = "C", ancodice = codice, andescri = descr };
+    private static Rapp_New Rapporto(string serial, string descr) => new Rapp_New { seriale_rapportino = serial, descrizione_intervento = descr, ore_lavoro = 1.5m };
 
     [Fact]
     public async Task J29_technicians_list_add_modify_delete()
@@ -72,10 +64,10 @@ public class BackOfficeTests : IClassFixture<ApiFactory>
     [Fact]
     public async Task J30_closure_codes_list_add_modify_delete()
     {
-        await Post("chiusure/add", Full(new ChiusureTable { cccodice = "C1", ccdescr = "Guasto", ccimpint = 12.5m }));
+        await Post("chiusure/add", new ChiusureTable { cccodice = "C1", ccdescr = "Guasto", ccimpint = 12.5m });
         Assert.Equal(new[] { "C1" }, await List("chiusureVtList", "cccodice"));
 
-        await Post("chiusure/mod", Full(new ChiusureTable { cccodice = "C1", ccdescr = "Rotto", ccimpint = 12.5m }));
+        await Post("chiusure/mod", new ChiusureTable { cccodice = "C1", ccdescr = "Rotto", ccimpint = 12.5m });
         Assert.Equal("Rotto", _api.Rows<VT_CHIUSURE_TABLE_DbContext, ChiusureTable>(c => c.Chiutable.Where(t => t.cccodazi == Azi)).Single().ccdescr);
 
         await Post("chiusure/del?codice=C1");
@@ -97,7 +89,7 @@ public class BackOfficeTests : IClassFixture<ApiFactory>
         await Post("anagrafiche/del", Cliente("CL1", "Bianchi Spa"));
         Assert.NotNull(_api.Rows<VT_CONTI_TABLE_DbContext, AnagTable>(c => c.Anagtable.Where(t => t.ancodice == "CL1")).Single().andtobso);
 
-        var comm = Full(new CommesseVT_Table { laserial = "S2", lacodcli = "CL2", lacodimp = "IMP2" });
+        var comm = new CommesseVT_Table { laserial = "S2", lacodcli = "CL2", lacodimp = "IMP2" };
         await Post("anagrafiche/addCommImp", new AnagCommImp { cli = Cliente("CL2", "Verdi"), imp = new ImpiantoTable { imcodimp = "IMP2" }, comm = comm });
         Assert.Equal(Azi, _api.Rows<VT_CONTI_TABLE_DbContext, AnagTable>(c => c.Anagtable.Where(t => t.ancodice == "CL2" && t.antipcon == "C")).Single().ancodazi);
         Assert.Equal(Azi, _api.Rows<VT_IMPIANTI_TABLE_DbContext, ImpiantoTable>(c => c.Impia.Where(t => t.imcodimp == "IMP2")).Single().imcodazi);
@@ -138,13 +130,13 @@ public class BackOfficeTests : IClassFixture<ApiFactory>
     [Fact]
     public async Task J34_calls_list_add_modify_delete()
     {
-        await Post("chiamata/add", Full(new ChiamateTable { chserial = "CH1", chnote = "prima", chnumero = 12 }));
+        await Post("chiamata/add", new ChiamateTable { chserial = "CH1", chnote = "prima", chnumero = 12 });
         _api.Sql<VT_CHIAMATE_DbContext>("INSERT INTO API_CHIAMATE (chserial, chcodazi) VALUES ('CH1', {0}), ('CH8', 'OTHER')", Azi);
         _api.Sql<VT_CHIAMATE_MANAGER_DbContext>("INSERT INTO API_CHIAMATE_VT (chserial, chcodazi) VALUES ('CH2', {0}), ('CH8', 'OTHER')", Azi);
         Assert.Equal(new[] { "CH1" }, await List("chiamateList", "chserial"));
         Assert.Equal(new[] { "CH2" }, await List("chiamateListMngr", "chserial"));
 
-        await Post("chiamata/mod", Full(new ChiamateTable { chserial = "CH1", chnote = "seconda", chnumero = 12 }));
+        await Post("chiamata/mod", new ChiamateTable { chserial = "CH1", chnote = "seconda", chnumero = 12 });
         var row = _api.Rows<VT_CHIAMATE_TABLE_DbContext, ChiamateTable>(c => c.Chi.Where(t => t.chserial == "CH1")).Single();
         Assert.Equal((Azi, "seconda", 12m), (row.chcodazi, row.chnote, row.chnumero));
         await Post("chiamata/del?chserial=CH1");
@@ -208,7 +200,7 @@ public class BackOfficeTests : IClassFixture<ApiFactory>
     [Fact]
     public async Task J39_job_orders_list_add_modify_delete()
     {
-        var commessa = Full(new CommesseVT_Table { laserial = "S3", ladeslav = "Manutenzione" });
+        var commessa = new CommesseVT_Table { laserial = "S3", ladeslav = "Manutenzione" };
         await Post("commesseVT/add", commessa);
         _api.Sql<VT_COMMESSE_DbContext>("INSERT INTO API_COMMESSE (laserial, lacodazi) VALUES ('S3', {0}), ('S8', 'OTHER')", Azi);
         Assert.Equal(new[] { "S3" }, await List("commesseList", "laserial"));

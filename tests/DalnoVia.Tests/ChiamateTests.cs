@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
 using DalnoVia.Models;
+using DalnoVia.Models.Discovery_dbcontext;
 using DalnoVia.Models.Lift_web_dbcontext;
 using DalnoVia.Models.Sicilia_dbcontext;
 using DalnoVia.Models.VT_dbcontext;
@@ -83,6 +84,23 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         var codes = await Get("codici_chiusura", _api.Token("DEMO", "T01"));
 
         Assert.Equal(new[] { "GUASTO" }, codes.EnumerateArray().Select(c => c.GetProperty("cccodice").GetString()));
+    }
+
+    [Fact]
+    public async Task CodiciChiusura_for_DISCO_suggests_the_types_tied_to_the_code_or_else_those_tied_to_none()
+    {
+        const string sql = "INSERT INTO API_CHIUSURE (cccodazi, cccodice, ccdescr, ccrapabi, ccrapobb) VALUES ('DISCO', {0}, 'x', 1, 0)";
+        _api.Sql<DISCO_CHIUSUREDbContext>(sql, "LEGATO");
+        _api.Sql<DISCO_CHIUSUREDbContext>(sql, "LIBERO");
+        _api.Sql<DISCO_CC_CI_Vista_DbContext>("INSERT INTO API_ASSCHIU (picodazi, picodchi, picodint, cicodice) VALUES " +
+            "('DISCO', 'LEGATO', 'TIPO1', 'TIPO1'), (NULL, NULL, NULL, 'TIPO2')");
+
+        var codes = await Get("codici_chiusura", _api.Token("DISCO", "D1"));
+
+        var tipi = codes.EnumerateArray().ToDictionary(c => c.GetProperty("cccodice").GetString()!,
+            c => c.GetProperty("tipologieMan").EnumerateArray().Select(t => t.GetString()).ToArray());
+        Assert.Equal(new[] { "TIPO1" }, tipi["LEGATO"]);
+        Assert.Equal(new[] { "TIPO2" }, tipi["LIBERO"]);
     }
 
     [Fact]
