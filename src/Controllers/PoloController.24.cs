@@ -338,7 +338,7 @@ namespace DalnoVia.Controllers
                 _chiamate = getChiamateByTenant(tenant);
                 // The call is read back after taking it in charge, so the response shows the
                 // fields presaInCarico changed. FirstAsync throws when no row has this serial.
-                Chiamate id = await _chiamate.Where(t => t.chserial.Equals(serialeUpdate)).FirstAsync();
+                Chiamate id = await _chiamate.Where(t => t.chserial.Equals(serialeUpdate) && (tenant != "VIRTU" || t.chcodazi == ten2)).FirstAsync();
                 o = fillChiamateOut(id, tenant);
 
                 ou.err_status_code = "200";

@@ -408,7 +408,7 @@ namespace DalnoVia.Controllers
                 _chiamate = getChiamateByTenant(ten);
             }
             List<Chiamate> m = await _chiamate.Where(
-                t => t.chserial.Trim().Equals(i.seriale_chiamata.Trim())
+                t => t.chserial.Trim().Equals(i.seriale_chiamata.Trim()) && (getClaimValueByToken(token, "tenant") != "VIRTU" || t.chcodazi == ten)
                 ).OrderBy(t => t.chdtapp).ToListAsync();
             List<Chiamate> c = m;
             r.seriale_rapportino = newSerial;

@@ -34,9 +34,9 @@ public partial class PoloController : Controller {
 		} else {
 			this._chiamate = getChiamateByTenant(ten);
 		}
-		// Only the call serial filters here, with no company or type check; First() throws if the
+		// The call serial filters here, and for VIRTU the company too; First() throws if the
 		// serial matches no call, so an unknown serial fails the whole refusal.
-		List<Chiamate>? m = await _chiamate.Where(t => t.chserial == i.seriale_chiamata).OrderBy(t => t.chdtapp).ToListAsync();
+		List<Chiamate>? m = await _chiamate.Where(t => t.chserial == i.seriale_chiamata && (getClaimValueByToken(token, "tenant") != "VIRTU" || t.chcodazi == ten)).OrderBy(t => t.chdtapp).ToListAsync();
 
 		r.seriale_rapportino = newSerial;
 		r.tipo_rapportino = string.Empty;

@@ -220,8 +220,9 @@ public class ChiamateTests : IClassFixture<ApiFactory>
     [Fact]
     public async Task Virtu_calls_are_listed_taken_and_closed_once_on_the_technicians_branch()
     {
+        // Each VIRTU company numbers its own calls: VT002's call of the same serial comes first.
+        _api.Sql<VT_CHIAMATE_DbContext>(CallSql, "VT002", "V000000001", "2025-03-01 09:00:00", "IMPALTRA", "V01", "", "");
         _api.Sql<VT_CHIAMATE_DbContext>(CallSql, "VT001", "V000000001", "2025-04-01 09:00:00", "IMPV000000001", "V01", "", "");
-        _api.Sql<VT_CHIAMATE_DbContext>(CallSql, "VT002", "V000000009", "2025-04-01 09:00:00", "IMPV000000009", "V01", "", "");
         _api.Sql<ConfigurazioniDbContext>(ConfSql, "VT001", "VBC");
         var token = _api.Token("VIRTU", "V01", "VT001");
 
@@ -235,7 +236,7 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         Assert.Equal(HttpStatusCode.InternalServerError, status);
         Assert.Equal("400", Err(again));
         var reports = _api.Rows<VT_RAPP_NEW_TABLE_DbContext, Rapp_New>(c => c.Rapps.Where(r => r.seriale_chiamata == "V000000001"))
-            .OrderBy(r => r.seriale_rapportino).Select(r => (r.azienda_impianto, r.tipo_rapportino, r.ser_buono));
-        Assert.Equal(new (string, string?, string?)[] { ("VT001", "", ""), ("VT001", "3", "VBC00001") }, reports);
+            .OrderBy(r => r.seriale_rapportino).Select(r => (r.azienda_impianto, r.codice_impianto, r.tipo_rapportino, r.ser_buono));
+        Assert.Equal(new (string, string, string?, string?)[] { ("VT001", "IMPV000000001", "", ""), ("VT001", "IMPV000000001", "3", "VBC00001") }, reports);
     }
 }

@@ -144,6 +144,7 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
         SeedAltraVirtu();
         SeedVirtu("VA");
         SeedVirtu("VB");
+        Vista<VT_CHIAMATE_DbContext>("VA", "0000000042");
         Vista<VT_CHIAMATE_DbContext>("VB", "0000000042");
 
         var (status, body) = await Post("chiamata/inserisci", _api.Token("VIRTU", "T01", "VA"), "IMP1", "C1");
@@ -154,7 +155,7 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
 
         (status, body) = await Post("WChiamate", _api.Token("VIRTU", "T02", "VB"), "IMP1", "C1");
 
-        Assert.Equal((200, "0000000042"), (status, body.GetProperty("chserial").GetString()));
+        Assert.Equal((200, "0000000042", "VB"), (status, body.GetProperty("chserial").GetString(), body.GetProperty("chcodazi").GetString()));
         var vb = Calls<VT_CHIAMATE_TABLE_DbContext>().Single(c => c.chcodazi == "VB" && c.chserial == "0000000042");
         Assert.Equal((8m, "0000000077", "CLI1"), (vb.chnumero!.Value, vb.chrifer, vb.chcodcli));
         Assert.Equal(new int?[] { 42, 8 }, Progressivi("VB"));
