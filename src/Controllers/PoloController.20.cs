@@ -178,6 +178,36 @@ namespace DalnoVia.Controllers
                             }
                         }
                         break;
+                    case "DEMO":
+                        using (var transaction = _LW_rapp.Database.BeginTransaction())
+                        {
+                            {
+                                await _LW_rapp.Rapps.AddAsync(rapp_new);
+                                await _LW_rapp.SaveChangesAsync();
+                                transaction.Commit();
+                            }
+                        }
+                        break;
+                    case "BELRITRO":
+                        using (var transaction = _Belritro_rapp.Database.BeginTransaction())
+                        {
+                            {
+                                await _Belritro_rapp.Rapps.AddAsync(rapp_new);
+                                await _Belritro_rapp.SaveChangesAsync();
+                                transaction.Commit();
+                            }
+                        }
+                        break;
+                    case "A0001":
+                        using (var transaction = _Sys_rapp.Database.BeginTransaction())
+                        {
+                            {
+                                await _Sys_rapp.Rapps.AddAsync(rapp_new);
+                                await _Sys_rapp.SaveChangesAsync();
+                                transaction.Commit();
+                            }
+                        }
+                        break;
                 }
 
                 // The call is read again after the insert, so the output reflects what is stored
@@ -354,6 +384,48 @@ namespace DalnoVia.Controllers
                         _DORLELIO_cpwarn.Entry(tmp_prog_sicilia).State = EntityState.Modified;
                         await _DORLELIO_cpwarn.SaveChangesAsync();
                         transactionDorlelio.Commit();
+                    }
+                    break;
+                case "DEMO":
+                    using (var transactionDemo = _LW_cpwarn.Database.BeginTransaction())
+                    {
+                        _cpwarns = getCpwarnByTenant(tenant);
+
+                        Prog2 tmp_prog_sicilia = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
+                        tmp_prog_sicilia.autonum = nuovoProg;
+                        tmp_prog_sicilia.cpccchk = cpccchk;
+
+                        _LW_cpwarn.Entry(tmp_prog_sicilia).State = EntityState.Modified;
+                        await _LW_cpwarn.SaveChangesAsync();
+                        transactionDemo.Commit();
+                    }
+                    break;
+                case "BELRITRO":
+                    using (var transactionBelritro = _Belritro_cpwarn.Database.BeginTransaction())
+                    {
+                        _cpwarns = getCpwarnByTenant(tenant);
+
+                        Prog2 tmp_prog_sicilia = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
+                        tmp_prog_sicilia.autonum = nuovoProg;
+                        tmp_prog_sicilia.cpccchk = cpccchk;
+
+                        _Belritro_cpwarn.Entry(tmp_prog_sicilia).State = EntityState.Modified;
+                        await _Belritro_cpwarn.SaveChangesAsync();
+                        transactionBelritro.Commit();
+                    }
+                    break;
+                case "A0001":
+                    using (var transactionSys = _Sys_cpwarn.Database.BeginTransaction())
+                    {
+                        _cpwarns = getCpwarnByTenant(tenant);
+
+                        Prog2 tmp_prog_sicilia = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
+                        tmp_prog_sicilia.autonum = nuovoProg;
+                        tmp_prog_sicilia.cpccchk = cpccchk;
+
+                        _Sys_cpwarn.Entry(tmp_prog_sicilia).State = EntityState.Modified;
+                        await _Sys_cpwarn.SaveChangesAsync();
+                        transactionSys.Commit();
                     }
                     break;
             }

@@ -235,6 +235,10 @@ namespace DalnoVia.Controllers
 
                 }
 
+                // A refused insert is answered as it comes back, before any counter is written.
+                if (ou.uscita.err_status_code != "200")
+                    return StatusCode(StatusCodes.Status500InternalServerError, ou.uscita);
+
                 string serialeUpdate = String.Empty;
                 float progressivoserchiamate = 0;
 

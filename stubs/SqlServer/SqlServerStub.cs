@@ -4,6 +4,7 @@
 // file, creates every table or view the model maps as a plain table, adding any missing column.
 using System.Collections.Concurrent;
 using System.Data.Common;
+using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.EntityFrameworkCore.Metadata;
@@ -64,8 +65,9 @@ sealed class SqliteSchemaInterceptor : DbConnectionInterceptor
 
     // A lone integer key generated on add must be declared exactly INTEGER to alias the rowid (autoincrement).
     // Decimals stay TEXT as EF's Sqlite provider writes them: a decimal(p,s) column has NUMERIC affinity and would round them to REAL.
+    // A decimal(p, 0) column has nothing to round: INTEGER reads it back as a whole number ("42", not "42.0"), as SQL Server does.
     static string StoreType(IColumnBase c, List<string> pk)
-        => c.ProviderClrType == typeof(decimal) ? "TEXT"
+        => c.ProviderClrType == typeof(decimal) ? (Regex.IsMatch(c.StoreType, @"^\w+\(\s*\d+\s*,\s*0\s*\)$") ? "INTEGER" : "TEXT")
          : pk.Count == 1 && pk[0] == c.Name && c.PropertyMappings.Any(m => m.Property.ValueGenerated == ValueGenerated.OnAdd)
            && (c.ProviderClrType == typeof(int) || c.ProviderClrType == typeof(long) || c.ProviderClrType == typeof(short)) ? "INTEGER" : c.StoreType;
 

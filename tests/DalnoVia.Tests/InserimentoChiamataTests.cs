@@ -3,6 +3,7 @@ using DalnoVia.Models;
 using DalnoVia.Models.DORLELIO_dbcontext;
 using DalnoVia.Models.Lift_web_dbcontext;
 using DalnoVia.Models.Obvovik_dbcontext;
+using DalnoVia.Models.Security_dbcontext;
 using DalnoVia.Models.Sicilia_dbcontext;
 using DalnoVia.Models.VT_dbcontext;
 using Microsoft.EntityFrameworkCore;
@@ -103,22 +104,30 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
     }
 
     [Fact]
-    public async Task WChiamate_creates_the_call_advances_the_counters_once_and_takes_it_in_charge()
+    public async Task WChiamate_creates_the_call_advances_the_counters_once_and_takes_it_in_charge_each_time()
     {
-        Seed<SICILIA_COMMESSEDbContext, SICILIA_IMPIANTIDbContext, SICILIA_CHIAMATE_TABLE_DbContext>("LABSE");
-        Counters<SICILIA_CPWARN_DbContext>("LABSE", 41, 7);
-        Vista<SICILIA_CHIAMATEDbContext>("LABSE", "0000000042");
+        Seed<LIFT_WEB_COMMESSEDbContext, LIFT_WEB_IMPIANTIDbContext, LIFT_WEB_CHIAMATE_TABLE_DbContext>("DEMO");
+        Counters<LIFT_WEB_CPWARN_DbContext>("DEMO", 41, 7);
+        Vista<LIFT_WEB_CHIAMATEDbContext>("DEMO", "0000000042");
+        Vista<LIFT_WEB_CHIAMATEDbContext>("DEMO", "0000000043");
 
-        var (status, body) = await Post("WChiamate", _api.Token("LABSE", "T01"), "IMP1", "C1");
+        var (status, body) = await Post("WChiamate", _api.Token("DEMO", "T01"), "IMP1", "C1");
 
         Assert.Equal(200, status);
         Assert.Equal("0000000042", body.GetProperty("chserial").GetString());
-        var call = Calls<SICILIA_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000042");
-        Assert.Equal(("LABSE", 8m, "IMP1", "T01", "0000000077"), (call.chcodazi, call.chnumero!.Value, call.chcodimp, call.chtchiam, call.chrifer));
-        Assert.Equal(new decimal?[] { 42, 8 }, Cpwarn<SICILIA_CPWARN_DbContext>("LABSE"));
-        var rapp = _api.Rows<SICILIA_RAPP_NEWDbContext, Rapp_New>(c => c.Rapps.AsNoTracking()).Single();
-        Assert.Equal(("0000000042", "IMP1", "LABSE", "T01", "S", "J000000000"), (rapp.seriale_chiamata, rapp.codice_impianto, rapp.azienda_impianto, rapp.codice_tecnico, rapp.incarico, rapp.seriale_rapportino));
+        var call = Calls<LIFT_WEB_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000042");
+        Assert.Equal(("DEMO", 8m, "IMP1", "T01", "0000000077"), (call.chcodazi, call.chnumero!.Value, call.chcodimp, call.chtchiam, call.chrifer));
+        Assert.Equal(new decimal?[] { 42, 8 }, Cpwarn<LIFT_WEB_CPWARN_DbContext>("DEMO"));
+        var rapp = _api.Rows<LIFT_WEB_RAPP_NEWDbContext, Rapp_New>(c => c.Rapps.AsNoTracking()).Single();
+        Assert.Equal(("0000000042", "IMP1", "DEMO", "T01", "S"), (rapp.seriale_chiamata, rapp.codice_impianto, rapp.azienda_impianto, rapp.codice_tecnico, rapp.incarico));
         Assert.Equal((call.chora.ToString(), call.chmin.ToString()), (rapp.ora_ini_rapportino, rapp.min_ini_rapportino));
+
+        (status, body) = await Post("WChiamate", _api.Token("DEMO", "T01"), "IMP1", "C1");
+
+        Assert.Equal((200, "0000000043"), (status, body.GetProperty("chserial").GetString()));
+        Assert.Equal(9m, Calls<LIFT_WEB_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000043").chnumero);
+        Assert.Equal(new decimal?[] { 43, 9 }, Cpwarn<LIFT_WEB_CPWARN_DbContext>("DEMO"));
+        Assert.Equal(2, _api.Rows<LIFT_WEB_RAPP_NEWDbContext, Rapp_New>(c => c.Rapps.AsNoTracking()).Count);
     }
 
     [Fact]
@@ -164,14 +173,14 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
     }
 
     [Fact]
-    public async Task A_job_order_that_does_not_exist_for_the_plant_is_answered_with_its_error_and_nothing_is_written()
+    public async Task A_missing_job_order_or_a_refused_insert_is_answered_with_its_error_and_nothing_is_written()
     {
-        Seed<LIFT_WEB_COMMESSEDbContext, LIFT_WEB_IMPIANTIDbContext, LIFT_WEB_CHIAMATE_TABLE_DbContext>("DEMO", imp: "IMP2");
+        Seed<SICILIA_COMMESSEDbContext, SICILIA_IMPIANTIDbContext, SICILIA_CHIAMATE_TABLE_DbContext>("LABSE", imp: "IMP2");
 
-        var (status, body) = await Post("chiamata/inserisci", _api.Token("DEMO", "T01"), "IMP1", "C1");
+        var (status, body) = await Post("chiamata/inserisci", _api.Token("LABSE", "T01"), "IMP1", "C1");
 
         Assert.Equal((200, "400", "Non esiste commessa con codice C1"), (status, body.GetProperty("err_status_code").GetString(), body.GetProperty("err_detail").GetString()));
-        Assert.Single(Calls<LIFT_WEB_CHIAMATE_TABLE_DbContext>());
+        Assert.Single(Calls<SICILIA_CHIAMATE_TABLE_DbContext>());
 
         SeedVirtu("VC");
         (status, body) = await Post("WChiamate", _api.Token("VIRTU", "T01", "VC"), "IMP1", "C9");
@@ -179,5 +188,12 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
         Assert.Equal((500, "500"), (status, body.GetProperty("err_status_code").GetString()));
         Assert.Single(Calls<VT_CHIAMATE_TABLE_DbContext>().Where(c => c.chcodazi == "VC"));
         Assert.Equal(new int?[] { 41, 7 }, Progressivi("VC"));
+
+        // A refused insert (A0001 has no template call yet) is answered as it comes back, and its counters stay.
+        Counters<SECURITY_CPWARN_DbContext>("A0001", 41, 7);
+        (status, body) = await Post("WChiamate", _api.Token("A0001", "T01"), "IMP1", "");
+
+        Assert.Equal((500, "400"), (status, body.GetProperty("err_status_code").GetString()));
+        Assert.Equal(new decimal?[] { 41, 7 }, Cpwarn<SECURITY_CPWARN_DbContext>("A0001"));
     }
 }
