@@ -431,15 +431,17 @@ namespace DalnoVia.Controllers
         }
 
         /// <summary>
-        /// Reads the logo file that the company data names (url_logo, in the company's voucher path)
-        /// into its logo column, saves the row and returns it.
+        /// Reads the logo file that the company data names (the file name of url_logo, in the
+        /// company's voucher path) into its logo column, saves the row and returns it. When that
+        /// file is not there, the row is returned as saved.
         /// </summary>
         private async Task<DatiAzienda> readImgAndSave(string azienda, string tecnico, string path)
         {
             DatiAzienda dati = await _VT_DatiAzienda.Dati.FirstAsync(t => t.azienda == azienda && t.tecnico == tecnico);
-            if (!string.IsNullOrEmpty(dati.url_logo))
+            string file = Path.Combine(path ?? string.Empty, Path.GetFileName(dati.url_logo ?? string.Empty));
+            if (!string.IsNullOrEmpty(dati.url_logo) && System.IO.File.Exists(file))
             {
-                dati.logo = await System.IO.File.ReadAllBytesAsync(Path.Combine(path ?? string.Empty, dati.url_logo));
+                dati.logo = await System.IO.File.ReadAllBytesAsync(file);
                 await _VT_DatiAzienda.SaveChangesAsync();
             }
             return dati;

@@ -215,7 +215,7 @@ public class BackOfficeTests : IClassFixture<ApiFactory>
     }
 
     [Fact]
-    public async Task J40_company_data_add_stores_the_logo_from_the_voucher_path()
+    public async Task J40_company_data_add_stores_the_logo_the_url_names_from_the_voucher_path_or_none()
     {
         var folder = Path.Combine(_api.Folder, "buoni");
         Directory.CreateDirectory(folder);
@@ -223,10 +223,13 @@ public class BackOfficeTests : IClassFixture<ApiFactory>
         File.WriteAllBytes(Path.Combine(folder, "logo.png"), logo);
         _api.Sql<ConfigurazioniDbContext>("INSERT INTO Configurazioni (azienda, path_buoni) VALUES ({0}, {1})", Azi, folder);
 
-        var saved = await Post("datiazienda/add", new DatiAzienda { azienda = Azi, tecnico = "T01", ragsoc = "Virtu Srl", url_logo = "logo.png" });
+        var saved = await Post("datiazienda/add", new DatiAzienda { azienda = Azi, tecnico = "T01", ragsoc = "Virtu Srl", url_logo = "http://logo/logo.png" });
         Assert.Equal(logo, saved.GetProperty("logo").GetBytesFromBase64());
         Assert.Equal(logo, _api.Rows<VT_DATI_AZIENDA_DbContext, DatiAzienda>(c => c.Dati).Single().logo);
-        Assert.Equal(new[] { "Virtu Srl" }, await List("datiaziendaList", "ragsoc"));
+
+        saved = await Post("datiazienda/add", new DatiAzienda { azienda = Azi, tecnico = "T02", ragsoc = "Virtu Due", url_logo = "http://logo/assente.png" });
+        Assert.Equal(("Virtu Due", JsonValueKind.Null), (saved.GetProperty("ragsoc").GetString(), saved.GetProperty("logo").ValueKind));
+        Assert.Equal(new[] { "Virtu Srl", "Virtu Due" }, await List("datiaziendaList", "ragsoc"));
     }
 
     [Fact]
