@@ -810,12 +810,13 @@ namespace DalnoVia.Controllers
          }
     
         /// <summary>
-        /// Billing valuation (code, description) of a job-order category. No company database maps a
-        /// valuation table, so none is found and the caller leaves both values empty.
+        /// Billing valuation (code, description) of a job-order category, from the Valorizzazioni table
+        /// of the API database, or null when the category has none.
         /// </summary>
-        private Task<Tuple<string, string>> recuperaValorizzazione(decimal categoria)
+        private async Task<Tuple<string, string>> recuperaValorizzazione(decimal categoria)
         {
-            return Task.FromResult<Tuple<string, string>>(null);
+            Valorizzazioni v = await _config.val.FirstOrDefaultAsync(t => t.categoria == categoria);
+            return v == null ? null : Tuple.Create(v.codvalfat, v.desvalfat);
         }
 
         /// <summary>

@@ -91,6 +91,18 @@ namespace DalnoVia.Models
         public bool? desc_supp_prodotti_visibile { get; set; }
         public string? azienda_adhoc { get; set; }        
     }
+
+    /// <summary>
+    /// Billing valuation (code and description) of a job-order category, one row per category.
+    /// </summary>
+    public class Valorizzazioni
+    {
+        [Key]
+        [Column(TypeName = "decimal(10, 0)")]
+        public decimal categoria { get; set; }
+        public string? codvalfat { get; set; }
+        public string? desvalfat { get; set; }
+    }
     /// <summary>
     /// Maps only the settings entity. The DbSet name conf differs from the table name, so the table
     /// is set explicitly.
@@ -102,12 +114,14 @@ namespace DalnoVia.Models
         {
         }
         public DbSet<DalnoVia.Models.Configurazioni> conf { get; set; }
+        public DbSet<Valorizzazioni> val { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // Without this mapping, EF Core would name the table after the DbSet property (conf)
             // rather than the entity.
             modelBuilder.Entity<DalnoVia.Models.Configurazioni>().ToTable("Configurazioni");
+            modelBuilder.Entity<Valorizzazioni>().ToTable("Valorizzazioni");
         }
     }
 }

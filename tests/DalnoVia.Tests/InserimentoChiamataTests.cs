@@ -84,6 +84,7 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
     public async Task Inserisci_opens_a_call_on_the_job_order_numbered_from_the_last_recorded_call()
     {
         Seed<DORLELIO_COMMESSE_DbContext, DORLELIO_IMPIANTI_DbContext, DORLELIO_CHIAMATE_TABLE_DbContext>("DORLELIO00");
+        _api.Sql<ConfigurazioniDbContext>("INSERT INTO Valorizzazioni (categoria, codvalfat, desvalfat) VALUES (3, 'VAL3', 'Canone annuo')");
 
         var (status, body) = await Post("chiamata/inserisci", _api.Token("DORLELIO00", "T01"), "IMP1", "C1");
 
@@ -92,6 +93,7 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
         Assert.Equal("0000000042", body.GetProperty("chserial").GetString());
         Assert.Equal("T01", body.GetProperty("t_str").GetString());
         Assert.Equal("CLI1", body.GetProperty("c_str").GetString());
+        Assert.Equal("Canone annuo", body.GetProperty("val_str").GetString());
         Assert.Equal($"{DateTime.Today:yyyy-MM-dd} 00:00:00", body.GetProperty("ht_str").GetString());
         var call = Calls<DORLELIO_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000042");
         Assert.Equal(("DORLELIO00", 8m, "IMP1", "T01", "C1", "C", Anno), (call.chcodazi, call.chnumero!.Value, call.chcodimp, call.chtchiam, call.chrifer, call.chstato, call.chcodese));
