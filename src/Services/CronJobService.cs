@@ -17,6 +17,7 @@ namespace DalnoVia.Services
         private System.Timers.Timer _timer;
         private readonly CronExpression _expression;
         private readonly TimeZoneInfo _timeZoneInfo;
+        private volatile bool _stopped;
 
         protected CronJobService(string cronExpression, TimeZoneInfo timeZoneInfo)
         {
@@ -29,6 +30,7 @@ namespace DalnoVia.Services
         //StartAsync - Questo metodo schedula l'esecuzione del metodo DoWork secondo le espressioni cron specificate. Questo metodo viene eseguito quando l'host è in esecuzione.
         public virtual async Task StartAsync(CancellationToken cancellationToken)
         {
+            _stopped = false;
             await ScheduleJob(cancellationToken);
         }
 
@@ -59,12 +61,21 @@ namespace DalnoVia.Services
                     _timer.Dispose();  // reset and dispose timer
                     _timer = null;
 
-                    if (!cancellationToken.IsCancellationRequested)
-                        await DoWork(cancellationToken);
+                    // The handler is async void: an error of DoWork is caught here, or it would end
+                    // the process, and the next run is scheduled all the same.
+                    try
+                    {
+                        if (!cancellationToken.IsCancellationRequested && !_stopped)
+                            await DoWork(cancellationToken);
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.Error.WriteLine(ex);
+                    }
 
                     // The next occurrence is computed only after DoWork finishes, so an occurrence
-                    // that passes during a long run is skipped, not queued.
-                    if (!cancellationToken.IsCancellationRequested)
+                    // that passes during a long run is skipped, not queued; none after StopAsync.
+                    if (!cancellationToken.IsCancellationRequested && !_stopped)
                         await ScheduleJob(cancellationToken);    // reschedule next
                 };
                 _timer.Start();
@@ -81,6 +92,7 @@ namespace DalnoVia.Services
         //StopAsync - Quando l'host si chiude, lo scheduler si ferma.
         public virtual async Task StopAsync(CancellationToken cancellationToken)
         {
+            _stopped = true;
             if (_timer != null)
                 _timer.Stop();
             await Task.CompletedTask;

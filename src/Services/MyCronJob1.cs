@@ -353,7 +353,7 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             catch (Exception ex)
             {
                 var msgerr = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
-                _logger.LogInformation(" MessagePushJob KO !!!! :", msgerr);
+                _logger.LogInformation(" MessagePushJob KO !!!! :{msgerr}", msgerr);
             }
         }
         /// <summary>
@@ -397,13 +397,12 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
                 Byte[] byteArray = Encoding.UTF8.GetBytes(json);
                 tRequest.ContentLength = byteArray.Length;
                 System.IO.Stream dataStream = tRequest.GetRequestStream();
-                dataStream.Write(byteArray, 0, byteArray.Length);
-                dataStream.Close();
+                try { dataStream.Write(byteArray, 0, byteArray.Length); } finally { dataStream.Close(); }
                 // GetResponse throws WebException on a non-success HTTP status; the catch then
                 // returns the error message in place of the response.
-                WebResponse tResponse = tRequest.GetResponse();
+                using WebResponse tResponse = tRequest.GetResponse();
                 dataStream = tResponse.GetResponseStream();
-                StreamReader tReader = new StreamReader(dataStream);
+                using StreamReader tReader = new StreamReader(dataStream);
                 String sResponseFromServer = tReader.ReadToEnd();
                 tReader.Close();
                 dataStream.Close();
@@ -421,7 +420,7 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             catch (Exception ex)
             {
                 var msgerr = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
-                _logger.LogInformation(" MessagePushJob KO !!!! :", msgerr);
+                _logger.LogInformation(" MessagePushJob KO !!!! :{msgerr}", msgerr);
                 return msgerr;
             }
         }
@@ -476,11 +475,10 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             Byte[] byteArray = Encoding.UTF8.GetBytes(json);
             tRequest.ContentLength = byteArray.Length;
             System.IO.Stream dataStream = tRequest.GetRequestStream();
-            dataStream.Write(byteArray, 0, byteArray.Length);
-            dataStream.Close();
-            WebResponse tResponse = tRequest.GetResponse();
+            try { dataStream.Write(byteArray, 0, byteArray.Length); } finally { dataStream.Close(); }
+            using WebResponse tResponse = tRequest.GetResponse();
             dataStream = tResponse.GetResponseStream();
-            StreamReader tReader = new StreamReader(dataStream);
+            using StreamReader tReader = new StreamReader(dataStream);
             String sResponseFromServer = tReader.ReadToEnd();
             tReader.Close();
             dataStream.Close();
