@@ -143,8 +143,7 @@ namespace DalnoVia.Controllers
                 err.err_title = "Errore in ricerca impianti.";
                 err.err_detail = ex.Message;
                 err.err_status_code = "500";
-                // The payload says "500" but the HTTP status actually sent is 428.
-                return StatusCode(StatusCodes.Status428PreconditionRequired, err);
+                return StatusCode(StatusCodes.Status500InternalServerError, err);
             }
 
         }
@@ -325,11 +324,15 @@ namespace DalnoVia.Controllers
             timOut.commessa = i.commessa;
             timOut.tecnico = cod_tec;
             TimeSpan tsOraIni = new TimeSpan(i.ora_ini, i.min_ini, 0);
-            // Both instants are built on the same day, so a shift that ends after midnight
-            // produces a negative span rather than wrapping to the next day.
+            // Both instants are built on the same day; an end before the start is a shift that
+            // ends after midnight, so the end moves to the next day (22:30 to 02:15 gives 3.45).
             var dataOraIni = Convert.ToDateTime(timOut.data_timbratura) + tsOraIni;
             TimeSpan tsOraFin = new TimeSpan(i.ora_fin, i.min_fin, 0);
             var dataOraFin = Convert.ToDateTime(timOut.data_timbratura) + tsOraFin;
+            if (dataOraFin < dataOraIni)
+            {
+                dataOraFin = dataOraFin.AddDays(1);
+            }
             TimeSpan diff = dataOraFin - dataOraIni;
             // Hours and minutes are stored as hours plus minutes/100, not as a decimal fraction of
             // an hour: 2h30m gives 2.30, not 2.5.
@@ -344,8 +347,6 @@ namespace DalnoVia.Controllers
             else
             {
                 // With no leftover minutes the total is whole hours, e.g. 08:00 to 12:00 gives 4.
-                // If the end is before the start, diff is negative and the Hours and Minutes
-                // components come out negative.
                 timOut.tot_ore = diff.Hours;
             }
             // DayOfWeek is cast to its integer value, where Sunday is 0 and Saturday is 6.
@@ -445,7 +446,7 @@ namespace DalnoVia.Controllers
                 if (timbratura_presente == 0)
                 {
                     // Each tenant code writes to its own context. A tenant code not listed here
-                    // saves nothing, yet still gets a 200 response carrying the generated id.
+                    // saves nothing and is answered as a failure by the catch below.
                     switch (cod_azi)
                     {
                         case "LABSE":
@@ -515,11 +516,12 @@ namespace DalnoVia.Controllers
                                 transaction.Commit();
                             }
                             break;
+                        default:
+                            throw new Exception("Timbratura non salvata: azienda " + cod_azi + " non gestita.");
                     }
-                    // The echoed fields come from the incoming model, not from timIn. So azienda
-                    // is whatever the caller sent, while the id is the one generated for the saved
-                    // row.
-                    tOut = fillTimbraturaOut(model, cod_azi, timIn.id);
+                    // The echoed fields are those of the saved row, with azienda and tecnico taken
+                    // from the token, and the id generated for it.
+                    tOut = fillTimbraturaOut(timIn, cod_azi, timIn.id);
                     tOut.err_status_code = "200";
                     return StatusCode((int)HttpStatusCode.OK, tOut);
                 }

@@ -52,9 +52,21 @@ public class TimbratureTests : IClassFixture<ApiFactory>
         var res = await Salva(Demo, Voce("C2", new DateTime(2024, 5, 6)));
 
         Assert.Equal(HttpStatusCode.OK, res.StatusCode);
-        Assert.Equal(101, (await res.Content.ReadFromJsonAsync<Timbratura_out>())!.id);
+        var reply = (await res.Content.ReadFromJsonAsync<Timbratura_out>())!;
+        Assert.Equal((101, "DEMO", "T01"), (reply.id, reply.azienda, reply.tecnico));
         var t = _api.Rows<LIFT_WEB_TIMBRATUREDbContext, Timbratura>(c => c.Timbr.Where(r => r.id == 101)).Single();
         Assert.Equal(("DEMO", "T01", "C2", 4.30m, 1, 0.5m), (t.azienda, t.tecnico, t.commessa, t.tot_ore, t.giorno, t.ore_viaggio));
+    }
+
+    [Fact]
+    public async Task Salva_counts_a_shift_past_midnight_up_to_the_next_day()
+    {
+        var day = new DateTime(2024, 5, 7);
+        var voce = Voce("C3", day);
+        (voce.ora_ini, voce.min_ini, voce.ora_fin, voce.min_fin) = (22, 30, 2, 15);
+
+        Assert.Equal(HttpStatusCode.OK, (await Salva(Demo, voce)).StatusCode);
+        Assert.Equal(3.45m, _api.Rows<LIFT_WEB_TIMBRATUREDbContext, Timbratura>(c => c.Timbr.Where(r => r.data_timbratura == day)).Single().tot_ore);
     }
 
     [Fact]
