@@ -134,8 +134,8 @@ namespace DalnoVia.Controllers
         string ten = getClaimValueByToken(token, "tenant");
         _saldi = getSaldiartByTenant(ten);
         var conf = await readConf(ten);
-        // When the configuration has no max_record, the limit becomes 0, and Take(0) returns an
-        // empty list.
+        // When the configuration has no max_record (no settings row for the company), the
+        // limit is 100, as readConf sets it for a settings row without one.
         int max_record = 0;
         if (conf.max_record.HasValue)
         {
@@ -143,7 +143,7 @@ namespace DalnoVia.Controllers
         }
         else
         {
-          max_record = 0;
+          max_record = 100;
         }
         string codlis = string.Empty;
         _clienti = getClientiByTenant(ten);

@@ -4,6 +4,7 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using DalnoVia.Models;
 using DalnoVia.Models.Lift_web_dbcontext;
+using DalnoVia.Models.Obvovik_dbcontext;
 using DalnoVia.Models.Sicilia_dbcontext;
 using DalnoVia.Models.VT_dbcontext;
 
@@ -131,6 +132,17 @@ public class ImpiantiTests : IClassFixture<ApiFactory>
         var (st, list) = await Get($"saldi_articolo?maga=M17&codcli={codcli}", Demo);
         Assert.Equal(HttpStatusCode.OK, st);
         Assert.Equal(Enumerable.Repeat(listino, count), All(list, "licodlis"));
+    }
+
+    [Fact]
+    public async Task Stock_of_a_company_with_no_settings_row_is_listed()
+    {
+        // OBVOVIK2 has no Configurazioni row, so no max_record: the settings' 100 holds.
+        _api.Sql<OBVOVIK_CLIENTI_DbContext>("INSERT INTO API_CLIENTI(antipcon,ancodice,andescri,annumlis) VALUES ('C','C17','Rossi Srl','LIS17')");
+        _api.Sql<OBVOVIK_SALDIART_DbContext>("INSERT INTO API_SALDIART_PREZZI(slcodice,slcodmag,slqtaper,licodlis,gest_matr) VALUES ('ART1','M17','5','LIS17','N')");
+        var (st, list) = await Get("saldi_articolo?maga=M17&codcli=C17", _api.Token("OBVOVIK2", "T01"));
+        Assert.Equal(HttpStatusCode.OK, st);
+        Assert.Equal(new[] { "ART1" }, All(list, "slcodice"));
     }
 
     [Fact]
