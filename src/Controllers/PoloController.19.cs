@@ -255,9 +255,8 @@ namespace DalnoVia.Controllers
                          List<Impianto> cs = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
                          if (!String.IsNullOrEmpty(cli))
                          {
-                             // Here Contains is applied without ToUpper, so the match depends on
-                             // case.
-                             cs = cs.Where(t => t.descCliente != null && t.descCliente.Contains(cli)).ToList();
+                             // As in the VIRTU branch, the client match ignores case.
+                             cs = cs.Where(t => t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
                          }
                          cs = cs.Take(300).ToList();
 
@@ -528,10 +527,9 @@ namespace DalnoVia.Controllers
              }
              catch (Exception e)
              {
-                 Commessa_out uy = new Commessa_out();
-                 uy.err_title = "Errore Inserimento.";
-                 uy.err_detail = e.Message;
-                 uy.err_status_code = "500";
+                 uscita.err_title = "Errore Inserimento.";
+                 uscita.err_detail = e.Message;
+                 uscita.err_status_code = "500";
                  p = 500;
              }
              return StatusCode((int)p, uscita);
@@ -707,7 +705,7 @@ namespace DalnoVia.Controllers
         /// <summary>
         /// Builds the new call from the template row t. Date and time fields are taken from the
         /// current local time. Example at 14:35: chora and choraapi are 14, chminapi is 35, and
-        /// choraapf is 15. At 23:xx choraapf becomes 24, because the hour does not wrap.
+        /// choraapf is 15. At 23:xx choraapf wraps to 0.
         /// </summary>
         private ChiamateTable fillChiamateTableInput(ChiamateTable t, string codimp, string tecnico, string tenant, string serialeLetto, string progLetto, string seriale_commessa)
         {
@@ -746,7 +744,7 @@ namespace DalnoVia.Controllers
             ch.chdtapp = d.Date   ;
             ch.choraapi = d.Hour ;
             ch.chminapi = d.Minute;
-            ch.choraapf = d.Hour +1 ;
+            ch.choraapf = d.AddHours(1).Hour ;
             ch.chminapf = d.Minute ;
             ch.chrifer = seriale_commessa ;
             ch.chtelef = t.chtelef  ;

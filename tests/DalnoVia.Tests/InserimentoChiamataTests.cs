@@ -106,6 +106,18 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
     }
 
     [Fact]
+    public async Task Inserisci_answers_a_failure_with_its_error()
+    {
+        // A job order with no category: reading it fails before any call is written.
+        _api.Sql<VT_COMMESSE_DbContext>("INSERT INTO API_COMMESSE (laserial, lacodazi, lacodcom, imcodimp) VALUES ('0000000078', 'VE', 'C1', 'IMP1')");
+
+        var (status, body) = await Post("chiamata/inserisci", _api.Token("VIRTU", "T01", "VE"), "IMP1", "C1");
+
+        Assert.Equal((500, "500", "Errore Inserimento."), (status, body.GetProperty("err_status_code").GetString(), body.GetProperty("err_title").GetString()));
+        Assert.False(string.IsNullOrEmpty(body.GetProperty("err_detail").GetString()));
+    }
+
+    [Fact]
     public async Task WChiamate_creates_the_call_advances_the_counters_once_and_takes_it_in_charge_each_time()
     {
         Seed<LIFT_WEB_COMMESSEDbContext, LIFT_WEB_IMPIANTIDbContext, LIFT_WEB_CHIAMATE_TABLE_DbContext>("DEMO");
