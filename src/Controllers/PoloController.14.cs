@@ -207,11 +207,11 @@ namespace DalnoVia.Controllers
 
             try
             {
-                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                using FtpWebResponse response = (FtpWebResponse)request.GetResponse();
             }
             catch (WebException ex)
             {
-                FtpWebResponse response = (FtpWebResponse)ex.Response;
+                using FtpWebResponse response = (FtpWebResponse)ex.Response;
                 if (response.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable)
                 {
                     esito = "KO";
@@ -248,7 +248,7 @@ namespace DalnoVia.Controllers
         public static void FileUploadSFTP(IFormFile files, string ip, string usr, string pwd,
             int? sftp_port, string filename)
         {
-            Stream fileStream = files.OpenReadStream();
+            using Stream fileStream = files.OpenReadStream();
 
             // sftp_port must have a value here. The caller substitutes 0 when none is configured.
             using (SftpClient client = new SftpClient(ip, sftp_port.Value, usr, pwd))
@@ -287,8 +287,9 @@ namespace DalnoVia.Controllers
                 if (string.IsNullOrEmpty(nomefile))
                 {
                     // With no name supplied, the uploaded part's own file name is used without any
-                    // path.
+                    // path, also as the receipt's serial below.
                     nomefile2 = Path.GetFileName(files.FileName);
+                    nomefile = nomefile2;
                 }
                 else
                 {
