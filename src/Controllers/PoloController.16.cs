@@ -156,7 +156,7 @@ namespace DalnoVia.Controllers
 
                     if (!String.IsNullOrEmpty(i.note_intervento) && !i.note_intervento.Trim().Equals(String.Empty))
                     {
-                        d.Add("Note intervento", i.note_intervento);
+                        d.Add("Note intervento", i.note_intervento.Trim());
                     }
 
                     if (!String.IsNullOrEmpty(i.tipo_intervento) && !i.tipo_intervento.Trim().Equals(String.Empty))
@@ -584,7 +584,7 @@ namespace DalnoVia.Controllers
 
                     if (!String.IsNullOrEmpty(i.note_intervento) && !i.note_intervento.Trim().Equals(String.Empty))
                     {
-                        d.Add("Note intervento", i.note_intervento);
+                        d.Add("Note intervento", i.note_intervento.Trim());
                     }
 
                     if (!String.IsNullOrEmpty(i.tipo_intervento) && !i.tipo_intervento.Trim().Equals(String.Empty))
@@ -995,7 +995,7 @@ namespace DalnoVia.Controllers
 
                     if (!String.IsNullOrEmpty(i.note_intervento) && !i.note_intervento.Trim().Equals(String.Empty))
                     {
-                        d.Add("Note intervento", i.note_intervento);
+                        d.Add("Note intervento", i.note_intervento.Trim());
                     }
 
                     if (!String.IsNullOrEmpty(i.tipo_intervento) && !i.tipo_intervento.Trim().Equals(String.Empty))
@@ -1402,7 +1402,7 @@ namespace DalnoVia.Controllers
 
                     if (!String.IsNullOrEmpty(i.note_intervento) && !i.note_intervento.Trim().Equals(String.Empty))
                     {
-                        d.Add("Note intervento", i.note_intervento);
+                        d.Add("Note intervento", i.note_intervento.Trim());
                     }
 
                     if (!String.IsNullOrEmpty(i.tipo_intervento) && !i.tipo_intervento.Trim().Equals(String.Empty))
@@ -1810,7 +1810,7 @@ namespace DalnoVia.Controllers
 
                     if (!String.IsNullOrEmpty(i.note_intervento) && !i.note_intervento.Trim().Equals(String.Empty))
                     {
-                        d.Add("Note intervento", i.note_intervento);
+                        d.Add("Note intervento", i.note_intervento.Trim());
                     }
 
                     if (!String.IsNullOrEmpty(i.tipo_intervento) && !i.tipo_intervento.Trim().Equals(String.Empty))
@@ -2218,7 +2218,7 @@ namespace DalnoVia.Controllers
 
                     if (!String.IsNullOrEmpty(i.note_intervento) && !i.note_intervento.Trim().Equals(String.Empty))
                     {
-                        d.Add("Note intervento", i.note_intervento);
+                        d.Add("Note intervento", i.note_intervento.Trim());
                     }
 
                     if (!String.IsNullOrEmpty(i.tipo_intervento) && !i.tipo_intervento.Trim().Equals(String.Empty))
@@ -2625,7 +2625,7 @@ namespace DalnoVia.Controllers
 
                     if (!String.IsNullOrEmpty(i.note_intervento) && !i.note_intervento.Trim().Equals(String.Empty))
                     {
-                        d.Add("Note intervento", i.note_intervento);
+                        d.Add("Note intervento", i.note_intervento.Trim());
                     }
 
                     if (!String.IsNullOrEmpty(i.tipo_intervento) && !i.tipo_intervento.Trim().Equals(String.Empty))

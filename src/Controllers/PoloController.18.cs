@@ -125,9 +125,9 @@ namespace DalnoVia.Controllers
                     if(!string.IsNullOrEmpty(i.tipo_movimento) && !i.tipo_movimento.Trim().Equals(string.Empty))
                     {
                         string operazione = string.Empty;
-                        // The switch uses the untrimmed value, so "E " matches no case. Any code
-                        // other than E, A or S still adds "Operazione" with an empty string.
-                        switch(i.tipo_movimento)
+                        // The switch uses the trimmed value, so "E " matches E. Any code other
+                        // than E, A or S still adds "Operazione" with an empty string.
+                        switch(i.tipo_movimento.Trim())
                         {
                             case "E" : operazione = "Eliminato da impianto";
                                 break;
