@@ -216,7 +216,7 @@ namespace DalnoVia.Controllers
                 ct = call;
                 calltec_out = fillChiamateOut(ct, tenan);
 
-                ct.err_status_code = "200";
+                calltec_out.err_status_code = "200";
             }
             else
             {
