@@ -453,6 +453,7 @@ namespace DalnoVia.Controllers
         {
             string ditta = getClaimValueByToken(token, "tenant");
             string ten = getClaimValueByToken(token, "tenant2");
+            model.azienda = ten;
 
             _confLette = await readConf(ten);
 

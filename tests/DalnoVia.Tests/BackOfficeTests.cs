@@ -230,6 +230,9 @@ public class BackOfficeTests : IClassFixture<ApiFactory>
         saved = await Post("datiazienda/add", new DatiAzienda { azienda = Azi, tecnico = "T02", ragsoc = "Virtu Due", url_logo = "http://logo/assente.png" });
         Assert.Equal(("Virtu Due", JsonValueKind.Null), (saved.GetProperty("ragsoc").GetString(), saved.GetProperty("logo").ValueKind));
         Assert.Equal(new[] { "Virtu Srl", "Virtu Due" }, await List("datiaziendaList", "ragsoc"));
+
+        await Post("datiazienda/add", new DatiAzienda { azienda = "OTHER", tecnico = "T03", ragsoc = "Virtu Tre" });
+        Assert.Equal(Azi, _api.Rows<VT_DATI_AZIENDA_DbContext, DatiAzienda>(c => c.Dati.Where(d => d.tecnico == "T03")).Single().azienda);
     }
 
     [Fact]
