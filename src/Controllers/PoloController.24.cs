@@ -23,6 +23,10 @@ namespace DalnoVia.Controllers
 {
     public partial class PoloController : Controller
     {
+        // One WChiamate at a time: no other request reads the counters between this one's read,
+        // its insert and its write-back, so two calls never take the same number or serial.
+        private static readonly System.Threading.SemaphoreSlim _bloccoWChiamate = new System.Threading.SemaphoreSlim(1, 1);
+
         /// <summary>
         /// WebService chiamate
         /// </summary>
@@ -40,6 +44,7 @@ namespace DalnoVia.Controllers
             ou.uscita = new Chiamate_out();
             Input i = new Input();
 
+            await _bloccoWChiamate.WaitAsync();
             try
             {
                 // The company comes from the "tenant" claim and picks the numbering branch below.
@@ -364,6 +369,10 @@ namespace DalnoVia.Controllers
                 ou.uscita.err_detail = msg2;
                 ou.uscita.err_status_code = "500";
                 return StatusCode(StatusCodes.Status500InternalServerError, ou.uscita);
+            }
+            finally
+            {
+                _bloccoWChiamate.Release();
             }
 
         }

@@ -6,6 +6,7 @@ using DalnoVia.Models.Obvovik_dbcontext;
 using DalnoVia.Models.Security_dbcontext;
 using DalnoVia.Models.Sicilia_dbcontext;
 using DalnoVia.Models.VT_dbcontext;
+using DalnoVia.Models.Zalvonor_dbcontext;
 using Microsoft.EntityFrameworkCore;
 
 namespace DalnoVia.Tests;
@@ -130,6 +131,22 @@ public class InserimentoChiamataTests : IClassFixture<ApiFactory>
         Assert.Equal(9m, Calls<LIFT_WEB_CHIAMATE_TABLE_DbContext>().Single(c => c.chserial == "0000000043").chnumero);
         Assert.Equal(new decimal?[] { 43, 9 }, Cpwarn<LIFT_WEB_CPWARN_DbContext>("DEMO"));
         Assert.Equal(2, _api.Rows<LIFT_WEB_RAPP_NEWDbContext, Rapp_New>(c => c.Rapps.AsNoTracking()).Count);
+    }
+
+    [Fact]
+    public async Task WChiamate_sent_twice_at_once_gives_two_calls_with_their_own_serials()
+    {
+        Seed<BELRITRO_COMMESSEDbContext, BELRITRO_IMPIANTIDbContext, BELRITRO_CHIAMATE_TABLE_DbContext>("BELRITRO");
+        Counters<BELRITRO_CPWARN_DbContext>("BELRITRO", 41, 7);
+        Vista<BELRITRO_CHIAMATE_DbContext>("BELRITRO", "0000000042");
+        Vista<BELRITRO_CHIAMATE_DbContext>("BELRITRO", "0000000043");
+
+        var token = _api.Token("BELRITRO", "T01");
+        var replies = await Task.WhenAll(Post("WChiamate", token, "IMP1", "C1"), Post("WChiamate", token, "IMP1", "C1"));
+
+        Assert.Equal(new[] { 200, 200 }, replies.Select(r => r.Status));
+        Assert.Equal(new[] { "0000000042", "0000000043" }, replies.Select(r => r.Body.GetProperty("chserial").GetString()).Order());
+        Assert.Equal(new decimal?[] { 43, 9 }, Cpwarn<BELRITRO_CPWARN_DbContext>("BELRITRO"));
     }
 
     [Fact]
