@@ -241,6 +241,7 @@ namespace DalnoVia.Controllers
             string ten = getClaimValueByToken(token, "tenant2");
             _tecTable = _VT_tectable.Tectable;
             List<TecniciTable> modelLst = await _tecTable.Where(t => t.tccodice == codice && t.tccodazi == ten).ToListAsync();
+            if (modelLst.Count == 0) { return NotFound(); }
             TecniciTable model = modelLst.First();
             model.tcdatobs = DateTime.Now;
             try
@@ -336,6 +337,7 @@ namespace DalnoVia.Controllers
             string ten = getClaimValueByToken(token, "tenant2");
             _chiuTable = _VT_chiutable.Chiutable;
             List<ChiusureTable> modelLst = await _chiuTable.Where(t => t.cccodice == codice && t.cccodazi == ten).ToListAsync();
+            if (modelLst.Count == 0) { return NotFound(); }
             ChiusureTable model = modelLst.First();
             model.codtobso = DateTime.Now;
             try

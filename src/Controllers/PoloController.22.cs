@@ -327,8 +327,8 @@ namespace DalnoVia.Controllers
             // Filtering on the caller's company means a report number from another company matches
             // nothing.
             var list = await _rapp_new.Where(t => t.seriale_rapportino.Equals(serialeRapportino) && t.azienda_chiamata.Equals(tenant)).ToListAsync();
-            // First throws when nothing matches. This happens before the try block, so the
-            // exception is not turned into the 500 response below.
+            // A serial that matches nothing is answered as not found.
+            if (list.Count == 0) { return NotFound(); }
             var model = list.First();
 
             try
@@ -492,8 +492,8 @@ namespace DalnoVia.Controllers
             // The lookup filters by both code and company, so an installation code that belongs to
             // another company finds nothing.
             var list = await _impiaTable.Where(t => t.imcodimp.Equals(imcodimp) && t.imcodazi.Equals(tenant)).ToListAsync();
-            // First throws when nothing matches. This happens before the try block, so the
-            // exception is not turned into the 500 response below.
+            // A code that matches nothing is answered as not found.
+            if (list.Count == 0) { return NotFound(); }
             var model = list.First();
             // Installations are retired by setting their end-of-activity date, not by removing the
             // row.

@@ -32,6 +32,7 @@ namespace DalnoVia.Controllers
             string ten = getClaimValueByToken(token, "tenant2");
             _chiatable = _VT_chiatable.Chi;
             var listChia = await _chiatable.Where(t => t.chserial.Equals(chserial) && t.chcodazi.Equals(ten)).ToListAsync();
+            if (listChia.Count == 0) { return NotFound(); }
             ChiamateTable model = listChia.First();
             // elimino il record con quel chserial
             try
@@ -181,6 +182,7 @@ namespace DalnoVia.Controllers
             string ten = getClaimValueByToken(token, "tenant2");
             _azi_coll = _VT_azi.Azi;
             var listAZI = await _azi_coll.Where(t => t.piazihoc.Equals(ditta) && t.pirifazi.Equals(ten) && t.picodtec.Equals(picodtec)).ToListAsync();
+            if (listAZI.Count == 0) { return NotFound(); }
             var model = listAZI.First();
             try
             {
@@ -268,6 +270,7 @@ namespace DalnoVia.Controllers
         {
             _VT_regi = _VT_reg.Reg;
             var listrigNC = await _VT_regi.Where(t => t.Id == Id).ToListAsync();
+            if (listrigNC.Count == 0) { return NotFound(); }
             Registrazione model = listrigNC.First();
 
             try
