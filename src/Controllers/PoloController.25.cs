@@ -20,7 +20,7 @@ namespace DalnoVia.Controllers
         /// <summary>
         /// Creates one service call for tenant ten from that company's template call and returns it
         /// as read back from the tenant's database. ten2 is used only when ten is "VIRTU", where it
-        /// names the company whose configuration and template are read.
+        /// names the company whose configuration and template are read and whose call is read back.
         /// </summary>
         [NonAction]
         public async Task<Chiamate_out> setChiamate(string ten, 
@@ -144,10 +144,10 @@ namespace DalnoVia.Controllers
                        // rather than the object that was built. If nothing matches, for instance
                        // after the default case, chiamata is null when it reaches fillChiamateOut.
                        _chiamate = this.getChiamateByTenant(ten);
-                       // This matches on t.chserial alone without filtering on company, so any row
-                       // sharing that serial may be returned. Equals is called on each row's
+                       // This matches on t.chserial and, for VIRTU, on the company ten2 too, since
+                       // VIRTU's companies share one call table. Equals is called on each row's
                        // chserial, which needs a non-null value if the filter runs in memory.
-                       var chiamata = _chiamate.Where(x => x.chserial.Equals(t.chserial)).FirstOrDefault();
+                       var chiamata = _chiamate.Where(x => x.chserial.Equals(t.chserial) && (ten != "VIRTU" || x.chcodazi == ten2)).FirstOrDefault();
                        outChiamata = this.fillChiamateOut(chiamata, ten);
                        return outChiamata;
         }
