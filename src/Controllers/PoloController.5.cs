@@ -272,7 +272,7 @@ namespace DalnoVia.Controllers
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
-            sb.Append("<b>N. Impianto</b> : " + i.chcodimp.Trim());
+            sb.Append("<b>N. Impianto</b> : " + i.chcodimp?.Trim());
 
             //Ubicazione
             if (!String.IsNullOrEmpty(i.imubicaz))
@@ -303,7 +303,7 @@ namespace DalnoVia.Controllers
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
-            sb.Append("<b>N. Impianto</b> : " + i.chcodimp.Trim());
+            sb.Append("<b>N. Impianto</b> : " + i.chcodimp?.Trim());
 
             //Ubicazione
             if (!String.IsNullOrEmpty(i.imubicaz))
@@ -334,7 +334,7 @@ namespace DalnoVia.Controllers
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
-            sb.Append("<b>N. Impianto</b> : " + i.chcodimp.Trim());
+            sb.Append("<b>N. Impianto</b> : " + i.chcodimp?.Trim());
 
             //Ubicazione
             if (!String.IsNullOrEmpty(i.imubicaz))

@@ -3,7 +3,9 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using DalnoVia.Models;
 using DalnoVia.Models.Discovery_dbcontext;
+using DalnoVia.Models.Evredex_dbcontext;
 using DalnoVia.Models.Lift_web_dbcontext;
+using DalnoVia.Models.Priroza_dbcontext;
 using DalnoVia.Models.Sicilia_dbcontext;
 using DalnoVia.Models.VT_dbcontext;
 
@@ -72,6 +74,21 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         var altri = list[0].GetProperty("altri");
         Assert.Equal("cliente@esempio.it", altri.GetProperty("Email cliente").GetString());
         Assert.Equal("CLI042", altri.GetProperty("Ultimo cliente").GetString());
+    }
+
+    [Fact]
+    public async Task Chiamate_lists_a_call_with_no_plant_code_for_the_companies_with_their_own_plant_reference()
+    {
+        const string sql = "INSERT INTO API_CHIAMATE (chcodazi, chserial, chstato, chdtapp, chcodimp, tccodice) VALUES ({0}, 'N000000001', 'A', '2025-03-01 09:00:00', NULL, 'N01')";
+        _api.Sql<LORMEDEX_CHIAMATEDbContext>(sql, "LORMEDEX");
+        _api.Sql<DISCO_CHIAMATEDbContext>(sql, "DISCO");
+        _api.Sql<CALVEBEX_CHIAMATEDbContext>(sql, "CALVEBEX");
+
+        foreach (var azienda in new[] { "LORMEDEX", "DISCO", "CALVEBEX" })
+        {
+            var list = await Get("chiamate", _api.Token(azienda, "N01"));
+            Assert.Equal("<b>N. Impianto</b> : ", Assert.Single(list.EnumerateArray()).GetProperty("riferimento_impianto").GetString());
+        }
     }
 
     [Fact]
