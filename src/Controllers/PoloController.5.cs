@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
@@ -101,24 +102,24 @@ namespace DalnoVia.Controllers
             StringBuilder sb = new StringBuilder();
 
             //Indirizzo
-            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? i.imindiri1.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? i.imindiri2.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? WebUtility.HtmlEncode(i.imindiri1.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? WebUtility.HtmlEncode(i.imindiri2.Trim()) + " " : String.Empty);
             sb.Append(i.imindiri3 != null ? i.imindiri3.ToString() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? i.imindiri4.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? i.imindiri5.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imcodcap) ? " " + i.imcodcap.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? " " + i.imlocali.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? WebUtility.HtmlEncode(i.imindiri4.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imcodcap) ? " " + WebUtility.HtmlEncode(i.imcodcap.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? " " + WebUtility.HtmlEncode(i.imlocali.Trim()) + " " : String.Empty);
 
             if (!String.IsNullOrEmpty(i.chcodimp))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Impianto</b> : " + i.chcodimp.Trim());
+                sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp.Trim()));
             }
 
             if (!String.IsNullOrEmpty(i.imrefref))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Ref.</b> : " + i.imrefref.Trim());
+                sb.Append("<b>Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
             desc = sb.ToString();
@@ -136,16 +137,16 @@ namespace DalnoVia.Controllers
 
             //Indirizzo
             sb.Append("<b>SPETT. AMM. COND. :</b> ");
-            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? i.imindiri1.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? i.imindiri2.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? WebUtility.HtmlEncode(i.imindiri1.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? WebUtility.HtmlEncode(i.imindiri2.Trim()) + " " : String.Empty);
             sb.Append(i.imindiri3 != null ? i.imindiri3.ToString() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? i.imindiri4.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? i.imindiri5.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? WebUtility.HtmlEncode(i.imindiri4.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
 
             if (!String.IsNullOrEmpty(i.imrefref))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Numero Ref.</b> : " + i.imrefref.Trim());
+                sb.Append("<b>Numero Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
             desc = sb.ToString();
@@ -162,12 +163,12 @@ namespace DalnoVia.Controllers
 
             //Indirizzo
             sb.Append("<b>SPETT. AMM. COND. :</b> ");
-            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? i.imindiri1.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? i.imindiri2.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? WebUtility.HtmlEncode(i.imindiri1.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? WebUtility.HtmlEncode(i.imindiri2.Trim()) + " " : String.Empty);
             sb.Append(i.imindiri3 != null ? i.imindiri3.ToString() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? i.imindiri4.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? i.imindiri5.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? i.imlocali.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? WebUtility.HtmlEncode(i.imindiri4.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? WebUtility.HtmlEncode(i.imlocali.Trim()) + " " : String.Empty);
 
             desc = sb.ToString();
 
@@ -183,22 +184,22 @@ namespace DalnoVia.Controllers
 
             if (!String.IsNullOrEmpty(i.imdescri))
             {
-                sb.Append("<b>N.pratica</b> : " + i.imdescri.Trim());
+                sb.Append("<b>N.pratica</b> : " + WebUtility.HtmlEncode(i.imdescri.Trim()));
                 sb.Append("<br>");
             }
 
-            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? i.imindiri1.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? i.imindiri2.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? WebUtility.HtmlEncode(i.imindiri1.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? WebUtility.HtmlEncode(i.imindiri2.Trim()) + " " : String.Empty);
             sb.Append(i.imindiri3 != null ? i.imindiri3.ToString() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? i.imindiri4.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? i.imindiri5.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imcodcap) ? " " + i.imcodcap.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? " " + i.imlocali.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? WebUtility.HtmlEncode(i.imindiri4.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imcodcap) ? " " + WebUtility.HtmlEncode(i.imcodcap.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? " " + WebUtility.HtmlEncode(i.imlocali.Trim()) + " " : String.Empty);
 
             if (!String.IsNullOrEmpty(i.chcodimp))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Impianto</b> : " + i.chcodimp.Trim());
+                sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp.Trim()));
             }
 
             desc = sb.ToString();
@@ -216,46 +217,46 @@ namespace DalnoVia.Controllers
             //Cliente
             if (!String.IsNullOrEmpty(i.andescri))
             {
-                sb.Append("<b>Cliente</b> : " + i.andescri.Trim());
+                sb.Append("<b>Cliente</b> : " + WebUtility.HtmlEncode(i.andescri.Trim()));
                 sb.Append("<br>");
             }
             //Codimp
             if (!String.IsNullOrEmpty(i.chcodimp))
             {
-                sb.Append("<b>Impianto</b> : " + i.chcodimp.Trim());
+                sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp.Trim()));
                 sb.Append("<br>");
             }
             //Indirizzo
             if (!String.IsNullOrEmpty(i.imindiri2))
             {
-                sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? i.imindiri1.Trim() + " " : String.Empty);
-                sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? i.imindiri2.Trim() + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? WebUtility.HtmlEncode(i.imindiri1.Trim()) + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? WebUtility.HtmlEncode(i.imindiri2.Trim()) + " " : String.Empty);
                 sb.Append(i.imindiri3 != null ? i.imindiri3.ToString() + " " : String.Empty);
-                sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? i.imindiri4.Trim() + " " : String.Empty);
-                sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? i.imindiri5.Trim() + " " : String.Empty);
-                sb.Append(!String.IsNullOrEmpty(i.imcodcap) ? " " + i.imcodcap.Trim() + " " : String.Empty);
-                sb.Append(!String.IsNullOrEmpty(i.imlocali) ? " " + i.imlocali.Trim() + " " : String.Empty);
-                sb.Append(!String.IsNullOrEmpty(i.improvin) ? " " + i.improvin.Trim() + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? WebUtility.HtmlEncode(i.imindiri4.Trim()) + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.imcodcap) ? " " + WebUtility.HtmlEncode(i.imcodcap.Trim()) + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.imlocali) ? " " + WebUtility.HtmlEncode(i.imlocali.Trim()) + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.improvin) ? " " + WebUtility.HtmlEncode(i.improvin.Trim()) + " " : String.Empty);
                 sb.Append("<br>");
             }
             //Riferimento
             if (!String.IsNullOrEmpty(i.chrifer))
             {
-                sb.Append("<b>Rif.</b> : " + i.chrifer.Trim());
+                sb.Append("<b>Rif.</b> : " + WebUtility.HtmlEncode(i.chrifer.Trim()));
                 sb.Append("<br>");
             }
 
             //Telefono
             if (!String.IsNullOrEmpty(i.chtelef))
             {
-                sb.Append("<b>Tel.</b> : " + i.chtelef.Trim());
+                sb.Append("<b>Tel.</b> : " + WebUtility.HtmlEncode(i.chtelef.Trim()));
                 sb.Append("<br>");
             }
 
             //Codiceseg
             if (!String.IsNullOrEmpty(i.chcodseg))
             {
-                sb.Append("<b>Cod.Segn.</b> : " + i.chcodseg.Trim());
+                sb.Append("<b>Cod.Segn.</b> : " + WebUtility.HtmlEncode(i.chcodseg.Trim()));
                 sb.Append("<br>");
             }
             desc = sb.ToString();
@@ -272,20 +273,20 @@ namespace DalnoVia.Controllers
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
-            sb.Append("<b>N. Impianto</b> : " + i.chcodimp?.Trim());
+            sb.Append("<b>N. Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp?.Trim()));
 
             //Ubicazione
             if (!String.IsNullOrEmpty(i.imubicaz))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Ubicazione</b> : " + i.imubicaz.Trim());
+                sb.Append("<b>Ubicazione</b> : " + WebUtility.HtmlEncode(i.imubicaz.Trim()));
             }
 
             if (!String.IsNullOrEmpty(i.chcodimp))
             {
                 sb.Append("<br>");
                 sb.Append("<b>Matricola impianto :</b> ");
-                sb.Append(!String.IsNullOrEmpty(i.immatric) ? i.immatric.Trim() + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.immatric) ? WebUtility.HtmlEncode(i.immatric.Trim()) + " " : String.Empty);
             }
 
             //CHIUSURA
@@ -303,20 +304,20 @@ namespace DalnoVia.Controllers
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
-            sb.Append("<b>N. Impianto</b> : " + i.chcodimp?.Trim());
+            sb.Append("<b>N. Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp?.Trim()));
 
             //Ubicazione
             if (!String.IsNullOrEmpty(i.imubicaz))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Ubicazione</b> : " + i.imubicaz.Trim());
+                sb.Append("<b>Ubicazione</b> : " + WebUtility.HtmlEncode(i.imubicaz.Trim()));
             }
 
             if (!String.IsNullOrEmpty(i.chcodimp))
             {
                 sb.Append("<br>");
                 sb.Append("<b>Matricola impianto :</b> ");
-                sb.Append(!String.IsNullOrEmpty(i.immatric) ? i.immatric.Trim() + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.immatric) ? WebUtility.HtmlEncode(i.immatric.Trim()) + " " : String.Empty);
             }
 
             //CHIUSURA
@@ -334,20 +335,20 @@ namespace DalnoVia.Controllers
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
-            sb.Append("<b>N. Impianto</b> : " + i.chcodimp?.Trim());
+            sb.Append("<b>N. Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp?.Trim()));
 
             //Ubicazione
             if (!String.IsNullOrEmpty(i.imubicaz))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Ubicazione</b> : " + i.imubicaz.Trim());
+                sb.Append("<b>Ubicazione</b> : " + WebUtility.HtmlEncode(i.imubicaz.Trim()));
             }
 
             if (!String.IsNullOrEmpty(i.chcodimp))
             {
                 sb.Append("<br>");
                 sb.Append("<b>Matricola impianto :</b> ");
-                sb.Append(!String.IsNullOrEmpty(i.immatric) ? i.immatric.Trim() + " " : String.Empty);
+                sb.Append(!String.IsNullOrEmpty(i.immatric) ? WebUtility.HtmlEncode(i.immatric.Trim()) + " " : String.Empty);
             }
 
             //CHIUSURA
@@ -366,17 +367,17 @@ namespace DalnoVia.Controllers
 
             //Indirizzo
             sb.Append("<b>SPETT. AMM. COND. :</b>");
-            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? i.imindiri1.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? i.imindiri2.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? WebUtility.HtmlEncode(i.imindiri1.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? WebUtility.HtmlEncode(i.imindiri2.Trim()) + " " : String.Empty);
             sb.Append(i.imindiri3 != null ? i.imindiri3.ToString() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? i.imindiri4.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? i.imindiri5.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? i.imlocali.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? WebUtility.HtmlEncode(i.imindiri4.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? WebUtility.HtmlEncode(i.imlocali.Trim()) + " " : String.Empty);
 
             if (!String.IsNullOrEmpty(i.imrefref))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Numero Ref.</b> : " + i.imrefref.Trim());
+                sb.Append("<b>Numero Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
             desc = sb.ToString();
@@ -394,17 +395,17 @@ namespace DalnoVia.Controllers
 
             //Indirizzo
             sb.Append("<b>SPETT. AMM. COND. :</b>");
-            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? i.imindiri1.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? i.imindiri2.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? WebUtility.HtmlEncode(i.imindiri1.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? WebUtility.HtmlEncode(i.imindiri2.Trim()) + " " : String.Empty);
             sb.Append(i.imindiri3 != null ? i.imindiri3.ToString() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? i.imindiri4.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? i.imindiri5.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? i.imlocali.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? WebUtility.HtmlEncode(i.imindiri4.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? WebUtility.HtmlEncode(i.imlocali.Trim()) + " " : String.Empty);
 
             if (!String.IsNullOrEmpty(i.imrefref))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Numero Ref.</b> : " + i.imrefref.Trim());
+                sb.Append("<b>Numero Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
             desc = sb.ToString();
@@ -421,24 +422,24 @@ namespace DalnoVia.Controllers
             StringBuilder sb = new StringBuilder();
 
             //Indirizzo
-            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? i.imindiri1.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? i.imindiri2.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri1) ? WebUtility.HtmlEncode(i.imindiri1.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri2) ? WebUtility.HtmlEncode(i.imindiri2.Trim()) + " " : String.Empty);
             sb.Append(i.imindiri3 != null ? i.imindiri3.ToString() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? i.imindiri4.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? i.imindiri5.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imcodcap) ? " " + i.imcodcap.Trim() + " " : String.Empty);
-            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? " " + i.imlocali.Trim() + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri4) ? WebUtility.HtmlEncode(i.imindiri4.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imcodcap) ? " " + WebUtility.HtmlEncode(i.imcodcap.Trim()) + " " : String.Empty);
+            sb.Append(!String.IsNullOrEmpty(i.imlocali) ? " " + WebUtility.HtmlEncode(i.imlocali.Trim()) + " " : String.Empty);
 
             if (!String.IsNullOrEmpty(i.ctcodimp))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Impianto</b> : " + i.ctcodimp.Trim());
+                sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(i.ctcodimp.Trim()));
             }
 
             if (!String.IsNullOrEmpty(i.imrefref))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Ref.</b> : " + i.imrefref.Trim());
+                sb.Append("<b>Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
             desc = sb.ToString();
@@ -454,17 +455,17 @@ namespace DalnoVia.Controllers
 
             if (!String.IsNullOrEmpty(i.ctcodimp))
             {
-                sb.Append("<b>Matricola impianto</b> : " + i.ctcodimp.Trim());
+                sb.Append("<b>Matricola impianto</b> : " + WebUtility.HtmlEncode(i.ctcodimp.Trim()));
                 if (!String.IsNullOrEmpty(i.immatric))
                 {
-                    sb.Append(" - " + i.immatric.Trim());
+                    sb.Append(" - " + WebUtility.HtmlEncode(i.immatric.Trim()));
                 }
             }
 
             if (!String.IsNullOrEmpty(i.imubicaz))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Ubicazione</b> : " + i.imubicaz.Trim());
+                sb.Append("<b>Ubicazione</b> : " + WebUtility.HtmlEncode(i.imubicaz.Trim()));
             }
 
             desc = sb.ToString();
@@ -481,19 +482,19 @@ namespace DalnoVia.Controllers
 
             if (!String.IsNullOrEmpty(i.ctcodimp))
             {
-                sb.Append("<b>N. Impianto</b> : " + i.ctcodimp.Trim());
+                sb.Append("<b>N. Impianto</b> : " + WebUtility.HtmlEncode(i.ctcodimp.Trim()));
             }
 
             if (!String.IsNullOrEmpty(i.imubicaz))
             {
                 sb.Append("<br>");
-                sb.Append("<b>Ubicazione</b> : " + i.imubicaz.Trim());
+                sb.Append("<b>Ubicazione</b> : " + WebUtility.HtmlEncode(i.imubicaz.Trim()));
             }
 
             if (!String.IsNullOrEmpty(i.immatric))
             {
                 sb.Append("<br>");
-                sb.AppendLine("<b>Matricola</b> : " + i.immatric.Trim());
+                sb.AppendLine("<b>Matricola</b> : " + WebUtility.HtmlEncode(i.immatric.Trim()));
             }
 
             desc = sb.ToString();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Net;
 using System.Text;
 using DalnoVia.Models;
 using Microsoft.AspNetCore.Mvc;
@@ -66,20 +67,20 @@ namespace DalnoVia.Controllers
                 // drops the break when there is no name.
                 case "OBVOVIK2":
                     sb.Append("<b>SPETT.LE :</b>");
-                    sb.Append(string.IsNullOrEmpty(i.andescri) ? string.Empty : i.andescri + " ");
+                    sb.Append(string.IsNullOrEmpty(i.andescri) ? string.Empty : WebUtility.HtmlEncode(i.andescri) + " ");
                     sb.Append("<br>");
                     // Each address part is trimmed and followed by one space only when present, so
                     // missing parts leave no gaps. For example, "Via Roma", null, 5 and "int. 2"
                     // give "Via Roma 5 int. 2 ". The last part gets no trailing space, so the
                     // string ends with a space only when imindiri5 is empty.
-                    sb.Append(string.IsNullOrEmpty(i.imindiri1) ? string.Empty : i.imindiri1.Trim() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri2) ? string.Empty : i.imindiri2.Trim() + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri1) ? string.Empty : WebUtility.HtmlEncode(i.imindiri1.Trim()) + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri2) ? string.Empty : WebUtility.HtmlEncode(i.imindiri2.Trim()) + " ");
                     // imindiri3 is a nullable value rather than a string, so it is tested with
                     // HasValue. It is written with ToString, which uses the current culture, and
                     // it is not trimmed.
                     sb.Append(!i.imindiri3.HasValue ? string.Empty : i.imindiri3.ToString() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : i.imindiri4.Trim() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : i.imindiri5.Trim());
+                    sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim()));
                     s = sb.ToString();
                     break;
                 default:
@@ -91,14 +92,14 @@ namespace DalnoVia.Controllers
                     // same line, with no break in between.
                     if (!string.IsNullOrEmpty(i.andescri))
                     {
-                        sb.Append(i.andescri + " ");
+                        sb.Append(WebUtility.HtmlEncode(i.andescri) + " ");
                         sb.Append("<br>");
                     }
-                    sb.Append(string.IsNullOrEmpty(i.imindiri1) ? string.Empty : i.imindiri1.Trim() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri2) ? string.Empty : i.imindiri2.Trim() + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri1) ? string.Empty : WebUtility.HtmlEncode(i.imindiri1.Trim()) + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri2) ? string.Empty : WebUtility.HtmlEncode(i.imindiri2.Trim()) + " ");
                     sb.Append(!i.imindiri3.HasValue ? string.Empty : i.imindiri3.ToString() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : i.imindiri4.Trim() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : i.imindiri5.Trim());
+                    sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim()));
                     s = sb.ToString();
                     break;
             }
@@ -130,23 +131,23 @@ namespace DalnoVia.Controllers
                 default:
                     // The default plant line is the street parts, then the postcode and locality,
                     // then the plant code on its own line.
-                    sb.Append(string.IsNullOrEmpty(i.imindiri1) ? string.Empty : i.imindiri1.Trim() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri2) ? string.Empty : i.imindiri2.Trim() + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri1) ? string.Empty : WebUtility.HtmlEncode(i.imindiri1.Trim()) + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri2) ? string.Empty : WebUtility.HtmlEncode(i.imindiri2.Trim()) + " ");
                     sb.Append(!i.imindiri3.HasValue ? string.Empty : i.imindiri3.ToString() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : i.imindiri4.Trim() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : i.imindiri5.Trim() + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim()) + " ");
                     // The postcode and locality are padded with a space on both sides. After the
                     // space left by the street parts this gives double spaces. For example, "Via
                     // Roma 5 " + " 20100 " + " Milano " becomes "Via Roma 5  20100  Milano ". Any
                     // client that splits on single spaces has to allow for this.
-                    sb.Append(string.IsNullOrEmpty(i.imcodcap) ? string.Empty : " " + i.imcodcap.Trim() + " ");
-                    sb.Append(string.IsNullOrEmpty(i.imlocali) ? string.Empty : " " + i.imlocali.Trim() + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imcodcap) ? string.Empty : " " + WebUtility.HtmlEncode(i.imcodcap.Trim()) + " ");
+                    sb.Append(string.IsNullOrEmpty(i.imlocali) ? string.Empty : " " + WebUtility.HtmlEncode(i.imlocali.Trim()) + " ");
                     // The break and the bold plant label are only added when there is a plant
                     // code, so a call without one ends with the locality text.
                     if (!string.IsNullOrEmpty(i.chcodimp))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Impianto</b> : " + i.chcodimp.Trim());
+                        sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp.Trim()));
                     }
                     il = sb.ToString();
                     break;
@@ -176,10 +177,10 @@ namespace DalnoVia.Controllers
                 case "OBVOVIK2":
                     // The plant number is concatenated without a null check. A null chcodimp still
                     // produces the label with nothing after it, so this line is always present.
-                    sb.AppendLine("<b>N. Impianto: </b> " + i.chcodimp);
+                    sb.AppendLine("<b>N. Impianto: </b> " + WebUtility.HtmlEncode(i.chcodimp));
                     // The location line is omitted, not left blank, when imubicaz is empty.
                     if (!string.IsNullOrEmpty(i.imubicaz))
-                        sb.AppendLine("<b>Ubicazione: </b> " + i.imubicaz);
+                        sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
                     // The order number lookup runs only when the call has a reference, so calls
                     // without chrifer skip that call entirely. Its result is shown only when it is
                     // not empty. This makes one extra lookup per formatted call for this tenant.
@@ -187,14 +188,14 @@ namespace DalnoVia.Controllers
                     {
                         string commessa = getCommessaObvovikBySerial(i.chrifer);
                         if (!string.IsNullOrEmpty(commessa))
-                            sb.AppendLine("<b>Commessa: </b> " + commessa);
+                            sb.AppendLine("<b>Commessa: </b> " + WebUtility.HtmlEncode(commessa));
                     }
                     i2 = sb.ToString();
                     break;
                 default:
-                    sb.AppendLine("<b>N. Impianto: </b> " + i.chcodimp);
+                    sb.AppendLine("<b>N. Impianto: </b> " + WebUtility.HtmlEncode(i.chcodimp));
                     if (!string.IsNullOrEmpty(i.imubicaz))
-                        sb.AppendLine("<b>Ubicazione: </b> " + i.imubicaz);
+                        sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
                     i2 = sb.ToString();
                     break;
             }

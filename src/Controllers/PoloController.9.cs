@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using DalnoVia.Models;
+using System.Net;
 using System.Text;
 using Cronos;
 using Microsoft.AspNetCore.Routing;
@@ -56,22 +57,22 @@ namespace DalnoVia.Controllers
             {
                 // Each part is trimmed and then followed by one space. For example, a name of "
                 // CONDOMINIO A " becomes "CONDOMINIO A " before the "<br>".
-                sb.Append((string.IsNullOrEmpty(i.andescri) ? string.Empty : i.andescri.Trim() + " "));
+                sb.Append((string.IsNullOrEmpty(i.andescri) ? string.Empty : WebUtility.HtmlEncode(i.andescri.Trim()) + " "));
                 sb.Append("<br>");
             }
 
             // The address parts are joined on one line in the order 1 to 5, and empty parts are
             // skipped without leaving a double space. For example, imindiri1 "VIA ROMA", imindiri2
             // empty, imindiri3 12 and imindiri5 "SCALA B" give "VIA ROMA 12 SCALA B".
-            sb.Append((string.IsNullOrEmpty(i.imindiri1) ? string.Empty : i.imindiri1.Trim() + " "));
-            sb.Append((string.IsNullOrEmpty(i.imindiri2) ? string.Empty : i.imindiri2.Trim() + " "));
+            sb.Append((string.IsNullOrEmpty(i.imindiri1) ? string.Empty : WebUtility.HtmlEncode(i.imindiri1.Trim()) + " "));
+            sb.Append((string.IsNullOrEmpty(i.imindiri2) ? string.Empty : WebUtility.HtmlEncode(i.imindiri2.Trim()) + " "));
             // This part is tested only for null and turned into text with ToString, with no trim.
             // Any padding it carries reaches the output unchanged.
             sb.Append((i.imindiri3 == null ? string.Empty : i.imindiri3.ToString() + " "));
-            sb.Append((string.IsNullOrEmpty(i.imindiri4) ? string.Empty : i.imindiri4.Trim() + " "));
+            sb.Append((string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " "));
             // The last part gets no trailing space. The fragment ends with a space only when this
             // part is empty and an earlier part is filled.
-            sb.Append((string.IsNullOrEmpty(i.imindiri5) ? string.Empty : i.imindiri5.Trim()));
+            sb.Append((string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim())));
 
             indirizzoStampa = sb.ToString();
             chiOut.indirizzo_stampa = indirizzoStampa;
@@ -92,7 +93,7 @@ namespace DalnoVia.Controllers
             {
                 // AppendLine adds the platform newline after the text. A filled location therefore
                 // always ends with a line break, on top of the HTML markup.
-                sb.AppendLine("<b>Ubicazione: </b> " + i.imubicaz);
+                sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
             }
             riferimentoimpianto = sb.ToString();
             chiOut.riferimento_impianto = riferimentoimpianto;

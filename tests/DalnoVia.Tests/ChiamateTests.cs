@@ -92,6 +92,22 @@ public class ChiamateTests : IClassFixture<ApiFactory>
     }
 
     [Fact]
+    public async Task Chiamate_puts_the_customer_address_and_location_into_the_markup_as_text()
+    {
+        const string sql = "INSERT INTO API_CHIAMATE (chcodazi, chserial, chstato, chdtapp, chcodimp, tccodice, andescri, imindiri1, imubicaz) " +
+            "VALUES ({0}, 'H000000001', 'A', '2025-03-01 09:00:00', 'IMPH1', 'H01', 'Rossi & Figli', 'Via Po 3', 'Cortile & garage')";
+        _api.Sql<SICILIA_CHIAMATEDbContext>(sql, "LABSE");
+        _api.Sql<VT_CHIAMATE_DbContext>(sql, "VT009");
+
+        foreach (var token in new[] { _api.Token("LABSE", "H01"), _api.Token("VIRTU", "H01", "VT009") })
+        {
+            var call = Assert.Single((await Get("chiamate", token)).EnumerateArray());
+            Assert.Equal("<b>SPETT.LE :</b>Rossi &amp; Figli <br>Via Po 3 ", call.GetProperty("indirizzo_stampa").GetString());
+            Assert.Contains("<b>Ubicazione: </b> Cortile &amp; garage", call.GetProperty("riferimento_impianto").GetString());
+        }
+    }
+
+    [Fact]
     public async Task CodiciChiusura_lists_the_company_codes()
     {
         const string sql = "INSERT INTO API_CHIUSURE (cccodazi, cccodice, ccdescr, ccrapabi, ccrapobb) VALUES ({0}, {1}, {2}, 1, 0)";
