@@ -696,7 +696,7 @@ namespace DalnoVia.Controllers
 
         }
 
-        private async void deleteToken(Token t)
+        private async Task deleteToken(Token t)
         {
 
             using (var transaction = _tokens.Database.BeginTransaction())
@@ -708,7 +708,7 @@ namespace DalnoVia.Controllers
 
         }
 
-        private async void insertToken(Token t)
+        private async Task insertToken(Token t)
         {
 
             using (var transaction = _tokens.Database.BeginTransaction())
