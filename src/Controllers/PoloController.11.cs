@@ -403,7 +403,7 @@ namespace DalnoVia.Controllers
                     calltec_out.err_title = "Impossibile chiudere  la chiamata";
                     calltec_out.err_detail = "Chiamata precendentemente chiusa: " + model.seriale_chiamata;
                     calltec_out.err_status_code = "400";
-                    return StatusCode(500, calltec_out);
+                    return StatusCode(400, calltec_out);
                 }
 
 
@@ -561,7 +561,7 @@ namespace DalnoVia.Controllers
                     sb.Clear();
                     calltec_out.err_status_code = "400";
 
-                    return StatusCode(500, calltec_out);
+                    return StatusCode(400, calltec_out);
                 }
             }
             catch (Exception ex)

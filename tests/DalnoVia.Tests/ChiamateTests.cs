@@ -217,7 +217,7 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         foreach (var serial in new[] { "L999999999", refused })
         {
             var (status, body) = await Post("chiamate/rilascia", token, new { seriale_chiamata = "C000000005", seriale_rapportino = serial });
-            Assert.Equal(HttpStatusCode.InternalServerError, status);
+            Assert.Equal(HttpStatusCode.BadRequest, status);
             Assert.Equal("400", Err(body));
         }
         Assert.Single(DemoReports("C000000005"));
@@ -233,7 +233,7 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         {
             ("C000000006", "chiamate/prendi_in_carico", Take("C000000006"), HttpStatusCode.OK),
             ("C000000007", "chiamate/rifiuta", new { seriale_chiamata = "C000000007" }, HttpStatusCode.OK),
-            ("C000000008", "chiamate/chiudi", Close("C000000008", component), HttpStatusCode.InternalServerError)
+            ("C000000008", "chiamate/chiudi", Close("C000000008", component), HttpStatusCode.BadRequest)
         };
         foreach (var (serial, route, input, again) in cases)
         {
@@ -266,7 +266,7 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         Assert.Equal("200", Err((await Post("chiamate/chiudi", token, Close("V000000001"))).body));
         var (status, again) = await Post("chiamate/chiudi", token, Close("V000000001"));
 
-        Assert.Equal(HttpStatusCode.InternalServerError, status);
+        Assert.Equal(HttpStatusCode.BadRequest, status);
         Assert.Equal("400", Err(again));
         var reports = _api.Rows<VT_RAPP_NEW_TABLE_DbContext, Rapp_New>(c => c.Rapps.Where(r => r.seriale_chiamata == "V000000001"))
             .OrderBy(r => r.seriale_rapportino).Select(r => (r.azienda_impianto, r.codice_impianto, r.tipo_rapportino, r.ser_buono));
