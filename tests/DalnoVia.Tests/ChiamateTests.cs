@@ -3,7 +3,9 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using DalnoVia.Models;
 using DalnoVia.Models.Discovery_dbcontext;
+using DalnoVia.Models.Evredex_dbcontext;
 using DalnoVia.Models.Lift_web_dbcontext;
+using DalnoVia.Models.Priroza_dbcontext;
 using DalnoVia.Models.Sicilia_dbcontext;
 using DalnoVia.Models.VT_dbcontext;
 
@@ -72,6 +74,37 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         var altri = list[0].GetProperty("altri");
         Assert.Equal("cliente@esempio.it", altri.GetProperty("Email cliente").GetString());
         Assert.Equal("CLI042", altri.GetProperty("Ultimo cliente").GetString());
+    }
+
+    [Fact]
+    public async Task Chiamate_lists_a_call_with_no_plant_code_for_the_companies_with_their_own_plant_reference()
+    {
+        const string sql = "INSERT INTO API_CHIAMATE (chcodazi, chserial, chstato, chdtapp, chcodimp, tccodice) VALUES ({0}, 'N000000001', 'A', '2025-03-01 09:00:00', NULL, 'N01')";
+        _api.Sql<LORMEDEX_CHIAMATEDbContext>(sql, "LORMEDEX");
+        _api.Sql<DISCO_CHIAMATEDbContext>(sql, "DISCO");
+        _api.Sql<CALVEBEX_CHIAMATEDbContext>(sql, "CALVEBEX");
+
+        foreach (var azienda in new[] { "LORMEDEX", "DISCO", "CALVEBEX" })
+        {
+            var list = await Get("chiamate", _api.Token(azienda, "N01"));
+            Assert.Equal("<b>N. Impianto</b> : ", Assert.Single(list.EnumerateArray()).GetProperty("riferimento_impianto").GetString());
+        }
+    }
+
+    [Fact]
+    public async Task Chiamate_puts_the_customer_address_and_location_into_the_markup_as_text()
+    {
+        const string sql = "INSERT INTO API_CHIAMATE (chcodazi, chserial, chstato, chdtapp, chcodimp, tccodice, andescri, imindiri1, imubicaz) " +
+            "VALUES ({0}, 'H000000001', 'A', '2025-03-01 09:00:00', 'IMPH1', 'H01', 'Rossi & Figli', 'Via Po 3', 'Cortile & garage')";
+        _api.Sql<SICILIA_CHIAMATEDbContext>(sql, "LABSE");
+        _api.Sql<VT_CHIAMATE_DbContext>(sql, "VT009");
+
+        foreach (var token in new[] { _api.Token("LABSE", "H01"), _api.Token("VIRTU", "H01", "VT009") })
+        {
+            var call = Assert.Single((await Get("chiamate", token)).EnumerateArray());
+            Assert.Equal("<b>SPETT.LE :</b>Rossi &amp; Figli <br>Via Po 3 ", call.GetProperty("indirizzo_stampa").GetString());
+            Assert.Contains("<b>Ubicazione: </b> Cortile &amp; garage", call.GetProperty("riferimento_impianto").GetString());
+        }
     }
 
     [Fact]
@@ -184,7 +217,7 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         foreach (var serial in new[] { "L999999999", refused })
         {
             var (status, body) = await Post("chiamate/rilascia", token, new { seriale_chiamata = "C000000005", seriale_rapportino = serial });
-            Assert.Equal(HttpStatusCode.InternalServerError, status);
+            Assert.Equal(HttpStatusCode.BadRequest, status);
             Assert.Equal("400", Err(body));
         }
         Assert.Single(DemoReports("C000000005"));
@@ -200,7 +233,7 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         {
             ("C000000006", "chiamate/prendi_in_carico", Take("C000000006"), HttpStatusCode.OK),
             ("C000000007", "chiamate/rifiuta", new { seriale_chiamata = "C000000007" }, HttpStatusCode.OK),
-            ("C000000008", "chiamate/chiudi", Close("C000000008", component), HttpStatusCode.InternalServerError)
+            ("C000000008", "chiamate/chiudi", Close("C000000008", component), HttpStatusCode.BadRequest)
         };
         foreach (var (serial, route, input, again) in cases)
         {
@@ -233,7 +266,7 @@ public class ChiamateTests : IClassFixture<ApiFactory>
         Assert.Equal("200", Err((await Post("chiamate/chiudi", token, Close("V000000001"))).body));
         var (status, again) = await Post("chiamate/chiudi", token, Close("V000000001"));
 
-        Assert.Equal(HttpStatusCode.InternalServerError, status);
+        Assert.Equal(HttpStatusCode.BadRequest, status);
         Assert.Equal("400", Err(again));
         var reports = _api.Rows<VT_RAPP_NEW_TABLE_DbContext, Rapp_New>(c => c.Rapps.Where(r => r.seriale_chiamata == "V000000001"))
             .OrderBy(r => r.seriale_rapportino).Select(r => (r.azienda_impianto, r.codice_impianto, r.tipo_rapportino, r.ser_buono));
