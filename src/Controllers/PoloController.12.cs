@@ -3,6 +3,7 @@ using FirebaseAdmin.Messaging;
 using Microsoft.AspNetCore.Mvc;
 using DalnoVia.Models;
 using System.Text;
+using System.Net;
 using System.Net.Mail;
 using System.Net.Sockets;
 using Microsoft.AspNetCore.StaticFiles;
@@ -261,15 +262,15 @@ namespace DalnoVia.Controllers
 
                     // CALCOLO DEL 'indirizzo'
                     sb.Append("<b>SPETT.LE :</b>");
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? m.imindiri1.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? WebUtility.HtmlEncode(m.imindiri1.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     // imindiri3 is only checked for null and is not trimmed. An empty string still
                     // adds a separating space, unlike the other address lines.
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
                     // The last address line has no trailing space, so the header ends without
                     // whitespace when imindiri5 is set.
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
                     indirizzoStampa = sb.ToString();
                     break;
 
@@ -286,11 +287,11 @@ namespace DalnoVia.Controllers
                 default:
                     // CALCOLO DEL 'indirizzo'
                     sb.Append("<b>SPETT.LE :</b>");
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? m.imindiri1.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? WebUtility.HtmlEncode(m.imindiri1.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
                     indirizzoStampa = sb.ToString();
                     break;
             }
@@ -317,19 +318,19 @@ namespace DalnoVia.Controllers
                     break;
 
                 case "LABSE":
-                    sb.Append(string.IsNullOrEmpty(m.imindiri1) ? string.Empty : m.imindiri1.Trim() + " ");
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(string.IsNullOrEmpty(m.imindiri1) ? string.Empty : WebUtility.HtmlEncode(m.imindiri1.Trim()) + " ");
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
                     // Postcode and locality are prefixed with a space here. fillManprogOut2 uses a
                     // comma instead.
-                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? " " + m.imcodcap.Trim() : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? " " + m.imlocali.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? " " + WebUtility.HtmlEncode(m.imcodcap.Trim()) : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? " " + WebUtility.HtmlEncode(m.imlocali.Trim()) : string.Empty);
                     if (!string.IsNullOrEmpty(m.ctcodimp))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Impianto</b> : " + m.ctcodimp.Trim());
+                        sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim()));
                     }
                     impianto_list = sb.ToString();
                     break;
@@ -342,58 +343,58 @@ namespace DalnoVia.Controllers
                         // line reads "N.pratica : " with nothing after it.
                         var tDescr = getDescrImpZalvonor(m.ctcodimp, tenant);
                         string descImp = tDescr.Result;
-                        sb.Append("<b>N.pratica</b> : " + descImp);
+                        sb.Append("<b>N.pratica</b> : " + WebUtility.HtmlEncode(descImp));
                         sb.Append("<br>");
                     }
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? m.imindiri1.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? WebUtility.HtmlEncode(m.imindiri1.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? " " + m.imcodcap.Trim() : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? " " + m.imlocali.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? " " + WebUtility.HtmlEncode(m.imcodcap.Trim()) : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? " " + WebUtility.HtmlEncode(m.imlocali.Trim()) : string.Empty);
                     if (!string.IsNullOrEmpty(m.ctcodimp))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Impianto</b> : " + m.ctcodimp.Trim());
+                        sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim()));
                     }
                     // Location and serial lines are added only when present, each on its own
                     // "<br>" line after the installation code.
                     if (!string.IsNullOrEmpty(m.imubicaz))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Ubicazione</b> : " + m.imubicaz.Trim());
+                        sb.Append("<b>Ubicazione</b> : " + WebUtility.HtmlEncode(m.imubicaz.Trim()));
                     }
                     if (!string.IsNullOrEmpty(m.immatric))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Matricola</b> : " + m.immatric.Trim());
+                        sb.Append("<b>Matricola</b> : " + WebUtility.HtmlEncode(m.immatric.Trim()));
                     }
                     impianto_list = sb.ToString();
                     break;
 
                 default:
-                    sb.Append(string.IsNullOrEmpty(m.imindiri1) ? string.Empty : m.imindiri1.Trim() + " ");
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(string.IsNullOrEmpty(m.imindiri1) ? string.Empty : WebUtility.HtmlEncode(m.imindiri1.Trim()) + " ");
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? " " + m.imcodcap.Trim() : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? " " + m.imlocali.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? " " + WebUtility.HtmlEncode(m.imcodcap.Trim()) : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? " " + WebUtility.HtmlEncode(m.imlocali.Trim()) : string.Empty);
                     if (!string.IsNullOrEmpty(m.ctcodimp))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Impianto</b> : " + m.ctcodimp.Trim());
+                        sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim()));
                     }
                     if (!string.IsNullOrEmpty(m.imubicaz))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Ubicazione</b> : " + m.imubicaz.Trim());
+                        sb.Append("<b>Ubicazione</b> : " + WebUtility.HtmlEncode(m.imubicaz.Trim()));
                     }
                     if (!string.IsNullOrEmpty(m.immatric))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Matricola</b> : " + m.immatric.Trim());
+                        sb.Append("<b>Matricola</b> : " + WebUtility.HtmlEncode(m.immatric.Trim()));
                     }
                     impianto_list = sb.ToString();
                     break;
@@ -424,13 +425,13 @@ namespace DalnoVia.Controllers
 
                 case "LABSE":
                     if (!string.IsNullOrEmpty(m.ctcodimp))
-                    { sb.AppendLine("<b>Impianto</b> : " + m.ctcodimp.Trim()); }
+                    { sb.AppendLine("<b>Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim())); }
                     riferimento_impianto = sb.ToString();
                     break;
 
                 default:
                     if (!string.IsNullOrEmpty(m.ctcodimp))
-                    { sb.Append("<b>N. Impianto</b> : " + m.ctcodimp.Trim()); }
+                    { sb.Append("<b>N. Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim())); }
                     riferimento_impianto = sb.ToString();
                     break;
             }
@@ -563,22 +564,22 @@ namespace DalnoVia.Controllers
 
                     // CALCOLO DEL 'indirizzo'
                     sb.Append("<b>SPETT.LE :</b>");
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? m.imindiri1.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? WebUtility.HtmlEncode(m.imindiri1.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
                     indirizzoStampa = sb.ToString();
                     break;
 
                 default:
                     // CALCOLO DEL 'indirizzo'
                     sb.Append("<b>SPETT.LE :</b>");
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? m.imindiri1.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? WebUtility.HtmlEncode(m.imindiri1.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
                     indirizzoStampa = sb.ToString();
                     break;
             }
@@ -605,19 +606,19 @@ namespace DalnoVia.Controllers
                     break;
 
                 case "LABSE":
-                    sb.Append(string.IsNullOrEmpty(m.imindiri1) ? string.Empty : m.imindiri1.Trim() + " ");
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(string.IsNullOrEmpty(m.imindiri1) ? string.Empty : WebUtility.HtmlEncode(m.imindiri1.Trim()) + " ");
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
                     // Postcode and locality are joined with a comma and no space. For example "Via
                     // Roma 1" + "10100" + "Torino" gives "Via Roma 1,10100,Torino".
-                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? "," + m.imcodcap.Trim() : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? "," + m.imlocali.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? "," + WebUtility.HtmlEncode(m.imcodcap.Trim()) : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? "," + WebUtility.HtmlEncode(m.imlocali.Trim()) : string.Empty);
                     if (!string.IsNullOrEmpty(m.ctcodimp))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Impianto</b> : " + m.ctcodimp.Trim());
+                        sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim()));
                     }
                     impianto_list = sb.ToString();
                     break;
@@ -625,17 +626,17 @@ namespace DalnoVia.Controllers
                 default:
                     // The default list here stops after the installation code. It carries no
                     // location or serial lines, unlike the default in fillManprogOut.
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? m.imindiri1.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? m.imindiri2.Trim() + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri1) ? WebUtility.HtmlEncode(m.imindiri1.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri2) ? WebUtility.HtmlEncode(m.imindiri2.Trim()) + " " : string.Empty);
                     sb.Append(m.imindiri3 != null ? m.imindiri3.ToString() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? m.imindiri4.Trim() + " " : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? m.imindiri5.Trim() : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? "," + m.imcodcap.Trim() : string.Empty);
-                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? "," + m.imlocali.Trim() : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri4) ? WebUtility.HtmlEncode(m.imindiri4.Trim()) + " " : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imindiri5) ? WebUtility.HtmlEncode(m.imindiri5.Trim()) : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imcodcap) ? "," + WebUtility.HtmlEncode(m.imcodcap.Trim()) : string.Empty);
+                    sb.Append(!string.IsNullOrEmpty(m.imlocali) ? "," + WebUtility.HtmlEncode(m.imlocali.Trim()) : string.Empty);
                     if (!string.IsNullOrEmpty(m.ctcodimp))
                     {
                         sb.Append("<br>");
-                        sb.Append("<b>Impianto</b> : " + m.ctcodimp.Trim());
+                        sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim()));
                     }
                     impianto_list = sb.ToString();
                     break;
@@ -667,13 +668,13 @@ namespace DalnoVia.Controllers
 
                 case "LABSE":
                     if (!string.IsNullOrEmpty(m.ctcodimp))
-                    { sb.AppendLine("<b>Impianto</b> : " + m.ctcodimp.Trim()); }
+                    { sb.AppendLine("<b>Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim())); }
                     riferimento_impianto = sb.ToString();
                     break;
 
                 default:
                     if (!string.IsNullOrEmpty(m.ctcodimp))
-                    { sb.Append("<b>N. Impianto</b> : " + m.ctcodimp.Trim()); }
+                    { sb.Append("<b>N. Impianto</b> : " + WebUtility.HtmlEncode(m.ctcodimp.Trim())); }
                     riferimento_impianto = sb.ToString();
                     break;
             }
