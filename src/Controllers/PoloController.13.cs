@@ -241,12 +241,11 @@ namespace DalnoVia.Controllers
                 }
                 else
                 {
-                    // The body reports "400", but the HTTP status is 500. Callers tell this
-                    // refusal apart from a failure only by err_status_code and err_title.
+                    // A refusal: the HTTP status is the "400" that the body reports.
                     output.err_title = "Impossibile prendere in carico";
                     output.err_detail = "Manutenzione precedentemente presa in carico";
                     output.err_status_code = "400";
-                    return StatusCode(500, output);
+                    return StatusCode(400, output);
                 }
             }
             catch(Exception ex)
@@ -624,11 +623,11 @@ namespace DalnoVia.Controllers
                 }
                 else
                 {
-                    // As with taking charge, the body reports "400" while the HTTP status is 500.
+                    // As with taking charge, the HTTP status is the "400" that the body reports.
                     output.err_title = "Impossibile chiudere la manutenzione";
                     output.err_detail = "Manutenzione precedentemente chiusa";
                     output.err_status_code = "400";
-                    return StatusCode(500, output);
+                    return StatusCode(400, output);
                 }
             }
             catch(Exception ex)

@@ -160,7 +160,7 @@ namespace DalnoVia.Controllers
                     output.err_detail = app.ToString();
                     app.Clear();
                     output.err_status_code = "400";
-                    return StatusCode(500, output);
+                    return StatusCode(400, output);
                 }
             }
             catch (Exception ex)

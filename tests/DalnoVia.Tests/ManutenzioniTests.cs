@@ -73,11 +73,13 @@ public class ManutenzioniTests : IClassFixture<ApiFactory>
         Manutenzione("DEMO", "LS-OWN", "T05");
         Manutenzione("DEMO", "LS-OTHER", "T07");
         _api.Sql<LIFT_WEB_SOSTITUZIONI_DbContext>("insert into API_SOSTITUZIONI(tscodazi, tscodsos, tscodtec) values('DEMO', 'T05', 'T06')");
+        _api.Sql<LIFT_WEB_MANPROG_TECDbContext>("update API_MANPROG set imindiri1 = 'Via Rossi & Figli' where ctcodimp = 'LS-OWN'");
 
         var list = (await _client.GetFromJsonAsync<List<Manprog_out>>($"/api/Polo/manutenzioni?token={_api.Token("DEMO", "T05")}"))!;
 
         Assert.Equal(new[] { "LS-OWN", "LS-COLL" }, list.Select(m => m.ctcodimp));
         Assert.Equal("<b>N. Impianto</b> : LS-OWN", list[0].riferimento_impianto);
+        Assert.Equal("Via Rossi &amp; Figli <br><b>Impianto</b> : LS-OWN", list[0].impianto_list);
     }
 
     [Theory]
@@ -139,7 +141,7 @@ public class ManutenzioniTests : IClassFixture<ApiFactory>
 
         var (status, reply) = await Post("prendi_in_carico", "LABSE", Chiave("TK-TWICE"));
 
-        Assert.Equal((HttpStatusCode.InternalServerError, "400", "Manutenzione precedentemente presa in carico"),
+        Assert.Equal((HttpStatusCode.BadRequest, "400", "Manutenzione precedentemente presa in carico"),
             (status, reply.err_status_code, reply.err_detail));
         Assert.Equal("T09", Assert.Single(Prese("LABSE", "TK-TWICE")).picodtec);
     }
@@ -157,7 +159,7 @@ public class ManutenzioniTests : IClassFixture<ApiFactory>
             compo_add = new[] { new { slcodice = "ART1", slcodmag = "M01", slqtaper = 1m } }
         });
 
-        Assert.Equal((HttpStatusCode.InternalServerError, "400", "Manutenzione precedentemente chiusa"),
+        Assert.Equal((HttpStatusCode.BadRequest, "400", "Manutenzione precedentemente chiusa"),
             (status, reply.err_status_code, reply.err_detail));
         Assert.Single(Rapps("DEMO", "CL-TWICE"));
         Assert.Equal(movimenti, Movimenti("DEMO").Count);
@@ -171,7 +173,7 @@ public class ManutenzioniTests : IClassFixture<ApiFactory>
 
         var (status, reply) = await Post("rilascia", "LABSE", Chiave("RL-NONE"));
 
-        Assert.Equal((HttpStatusCode.InternalServerError, "400"), (status, reply.err_status_code));
+        Assert.Equal((HttpStatusCode.BadRequest, "400"), (status, reply.err_status_code));
         Assert.Equal("Impossibile rilasciare la manutenzione. Manutenzione non trovata", reply.err_title);
         Assert.Single(Prese("LABSE", "RL-NONE"));
     }
