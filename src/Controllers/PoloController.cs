@@ -32,17 +32,11 @@ namespace DalnoVia.Controllers
     /// Controller del servizio svc_polo
     /// </summary>
     [Route("api/[controller]")]
-   [ApiController]
+    [ApiController]
     public partial class PoloController : Controller
     {
-        /// <summary>
-        /// The readonly modifier means each context below can be assigned only in a field
-        /// initializer or a constructor, so the set of databases a controller instance talks to is
-        /// fixed once it exists.
-        /// </summary>
         private readonly ConfigurazioniDbContext _config;
         private readonly IConfiguration _configuration;
-
 
         /// <summary>
         /// Held apart from the per-company groups; it is not one of the company databases listed
@@ -64,17 +58,14 @@ namespace DalnoVia.Controllers
         private readonly VELRIDOR_TECNICIDbContext _Velridor_tecnici;
         private readonly VALRANO_TECNICIDbContext _Valrano_tecnici;
         /// <summary>
-        /// The _Telvelio_ fields hold BRIROVIA_ context types in every group where they appear, so
-        /// a search by field name and a search by type name lead to the same member.
+        /// The _Telvelio_ fields hold BRIROVIA_ context types in every group where they appear.
         /// </summary>
         private readonly BRIROVIA_TECNICI_Dbcontext _Telvelio_tecnici;
         private readonly QUANEVO_TECNICI_Dbcontext _Quanevo_tecnici;
         private readonly OBVOVIK_TECNICI_DbContext _Obvovik_tecnici;
         private readonly DORLELIO_TECNICI_DbContext _Dorlelio_tecnici;
         /// <summary>
-        /// _VT_tecnici and _VT_tec further down are both declared with VT_TECNICI_DbContext. They
-        /// are two separate fields of one type, so a change to how one is assigned does not carry
-        /// over to the other.
+        /// _VT_tecnici and _VT_tec further down are both declared with VT_TECNICI_DbContext.
         /// </summary>
         private readonly VT_TECNICI_DbContext _VT_tecnici;
         private readonly LIFT_WEB_TECNICIDbContext _LW_tecnici;
@@ -106,7 +97,6 @@ namespace DalnoVia.Controllers
         private readonly LIFT_WEB_CHIAMATEDbContext _LW_calltec;
         private readonly BELRITRO_CHIAMATE_DbContext _Belritro_calltec;
         private readonly SECURITY_CHIAMATEDbContext _Sys_calltec;
-
 
         private readonly CALVEBEX_CHIUSUREDbContext _Calvebex_chiu;
         private readonly LORMEDEX_CHIUSUREDbContext _Lormedex_chiu;
@@ -172,8 +162,6 @@ namespace DalnoVia.Controllers
         private readonly BELRITRO_COMPO_IMPIA_TABLEDbContext _Belritro_compTable;
         private readonly SECURITY_COMPO_IMPIA_TABLE_DbContext _Sys_compTable;
 
-
-
         private readonly SICILIA_SALDIARTDbContext _Sicilia_saldi;
         private readonly DISCO_SALDIARTDbContext _Disco_saldi;
         private readonly OBVOVIK_SALDIART_DbContext _Obvovik_saldi;
@@ -199,7 +187,7 @@ namespace DalnoVia.Controllers
         private readonly SECURITY_MAGAZZINI_DbContext _Sys_magazzini;
 
         /// <summary>
-        /// This group covers twelve companies, like the report, call, closure and clock-in groups
+        /// This group covers twelve companies, like the report, call, closure and take-in-charge groups
         /// above it.
         /// </summary>
         private readonly SICILIA_STO_RAPPDbContext _Sicilia_sto_rapp;
@@ -306,7 +294,7 @@ namespace DalnoVia.Controllers
         private readonly LIFT_WEB_IMPIANTIDbContext _LW_impianti;
         private readonly BELRITRO_IMPIANTIDbContext _Belritro_impianti;
         private readonly SECURITY_IMPIANTI_DbContext _Sys_impianti;
-        
+
         private readonly LORMEDEX_SOSTITUZIONIDbContext _Lormedex_sostituzioni;
         private readonly BRIROVIA_SOSTITUZIONIDbContext _Telvelio_sostituzioni;
         private readonly QUANEVO_SOSTITUZIONIDbcontext _Quanevo_sostituzioni;
@@ -353,8 +341,7 @@ namespace DalnoVia.Controllers
 
         /// <summary>
         /// From here on, VT data is split into pairs of contexts, one plain and one _TABLE, and for
-        /// plants and calls a third _MANAGER context as well. Each one is a separate field, so a
-        /// write through one is not visible through another until it is saved and read back.
+        /// plants and calls a third _MANAGER context as well.
         /// </summary>
         private readonly VT_CHIUSURE_TABLE_DbContext _VT_chiutable;
         private readonly VT_CHIUSURE_DbContext _VT_chiu;
@@ -420,10 +407,7 @@ namespace DalnoVia.Controllers
 
         /// <summary>
         /// These DbSet properties are typed by entity rather than by company, so code written
-        /// against them works whichever company's set they point at. Unlike the context fields they
-        /// are not readonly and can be reassigned after construction, so a read made through one of
-        /// them uses whatever set it holds at that moment. Confirm which company a property points
-        /// to before reading or saving through it.
+        /// against them works whichever company's set they point at.
         /// </summary>
         private DbSet<Tecnici> _tecnici { get; set; }
         private DbSet<Rapp_New> _rapp_new { get; set; }
@@ -469,15 +453,10 @@ namespace DalnoVia.Controllers
         private DbSet<DatiAzienda> _VT_DatiAzi { get; set; }
         private DbSet<Rapportino> _VT_rapport { get; set; }
         private DbSet<Buoni> _VT_buo { get; set; }
-        /// <summary>
-        /// This view DbSet has no matching context field among those declared in this class, so
-        /// whatever assigns it must find its set elsewhere.
-        /// </summary>
         private DbSet<Rapp_New_View> _rapp_new_view { get; set; }
         private DbSet<CommessaDesc> _commDesc { get; set; }
         private DbSet<CC_CI> _ccci { get; set; }
         private DbSet<CC_CIWiev> _ccciView { get; set; }
-
 
         /// <summary>
         ///  Istanza della classe contenente i campi della tabella della configurazione su sql
@@ -485,18 +464,7 @@ namespace DalnoVia.Controllers
         /// </summary>
         private Configurazioni _confLette;
 
-        /// <summary>
-        /// ASP.NET Core creates a new controller instance for each request by default, so this
-        /// value lasts only for the current request. It must be set before any company-specific
-        /// context or DbSet is used within that request. Because the field is public, anything
-        /// holding the controller instance can overwrite it.
-        /// </summary>
         public string _tablecode;//Variabile d'istanza utilizzata per riportare la scelta dell'utente su quale DB lavorare
-        /// <summary>
-        /// Kept beside _tablecode as a per-instance string and shares its lifetime: one value for
-        /// each controller instance.
-        /// </summary>
         public string _warncode;
-
     }
 }
