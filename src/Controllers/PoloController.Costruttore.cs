@@ -28,6 +28,7 @@ using DalnoVia.Models.Obvovik_dbcontext;
 #endregion
 #region " P.M.System "
 using DalnoVia.Models.DORLELIO_dbcontext;
+#endregion
 using DalnoVia.Services;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -35,7 +36,6 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.IdentityModel.Tokens;
 using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;
-#endregion
 #region " Virtuale Travel "
 using DalnoVia.Models.VT_dbcontext;
 #endregion
@@ -48,41 +48,25 @@ using DalnoVia.Models.Zalvonor_dbcontext;
 #region " Security "
 using DalnoVia.Models.Security_dbcontext;
 #endregion
-#region " CLASSI COMUNI "
-#endregion
 #region " ASP.NET "
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.Net.Http.Headers;
 using Renci.SshNet;
-#endregion
-#region " Usings obliqui "
 #endregion
 
 namespace DalnoVia.Controllers
 {
     public partial class PoloController : Controller
     {
-        #region propriet ed istanze locali
-        /// <summary>
-        /// Starts empty for every request, because the controller is built anew per request;
-        /// whatever sets it later in the class only lasts for that one request.
-        /// </summary>
+        #region proprietà ed istanze locali
         private string _token = string.Empty;
         #endregion
 
         #region Costruttore con istanze delle classi
         /// <summary>
-        /// ASP.NET Core builds this controller once per request and resolves every parameter below
-        /// from the dependency injection container by type, not by position or name. If any one of
-        /// these context types is not registered, activation fails with an
-        /// InvalidOperationException, and that breaks every endpoint of the controller, not only
-        /// the ones that use the missing context. Reordering parameters is harmless, but renaming a
-        /// type means the registration must change too. The spelling of each type name (DbContext,
-        /// Dbcontext, _DbContext, _Dbcontext) is part of the type and must be kept exactly. Not
-        /// every company gets every kind of context: some get only technicians, contracts and
-        /// clock-ins. Check that a company's field exists before writing an endpoint that assumes
-        /// it. The region labels group parameters by company, and the same label can appear many
-        /// times, once per kind of context.
+        /// Startup registers every context this constructor takes, each on the connection string
+        /// named by its type name's prefix (LIFT_WEB for LIFT_WEB_..., ApiStr for the token and
+        /// configuration contexts), so a context added here needs only its connection string.
         /// </summary>
         public PoloController(IConfiguration configuration, ConfigurazioniDbContext config, TokenDbContext tokens,
                               CALVEBEX_TECNICIDbContext Calvebex_tecnici,
@@ -802,18 +786,12 @@ namespace DalnoVia.Controllers
         {
             #region ASP.Net.Core
             #region Configurazioni generali
-            // Kept for the endpoints that read settings at request time. Nothing here reads it, so
-            // a missing key only shows up when the endpoint that needs it runs.
             _configuration = configuration;
             #endregion
             #endregion
             #region Gestione DataContext con Entity Framework
-            // Shared contexts that are not tied to any one company. They come before the
-            // per-company blocks only for readability; the order of these assignments has no
-            // effect.
+            // Shared contexts that are not tied to any one company.
             _config = config;
-            // Token storage is a separate context from configuration, so the two can be saved
-            // independently. A SaveChanges on one does not commit changes tracked by the other.
             _tokens = tokens;
             #region Aziende
             #region Priroza
@@ -821,8 +799,6 @@ namespace DalnoVia.Controllers
             // Search by this prefix when looking for the endpoints that use these contexts.
             _Calvebex_tecnici = Calvebex_tecnici;
             _Calvebex_calltec = Calvebex_calltec;
-            // Field suffixes are shorter than the parameter names (_chiu for chiusure, _mp for
-            // manut). Keep this mapping in mind when matching a field to its parameter.
             _Calvebex_chiu = Calvebex_chiusure;
             _Calvebex_rapp = Calvebex_rapp;
             _Calvebex_mp = Calvebex_manut;
@@ -834,9 +810,6 @@ namespace DalnoVia.Controllers
             _Calvebex_comm = Calvebex_comm;
             #endregion
             #region Evredex
-            // This block has more contexts than the first one, including installations,
-            // substitutions and the call tables. Endpoints shared between the two companies cannot
-            // assume these fields exist for both.
             _Lormedex_tecnici = Lormedex_tecnici;
             _Lormedex_calltec = Lormedex_calltec;
             _Lormedex_chiu = Lormedex_chiusure;
@@ -850,27 +823,17 @@ namespace DalnoVia.Controllers
             _Lormedex_comm = Lormedex_comm;
             _Lormedex_impianti = Lormedex_impianti;
             _Lormedex_sostituzioni = Lormedex_sostituzioni;
-            // The call table, serial and progressive contexts are separate objects from the calls
-            // context above. Each one tracks its own changes, so writing a call and moving its
-            // counter needs a save on each context involved. Nothing here makes those saves atomic
-            // across contexts.
             _Lormedex_chiatable = Lormedex_chiatable;
             _Lormedex_chiaser = Lormedex_chiaser;
             _Lormedex_chiaprog = Lormedex_chiaprog;
             #endregion
             #region Sicilia
-            // This company has the fullest set, including components, stock balances, warehouses
-            // and warnings. It is a reasonable model when checking which contexts an endpoint may
-            // need.
             _Sicilia_tecnici = Sicilia_tecnici;
             _Sicilia_calltec = Sicilia_calltec;
             _Sicilia_chiu = Sicilia_chiusure;
             _Sicilia_rapp = Sicilia_rapp;
             _Sicilia_mp = Sicilia_manut;
             _Sicilia_prese = Sicilia_prese;
-            // The components context and the components table context are injected separately and
-            // kept as two fields. They are not interchangeable even though they cover the same
-            // data.
             _Sicilia_comp = Sicilia_comp;
             _Sicilia_compTable = Sicilia_compTable;
             _Sicilia_saldi = Sicilia_saldi;
@@ -908,8 +871,6 @@ namespace DalnoVia.Controllers
             _Disco_clienti = Disco_Clienti;
             _Disco_caus_rapp = Disco_caus_rapp;
             _Disco_pagam = Disco_pagam;
-            // The reference-company context is present for only some companies; it is absent for
-            // several blocks above.
             _Disco_azi_coll = Disco_azi_coll;
             _Disco_impianti = Disco_impianti;
             _Disco_sostituzioni = Disco_sostituzioni;
@@ -952,8 +913,6 @@ namespace DalnoVia.Controllers
             _Telvelio_sostituzioni = Telvelio_sostituzioni;
             #endregion
             #region Quanevo
-            // This block mirrors the one above context for context. A change to one usually needs
-            // the same change here.
             _Quanevo_tecnici = Quanevo_tecnici;
             _Quanevo_calltec = Quanevo_calltec;
             _Quanevo_chiu = Quanevo_chiusure;
@@ -998,8 +957,7 @@ namespace DalnoVia.Controllers
             #endregion
             #region P.M. System (DORLELIO)
             // Field casing is mixed in this block: _Dorlelio_ for the first four fields and for the
-            // call table, _DORLELIO_ for the rest. C# is case-sensitive, so each field must be
-            // referenced with its exact casing.
+            // call table, _DORLELIO_ for the rest.
             _Dorlelio_tecnici = Dorlelio_tecnici;
             _Dorlelio_calltec = Dorlelio_calltec;
             _Dorlelio_chiu = Dorlelio_chiusure;
@@ -1113,12 +1071,10 @@ namespace DalnoVia.Controllers
             #endregion
             #region VT Virtuale Travel
             // Two parameters of the same technicians context type are injected here, and both are
-            // kept (_VT_tecnici and _VT_tec). If the type is registered with the default scoped
-            // lifetime, both fields hold the same instance for the request. In that case, changes
-            // tracked through one are visible and saved through the other.
+            // kept (_VT_tecnici and _VT_tec). Both hold the request's one scoped instance, so
+            // changes tracked through one are visible and saved through the other.
             _VT_tecnici = VT_tecnici;
             // This group keeps table contexts and view or manager contexts in pairs per area.
-            // Writes and reads may go through different objects, so each one needs its own save.
             _VT_tectable = VT_tectable;
             _VT_tec = VT_tec;
             _VT_chiutable = VT_chiutable;
@@ -1129,13 +1085,10 @@ namespace DalnoVia.Controllers
             _VT_rapp = VT_rapp;
             _VT_impiatable = VT_impiatable;
             _VT_impia = VT_impia;
-            // The installations manager and the calls manager contexts are separate from their
-            // table and view counterparts, and each tracks its own changes.
             _VT_impiaMngr = VT_impiaMngr;
             _VT_chiatable = VT_chiatable;
             _VT_chia = VT_chia;
-            // The progressive context belongs to this group's calls. Saving a call and advancing
-            // the progressive are separate saves on separate contexts.
+            // The progressive context belongs to this group's calls.
             _VT_progtable = VT_progtable;
             _VT_chiaMngr = VT_chiaMngr;
             // The general contexts (reference company, registration, companies present, contracts,
@@ -1170,8 +1123,6 @@ namespace DalnoVia.Controllers
             _Disco_ccciView = Disco_ccciView;
             #endregion
             #region Security
-            // The vouchers context for this company is assigned last. Nothing depends on this
-            // order.
             _Sys_Buoni = Sys_Buoni;
             #endregion
             #endregion
