@@ -18,7 +18,6 @@ namespace DalnoVia.Controllers
 {
     public partial class PoloController : Controller
     {
-
         /// <summary>
         /// Builds the settings for one company code. The string fields are trimmed and null becomes
         /// empty. Missing flags default to true, except those set otherwise below. When no row
@@ -36,8 +35,7 @@ namespace DalnoVia.Controllers
             {
                 // The company code must match exactly as stored. This is not trimmed or
                 // case-folded here, even though azienda is trimmed on output.
-                var listaescludi = await _config.conf.Where(t => t.azienda == ten).ToListAsync();
-                lista = listaescludi;
+                lista = await _config.conf.Where(t => t.azienda == ten).ToListAsync();
             }
 
             // Every matching row overwrites all fields, so with duplicate rows for one company the
@@ -132,7 +130,6 @@ namespace DalnoVia.Controllers
                 // reverse of the price visibility default.
                 conf.desc_supp_prodotti_visibile = c.desc_supp_prodotti_visibile.HasValue ? c.desc_supp_prodotti_visibile : false;
                 conf.azienda_adhoc = c.azienda_adhoc != null ? c.azienda_adhoc.Trim() : string.Empty;
-
             }
             return conf;
         }
@@ -143,19 +140,17 @@ namespace DalnoVia.Controllers
         /// </summary>
         private string getClaimValueByToken(string token, string claimName)
         {
-
             string ret = string.Empty;
-            var hand = new System.IdentityModel.Tokens.Jwt.JwtSecurityTokenHandler();
+            var handler = new System.IdentityModel.Tokens.Jwt.JwtSecurityTokenHandler();
 
-            var tok = hand.ReadJwtToken(token);
+            var jwt = handler.ReadJwtToken(token);
 
-            if (tok != null)
+            if (jwt != null)
             {
                 // First throws when the token has no claim of this type. A missing claim therefore
                 // surfaces as an exception, not as an empty string. If the type appears more than
                 // once, the first value wins.
-                var composite = tok.Claims.First(claim => claim.Type == claimName).Value;
-                ret = composite;
+                ret = jwt.Claims.First(claim => claim.Type == claimName).Value;
             }
 
             return ret;
@@ -446,9 +441,6 @@ namespace DalnoVia.Controllers
             return chiusure;
         }
 
-
-
-
         /// <summary>
         /// Scheduled maintenance set per company. SINER and VIRTU get null.
         /// </summary>
@@ -491,7 +483,7 @@ namespace DalnoVia.Controllers
                     manutenzioni = _Obvovik_mp.Manutenzioni;
                     break;
 
-                // From here on the DORLELIO00 contexts use the _DORLELIO prefix, while the three lookups
+                // From here on the DORLELIO00 contexts use the _DORLELIO prefix, while the four lookups
                 // above use _Dorlelio.
                 case "DORLELIO00":
                     manutenzioni = _DORLELIO_mp.Manutenzioni;
@@ -590,7 +582,6 @@ namespace DalnoVia.Controllers
 
             switch (tenant)
             {
-
 
                 case "LABSE":
                     sto_rapp = _Sicilia_sto_rapp.StoRapp;
@@ -1206,7 +1197,6 @@ namespace DalnoVia.Controllers
             }
 
             return commesse;
-
         }
 
         /// <summary>
@@ -1258,7 +1248,6 @@ namespace DalnoVia.Controllers
                     timbr = _VT_timbr.Timbr;
                     break;
 
-
                 case "A0001":
                     timbr = _Sys_timbr.Timbr;
                     break;
@@ -1269,8 +1258,6 @@ namespace DalnoVia.Controllers
             }
 
             return timbr;
-
         }
     }
-
 }
