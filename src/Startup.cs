@@ -23,8 +23,6 @@ public partial class Startup
 
         app.UseRouting();
 
-        // Authentication runs before authorization, so the user identity is set by the time
-        // authorization policies are checked.
         app.UseAuthentication();
         app.UseAuthorization();
 
@@ -32,7 +30,6 @@ public partial class Startup
         {
             endpoints.MapControllers();
         });
-
 
         app.UseStaticFiles(); // For the wwwroot folder
     }
