@@ -29,13 +29,6 @@ using DalnoVia.Models.Obvovik_dbcontext;
 #region " P.M.System "
 using DalnoVia.Models.DORLELIO_dbcontext;
 #endregion
-using DalnoVia.Services;
-using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Mvc;
-using Microsoft.Extensions.Configuration;
-using Microsoft.IdentityModel.Tokens;
-using System.IdentityModel.Tokens.Jwt;
-using System.Security.Claims;
 #region " Virtuale Travel "
 using DalnoVia.Models.VT_dbcontext;
 #endregion
@@ -49,6 +42,13 @@ using DalnoVia.Models.Zalvonor_dbcontext;
 using DalnoVia.Models.Security_dbcontext;
 #endregion
 #region " ASP.NET "
+using DalnoVia.Services;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Configuration;
+using Microsoft.IdentityModel.Tokens;
+using System.IdentityModel.Tokens.Jwt;
+using System.Security.Claims;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.Net.Http.Headers;
 using Renci.SshNet;
