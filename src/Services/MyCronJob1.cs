@@ -28,33 +28,12 @@ namespace DalnoVia.Services
     //https://firebase.google.com/docs/cloud-messaging/server?hl=it
     //https://firebase.google.com/docs/cloud-messaging/concept-options?hl=it
 
-    /// <summary>
-    /// The my cron job 1.
-    /// </summary>
     public class MyCronJob1 : CronJobService
     {
-        /// <summary>
-        /// The _logger.
-        /// </summary>
         private readonly ILogger<MyCronJob1> _logger;
 
-        /// <summary>
-        /// Gets the configuration.
-        /// </summary>
         public IConfiguration Configuration { get; }
 
-        /// <summary>
-        /// Initializes a new instance of the <see cref="MyCronJob1"/> class.
-        /// </summary>
-        /// <param name="config">
-        /// The config.
-        /// </param>
-        /// <param name="logger">
-        /// The logger.
-        /// </param>
-        /// <param name="configuration">
-        /// The configuration.
-        /// </param>
         public MyCronJob1(
             IScheduleConfig<MyCronJob1> config, 
             ILogger<MyCronJob1> logger, 
@@ -67,30 +46,12 @@ namespace DalnoVia.Services
             Configuration = configuration;
         }
 
-        /// <summary>
-        /// The start async.
-        /// </summary>
-        /// <param name="cancellationToken">
-        /// The cancellation token.
-        /// </param>
-        /// <returns>
-        /// A task
-        /// </returns>
         public override Task StartAsync(CancellationToken cancellationToken)
         {
             _logger.LogInformation("MessagePushJob 1 starts.");
             return base.StartAsync(cancellationToken);
         }
 
-        /// <summary>
-        /// The do work.
-        /// </summary>
-        /// <param name="cancellationToken">
-        /// The cancellation token.
-        /// </param>
-        /// <returns>
-        /// A task
-        /// </returns>
         public override Task DoWork(CancellationToken cancellationToken)
         {
             // "T" is the long time pattern of the current culture, so the log text varies with the
@@ -136,15 +97,6 @@ namespace DalnoVia.Services
             return Task.CompletedTask;
         }
 
-        /// <summary>
-        /// The stop async.
-        /// </summary>
-        /// <param name="cancellationToken">
-        /// The cancellation token.
-        /// </param>
-        /// <returns>
-        /// A task
-        /// </returns>
         public override Task StopAsync(CancellationToken cancellationToken)
         {
             _logger.LogInformation("MessagePushJob 1 is stopping.");
@@ -190,9 +142,6 @@ namespace DalnoVia.Services
 #pragma warning restore CS1591 // Commento XML mancante per il tipo o il membro pubblico visibile
         }
 
-        /// <summary>
-/// The mark notify
-/// </summary>
         private void markNotify(List<MexPush> lst)
         {
             var optionsBuilder = new DbContextOptionsBuilder<DalnoVia.Models.Evredex_dbcontext.LORMEDEX_NOTIFICHEDbContext>();
@@ -216,11 +165,11 @@ namespace DalnoVia.Services
             }
         }
 
-/// <summary>
-/// Same marking as markNotify, but it takes the notifications directly, so a notification with no
-/// tokens is still marked as sent.
-/// </summary>
-private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
+        /// <summary>
+        /// Same marking as markNotify, but it takes the notifications directly, so a notification with no
+        /// tokens is still marked as sent.
+        /// </summary>
+        private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
         {
             var optionsBuilder = new DbContextOptionsBuilder<DalnoVia.Models.Evredex_dbcontext.LORMEDEX_NOTIFICHEDbContext>();
             optionsBuilder.UseSqlServer(Configuration.GetConnectionString("LORMEDEX"));
@@ -237,15 +186,6 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
                 }
             }
         }
-        /// <summary>
-        /// The fill mex.
-        /// </summary>
-        /// <param name="lst">
-        /// The lst.
-        /// </param>
-        /// <returns>
-        /// A list of mex
-        /// </returns>
         private List<MexPush> fillMex(List<DalnoVia.Models.Notifiche> lst)
         {
             List<MexPush> tmp = new List<MexPush>();
@@ -426,21 +366,8 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
         }
 
         /// <summary>
-        /// Push FCM_ s syn.
         /// SENZA PAYLOAD. I TOKEN SONO EFFIMERI
         /// </summary>
-        /// <param name="deviceId">
-        /// The device id.
-        /// </param>
-        /// <param name="title">
-        /// The title.
-        /// </param>
-        /// <param name="body">
-        /// The body.
-        /// </param>
-        /// <returns>
-        /// A string
-        /// </returns>
         private string PushFCM_Sync(string deviceId, string title, string body)
         {
             StringBuilder rsplog = new StringBuilder();
