@@ -4,7 +4,6 @@ using System;
 namespace DalnoVia.Services
 {
     /// <summary>
-    /// The scheduled service extensions.
     /// Implementare scheduler basati su Cron Expression. Questo scheduler è derivato da IHostedService Implementing Background Tasks
     /// Implementare script timer background:
     /// https://docs.microsoft.com/en-us/aspnet/core/fundamentals/host/hosted-services?view=aspnetcore-7.0&tabs=visual-studio
@@ -13,21 +12,6 @@ namespace DalnoVia.Services
     /// </summary>
     public static class ScheduledServiceExtensions
     {
-        /// <summary>
-        /// The schedule config.
-        /// </summary>
-        /// <param name="options">
-        /// The options.
-        /// </param>
-        /// <typeparam name="T">
-        /// Type
-        /// </typeparam>
-        /// <exception cref="ArgumentNullException">
-        /// Eccezione
-        /// </exception>
-        /// <returns>
-        /// I Servizi
-        /// </returns>
         public static IServiceCollection AddCronJob<T>(
             this IServiceCollection services, 
             Action<IScheduleConfig<T>> options) 
