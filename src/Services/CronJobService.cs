@@ -51,8 +51,6 @@ namespace DalnoVia.Services
                     await ScheduleJob(cancellationToken);
                     return;
                 }
-                // The Timer interval is in milliseconds; an occurrence 90 seconds away gives an
-                // interval of 90000.
                 _timer = new System.Timers.Timer(delay.TotalMilliseconds);
                 _timer.Elapsed += async (_, _) =>
                 {
@@ -98,9 +96,7 @@ namespace DalnoVia.Services
             await Task.CompletedTask;
         }
 
-
         //Dispose - Questo metodo viene chiamato per liberare tutte le risorse. Questo metodo è dichiarato Virtual e può essere utilizzato dalle classi di implementazione se necessario liberare risorse.
-
         public virtual void Dispose()
         {
             _timer?.Dispose();

@@ -54,17 +54,13 @@ namespace DalnoVia.Services
 
         public override Task DoWork(CancellationToken cancellationToken)
         {
-            // "T" is the long time pattern of the current culture, so the log text varies with the
-            // server culture.
             _logger.LogInformation("{now} MessagePushJob 1 is working.", DateTime.Now.ToString("T"));
-
 
             // Codice Job
             try
             {
                 //Leggere Queue SQL per Messaggi da inviare 
                 List<DalnoVia.Models.Notifiche> lstNot = readNotify();
-                // This loop only logs each pending notification; it changes nothing.
                 foreach (DalnoVia.Models.Notifiche nn in lstNot)
                 {
                     StringBuilder rsplog = new StringBuilder();
@@ -93,7 +89,6 @@ namespace DalnoVia.Services
                 var msgerr = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
                 _logger.LogInformation(" MessagePushJob KO !!!! :" + msgerr, string.Empty);
             }
-            // All work above is synchronous, so the task is already complete when it is returned.
             return Task.CompletedTask;
         }
 
@@ -179,7 +174,6 @@ namespace DalnoVia.Services
                 foreach (DalnoVia.Models.Notifiche rec in lst)
                 {
                     DalnoVia.Models.Notifiche tmp = rec;
-                    // DateTime.Now is server local time, not UTC.
                     tmp.pidattim = DateTime.Now;
                     ctx.Entry(tmp).State = EntityState.Modified;
                     ctx.SaveChanges();
@@ -196,8 +190,6 @@ namespace DalnoVia.Services
             optionsBuilder.UseSqlServer(Configuration.GetConnectionString("ApiStr"));
             foreach (var nn in lst)
             {
-                // A new context is opened for each notification and disposed after its token
-                // query.
                 using (var ctx = new DalnoVia.Models.TokenDbContext(optionsBuilder.Options))
                 {
                     string mexmem = nn.piserial;
@@ -230,8 +222,6 @@ namespace DalnoVia.Services
             string newbody = body + "-" + DateTime.Now.ToString("yyyyMMddHHmmss");
             try
             {
-                // The FirebaseApp default instance is created only once per process; later calls
-                // reuse it.
                 if (FirebaseApp.DefaultInstance == null)
                 {
                     FirebaseApp.Create(new AppOptions
@@ -280,8 +270,6 @@ namespace DalnoVia.Services
                     },
                 };
 
-                // .Result blocks the calling thread until the send completes, and wraps failures
-                // in an AggregateException; the catch below logs the inner message.
                 var response = FirebaseMessaging.DefaultInstance.SendAsync(message).Result;
                 rsplog.AppendLine("MessagePushJob OK");
                 rsplog.AppendLine("response:" + response);
@@ -331,8 +319,6 @@ namespace DalnoVia.Services
                     }
                 };
 
-                // ContentLength is set from the UTF-8 byte count, not from the string length, so
-                // non-ASCII text is sized correctly.
                 var json = JsonConvert.SerializeObject(data, Newtonsoft.Json.Formatting.Indented);
                 Byte[] byteArray = Encoding.UTF8.GetBytes(json);
                 tRequest.ContentLength = byteArray.Length;

@@ -17,7 +17,6 @@ namespace DalnoVia.Services
             Action<IScheduleConfig<T>> options) 
             where T : CronJobService
         {
-
             // The configuration callback is required; it is the only place the cron expression
             // gets set.
             if (options == null)
@@ -36,8 +35,6 @@ namespace DalnoVia.Services
             // The config is registered as a singleton keyed by the job type, so each
             // CronJobService subclass resolves its own schedule in its constructor.
             services.AddSingleton<IScheduleConfig<T>>(config);
-            // AddHostedService registers the job so the host calls StartAsync at startup and
-            // StopAsync at shutdown.
             services.AddHostedService<T>();
             return services;
         }
