@@ -134,7 +134,6 @@ namespace DalnoVia.Services
             public string title { get; set; }
             public string body { get; set; }
             public DalnoVia.Models.Notifiche notifi { get; set; }
-#pragma warning restore CS1591 // Commento XML mancante per il tipo o il membro pubblico visibile
         }
 
         private void markNotify(List<MexPush> lst)
@@ -146,13 +145,13 @@ namespace DalnoVia.Services
             {
                 foreach (MexPush rec in lst)
                 {
-                    DalnoVia.Models.Notifiche tmp = rec.notifi;
+                    DalnoVia.Models.Notifiche notifica = rec.notifi;
                     // Setting pidattim marks the record as sent, which removes it from the null
                     // filter in readNotify.
-                    tmp.pidattim = DateTime.Now;
+                    notifica.pidattim = DateTime.Now;
                     // The entity comes from a context that is already disposed, so it is attached
                     // as Modified and all its columns are written back.
-                    ctx.Entry(tmp).State = EntityState.Modified;
+                    ctx.Entry(notifica).State = EntityState.Modified;
                     // Saving inside the loop commits each record on its own, so a failure partway
                     // leaves the earlier records marked.
                     ctx.SaveChanges();
@@ -173,9 +172,8 @@ namespace DalnoVia.Services
             {
                 foreach (DalnoVia.Models.Notifiche rec in lst)
                 {
-                    DalnoVia.Models.Notifiche tmp = rec;
-                    tmp.pidattim = DateTime.Now;
-                    ctx.Entry(tmp).State = EntityState.Modified;
+                    rec.pidattim = DateTime.Now;
+                    ctx.Entry(rec).State = EntityState.Modified;
                     ctx.SaveChanges();
                 }
             }
@@ -212,7 +210,6 @@ namespace DalnoVia.Services
             return tmp;
         }
 
-#pragma warning restore CS1591 // Commento XML mancante per il tipo o il membro pubblico visibile
         private void pushMex(string title,string body, string tokenDevice)
         {
             StringBuilder rsplog = new StringBuilder();
@@ -229,8 +226,6 @@ namespace DalnoVia.Services
                         Credential = GoogleCredential.FromFile(@"private_key.json")  // file prelevato dalla console firebase:
                     });
                 }
-                
-                string registrationToken = tokenDevice;
                 
                 var message = new FirebaseAdmin.Messaging.Message()
                 {
@@ -254,7 +249,7 @@ namespace DalnoVia.Services
                         },
                     },
 
-                    Token = registrationToken,
+                    Token = tokenDevice,
 
                     //Data Layload senza appartenere ad Azioni di Notifica standards
                     Data = new Dictionary<string, string>()
@@ -298,10 +293,8 @@ namespace DalnoVia.Services
             {
                 var serverKey = "<FCM_SERVER_KEY>";
                 var senderId = "<FCM_SENDER_ID>";
-                string message = body;
 
                 WebRequest tRequest = WebRequest.Create(Configuration["CronJobs:MyCronJob1:FcmSendUrl"]);
-                tRequest.Method = "post";
                 tRequest.Method = "post";
                 tRequest.ContentType = "application/json";
 
@@ -363,10 +356,8 @@ namespace DalnoVia.Services
             //ELIMINO PARAMETRO NOTIFICATION VERSO GOOGLE CORRETTO
             var serverKey = "<FCM_SERVER_KEY>";
             var senderId = "<FCM_SENDER_ID>";
-            string message = body;
 
             WebRequest tRequest = WebRequest.Create(Configuration["CronJobs:MyCronJob1:FcmSendUrl"]);
-            tRequest.Method = "post";
             tRequest.Method = "post";
             tRequest.ContentType = "application/json";
 
