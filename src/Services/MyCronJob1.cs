@@ -180,7 +180,7 @@ namespace DalnoVia.Services
         }
         private List<MexPush> fillMex(List<DalnoVia.Models.Notifiche> lst)
         {
-            List<MexPush> tmp = new List<MexPush>();
+            List<MexPush> mexs = new List<MexPush>();
             // Tokens are read from the "ApiStr" database, which is separate from the notifications
             // database.
             var optionsBuilder = new DbContextOptionsBuilder<DalnoVia.Models.TokenDbContext>();
@@ -190,24 +190,24 @@ namespace DalnoVia.Services
             {
                 using (var ctx = new DalnoVia.Models.TokenDbContext(optionsBuilder.Options))
                 {
-                    string mexmem = nn.piserial;
+                    string mexBody = nn.piserial;
                     // Tokens are matched on both technician (usr to picodtec) and company (tenant
                     // to picodazi); a technician with several devices gets one entry per token.
                     List<DalnoVia.Models.Token> mexToken = ctx.tok.Where(c=> c.usr.Equals(nn.picodtec) && c.tenant.Equals(nn.picodazi)).ToList();
-                    foreach (DalnoVia.Models.Token tmprow in mexToken)
+                    foreach (DalnoVia.Models.Token tokenRow in mexToken)
                     {
-                        MexPush rows = new MexPush();
-                        rows.tenant = tmprow.tenant;
-                        rows.usr = tmprow.usr;
-                        rows.token = tmprow.token;
+                        MexPush mex = new MexPush();
+                        mex.tenant = tokenRow.tenant;
+                        mex.usr = tokenRow.usr;
+                        mex.token = tokenRow.token;
                         // The push body is the notification's piserial.
-                        rows.body = mexmem;
-                        rows.notifi= nn;
-                        tmp.Add(rows);
+                        mex.body = mexBody;
+                        mex.notifi= nn;
+                        mexs.Add(mex);
                     }
                 }
             }
-            return tmp;
+            return mexs;
         }
 
         private void pushMex(string title,string body, string tokenDevice)
