@@ -28,33 +28,12 @@ namespace DalnoVia.Services
     //https://firebase.google.com/docs/cloud-messaging/server?hl=it
     //https://firebase.google.com/docs/cloud-messaging/concept-options?hl=it
 
-    /// <summary>
-    /// The my cron job 1.
-    /// </summary>
     public class MyCronJob1 : CronJobService
     {
-        /// <summary>
-        /// The _logger.
-        /// </summary>
         private readonly ILogger<MyCronJob1> _logger;
 
-        /// <summary>
-        /// Gets the configuration.
-        /// </summary>
         public IConfiguration Configuration { get; }
 
-        /// <summary>
-        /// Initializes a new instance of the <see cref="MyCronJob1"/> class.
-        /// </summary>
-        /// <param name="config">
-        /// The config.
-        /// </param>
-        /// <param name="logger">
-        /// The logger.
-        /// </param>
-        /// <param name="configuration">
-        /// The configuration.
-        /// </param>
         public MyCronJob1(
             IScheduleConfig<MyCronJob1> config, 
             ILogger<MyCronJob1> logger, 
@@ -67,43 +46,21 @@ namespace DalnoVia.Services
             Configuration = configuration;
         }
 
-        /// <summary>
-        /// The start async.
-        /// </summary>
-        /// <param name="cancellationToken">
-        /// The cancellation token.
-        /// </param>
-        /// <returns>
-        /// A task
-        /// </returns>
         public override Task StartAsync(CancellationToken cancellationToken)
         {
             _logger.LogInformation("MessagePushJob 1 starts.");
             return base.StartAsync(cancellationToken);
         }
 
-        /// <summary>
-        /// The do work.
-        /// </summary>
-        /// <param name="cancellationToken">
-        /// The cancellation token.
-        /// </param>
-        /// <returns>
-        /// A task
-        /// </returns>
         public override Task DoWork(CancellationToken cancellationToken)
         {
-            // "T" is the long time pattern of the current culture, so the log text varies with the
-            // server culture.
             _logger.LogInformation("{now} MessagePushJob 1 is working.", DateTime.Now.ToString("T"));
-
 
             // Codice Job
             try
             {
                 //Leggere Queue SQL per Messaggi da inviare 
                 List<DalnoVia.Models.Notifiche> lstNot = readNotify();
-                // This loop only logs each pending notification; it changes nothing.
                 foreach (DalnoVia.Models.Notifiche nn in lstNot)
                 {
                     StringBuilder rsplog = new StringBuilder();
@@ -132,19 +89,9 @@ namespace DalnoVia.Services
                 var msgerr = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
                 _logger.LogInformation(" MessagePushJob KO !!!! :" + msgerr, string.Empty);
             }
-            // All work above is synchronous, so the task is already complete when it is returned.
             return Task.CompletedTask;
         }
 
-        /// <summary>
-        /// The stop async.
-        /// </summary>
-        /// <param name="cancellationToken">
-        /// The cancellation token.
-        /// </param>
-        /// <returns>
-        /// A task
-        /// </returns>
         public override Task StopAsync(CancellationToken cancellationToken)
         {
             _logger.LogInformation("MessagePushJob 1 is stopping.");
@@ -187,12 +134,8 @@ namespace DalnoVia.Services
             public string title { get; set; }
             public string body { get; set; }
             public DalnoVia.Models.Notifiche notifi { get; set; }
-#pragma warning restore CS1591 // Commento XML mancante per il tipo o il membro pubblico visibile
         }
 
-        /// <summary>
-/// The mark notify
-/// </summary>
         private void markNotify(List<MexPush> lst)
         {
             var optionsBuilder = new DbContextOptionsBuilder<DalnoVia.Models.Evredex_dbcontext.LORMEDEX_NOTIFICHEDbContext>();
@@ -202,13 +145,13 @@ namespace DalnoVia.Services
             {
                 foreach (MexPush rec in lst)
                 {
-                    DalnoVia.Models.Notifiche tmp = rec.notifi;
+                    DalnoVia.Models.Notifiche notifica = rec.notifi;
                     // Setting pidattim marks the record as sent, which removes it from the null
                     // filter in readNotify.
-                    tmp.pidattim = DateTime.Now;
+                    notifica.pidattim = DateTime.Now;
                     // The entity comes from a context that is already disposed, so it is attached
                     // as Modified and all its columns are written back.
-                    ctx.Entry(tmp).State = EntityState.Modified;
+                    ctx.Entry(notifica).State = EntityState.Modified;
                     // Saving inside the loop commits each record on its own, so a failure partway
                     // leaves the earlier records marked.
                     ctx.SaveChanges();
@@ -216,11 +159,11 @@ namespace DalnoVia.Services
             }
         }
 
-/// <summary>
-/// Same marking as markNotify, but it takes the notifications directly, so a notification with no
-/// tokens is still marked as sent.
-/// </summary>
-private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
+        /// <summary>
+        /// Same marking as markNotify, but it takes the notifications directly, so a notification with no
+        /// tokens is still marked as sent.
+        /// </summary>
+        private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
         {
             var optionsBuilder = new DbContextOptionsBuilder<DalnoVia.Models.Evredex_dbcontext.LORMEDEX_NOTIFICHEDbContext>();
             optionsBuilder.UseSqlServer(Configuration.GetConnectionString("LORMEDEX"));
@@ -229,26 +172,15 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             {
                 foreach (DalnoVia.Models.Notifiche rec in lst)
                 {
-                    DalnoVia.Models.Notifiche tmp = rec;
-                    // DateTime.Now is server local time, not UTC.
-                    tmp.pidattim = DateTime.Now;
-                    ctx.Entry(tmp).State = EntityState.Modified;
+                    rec.pidattim = DateTime.Now;
+                    ctx.Entry(rec).State = EntityState.Modified;
                     ctx.SaveChanges();
                 }
             }
         }
-        /// <summary>
-        /// The fill mex.
-        /// </summary>
-        /// <param name="lst">
-        /// The lst.
-        /// </param>
-        /// <returns>
-        /// A list of mex
-        /// </returns>
         private List<MexPush> fillMex(List<DalnoVia.Models.Notifiche> lst)
         {
-            List<MexPush> tmp = new List<MexPush>();
+            List<MexPush> mexs = new List<MexPush>();
             // Tokens are read from the "ApiStr" database, which is separate from the notifications
             // database.
             var optionsBuilder = new DbContextOptionsBuilder<DalnoVia.Models.TokenDbContext>();
@@ -256,31 +188,28 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             optionsBuilder.UseSqlServer(Configuration.GetConnectionString("ApiStr"));
             foreach (var nn in lst)
             {
-                // A new context is opened for each notification and disposed after its token
-                // query.
                 using (var ctx = new DalnoVia.Models.TokenDbContext(optionsBuilder.Options))
                 {
-                    string mexmem = nn.piserial;
+                    string mexBody = nn.piserial;
                     // Tokens are matched on both technician (usr to picodtec) and company (tenant
                     // to picodazi); a technician with several devices gets one entry per token.
                     List<DalnoVia.Models.Token> mexToken = ctx.tok.Where(c=> c.usr.Equals(nn.picodtec) && c.tenant.Equals(nn.picodazi)).ToList();
-                    foreach (DalnoVia.Models.Token tmprow in mexToken)
+                    foreach (DalnoVia.Models.Token tokenRow in mexToken)
                     {
-                        MexPush rows = new MexPush();
-                        rows.tenant = tmprow.tenant;
-                        rows.usr = tmprow.usr;
-                        rows.token = tmprow.token;
+                        MexPush mex = new MexPush();
+                        mex.tenant = tokenRow.tenant;
+                        mex.usr = tokenRow.usr;
+                        mex.token = tokenRow.token;
                         // The push body is the notification's piserial.
-                        rows.body = mexmem;
-                        rows.notifi= nn;
-                        tmp.Add(rows);
+                        mex.body = mexBody;
+                        mex.notifi= nn;
+                        mexs.Add(mex);
                     }
                 }
             }
-            return tmp;
+            return mexs;
         }
 
-#pragma warning restore CS1591 // Commento XML mancante per il tipo o il membro pubblico visibile
         private void pushMex(string title,string body, string tokenDevice)
         {
             StringBuilder rsplog = new StringBuilder();
@@ -290,8 +219,6 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             string newbody = body + "-" + DateTime.Now.ToString("yyyyMMddHHmmss");
             try
             {
-                // The FirebaseApp default instance is created only once per process; later calls
-                // reuse it.
                 if (FirebaseApp.DefaultInstance == null)
                 {
                     FirebaseApp.Create(new AppOptions
@@ -299,8 +226,6 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
                         Credential = GoogleCredential.FromFile(@"private_key.json")  // file prelevato dalla console firebase:
                     });
                 }
-                
-                string registrationToken = tokenDevice;
                 
                 var message = new FirebaseAdmin.Messaging.Message()
                 {
@@ -324,7 +249,7 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
                         },
                     },
 
-                    Token = registrationToken,
+                    Token = tokenDevice,
 
                     //Data Layload senza appartenere ad Azioni di Notifica standards
                     Data = new Dictionary<string, string>()
@@ -340,8 +265,6 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
                     },
                 };
 
-                // .Result blocks the calling thread until the send completes, and wraps failures
-                // in an AggregateException; the catch below logs the inner message.
                 var response = FirebaseMessaging.DefaultInstance.SendAsync(message).Result;
                 rsplog.AppendLine("MessagePushJob OK");
                 rsplog.AppendLine("response:" + response);
@@ -370,10 +293,8 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             {
                 var serverKey = "<FCM_SERVER_KEY>";
                 var senderId = "<FCM_SENDER_ID>";
-                string message = body;
 
                 WebRequest tRequest = WebRequest.Create(Configuration["CronJobs:MyCronJob1:FcmSendUrl"]);
-                tRequest.Method = "post";
                 tRequest.Method = "post";
                 tRequest.ContentType = "application/json";
 
@@ -391,8 +312,6 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
                     }
                 };
 
-                // ContentLength is set from the UTF-8 byte count, not from the string length, so
-                // non-ASCII text is sized correctly.
                 var json = JsonConvert.SerializeObject(data, Newtonsoft.Json.Formatting.Indented);
                 Byte[] byteArray = Encoding.UTF8.GetBytes(json);
                 tRequest.ContentLength = byteArray.Length;
@@ -426,21 +345,8 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
         }
 
         /// <summary>
-        /// Push FCM_ s syn.
         /// SENZA PAYLOAD. I TOKEN SONO EFFIMERI
         /// </summary>
-        /// <param name="deviceId">
-        /// The device id.
-        /// </param>
-        /// <param name="title">
-        /// The title.
-        /// </param>
-        /// <param name="body">
-        /// The body.
-        /// </param>
-        /// <returns>
-        /// A string
-        /// </returns>
         private string PushFCM_Sync(string deviceId, string title, string body)
         {
             StringBuilder rsplog = new StringBuilder();
@@ -450,10 +356,8 @@ private void markNotify2(List<DalnoVia.Models.Notifiche> lst)
             //ELIMINO PARAMETRO NOTIFICATION VERSO GOOGLE CORRETTO
             var serverKey = "<FCM_SERVER_KEY>";
             var senderId = "<FCM_SENDER_ID>";
-            string message = body;
 
             WebRequest tRequest = WebRequest.Create(Configuration["CronJobs:MyCronJob1:FcmSendUrl"]);
-            tRequest.Method = "post";
             tRequest.Method = "post";
             tRequest.ContentType = "application/json";
 

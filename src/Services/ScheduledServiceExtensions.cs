@@ -4,7 +4,6 @@ using System;
 namespace DalnoVia.Services
 {
     /// <summary>
-    /// The scheduled service extensions.
     /// Implementare scheduler basati su Cron Expression. Questo scheduler è derivato da IHostedService Implementing Background Tasks
     /// Implementare script timer background:
     /// https://docs.microsoft.com/en-us/aspnet/core/fundamentals/host/hosted-services?view=aspnetcore-7.0&tabs=visual-studio
@@ -13,27 +12,11 @@ namespace DalnoVia.Services
     /// </summary>
     public static class ScheduledServiceExtensions
     {
-        /// <summary>
-        /// The schedule config.
-        /// </summary>
-        /// <param name="options">
-        /// The options.
-        /// </param>
-        /// <typeparam name="T">
-        /// Type
-        /// </typeparam>
-        /// <exception cref="ArgumentNullException">
-        /// Eccezione
-        /// </exception>
-        /// <returns>
-        /// I Servizi
-        /// </returns>
         public static IServiceCollection AddCronJob<T>(
             this IServiceCollection services, 
             Action<IScheduleConfig<T>> options) 
             where T : CronJobService
         {
-
             // The configuration callback is required; it is the only place the cron expression
             // gets set.
             if (options == null)
@@ -52,8 +35,6 @@ namespace DalnoVia.Services
             // The config is registered as a singleton keyed by the job type, so each
             // CronJobService subclass resolves its own schedule in its constructor.
             services.AddSingleton<IScheduleConfig<T>>(config);
-            // AddHostedService registers the job so the host calls StartAsync at startup and
-            // StopAsync at shutdown.
             services.AddHostedService<T>();
             return services;
         }
