@@ -9,11 +9,11 @@ namespace DalnoVia.Models
     [Keyless]
     public class AziendaPres
     {
-          public string piazihoc { get; set; }
-          public string pidenazi { get; set; }
-          public string picodtec { get; set; }
-          public string TEB_NAME001 { get; set; }
-          public string pirifazi { get; set; }
+        public string piazihoc { get; set; }
+        public string pidenazi { get; set; }
+        public string picodtec { get; set; }
+        public string TEB_NAME001 { get; set; }
+        public string pirifazi { get; set; }
     }
 
     /// <summary>

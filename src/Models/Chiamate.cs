@@ -162,10 +162,5 @@ namespace DalnoVia.Models
 
     public string imazirif { get; set; }//varchar(30, 0)
     public string imrefref { get; set; }//varchar(20, 0)
-
-
-
-
-
   }
 }

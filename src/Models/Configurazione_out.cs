@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace DalnoVia.Models
 {
     public partial class Configurazione_out
-
     {
         public string? azienda { get; set; }
         public string? path_buoni { get; set; }

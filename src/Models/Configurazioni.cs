@@ -5,7 +5,6 @@ using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models
 {
     public partial class Configurazioni
-
     {
         /// <summary>
         /// The company code is the primary key, so there is exactly one settings row per company.

@@ -4,8 +4,6 @@ using System.ComponentModel.DataAnnotations;
 namespace DalnoVia.Models
 {
     public partial class DatiAzienda
-  
-
     {
         /// <summary>
         /// Intended as a per-company, per-technician record holding the company name, logo and

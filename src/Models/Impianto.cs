@@ -36,7 +36,6 @@ namespace DalnoVia.Models
     }
 
     public partial class ImpiantoTable
-
     {
         /// <summary>
         /// The plant code together with the company code identify a row in the table mapping.

@@ -46,7 +46,6 @@ namespace DalnoVia.Models
     /// </summary>
     [Keyless]
     public class Mag_New_out
-
     {
         public string? seriale_rapportino { get; set; }
         public int? riga { get; set; }

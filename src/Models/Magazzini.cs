@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 namespace DalnoVia.Models
 {
     public partial class Magazzini
-
     {
         /// <summary>
         /// The warehouse code is the key; its description is for display only.

@@ -16,7 +16,7 @@ namespace DalnoVia.Models
         public Chiamate_out?  chiamate_Out { get; set; }
         public ChiamataSeriale_out? chiaser_Out { get; set; }
         public Prog_out? prog_Out { get; set; }
-      public Chiamate_out? uscita { get; set; }
+        public Chiamate_out? uscita { get; set; }
         /// <summary>
         /// The err_ strings are declared non-nullable but have no initialiser, so they stay null
         /// until set.

@@ -11,7 +11,7 @@ namespace DalnoVia.Models
     /// </summary>
     public class Output_Ricerca
     {
-         public string? codice_commessa { get; set; }
+        public string? codice_commessa { get; set; }
         public string? desc_commessa { get; set; }
         public DateTime? dt_fine_validita { get; set; }
         public string? tipo_cliente_comm { get; set; }

@@ -23,8 +23,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
             // value. Adding a second row with the same value in one context throws before anything
             // reaches the database.
             modelBuilder.Entity<ChiamataSeriale>().HasKey(table => new {
-              table.piditta
-            
+                table.piditta
             });
         }
 
@@ -49,11 +48,11 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  /// <summary>
-  /// This is the writable counterpart of the API_CHIAMATE view and maps directly to the CHIAMATE
-  /// table.
-  /// </summary>
-  public class DORLELIO_CHIAMATE_TABLE_DbContext : DbContext
+    /// <summary>
+    /// This is the writable counterpart of the API_CHIAMATE view and maps directly to the CHIAMATE
+    /// table.
+    /// </summary>
+    public class DORLELIO_CHIAMATE_TABLE_DbContext : DbContext
     {
 
         public DbSet<ChiamateTable> Chi { get; set; }
@@ -105,7 +104,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_COMMESSE_DbContext : DbContext
+    public class DORLELIO_COMMESSE_DbContext : DbContext
     {
 
         public DbSet<Commessa> Commesse { get; set; }
@@ -120,7 +119,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_COMPO_IMPIA_DbContext : DbContext
+    public class DORLELIO_COMPO_IMPIA_DbContext : DbContext
     {
 
         public DbSet<Compo_Impia> Componen { get; set; }
@@ -135,10 +134,10 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  /// <summary>
-  /// This is the writable table behind the API_MICOMIMP view.
-  /// </summary>
-  public class DORLELIO_COMPO_IMPIA_TABLE_DbContext : DbContext
+    /// <summary>
+    /// This is the writable table behind the API_MICOMIMP view.
+    /// </summary>
+    public class DORLELIO_COMPO_IMPIA_TABLE_DbContext : DbContext
     {
 
         public DbSet<Compo_Impia_Table> Componen { get; set; }
@@ -211,18 +210,16 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            
-        modelBuilder.Entity<Magazzini>().ToTable("DORLELIO00MAGAZZIN");
+            modelBuilder.Entity<Magazzini>().ToTable("DORLELIO00MAGAZZIN");
             // The key is mgcodmag alone, with no company column. A row is identified by its
             // warehouse code without any company part.
             modelBuilder.Entity<Magazzini>().HasKey(table => new {
                 table.mgcodmag
-              
             });
         }
 
     }
-  public class DORLELIO_MAG_NEW_DbContext : DbContext
+    public class DORLELIO_MAG_NEW_DbContext : DbContext
     {
 
         public DbSet<Mag_New> Mag { get; set; }
@@ -233,8 +230,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            
-        modelBuilder.Entity<Mag_New>().ToTable("DORLELIO00MAG_NEW");
+            modelBuilder.Entity<Mag_New>().ToTable("DORLELIO00MAG_NEW");
             // The key is seriale_rapportino plus riga. A report serial can therefore have several
             // rows, one per riga, and adding a duplicate pair throws on tracking.
             modelBuilder.Entity<Mag_New>().HasKey(table => new {
@@ -244,7 +240,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_MANPROG_TEC_DbContext : DbContext
+    public class DORLELIO_MANPROG_TEC_DbContext : DbContext
     {
 
         public DbSet<Manprog> Manutenzioni { get; set; }
@@ -285,13 +281,12 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-          
-      modelBuilder.Entity<Prese>().ToTable("PIPRESA");
+            modelBuilder.Entity<Prese>().ToTable("PIPRESA");
             // The key has four parts, including pidatman. Two rows for the same company, plant and
             // picodint that differ only in pidatman are therefore distinct entities.
             modelBuilder.Entity<Prese>().HasKey(table => new {
-                table.picodazi, 
-                table.pimpianto, 
+                table.picodazi,
+                table.pimpianto,
                 table.picodint,
                 table.pidatman
             });
@@ -313,8 +308,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-    
-  public class DORLELIO_RAPP_NEW_DbContext : DbContext
+    public class DORLELIO_RAPP_NEW_DbContext : DbContext
     {
 
         public DbSet<Rapp_New> Rapps { get; set; }
@@ -332,7 +326,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_SALDIART_DbContext : DbContext
+    public class DORLELIO_SALDIART_DbContext : DbContext
     {
         public DbSet<Saldiart> Saldi { get; set; }
 
@@ -347,7 +341,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_SOSTITUZIONI_DbContext : DbContext
+    public class DORLELIO_SOSTITUZIONI_DbContext : DbContext
     {
 
         public DbSet<Sostituzione> Sost { get; set; }
@@ -362,7 +356,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_STO_IMP_DbContext : DbContext
+    public class DORLELIO_STO_IMP_DbContext : DbContext
     {
 
         public DbSet<Sto_Imp> StoImp { get; set; }
@@ -377,7 +371,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_STO_RAPP_DbContext : DbContext
+    public class DORLELIO_STO_RAPP_DbContext : DbContext
     {
 
         public DbSet<Sto_Rapp> StoRapp { get; set; }
@@ -407,7 +401,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_TIMBRATURE_DbContext : DbContext {
+    public class DORLELIO_TIMBRATURE_DbContext : DbContext {
 
         public DbSet<Timbratura> Timbr { get; set; }
         public DORLELIO_TIMBRATURE_DbContext(DbContextOptions<DORLELIO_TIMBRATURE_DbContext> options) : base(options) {
@@ -418,10 +412,8 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
             // As with RAPP_NEW, no key is set here. The key must come from the Timbratura class
             // itself for the model to build.
             modelBuilder.Entity<Timbratura>().ToTable("TIMBRATURE");
-           
         }
     }
- 
     public class DORLELIO_VT_ANAG_DbContext : DbContext
     {
 
@@ -433,19 +425,17 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-        
-      modelBuilder.Entity<AnagTable>().ToTable("DORLELIO00CONTI");
+            modelBuilder.Entity<AnagTable>().ToTable("DORLELIO00CONTI");
             // The key is antipcon plus ancodice, so the same code may exist under different
             // antipcon values. Both parts are needed to identify a row.
             modelBuilder.Entity<AnagTable>().HasKey(table => new {
-                table.antipcon, 
+                table.antipcon,
                 table.ancodice
-                
             });
         }
 
     }
-  public class DORLELIO_VT_CHIUSURE_DbContext : DbContext
+    public class DORLELIO_VT_CHIUSURE_DbContext : DbContext
     {
 
         public DbSet<ChiusureTable> Chiutable { get; set; }
@@ -466,7 +456,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_VT_IMPIANTI_DbContext : DbContext
+    public class DORLELIO_VT_IMPIANTI_DbContext : DbContext
     {
 
         public DbSet<ImpiantoTable> Imptable { get; set; }
@@ -477,7 +467,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-        modelBuilder.Entity<ImpiantoTable>().ToTable("MIMPIANTI");
+            modelBuilder.Entity<ImpiantoTable>().ToTable("MIMPIANTI");
             // The key is imcodazi plus imcodimp. This is the writable table behind the
             // API_IMPIANTI view.
             modelBuilder.Entity<ImpiantoTable>().HasKey(table => new {

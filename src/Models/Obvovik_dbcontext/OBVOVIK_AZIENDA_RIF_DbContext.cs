@@ -5,7 +5,7 @@ namespace DalnoVia.Models.Obvovik_dbcontext
     {
         public DbSet<AziendaRif> Azi { get; set; }
         public OBVOVIK_AZIENDA_RIF_DbContext(DbContextOptions<OBVOVIK_AZIENDA_RIF_DbContext> options)
-: base(options)
+            : base(options)
         {
 
         }
