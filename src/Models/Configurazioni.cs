@@ -112,14 +112,14 @@ namespace DalnoVia.Models
             : base(options)
         {
         }
-        public DbSet<DalnoVia.Models.Configurazioni> conf { get; set; }
+        public DbSet<Configurazioni> conf { get; set; }
         public DbSet<Valorizzazioni> val { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // Without this mapping, EF Core would name the table after the DbSet property (conf)
             // rather than the entity.
-            modelBuilder.Entity<DalnoVia.Models.Configurazioni>().ToTable("Configurazioni");
+            modelBuilder.Entity<Configurazioni>().ToTable("Configurazioni");
             modelBuilder.Entity<Valorizzazioni>().ToTable("Valorizzazioni");
         }
     }

@@ -1,6 +1,5 @@
 using DalnoVia.Models;
 using Microsoft.EntityFrameworkCore;
-using System.Runtime.ConstrainedExecution;
 
 
 namespace DalnoVia.Models.Discovery_dbcontext

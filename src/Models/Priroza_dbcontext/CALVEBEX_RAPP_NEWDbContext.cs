@@ -1,6 +1,5 @@
 using DalnoVia.Models;
 using Microsoft.EntityFrameworkCore;
-using System.Reflection.Metadata;
 
 namespace DalnoVia.Models.Priroza_dbcontext
 {
