@@ -87,10 +87,6 @@ namespace DalnoVia.Models
     public decimal? chperman { get; set; }
     public string chflstim { get; set; }
     public string chfleste { get; set; }
-    /// <summary>
-    /// Length here comes from the database, and ChiamateTableOut notes a different width for this
-    /// column. Check the real column before relying on either.
-    /// </summary>
     public string chserext { get; set; } //varchar(8, 0)
 
     /// <summary>

@@ -84,10 +84,6 @@ namespace DalnoVia.Models
 
     //Altri
     public Dictionary<string, string> altri { get; set; }
-    /// <summary>
-    /// The comment says length 1, but customer codes elsewhere are 15 wide. The shown code does not
-    /// prove either.
-    /// </summary>
     public string ancodice { get; set; } //varchar(1, 0)
 
     [Column(TypeName = "decimal(18, 4)")]

@@ -60,10 +60,6 @@ namespace DalnoVia.Models
     public string cocodimp { get; set; }//varchar(20, 0)
     [Key]
     public string cocodazi { get; set; }//varchar(5, 0)
-    /// <summary>
-    /// A nullable key member is not allowed by EF Core, because key values must be non-null. Any
-    /// tracked row needs a value here.
-    /// </summary>
     [Key]
     public int? cprownum { get; set; }//int(4, 0)
     [Column(TypeName = "decimal(10, 6)")]

@@ -103,7 +103,7 @@ namespace DalnoVia.Models
         public string? desvalfat { get; set; }
     }
     /// <summary>
-    /// Maps only the settings entity. The DbSet name conf differs from the table name, so the table
+    /// Maps settings and valuations. The DbSet name conf differs from the table name, so the table
     /// is set explicitly.
     /// </summary>
     public class ConfigurazioniDbContext : DbContext

@@ -34,10 +34,6 @@ namespace DalnoVia.Models
         public string? imubicaz { get; set; }
 
 
-        /// <summary>
-        /// ctcodazi and ctcodimp appear together with picodint and pidatman below, the same fields
-        /// that make up the composite key of Prese.
-        /// </summary>
         public string? ctcodazi { get; set; }
         public string? ctcodimp { get; set; }
         public string? tcdescri { get; set; }

@@ -7,8 +7,7 @@ using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models
 {
     /// <summary>
-    /// No key, so these rows are read only through EF Core; two notifications with equal values
-    /// cannot be told apart by the context.
+    /// No key here; the contexts that map the PINOTIFI table key it on picodazi plus piserial.
     /// </summary>
     [Keyless]
     public class Notifiche

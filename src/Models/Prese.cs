@@ -8,7 +8,7 @@ namespace DalnoVia.Models
     public class Prese
     {
         /// <summary>
-        /// With several [Key] attributes, EF Core 6 does not build a composite key; the key must be
+        /// With several [Key] attributes, EF Core does not build a composite key; the key must be
         /// set with HasKey in the model configuration.
         /// </summary>
         [Key]

@@ -8,7 +8,7 @@ namespace DalnoVia.Models
     {
         /// <summary>
         /// tablecode plus warncode identify one counter. A multi-column key still needs HasKey in
-        /// configuration under EF Core 6.
+        /// configuration.
         /// </summary>
         [Key]
         public string? tablecode { get; set; }

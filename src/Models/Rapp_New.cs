@@ -63,7 +63,7 @@ namespace DalnoVia.Models
         public string? nuovo_contratto { get; set; }
 
         /// <summary>
-        /// ore_lavoro is decimal(7, 2), so 1.5 stores a half hour and values are limited to
+        /// ore_lavoro is decimal(7, 2), so 1.5 stores an hour and a half and values are limited to
         /// 99,999.99.
         /// </summary>
         [Column(TypeName = "decimal(7, 2)")]
@@ -83,10 +83,6 @@ namespace DalnoVia.Models
         [Column(TypeName = "decimal(7, 2)")]
         public decimal? spese_viaggio { get; set; }
 
-        /// <summary>
-        /// pagamento presumably holds a Pagam.pacodice value; no foreign key is declared here, so
-        /// nothing enforces it.
-        /// </summary>
         public string? pagamento { get; set; }
 
         [Column(TypeName = "decimal(7, 2)")]

@@ -28,11 +28,6 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-    /// <summary>
-    /// This and the other contexts that call ToView map a view with no key configured. EF Core
-    /// therefore treats the entity as keyless, so these sets can be read but cannot be tracked,
-    /// updated or saved through the context.
-    /// </summary>
     public class DORLELIO_CHIAMATE_DbContext : DbContext
     {
 

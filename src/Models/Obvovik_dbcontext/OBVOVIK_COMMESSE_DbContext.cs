@@ -9,10 +9,8 @@ namespace DalnoVia.Models.Obvovik_dbcontext
         {
 
         }
-            protected override void OnModelCreating(ModelBuilder modelBuilder)
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Obvovik's Commessa reads the API_COMMESSE view; this type is separate from
-            // Valrano's Commessa, though both use the same view name.
             modelBuilder.Entity<Commessa>().ToView("API_COMMESSE");
         }
     }

@@ -3,7 +3,7 @@ using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models.Security_dbcontext
 {
     /// <summary>
-    /// Sockets stored in the PRESA table; the other company uses PIPRESA for the same entity.
+    /// Maintenance take-overs in the PRESA table; the other company uses PIPRESA for the same entity.
     /// </summary>
     public class SECURITY_PRESE_DbContext : DbContext
     {

@@ -2,10 +2,6 @@ using Microsoft.EntityFrameworkCore;
 
 namespace DalnoVia.Models.VT_dbcontext
 {
-    /// <summary>
-    /// Mapped to a view, so EF Core never creates this object in migrations and writes through it
-    /// depend on the view.
-    /// </summary>
     public class VT_AZIENDE_PRESENTI_DbContext : DbContext
     {
         public DbSet<AziendaPres> Aziende { get; set; }

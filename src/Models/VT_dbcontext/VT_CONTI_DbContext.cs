@@ -19,8 +19,6 @@ namespace DalnoVia.Models.VT_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Entities mapped with ToView and no key are keyless in EF Core: queries work, but
-            // SaveChanges cannot insert, update or delete them.
             modelBuilder.Entity<AnagVT>().ToView("API_CLIENTI");
         }
     }

@@ -9,7 +9,7 @@ namespace DalnoVia.Models.Valrano_dbcontext
         {
 
         }
-            protected override void OnModelCreating(ModelBuilder modelBuilder)
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // API_COMMESSE is mapped as a view for Valrano's Commessa; migrations do not create
             // it, so it must already exist.

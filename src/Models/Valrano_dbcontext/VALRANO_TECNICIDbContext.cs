@@ -11,8 +11,6 @@ namespace DalnoVia.Models.Valrano_dbcontext
         }
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Valrano's Tecnici reads the API_TECNICI view; it is a separate type from the
-            // Zalvonor one, even though both use the same view name.
             modelBuilder.Entity<Tecnici>().ToView("API_TECNICI");
         }
     }

@@ -3,7 +3,7 @@ using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models.Velridor_dbcontext
 {
     /// <summary>
-    /// Sockets for this company live in PIPRESA; the other company's table is named PRESA.
+    /// Maintenance take-overs of this company are in PIPRESA; the other company's table is PRESA.
     /// </summary>
     public class VELRIDOR_PRESEDbContext : DbContext
     {
