@@ -3,9 +3,6 @@ using Microsoft.EntityFrameworkCore;
 
 namespace DalnoVia.Models
 {
-    /// <summary>
-    /// Keyless, so EF Core can only read this type from queries and cannot track or update it.
-    /// </summary>
     [Keyless]
     public class AziendaPres
     {
@@ -17,8 +14,7 @@ namespace DalnoVia.Models
     }
 
     /// <summary>
-    /// Composite key of piazihoc, picodtec and pirifazi. With more than one [Key], EF Core needs
-    /// the key set with HasKey in the model builder.
+    /// Composite key of piazihoc, picodtec and pirifazi.
     /// </summary>
     public class AziendaRif
     {

@@ -2,9 +2,6 @@ using Microsoft.EntityFrameworkCore;
 
 namespace DalnoVia.Models
 {
-    /// <summary>
-    /// Keyless, so rows are read only and are never tracked for updates.
-    /// </summary>
     [Keyless]
     public class Caus_Rapp
     {

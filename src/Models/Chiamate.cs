@@ -5,10 +5,6 @@ using Microsoft.EntityFrameworkCore;
 
 namespace DalnoVia.Models
 {
-  /// <summary>
-  /// Keyless entity, so EF Core can read it from a query but never track or save it. Each property
-  /// maps to a result column by name.
-  /// </summary>
   [Keyless]
   public class Chiamate
   {
@@ -68,10 +64,6 @@ namespace DalnoVia.Models
     public string chcodese { get; set; } //varchar(4, 0)
     public string chtipo { get; set; } //varchar(1, 0)
 
-    /// <summary>
-    /// The decimal(10, 0) type keeps a whole number up to ten digits. A decimal is used because int
-    /// tops out at about 2.1 billion.
-    /// </summary>
     [Column(TypeName = "decimal(10, 0)")]
     public decimal? chnumero { get; set; } //decimal(10, 0)    
     public DateTime? chdata { get; set; } //datetime(23, 3)
@@ -104,15 +96,8 @@ namespace DalnoVia.Models
     public int? chnrap2 { get; set; } //int(4, 0)
     public string chmodrac { get; set; } //varchar(1, 0)
     public int? chprgann { get; set; } //int(4, 0)
-    /// <summary>
-    /// The decimal(18, 4) type keeps four decimal places, so 12.3456 round-trips exactly and a
-    /// fifth digit would be rounded by the database.
-    /// </summary>
     [Column(TypeName = "decimal(18, 4)")]
     public decimal? chimpman { get; set; } //decimal(18, 4)
-    /// <summary>
-    /// The decimal(6, 2) type allows at most 9999.99, so a larger value fails on write.
-    /// </summary>
     [Column(TypeName = "decimal(6, 2)")]
     public decimal? chperman { get; set; } //decimal(6, 2)
 
@@ -134,10 +119,6 @@ namespace DalnoVia.Models
     public DateTime? imdafima { get; set; } //datetime(23, 3)
     public DateTime? imdatcos { get; set; } //datetime(23, 3)
     public string imteleso { get; set; } //varchar(25, 0)
-    /// <summary>
-    /// The 250-character limit is set by the database column. A longer value is rejected or
-    /// truncated there, not here.
-    /// </summary>
     public string an_email { get; set; } //varchar(250, 0)
     public string imultcli { get; set; } //varchar(10, 0)
     public string ancodice { get; set; } //varchar(15, 0)

@@ -11,10 +11,6 @@ namespace DalnoVia.Models
   public class ChiamateTable
   {
 
-    /// <summary>
-    /// Two [Key] attributes alone do not make a composite key in EF Core. The key has to be
-    /// declared with HasKey in the context, or model building fails.
-    /// </summary>
     [Key]
     public string chcodazi { get; set; }
     [Key]
@@ -89,10 +85,6 @@ namespace DalnoVia.Models
     public string chfleste { get; set; }
     public string chserext { get; set; } //varchar(8, 0)
 
-    /// <summary>
-    /// Included in the mapped entity, so the column must exist in the table or every query on this
-    /// set fails.
-    /// </summary>
     public string chrifiutata { get; set; } //varchar(30, 0)
   }
 }

@@ -15,10 +15,6 @@ namespace DalnoVia.Models
     public string chserial { get; set; }
     public string chcodese { get; set; }
     public string chtipo { get; set; }
-    /// <summary>
-    /// This attribute only matters if the class is mapped. For JSON replies the value serializes as
-    /// a plain number.
-    /// </summary>
     [Column(TypeName = "decimal(10, 0)")]
     public decimal? chnumero { get; set; }
     public DateTime? chdata { get; set; }

@@ -29,9 +29,6 @@ namespace DalnoVia.Models
     public string ccserint { get; set; }//varchar(15, 0)
     public string ccserman { get; set; }//varchar(15, 0)
 
-    /// <summary>
-    /// The decimal(4, 1) type allows at most 999.9, to one decimal place, for example 2.5.
-    /// </summary>
     [Column(TypeName = "decimal(4, 1)")]
     public decimal? ccnumore { get; set; }//decimal(4, 1)
     [Column(TypeName = "decimal(6, 2)")]

@@ -45,10 +45,6 @@ namespace DalnoVia.Models
   /// </summary>
   public class CommesseVT_Table
   {
-    /// <summary>
-    /// The composite key of serial and company needs HasKey, because [Key] on two properties alone
-    /// is not enough.
-    /// </summary>
     [Key]
     public string laserial { get; set; }//varchar(10, 0)
     [Key]

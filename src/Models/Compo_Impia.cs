@@ -13,9 +13,6 @@ namespace DalnoVia.Models
     public string cocodimp { get; set; }//varchar(20, 0)
     public string cocodazi { get; set; }//varchar(5, 0)
     public int? cprownum { get; set; }//int(4, 0)
-    /// <summary>
-    /// The decimal(10, 6) type gives six decimal places and at most 9999.999999.
-    /// </summary>
     [Column(TypeName = "decimal(10, 6)")]
     public decimal? coqtaart { get; set; }//decimal(10, 6)
     public string cocodart { get; set; }//varchar(20, 0)

@@ -58,10 +58,6 @@ namespace DalnoVia.Models
         public bool? causale { get; set; }
         public bool? time_sheet { get; set; }
         public bool? time_sheet_offline { get; set; }
-        /// <summary>
-        /// Precision 8 with scale 3 leaves five integer digits, so the largest value is 99999.999;
-        /// a rate of 35.5 is stored as 35.500.
-        /// </summary>
         [Column(TypeName = "decimal(8, 3)")]
         public decimal? costo_orario { get; set; }
         public int? ftp_port { get; set; }
@@ -85,13 +81,11 @@ namespace DalnoVia.Models
         public int? max_record { get; set; }
 
         /// <summary>
-        /// Filled with the companies linked to the caller. It has no initializer, so it is null
-        /// unless the producer sets it.
+        /// Filled with the companies linked to the caller.
         /// </summary>
         public List<AziendaRif> aziende_coll {get;set;}
         /// <summary>
-        /// When these are set, the response reports an error instead of settings; they are
-        /// non-nullable strings but have no default value.
+        /// When these are set, the response reports an error instead of settings.
         /// </summary>
         public string err_title { get; set; }
         public string err_detail { get; set; }

@@ -61,10 +61,6 @@ namespace DalnoVia.Models
         public bool? causale { get; set; }
         public bool? time_sheet { get; set; }
         public bool? time_sheet_offline { get; set; }
-        /// <summary>
-        /// decimal(8, 3) allows values up to 99999.999; a larger hourly cost does not fit the
-        /// column.
-        /// </summary>
         [Column(TypeName = "decimal(8, 3)")]
         public decimal? costo_orario { get; set; }
         public int? ftp_port { get; set; }

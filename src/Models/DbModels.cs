@@ -4,20 +4,12 @@ using Microsoft.EntityFrameworkCore;
 
 namespace DalnoVia.Models
 {
-    /// <summary>
-    /// Keyless entity: EF Core never tracks these rows, so they can be queried but not updated or
-    /// deleted through a context.
-    /// </summary>
     [Keyless]
     public class Saldiart
     {
         public string? slcodice {get; set;}
         public string? ardesart {get; set;}
         public string? slcodmag {get; set;}
-        /// <summary>
-        /// The decimal column types fix the SQL precision and scale; decimal(13, 3) holds up to ten
-        /// integer digits and three decimals, e.g. 1234567890.123.
-        /// </summary>
         [Column(TypeName = "decimal(13, 3)")]
         public decimal? slqtaper { get; set; }
         public string? amcodice { get; set; }
@@ -27,10 +19,6 @@ namespace DalnoVia.Models
         public DateTime? lidatatt { get; set; }
         [Column(TypeName = "decimal(12, 3)")]
         public decimal? liquanti { get; set; }
-        /// <summary>
-        /// Five decimals are kept for the unit price, while the four discount fields below hold at
-        /// most 9999.99 each.
-        /// </summary>
         [Column(TypeName = "decimal(18, 5)")]
         public decimal? liprezzo { get; set; }
         [Column(TypeName = "decimal(6, 2)")]
@@ -150,10 +138,6 @@ namespace DalnoVia.Models
         public string? tscodsos { get; set; }
     }
 
-    /// <summary>
-    /// The int key id follows EF Core's default and is treated as store-generated on insert unless
-    /// configured otherwise.
-    /// </summary>
     public class Timbratura
     {
         [Key]
@@ -203,10 +187,6 @@ namespace DalnoVia.Models
         public string? note { get; set; }
     }
 
-    /// <summary>
-    /// Token has no key configured here, so EF Core must infer one by convention or model building
-    /// fails.
-    /// </summary>
     public class Token
     {
         public int Id { get; set; }
@@ -455,7 +435,7 @@ namespace DalnoVia.Models
     }
 
     /// <summary>
-    /// Key/value pair for lookup lists; both members are non-nullable strings with no initialiser.
+    /// Key/value pair for lookup lists.
     /// </summary>
     public class ComboItem
     {

@@ -4,9 +4,6 @@ using Microsoft.EntityFrameworkCore;
 
 namespace DalnoVia.Models
 {
-    /// <summary>
-    /// Keyless, so EF Core neither tracks nor saves these rows; they can only be read from a query.
-    /// </summary>
     [Keyless]
     public class Impianto
     {
@@ -15,10 +12,6 @@ namespace DalnoVia.Models
         public string? imdescri { get; set; }
         public string? imindiri1 { get; set; }
         public string? imindiri2 { get; set; }
-        /// <summary>
-        /// The third address part is an int, unlike the other address parts, so non-numeric text
-        /// cannot be read into it.
-        /// </summary>
         public int? imindiri3 { get; set; }
         public string? imindiri4 { get; set; }
         public string? imindiri5 { get; set; }

@@ -73,9 +73,6 @@ namespace DalnoVia.Models
         [Column(TypeName = "decimal(7, 2)")]
         public Int32? ore_lavoro { get; set; }
         public string? causale { get; set; }
-        /// <summary>
-        /// decimal(7, 2) caps each cost at 99999.99.
-        /// </summary>
         [Column(TypeName = "decimal(7, 2)")]
         public decimal? materiale { get; set; }
         [Column(TypeName = "decimal(7, 2)")]
@@ -87,10 +84,6 @@ namespace DalnoVia.Models
         public string? pagamento { get; set; }
         [Column(TypeName = "decimal(7, 2)")]
         public decimal? anticipo { get; set; }
-        /// <summary>
-        /// The total gets two more integer digits than the single costs (up to 9999999.99), so the
-        /// sum of several costs at their cap still fits.
-        /// </summary>
         [Column(TypeName = "decimal(9, 2)")]
         public decimal? totale { get; set; }
         public string? note_pagamento { get; set; }

@@ -17,15 +17,8 @@ namespace DalnoVia.Models
         public string? magazzino { get; set; }
         public string? articolo { get; set; }
         public string? tipo_movimento { get; set; }
-        /// <summary>
-        /// decimal(8, 3) gives quantities up to 99999.999 with three decimals, for example 2.5
-        /// metres stored as 2.500.
-        /// </summary>
         [Column(TypeName = "decimal(8, 3)")]
         public decimal? quantita { get; set; }
-        /// <summary>
-        /// decimal(10, 2) gives prices up to 99999999.99.
-        /// </summary>
         [Column(TypeName = "decimal(10, 2)")]
         public decimal? prezzo { get; set; }
         public string? codice_tecnico { get; set; }
@@ -41,8 +34,7 @@ namespace DalnoVia.Models
         public string? desc_sup { get;set;}
     }
     /// <summary>
-    /// Read-only projection of a movement line with error fields. Being keyless, it cannot be
-    /// written back through EF Core.
+    /// Read-only projection of a movement line with error fields.
     /// </summary>
     [Keyless]
     public class Mag_New_out

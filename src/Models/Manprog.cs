@@ -7,7 +7,7 @@ namespace DalnoVia.Models
 {
     /// <summary>
     /// Keyless result of a query joining the maintenance schedule, the plant, the technician and
-    /// the costs; EF Core can only read it.
+    /// the costs.
     /// </summary>
     [Keyless]
     public class Manprog

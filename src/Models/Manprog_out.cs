@@ -7,10 +7,6 @@ using System.Web;
 
 namespace DalnoVia.Models
 {
-    /// <summary>
-    /// Keyless, so EF Core can query and materialise these rows but never tracks, updates or
-    /// deletes them through SaveChanges.
-    /// </summary>
     [Keyless]
     public class Manprog_out
     {
@@ -56,10 +52,6 @@ namespace DalnoVia.Models
         public string?  telefono1 { get; set; }
         public string?  telefono2 { get; set; }
         public string?  cliente { get; set; }
-        /// <summary>
-        /// decimal(18, 4) keeps four fractional digits on every rate, so 12.3456 is stored as is
-        /// and not rounded to cents.
-        /// </summary>
         [Column(TypeName = "decimal(18, 4)")]
         public decimal? chiamata { get; set; }
         [Column(TypeName = "decimal(18, 4)")]
@@ -73,10 +65,6 @@ namespace DalnoVia.Models
         [Column(TypeName = "decimal(18, 4)")]
         public decimal? costo_festivo { get; set; }
 
-        /// <summary>
-        /// EF Core cannot map a Dictionary&lt;string, string&gt; to a column by default, so this
-        /// needs a conversion, an Ignore in the model setup, or to stay out of queries.
-        /// </summary>
         public Dictionary<string, string>? altri { get; set; }
         public string? imazirif { get; set; }
         public string? imzonman { get; set; }

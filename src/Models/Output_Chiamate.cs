@@ -16,10 +16,6 @@ namespace DalnoVia.Models
         public ChiamataSeriale_out? chiaser_Out { get; set; }
         public Prog_out? prog_Out { get; set; }
         public Chiamate_out? uscita { get; set; }
-        /// <summary>
-        /// The err_ strings are declared non-nullable but have no initialiser, so they stay null
-        /// until set.
-        /// </summary>
         public string err_title { get; set; }
         public string err_detail { get; set; }
         public string err_status_code { get; set; }

@@ -29,10 +29,6 @@ namespace DalnoVia.Models
         public string? provincia_impianto { get; set; }
         public string? descrizione_impianto { get; set; }
         public string? itemList { get; set; }
-        /// <summary>
-        /// Unlike the nullable fields above, these three are non-nullable strings that start out
-        /// null unless assigned.
-        /// </summary>
         public string err_title { get; set; }
         public string  err_detail { get; set; }
         public string err_status_code { get; set; }

@@ -7,8 +7,7 @@ using System.Web;
 namespace DalnoVia.Models
 {
     /// <summary>
-    /// Keyless lookup of payment codes and descriptions, readable through EF Core but never written
-    /// back by it.
+    /// Keyless lookup of payment codes and descriptions.
     /// </summary>
     [Keyless]
     public class Pagam

@@ -7,10 +7,6 @@ namespace DalnoVia.Models
 {
     public class Prese
     {
-        /// <summary>
-        /// With several [Key] attributes, EF Core does not build a composite key; the key must be
-        /// set with HasKey in the model configuration.
-        /// </summary>
         [Key]
         public string? picodazi { get; set; }
         [Key]

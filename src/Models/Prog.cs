@@ -7,8 +7,7 @@ namespace DalnoVia.Models
     public class Prog
     {
         /// <summary>
-        /// tablecode plus warncode identify one counter. A multi-column key still needs HasKey in
-        /// configuration.
+        /// tablecode plus warncode identify one counter.
         /// </summary>
         [Key]
         public string? tablecode { get; set; }

@@ -11,9 +11,6 @@ namespace DalnoVia.Models
         [Key]
         public string? warncode { get; set; }
 
-        /// <summary>
-        /// decimal(15, 0) allows whole numbers only, up to 999,999,999,999,999.
-        /// </summary>
         [Column(TypeName = "decimal(15, 0)")]
         public decimal? autonum { get; set; }
         public string? cpccchk { get; set; }

@@ -5,8 +5,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace DalnoVia.Models
 {
     /// <summary>
-    /// Returns one counter value or an error. azienda and tipo_prog are non-nullable but have no
-    /// initialiser.
+    /// Returns one counter value or an error.
     /// </summary>
     public class Progressivo_out
     {

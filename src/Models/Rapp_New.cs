@@ -22,8 +22,7 @@ namespace DalnoVia.Models
         public string? seriale_commessa { get; set; }
         public DateTime? data_rapportino { get; set; }
         /// <summary>
-        /// Hours and minutes arrive as separate strings. For example, 08 and 30 with 10 and 15 give
-        /// 1 h 45 m only after parsing.
+        /// Hours and minutes arrive as separate strings.
         /// </summary>
         public string? ora_ini_rapportino { get; set; }
         public string? min_ini_rapportino { get; set; }
@@ -99,10 +98,6 @@ namespace DalnoVia.Models
 
         public string? tipo_intervento { get; set; }
 
-        /// <summary>
-        /// Ten fixed photo columns. rafoto1..10 are strings, so any image content or reference must
-        /// fit the mapped column type.
-        /// </summary>
         public string? rafoto1 { get; set; }
         public string? rafoto2 { get; set; }
         public string? rafoto3 { get; set; }

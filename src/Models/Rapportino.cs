@@ -22,10 +22,6 @@ namespace DalnoVia.Models
         public DateTime? data_rapportino { get; set; }
         public string? ancodice { get; set; }
         public string? andescri { get; set; }
-        /// <summary>
-        /// Start and end times are kept as separate hour and minute strings, not as a TimeSpan. Any
-        /// duration has to be computed by parsing all four.
-        /// </summary>
         public string? ora_ini_rapportino { get; set; }
         public string? ora_fin_rapportino { get; set; }
         public string? min_ini_rapportino { get; set; }
@@ -46,10 +42,6 @@ namespace DalnoVia.Models
         public string? codice_intervento { get; set; }
         public string? note_intervento { get; set; }
 
-        /// <summary>
-        /// decimal(7, 2) caps each amount at 99,999.99, while totale at decimal(9, 2) reaches
-        /// 9,999,999.99. SQL Server raises an overflow error instead of truncating larger values.
-        /// </summary>
         [Column(TypeName = "decimal(7, 2)")]
         public decimal? ore_lavoro { get; set; }
 
