@@ -16,7 +16,6 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A view mapping, so migrations do not create or change it.
             modelBuilder.Entity<Caus_Rapp>().ToView("API_CAUS_RAPP");
 
 

@@ -18,8 +18,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name must match the database exactly. Changing it requires updating the
-            // view, not a migration.
             modelBuilder.Entity<Caus_Rapp>().ToView("API_CAUS_RAPP"); // Nome della vista nel database
         }
     }

@@ -16,8 +16,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
         }
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name is matched exactly. A misspelling fails only at the first query, not
-            // at startup.
             modelBuilder.Entity<Chiamate>().ToView("API_CHIAMATE"); // Nome della vista nel database
         }
     }

@@ -17,8 +17,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name must match the database exactly. A missing view fails only when it is
-            // first queried.
             modelBuilder.Entity<Chiusure>().ToView("API_CHIUSURE"); // Nome della vista nel database
         }
     }

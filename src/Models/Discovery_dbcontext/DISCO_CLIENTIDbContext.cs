@@ -19,8 +19,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name is matched exactly. A missing view surfaces only when Clienti is first
-            // queried.
             modelBuilder.Entity<Anag>().ToView("API_CLIENTI"); // Nome della vista nel database
         }
     }

@@ -16,8 +16,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name is matched exactly. A missing view fails only when it is first
-            // queried.
             modelBuilder.Entity<Pagam>().ToView("API_PAGAMENTI"); // Nome della vista nel database
         }
     }

@@ -19,7 +19,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name is matched exactly. Renaming the view requires changing this string.
             modelBuilder.Entity<Saldiart>().ToView("API_SALDIART_PREZZI"); // Nome della vista nel database
         }
     }

@@ -17,8 +17,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
         public DbSet<Sostituzione> Sost { get; set; }
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name is matched exactly. A missing view in this database fails only when
-            // Sost is first queried.
             modelBuilder.Entity<Sostituzione>().ToView("API_SOSTITUZIONI"); // Nome della vista nel database
         }
     }

@@ -18,8 +18,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name is matched exactly. A missing view surfaces only when Tecnici is first
-            // queried.
             modelBuilder.Entity<Tecnici>().ToView("API_TECNICI"); // Nome della vista nel database
         }
     }

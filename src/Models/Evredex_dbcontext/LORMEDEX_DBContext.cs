@@ -11,15 +11,7 @@ namespace DalnoVia.Models.Evredex_dbcontext
     /// </summary>
     public class LORMEDEX_IMPIANTIDbContext : DbContext
     {
-        /// <summary>
-        /// The null-forgiving initializer only silences the nullable warning. The DbContext base
-        /// constructor assigns public DbSet properties, so the set is never null when used.
-        /// </summary>
         public DbSet<Impianto> Impia { get; set; } = null!;
-        /// <summary>
-        /// Options must be typed to this context. Options built for another context type are not
-        /// accepted here, which keeps each registration bound to its own class.
-        /// </summary>
         public LORMEDEX_IMPIANTIDbContext(DbContextOptions<LORMEDEX_IMPIANTIDbContext> options) : base(options)
         {
 
@@ -27,9 +19,6 @@ namespace DalnoVia.Models.Evredex_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Because the entity is mapped with ToView, migrations never create or alter this
-            // object. Any column change has to be made in the database view and in the Impianto
-            // class together.
             modelBuilder.Entity<Impianto>().ToView("API_IMPIANTI");
         }
     }

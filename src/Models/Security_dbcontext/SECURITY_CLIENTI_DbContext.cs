@@ -16,7 +16,6 @@ namespace DalnoVia.Models.Security_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // ToView maps a read-only source, so EF migrations do not create or alter this view.
             modelBuilder.Entity<Anag>().ToView("API_CLIENTI");
 
 

@@ -16,7 +16,6 @@ namespace DalnoVia.Models.Security_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Mapped as a view, so migrations leave the database object untouched.
             modelBuilder.Entity<Commessa>().ToView("API_COMMESSE");
 
 

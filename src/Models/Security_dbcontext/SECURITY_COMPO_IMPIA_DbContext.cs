@@ -17,7 +17,6 @@ namespace DalnoVia.Models.Security_dbcontext
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
 
-            // A view mapping; EF Core migrations will not create or change API_MICOMIMP.
             modelBuilder.Entity<Compo_Impia>().ToView("API_MICOMIMP");
 
         }

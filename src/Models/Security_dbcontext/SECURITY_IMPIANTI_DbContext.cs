@@ -16,7 +16,6 @@ namespace DalnoVia.Models.Security_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Mapped as a view, so migrations never create or change it.
             modelBuilder.Entity<Impianto>().ToView("API_IMPIANTI");
 
 

@@ -16,7 +16,6 @@ namespace DalnoVia.Models.Security_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A view mapping, so migrations do not create or change it.
             modelBuilder.Entity<Pagam>().ToView("API_PAGAMENTI");
 
         }

@@ -15,7 +15,6 @@ namespace DalnoVia.Models.Security_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A view mapping, so migrations never create or change it.
             modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
 
         }

@@ -15,7 +15,6 @@ namespace DalnoVia.Models.Security_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // API_SALDIART_PREZZI is mapped as a view, so migrations leave it untouched.
             modelBuilder.Entity<Saldiart>().ToView("API_SALDIART_PREZZI");
 
 

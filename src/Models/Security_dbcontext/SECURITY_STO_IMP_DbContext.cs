@@ -16,7 +16,6 @@ namespace DalnoVia.Models.Security_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A view mapping, so migrations never create or change it.
             modelBuilder.Entity<Sto_Imp>().ToView("API_STO_IMP");
 
 

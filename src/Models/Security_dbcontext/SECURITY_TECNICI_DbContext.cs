@@ -16,7 +16,6 @@ namespace DalnoVia.Models.Security_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A view mapping, so migrations leave it untouched.
             modelBuilder.Entity<Tecnici>().ToView("API_TECNICI");
 
         }

@@ -15,7 +15,6 @@ namespace DalnoVia.Models.Velridor_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A view mapping, so migrations do not create or change API_CAUS_RAPP.
             modelBuilder.Entity<Caus_Rapp>().ToView("API_CAUS_RAPP");
 
 

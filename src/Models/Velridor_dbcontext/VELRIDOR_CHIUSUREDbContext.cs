@@ -17,7 +17,6 @@ namespace DalnoVia.Models.Velridor_dbcontext
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
 
-            // A view mapping, so migrations never create or change it.
             modelBuilder.Entity<Chiusure>().ToView("API_CHIUSURE");
 
         }

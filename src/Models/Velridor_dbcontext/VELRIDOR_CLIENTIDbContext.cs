@@ -16,7 +16,6 @@ namespace DalnoVia.Models.Velridor_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A view mapping, so migrations do not create or change it.
             modelBuilder.Entity<Anag>().ToView("API_CLIENTI");
 
         }

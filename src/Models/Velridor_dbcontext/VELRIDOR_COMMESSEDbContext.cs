@@ -17,7 +17,6 @@ namespace DalnoVia.Models.Velridor_dbcontext
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
 
-            // A view mapping, so migrations leave it untouched.
             modelBuilder.Entity<Commessa>().ToView("API_COMMESSE");
 
         }

@@ -16,7 +16,6 @@ namespace DalnoVia.Models.Velridor_dbcontext
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A view mapping, so migrations leave it untouched.
             modelBuilder.Entity<Rapportino>().ToView("API_RAPPORTINI");
 
         }
