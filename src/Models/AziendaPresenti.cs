@@ -3,22 +3,18 @@ using Microsoft.EntityFrameworkCore;
 
 namespace DalnoVia.Models
 {
-    /// <summary>
-    /// Keyless, so EF Core can only read this type from queries and cannot track or update it.
-    /// </summary>
     [Keyless]
     public class AziendaPres
     {
-          public string piazihoc { get; set; }
-          public string pidenazi { get; set; }
-          public string picodtec { get; set; }
-          public string TEB_NAME001 { get; set; }
-          public string pirifazi { get; set; }
+        public string piazihoc { get; set; }
+        public string pidenazi { get; set; }
+        public string picodtec { get; set; }
+        public string TEB_NAME001 { get; set; }
+        public string pirifazi { get; set; }
     }
 
     /// <summary>
-    /// Composite key of piazihoc, picodtec and pirifazi. With more than one [Key], EF Core needs
-    /// the key set with HasKey in the model builder.
+    /// Composite key of piazihoc, picodtec and pirifazi.
     /// </summary>
     public class AziendaRif
     {

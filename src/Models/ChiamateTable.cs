@@ -11,10 +11,6 @@ namespace DalnoVia.Models
   public class ChiamateTable
   {
 
-    /// <summary>
-    /// Two [Key] attributes alone do not make a composite key in EF Core. The key has to be
-    /// declared with HasKey in the context, or model building fails.
-    /// </summary>
     [Key]
     public string chcodazi { get; set; }
     [Key]
@@ -87,16 +83,8 @@ namespace DalnoVia.Models
     public decimal? chperman { get; set; }
     public string chflstim { get; set; }
     public string chfleste { get; set; }
-    /// <summary>
-    /// Length here comes from the database, and ChiamateTableOut notes a different width for this
-    /// column. Check the real column before relying on either.
-    /// </summary>
     public string chserext { get; set; } //varchar(8, 0)
 
-    /// <summary>
-    /// Included in the mapped entity, so the column must exist in the table or every query on this
-    /// set fails.
-    /// </summary>
     public string chrifiutata { get; set; } //varchar(30, 0)
   }
 }

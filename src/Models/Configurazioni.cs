@@ -5,7 +5,6 @@ using Microsoft.EntityFrameworkCore;
 namespace DalnoVia.Models
 {
     public partial class Configurazioni
-
     {
         /// <summary>
         /// The company code is the primary key, so there is exactly one settings row per company.
@@ -62,10 +61,6 @@ namespace DalnoVia.Models
         public bool? causale { get; set; }
         public bool? time_sheet { get; set; }
         public bool? time_sheet_offline { get; set; }
-        /// <summary>
-        /// decimal(8, 3) allows values up to 99999.999; a larger hourly cost does not fit the
-        /// column.
-        /// </summary>
         [Column(TypeName = "decimal(8, 3)")]
         public decimal? costo_orario { get; set; }
         public int? ftp_port { get; set; }
@@ -104,7 +99,7 @@ namespace DalnoVia.Models
         public string? desvalfat { get; set; }
     }
     /// <summary>
-    /// Maps only the settings entity. The DbSet name conf differs from the table name, so the table
+    /// Maps settings and valuations. The DbSet name conf differs from the table name, so the table
     /// is set explicitly.
     /// </summary>
     public class ConfigurazioniDbContext : DbContext
@@ -113,14 +108,14 @@ namespace DalnoVia.Models
             : base(options)
         {
         }
-        public DbSet<DalnoVia.Models.Configurazioni> conf { get; set; }
+        public DbSet<Configurazioni> conf { get; set; }
         public DbSet<Valorizzazioni> val { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // Without this mapping, EF Core would name the table after the DbSet property (conf)
             // rather than the entity.
-            modelBuilder.Entity<DalnoVia.Models.Configurazioni>().ToTable("Configurazioni");
+            modelBuilder.Entity<Configurazioni>().ToTable("Configurazioni");
             modelBuilder.Entity<Valorizzazioni>().ToTable("Valorizzazioni");
         }
     }

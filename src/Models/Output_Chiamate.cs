@@ -1,7 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using System.Security.Principal;
 using System.Web;
 
 namespace DalnoVia.Models
@@ -16,11 +15,7 @@ namespace DalnoVia.Models
         public Chiamate_out?  chiamate_Out { get; set; }
         public ChiamataSeriale_out? chiaser_Out { get; set; }
         public Prog_out? prog_Out { get; set; }
-      public Chiamate_out? uscita { get; set; }
-        /// <summary>
-        /// The err_ strings are declared non-nullable but have no initialiser, so they stay null
-        /// until set.
-        /// </summary>
+        public Chiamate_out? uscita { get; set; }
         public string err_title { get; set; }
         public string err_detail { get; set; }
         public string err_status_code { get; set; }

@@ -11,7 +11,7 @@ namespace DalnoVia.Models
     /// </summary>
     public class Output_Ricerca
     {
-         public string? codice_commessa { get; set; }
+        public string? codice_commessa { get; set; }
         public string? desc_commessa { get; set; }
         public DateTime? dt_fine_validita { get; set; }
         public string? tipo_cliente_comm { get; set; }
@@ -29,10 +29,6 @@ namespace DalnoVia.Models
         public string? provincia_impianto { get; set; }
         public string? descrizione_impianto { get; set; }
         public string? itemList { get; set; }
-        /// <summary>
-        /// Unlike the nullable fields above, these three are non-nullable strings that start out
-        /// null unless assigned.
-        /// </summary>
         public string err_title { get; set; }
         public string  err_detail { get; set; }
         public string err_status_code { get; set; }

@@ -23,17 +23,11 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
             // value. Adding a second row with the same value in one context throws before anything
             // reaches the database.
             modelBuilder.Entity<ChiamataSeriale>().HasKey(table => new {
-              table.piditta
-            
+                table.piditta
             });
         }
 
     }
-    /// <summary>
-    /// This and the other contexts that call ToView map a view with no key configured. EF Core
-    /// therefore treats the entity as keyless, so these sets can be read but cannot be tracked,
-    /// updated or saved through the context.
-    /// </summary>
     public class DORLELIO_CHIAMATE_DbContext : DbContext
     {
 
@@ -49,11 +43,11 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  /// <summary>
-  /// This is the writable counterpart of the API_CHIAMATE view and maps directly to the CHIAMATE
-  /// table.
-  /// </summary>
-  public class DORLELIO_CHIAMATE_TABLE_DbContext : DbContext
+    /// <summary>
+    /// This is the writable counterpart of the API_CHIAMATE view and maps directly to the CHIAMATE
+    /// table.
+    /// </summary>
+    public class DORLELIO_CHIAMATE_TABLE_DbContext : DbContext
     {
 
         public DbSet<ChiamateTable> Chi { get; set; }
@@ -105,7 +99,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_COMMESSE_DbContext : DbContext
+    public class DORLELIO_COMMESSE_DbContext : DbContext
     {
 
         public DbSet<Commessa> Commesse { get; set; }
@@ -120,7 +114,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_COMPO_IMPIA_DbContext : DbContext
+    public class DORLELIO_COMPO_IMPIA_DbContext : DbContext
     {
 
         public DbSet<Compo_Impia> Componen { get; set; }
@@ -135,10 +129,10 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  /// <summary>
-  /// This is the writable table behind the API_MICOMIMP view.
-  /// </summary>
-  public class DORLELIO_COMPO_IMPIA_TABLE_DbContext : DbContext
+    /// <summary>
+    /// This is the writable table behind the API_MICOMIMP view.
+    /// </summary>
+    public class DORLELIO_COMPO_IMPIA_TABLE_DbContext : DbContext
     {
 
         public DbSet<Compo_Impia_Table> Componen { get; set; }
@@ -211,18 +205,16 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            
-        modelBuilder.Entity<Magazzini>().ToTable("DORLELIO00MAGAZZIN");
+            modelBuilder.Entity<Magazzini>().ToTable("DORLELIO00MAGAZZIN");
             // The key is mgcodmag alone, with no company column. A row is identified by its
             // warehouse code without any company part.
             modelBuilder.Entity<Magazzini>().HasKey(table => new {
                 table.mgcodmag
-              
             });
         }
 
     }
-  public class DORLELIO_MAG_NEW_DbContext : DbContext
+    public class DORLELIO_MAG_NEW_DbContext : DbContext
     {
 
         public DbSet<Mag_New> Mag { get; set; }
@@ -233,8 +225,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            
-        modelBuilder.Entity<Mag_New>().ToTable("DORLELIO00MAG_NEW");
+            modelBuilder.Entity<Mag_New>().ToTable("DORLELIO00MAG_NEW");
             // The key is seriale_rapportino plus riga. A report serial can therefore have several
             // rows, one per riga, and adding a duplicate pair throws on tracking.
             modelBuilder.Entity<Mag_New>().HasKey(table => new {
@@ -244,7 +235,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_MANPROG_TEC_DbContext : DbContext
+    public class DORLELIO_MANPROG_TEC_DbContext : DbContext
     {
 
         public DbSet<Manprog> Manutenzioni { get; set; }
@@ -285,13 +276,12 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-          
-      modelBuilder.Entity<Prese>().ToTable("PIPRESA");
+            modelBuilder.Entity<Prese>().ToTable("PIPRESA");
             // The key has four parts, including pidatman. Two rows for the same company, plant and
             // picodint that differ only in pidatman are therefore distinct entities.
             modelBuilder.Entity<Prese>().HasKey(table => new {
-                table.picodazi, 
-                table.pimpianto, 
+                table.picodazi,
+                table.pimpianto,
                 table.picodint,
                 table.pidatman
             });
@@ -313,8 +303,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-    
-  public class DORLELIO_RAPP_NEW_DbContext : DbContext
+    public class DORLELIO_RAPP_NEW_DbContext : DbContext
     {
 
         public DbSet<Rapp_New> Rapps { get; set; }
@@ -332,7 +321,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_SALDIART_DbContext : DbContext
+    public class DORLELIO_SALDIART_DbContext : DbContext
     {
         public DbSet<Saldiart> Saldi { get; set; }
 
@@ -347,7 +336,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_SOSTITUZIONI_DbContext : DbContext
+    public class DORLELIO_SOSTITUZIONI_DbContext : DbContext
     {
 
         public DbSet<Sostituzione> Sost { get; set; }
@@ -362,7 +351,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_STO_IMP_DbContext : DbContext
+    public class DORLELIO_STO_IMP_DbContext : DbContext
     {
 
         public DbSet<Sto_Imp> StoImp { get; set; }
@@ -377,7 +366,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_STO_RAPP_DbContext : DbContext
+    public class DORLELIO_STO_RAPP_DbContext : DbContext
     {
 
         public DbSet<Sto_Rapp> StoRapp { get; set; }
@@ -407,7 +396,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_TIMBRATURE_DbContext : DbContext {
+    public class DORLELIO_TIMBRATURE_DbContext : DbContext {
 
         public DbSet<Timbratura> Timbr { get; set; }
         public DORLELIO_TIMBRATURE_DbContext(DbContextOptions<DORLELIO_TIMBRATURE_DbContext> options) : base(options) {
@@ -418,10 +407,8 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
             // As with RAPP_NEW, no key is set here. The key must come from the Timbratura class
             // itself for the model to build.
             modelBuilder.Entity<Timbratura>().ToTable("TIMBRATURE");
-           
         }
     }
- 
     public class DORLELIO_VT_ANAG_DbContext : DbContext
     {
 
@@ -433,19 +420,17 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-        
-      modelBuilder.Entity<AnagTable>().ToTable("DORLELIO00CONTI");
+            modelBuilder.Entity<AnagTable>().ToTable("DORLELIO00CONTI");
             // The key is antipcon plus ancodice, so the same code may exist under different
             // antipcon values. Both parts are needed to identify a row.
             modelBuilder.Entity<AnagTable>().HasKey(table => new {
-                table.antipcon, 
+                table.antipcon,
                 table.ancodice
-                
             });
         }
 
     }
-  public class DORLELIO_VT_CHIUSURE_DbContext : DbContext
+    public class DORLELIO_VT_CHIUSURE_DbContext : DbContext
     {
 
         public DbSet<ChiusureTable> Chiutable { get; set; }
@@ -466,7 +451,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         }
 
     }
-  public class DORLELIO_VT_IMPIANTI_DbContext : DbContext
+    public class DORLELIO_VT_IMPIANTI_DbContext : DbContext
     {
 
         public DbSet<ImpiantoTable> Imptable { get; set; }
@@ -477,7 +462,7 @@ namespace DalnoVia.Models.DORLELIO_dbcontext
         protected
            override void OnModelCreating(ModelBuilder modelBuilder)
         {
-        modelBuilder.Entity<ImpiantoTable>().ToTable("MIMPIANTI");
+            modelBuilder.Entity<ImpiantoTable>().ToTable("MIMPIANTI");
             // The key is imcodazi plus imcodimp. This is the writable table behind the
             // API_IMPIANTI view.
             modelBuilder.Entity<ImpiantoTable>().HasKey(table => new {

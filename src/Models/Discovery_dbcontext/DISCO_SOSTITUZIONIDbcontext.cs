@@ -1,6 +1,5 @@
 using DalnoVia.Models;
 using Microsoft.EntityFrameworkCore;
-using System.Runtime.ConstrainedExecution;
 
 
 namespace DalnoVia.Models.Discovery_dbcontext
@@ -18,8 +17,6 @@ namespace DalnoVia.Models.Discovery_dbcontext
         public DbSet<Sostituzione> Sost { get; set; }
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // The view name is matched exactly. A missing view in this database fails only when
-            // Sost is first queried.
             modelBuilder.Entity<Sostituzione>().ToView("API_SOSTITUZIONI"); // Nome della vista nel database
         }
     }
