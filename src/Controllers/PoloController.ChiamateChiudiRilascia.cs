@@ -19,12 +19,10 @@ namespace DalnoVia.Controllers
     public partial class PoloController : Controller
     {
 
-
         [HttpPost]
         [Route("chiamate/chiudi")]
         public async Task<ActionResult<Chiamate_out>> chiudi([FromBody]Input model, string token)
         {
-
 
             string ten = getClaimValueByToken(token, "tenant");
             string ten2 = getClaimValueByToken(token, "tenant2");
@@ -49,8 +47,6 @@ namespace DalnoVia.Controllers
                     {
                         _confLette = await readConf(ten);
                     }
-
-
 
                     string cc = string.Empty;
                     cc = await getSeriale(token);
@@ -406,8 +402,6 @@ namespace DalnoVia.Controllers
                     return StatusCode(400, calltec_out);
                 }
 
-
-
             }
             catch (Exception ex)
             {
@@ -418,8 +412,6 @@ namespace DalnoVia.Controllers
                 return StatusCode(500, calltec_out);
             }
         }
-
-
 
         [HttpPost]
         [Route("chiamate/rilascia")]
@@ -579,7 +571,6 @@ namespace DalnoVia.Controllers
             string ten = getClaimValueByToken(token, "tenant");
             string tecnico = getClaimValueByToken(token, "tccodice");
 
-
             Prese p = new Prese();
 
             p.picodazi = ten;
@@ -589,10 +580,8 @@ namespace DalnoVia.Controllers
             p.pidatman = i.pidatman;
             p.cpccchk = getCpccchk(10);
 
-
             return p;
         }
-
 
     }
 }

@@ -23,8 +23,6 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 
-
-
 namespace DalnoVia.Controllers
 {
     public partial class PoloController : Controller
@@ -38,7 +36,8 @@ namespace DalnoVia.Controllers
         /// when no record matches or lacodcom is empty. lacodcen is appended only when lacodcom is
         /// present.
         /// </summary>
-        private string getCommessaObvovikBySerial(string seriale)        {
+        private string getCommessaObvovikBySerial(string seriale)
+        {
 
             string comm = string.Empty;
 
@@ -109,7 +108,6 @@ namespace DalnoVia.Controllers
                     this._chiusure = getChiusureByTenant(ten);
                 }
 
-
                 // For a VIRTU token, ten now holds the tenant2 claim, so closure codes are read
                 // from the VT set but filtered by the tenant2 company code rather than by "VIRTU".
                 List<Chiusure> list_chiu = await _chiusure.Where(c => c.cccodazi.Equals(ten)).ToListAsync();
@@ -120,27 +118,27 @@ namespace DalnoVia.Controllers
                 {
 
                     this._ccciView = _Disco_ccciView.ccciWiev;
-                        foreach (var item in list_chiu)
+                    foreach (var item in list_chiu)
                     {
                         item.tipologieMan = new List<string>();
                         var cod= item.cccodice;
 
-                    // Both null checks are needed before Equals, because picodazi and picodchi can
-                    // be null in the view.
-                    var list_pi = await _ccciView.Where(c => c.picodazi != null && c.picodazi.Equals(ten) && c.picodchi!=null && c.picodchi.Equals(cod)).ToListAsync();
+                        // Both null checks are needed before Equals, because picodazi and picodchi can
+                        // be null in the view.
+                        var list_pi = await _ccciView.Where(c => c.picodazi != null && c.picodazi.Equals(ten) && c.picodchi!=null && c.picodchi.Equals(cod)).ToListAsync();
 
-                    // When the view links intervention types to this closure code, those types are
-                    // the suggestion list and the fallback below is skipped.
-                    if (list_pi != null && list_pi.Count<CC_CIWiev>() > 0)
-                    {
-                        foreach (var ip in list_pi)
+                        // When the view links intervention types to this closure code, those types are
+                        // the suggestion list and the fallback below is skipped.
+                        if (list_pi != null && list_pi.Count<CC_CIWiev>() > 0)
                         {
-                            item.tipologieMan.Add(ip.picodint);
+                            foreach (var ip in list_pi)
+                            {
+                                item.tipologieMan.Add(ip.picodint);
+                            }
+                            continue;
                         }
-                        continue;
-                    }
 
-                    //SE NON CI SONO VALORI PER LA TAPPA, PROPONIAMO LE TIPOLOGIE PIÙ UTILIZZATE
+                        //SE NON CI SONO VALORI PER LA TAPPA, PROPONIAMO LE TIPOLOGIE PIÙ UTILIZZATE
                         List<CC_CIWiev> list = _ccciView.GroupBy(test => test.cicodice)
                                           .Select(grp => grp.First()).ToList();
                         foreach (var ip in list)
@@ -162,7 +160,7 @@ namespace DalnoVia.Controllers
                         foreach (var on in listpp)
                         {
                             var pimin = !string.IsNullOrEmpty(on.cicodice) ? on.cicodice : "";
-                             item.tipologieMan.Remove(pimin);
+                            item.tipologieMan.Remove(pimin);
                         }
 
                     }
@@ -182,7 +180,6 @@ namespace DalnoVia.Controllers
         }
         #endregion
 
-
         #region ChiamateEntity
         // GET: api/Polo/Chiamate
         [HttpGet("chiamate")]
@@ -199,8 +196,6 @@ namespace DalnoVia.Controllers
                 string tenOut = getClaimValueByToken(token, "tenant");
 
                 string tecnico = getClaimValueByToken(token, "tccodice");
-
-
 
                 // A VIRTU token reads calls from the VT set and swaps ten for the tenant2 claim.
                 // tenOut keeps the original claim so each row can still be built with the VT
@@ -241,8 +236,7 @@ namespace DalnoVia.Controllers
                 // tenant2 for VIRTU tokens.
                 sostAbilitata = checkSostituzioneAbilitata(ten);
 
-
-                //se sostituzione abilitata per tenant recupero le sostituzioni.                
+                //se sostituzione abilitata per tenant recupero le sostituzioni.
                 if (sostAbilitata)
                 {
 
@@ -287,11 +281,6 @@ namespace DalnoVia.Controllers
                     }
                 }
 
-
-
-
-
-
                 return StatusCode((int)HttpStatusCode.OK, ilist);
             }
             catch (Exception e)
@@ -301,7 +290,6 @@ namespace DalnoVia.Controllers
 
             }
         }
-
 
         #endregion
 
@@ -328,13 +316,11 @@ namespace DalnoVia.Controllers
             try
             {
                 tec = getClaimValueByToken(token, "tccodice");
-                
-  
 
             }
             catch { }
             Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico1: tenant:{ten} tenant2: {ten2} tecnico:{tec} ");
-          
+
             try
             {
 
@@ -352,7 +338,6 @@ namespace DalnoVia.Controllers
                     string serialTmp = await getSeriale(token);
                     serial = serialTmp;
                     Rapp_New r = await fillRappNewByInput(model, token,serial,_confLette);
-
 
                     // The switch uses the tenant claim itself, without the tenant2 swap, so a
                     // VIRTU token writes to the VT context. A tenant missing from this list
@@ -456,7 +441,7 @@ namespace DalnoVia.Controllers
                                 transaction.Commit();
                             }
                             break;
-                        
+
                         case "BELRITRO":
                             using (var transaction = this._Belritro_rapp.Database.BeginTransaction())
                             {
@@ -477,8 +462,7 @@ namespace DalnoVia.Controllers
                             break;
                     }
 
-
-Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico2: tenant:{ten} tenant2: {ten2} tecnico:{tec} ");
+                    Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico2: tenant:{ten} tenant2: {ten2} tecnico:{tec} ");
                     // The call is read back after the report is committed, so the returned data
                     // reflects the database state after the new report.
                     Chiamate c = await getChiamataBySerial(model.seriale_chiamata, token);
@@ -498,7 +482,6 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                     calltec_out.err_status_code = "400";
                 }
 
-
                 return StatusCode((int)HttpStatusCode.OK, calltec_out);
 
             }
@@ -517,7 +500,6 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
 
             }
         }
-
 
         /// <summary>
         /// Stores a refusal report for the call and returns the refreshed call. A call already
@@ -548,7 +530,6 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                     // No readConf call comes first here. The report is built from whatever
                     // _confLette the controller instance already holds.
                     Rapp_New r = await fillRappNewRifiutoByInput(model, token, serial,_confLette);
-
 
                     // Tenant-to-context routing is identical to prendiInCarico. Any tenant added
                     // there must be added here too, or refusals for it are silently not stored.
@@ -647,7 +628,7 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                                 transaction.Commit();
                             }
                             break;
-                        
+
                         case "BELRITRO":
                             using (var transaction = this._Belritro_rapp.Database.BeginTransaction())
                             {
@@ -667,7 +648,6 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                             break;
                     }
 
-
                     // The call is read back after the refusal report is committed, so the response
                     // reflects the new state.
                     Chiamate c = await getChiamataBySerial(model.seriale_chiamata, token);
@@ -685,10 +665,7 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                     calltec_out.err_status_code = "400";
                 }
 
-
                 return StatusCode((int)HttpStatusCode.OK, calltec_out);
-
-
 
             }
             catch (Exception e)
@@ -705,15 +682,7 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
             }
         }
 
-
-
         #endregion
-
-
-
-
-
-
 
     }
 }

@@ -576,7 +576,7 @@ namespace DalnoVia.Controllers
             return co_out;
 
         }
-        
+
         [HttpGet("configurazioni")]
         public async Task<ActionResult<Configurazione_out>> configurazioni(string token)
         {
@@ -650,7 +650,7 @@ namespace DalnoVia.Controllers
 
         [HttpPost]
         [Route("configurazioni/add")]
-        //Aggiungo conf 
+        //Aggiungo conf
         public async Task<ActionResult<Configurazione_out>> addConfigurazione([FromBody] Configurazioni model, string token)
         {
 
@@ -721,6 +721,5 @@ namespace DalnoVia.Controllers
         }
 
     }
-
 
 }

@@ -24,7 +24,6 @@ public partial class PoloController : Controller {
 		string ten = getClaimValueByToken(token, "tenant");
 		string tecnico = getClaimValueByToken(token, "tccodice");
 
-
 		// A "VIRTU" tenant reads calls from the shared context and takes its real company code
 		// from the "tenant2" claim, so ten must be replaced before it is written to the azienda
 		// fields below.
@@ -77,7 +76,6 @@ public partial class PoloController : Controller {
 		return r;
 	}
 
-
 	private async Task<Rapp_New> fillRappNewChiudiByInput(Input i, String token, String newSerial, Configurazioni co) {
 		Rapp_New r = new Rapp_New();
 		DateTime dateIni = new DateTime(1900, 1, 1);
@@ -120,7 +118,7 @@ public partial class PoloController : Controller {
 		r.seriale_chiamata = i.seriale_chiamata;
 		if ( i.data_rapportino != null)
 			r.data_rapportino = i.data_rapportino;
-		else		
+		else
 			r.data_rapportino = adesso;
 		r.ora_ini_rapportino = i.ora_ini_rapportino;
 		r.ora_fin_rapportino = i.ora_fin_rapportino;
@@ -144,7 +142,7 @@ public partial class PoloController : Controller {
 		r.firma = i.firma;
 		r.incarico = string.Empty;
 		r.data_validita = adesso;
-	  
+
 		r.esito_intervento = i.esito_intervento;
 		r.note_intervento = i.note_intervento;
 		r.note_esito = i.note_esito;
@@ -166,13 +164,12 @@ public partial class PoloController : Controller {
 		r.rafoto2 = i.rafoto2;
 		r.rafoto3 = i.rafoto3;
 		r.rafoto4 = i.rafoto4;
-		r.rafoto5 = i.rafoto5;		
+		r.rafoto5 = i.rafoto5;
 		r.rafoto6 = i.rafoto6;
 		r.rafoto7 = i.rafoto7;
 		r.rafoto8 = i.rafoto8;
 		r.rafoto9 = i.rafoto9;
 		r.rafoto10 = i.rafoto10;
-
 
 		r.codice_intervento = i.codice_intervento;
 		r.data_effettiva = i.data_effettiva;

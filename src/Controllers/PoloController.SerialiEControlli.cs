@@ -64,7 +64,7 @@ namespace DalnoVia.Controllers
                     return null;
             }
         }
-         private DbSet<Sostituzione> getSostituzioneByTenant(String tenant)
+        private DbSet<Sostituzione> getSostituzioneByTenant(String tenant)
         {
             switch (tenant)
             {

@@ -157,7 +157,6 @@ namespace DalnoVia.Controllers
             }
         }
 
-
         [HttpPost("loginTechnical")]
         public async Task<ActionResult<LoginOut>> loginTechnical([FromBody] LoginModel model)
         {
@@ -183,7 +182,7 @@ namespace DalnoVia.Controllers
                     _tecnici = getTecniciByTenant(model.Tenant);
                     tecnico = await _tecnici.Where(t => t.tcuser == model.Username && t.tcpwd == model.Password && t.tccodazi == model.Tenant).Take(1).ToListAsync();
                 }
-                
+
                 if (tecnico == null || (tecnico != null && tecnico.Count == 0))
                 {
                     out_model.err_detail = "Username o Password non trovati.";
@@ -272,7 +271,7 @@ namespace DalnoVia.Controllers
                 co.time_sheet = _confLette.time_sheet;
                 co.time_sheet_offline = _confLette.time_sheet_offline;
                 if (model.Tenant.Equals("VIRTU"))
-                { 
+                {
                     string ten2 = tecnico.First().tccodazi;
                     string codTec = tecnico.First().tccodice;
                     _tecTable = _VT_tectable.Tectable;
@@ -385,7 +384,7 @@ namespace DalnoVia.Controllers
                 seriale = getNewSerialeBuono(app.First().ser_buono, pref);
             }
             else
-            {  
+            {
                 seriale = getNewSerialeBuono(seriale, pref);
             }
             return seriale;
