@@ -48,9 +48,8 @@ namespace DalnoVia.Controllers
                         _confLette = await readConf(ten);
                     }
 
-                    string cc = string.Empty;
-                    cc = await getSeriale(token);
-                    Rapp_New rapp = await fillRappNewChiudiByInput(model, token, cc, _confLette);
+                    string seriale = await getSeriale(token);
+                    Rapp_New rapp = await fillRappNewChiudiByInput(model, token, seriale, _confLette);
 
                     switch (ten)
                     {
@@ -109,8 +108,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Sicilia_mag.Mag.AddAsync(mag);
                                         await _Sicilia_mag.SaveChangesAsync();
                                     }
@@ -124,9 +122,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Sicilia_mag.Mag.AddAsync(mag);
                                         await _Sicilia_mag.SaveChangesAsync();
                                     }
@@ -150,8 +147,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Disco_mag.Mag.AddAsync(mag);
                                         await _Disco_mag.SaveChangesAsync();
                                     }
@@ -165,9 +161,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Disco_mag.Mag.AddAsync(mag);
                                         await _Disco_mag.SaveChangesAsync();
                                     }
@@ -190,8 +185,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Obvovik_mag.Mag.AddAsync(mag);
                                         await _Obvovik_mag.SaveChangesAsync();
                                     }
@@ -205,9 +199,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Obvovik_mag.Mag.AddAsync(mag);
                                         await _Obvovik_mag.SaveChangesAsync();
                                     }
@@ -231,8 +224,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _DORLELIO_mag.Mag.AddAsync(mag);
                                         await _DORLELIO_mag.SaveChangesAsync();
                                     }
@@ -246,9 +238,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _DORLELIO_mag.Mag.AddAsync(mag);
                                         await _DORLELIO_mag.SaveChangesAsync();
                                     }
@@ -280,8 +271,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _LW_mag.Mag.AddAsync(mag);
                                         await _LW_mag.SaveChangesAsync();
                                     }
@@ -295,9 +285,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _LW_mag.Mag.AddAsync(mag);
                                         await _LW_mag.SaveChangesAsync();
                                     }
@@ -320,8 +309,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Belritro_mag.Mag.AddAsync(mag);
                                         await _Belritro_mag.SaveChangesAsync();
                                     }
@@ -335,9 +323,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Belritro_mag.Mag.AddAsync(mag);
                                         await _Belritro_mag.SaveChangesAsync();
                                     }
@@ -361,8 +348,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Sys_mag.Mag.AddAsync(mag);
                                         await _Sys_mag.SaveChangesAsync();
                                     }
@@ -376,9 +362,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Sys_mag.Mag.AddAsync(mag);
                                         await _Sys_mag.SaveChangesAsync();
                                     }
@@ -388,8 +373,7 @@ namespace DalnoVia.Controllers
                             break;
                     }
 
-                    Chiamate tmp = await getChiamataBySerial(rapp.seriale_chiamata, token);
-                    m = tmp;
+                    m = await getChiamataBySerial(rapp.seriale_chiamata, token);
                     calltec_out = fillChiamateOut(m, ten);
                     calltec_out.err_status_code = "200";
                     return StatusCode(200, calltec_out);
@@ -537,8 +521,7 @@ namespace DalnoVia.Controllers
                             }
                             break;
                     }
-                    Chiamate app = await getChiamataBySerial(tmp.seriale_chiamata, token);
-                    c = app;
+                    c = await getChiamataBySerial(tmp.seriale_chiamata, token);
                     calltec_out = fillChiamateOut(c, ten);
                     calltec_out.err_status_code = "200";
                     return StatusCode(200, calltec_out);

@@ -214,7 +214,7 @@ namespace DalnoVia.Controllers
 
                 foreach (Chiamate c in clt)
                 {
-                    Chiamate_out col = new Chiamate_out();
+                    Chiamate_out col;
 
                     // This branch tests tenOut, not ten, because ten no longer equals "VIRTU"
                     // after the swap above.
@@ -230,11 +230,9 @@ namespace DalnoVia.Controllers
                     ilist.Add(col);
                 }
 
-                bool sostAbilitata = false;
-
                 // Substitution settings are looked up with the effective company code, which is
                 // tenant2 for VIRTU tokens.
-                sostAbilitata = checkSostituzioneAbilitata(ten);
+                bool sostAbilitata = checkSostituzioneAbilitata(ten);
 
                 //se sostituzione abilitata per tenant recupero le sostituzioni.
                 if (sostAbilitata)
@@ -264,7 +262,7 @@ namespace DalnoVia.Controllers
 
                         foreach (Chiamate c in clt_sost)
                         {
-                            Chiamate_out col = new Chiamate_out();
+                            Chiamate_out col;
 
                             if (tenOut.Equals("VIRTU"))
                             {
@@ -334,9 +332,7 @@ namespace DalnoVia.Controllers
                     // fillRappNewByInput receives it and uses it to fill the new report.
                     _confLette = await readConf(ten);
 
-                    string serial = string.Empty;
-                    string serialTmp = await getSeriale(token);
-                    serial = serialTmp;
+                    string serial = await getSeriale(token);
                     Rapp_New r = await fillRappNewByInput(model, token,serial,_confLette);
 
                     // The switch uses the tenant claim itself, without the tenant2 swap, so a
@@ -465,8 +461,7 @@ namespace DalnoVia.Controllers
                     Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico2: tenant:{ten} tenant2: {ten2} tecnico:{tec} ");
                     // The call is read back after the report is committed, so the returned data
                     // reflects the database state after the new report.
-                    Chiamate c = await getChiamataBySerial(model.seriale_chiamata, token);
-                    calltec = c;
+                    calltec = await getChiamataBySerial(model.seriale_chiamata, token);
 
                     // The response is always built with fillChiamateOut and the unswapped ten,
                     // even for VIRTU tokens. The list endpoint uses fillChiamateOutVT for those
@@ -524,9 +519,7 @@ namespace DalnoVia.Controllers
                 int a = await checkChiamataRifiutata(ten, model.seriale_chiamata, "", ten2);
                 if (a == 0)
                 {
-                    string serial = string.Empty;
-                    string serialTmp = await getSeriale(token);
-                    serial = serialTmp;
+                    string serial = await getSeriale(token);
                     // No readConf call comes first here. The report is built from whatever
                     // _confLette the controller instance already holds.
                     Rapp_New r = await fillRappNewRifiutoByInput(model, token, serial,_confLette);
@@ -650,9 +643,7 @@ namespace DalnoVia.Controllers
 
                     // The call is read back after the refusal report is committed, so the response
                     // reflects the new state.
-                    Chiamate c = await getChiamataBySerial(model.seriale_chiamata, token);
-
-                    calltec = c;
+                    calltec = await getChiamataBySerial(model.seriale_chiamata, token);
 
                     calltec_out = fillChiamateOut(calltec, ten);
                     calltec_out.err_status_code = "200";

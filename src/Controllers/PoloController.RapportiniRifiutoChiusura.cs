@@ -175,8 +175,8 @@ public partial class PoloController : Controller {
 		r.data_effettiva = i.data_effettiva;
 		// The voucher image path is built from the configured folder and serial, e.g. path_buoni
 		// "D:\buoni" with serial "B12" gives "D:\buoni\B12.jpg".
-		r.immagine = $"{co.path_buoni}\\{sBuono.ToString()}.jpg";
-		r.ser_buono = sBuono.ToString();
+		r.immagine = $"{co.path_buoni}\\{sBuono}.jpg";
+		r.ser_buono = sBuono;
 
 		return r;
 	}

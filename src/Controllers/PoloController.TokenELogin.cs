@@ -183,7 +183,7 @@ namespace DalnoVia.Controllers
                     tecnico = await _tecnici.Where(t => t.tcuser == model.Username && t.tcpwd == model.Password && t.tccodazi == model.Tenant).Take(1).ToListAsync();
                 }
 
-                if (tecnico == null || (tecnico != null && tecnico.Count == 0))
+                if (tecnico == null || tecnico.Count == 0)
                 {
                     out_model.err_detail = "Username o Password non trovati.";
                     out_model.err_title = "Username o Password non trovati.";
@@ -306,16 +306,15 @@ namespace DalnoVia.Controllers
                 if(ten == "DISCO")
                 {
                     _azi_coll = getAziendeRifByTenant(ten);
-                    List<AziendaRif> cli = await _azi_coll.Where(
+                    List<AziendaRif> aziende = await _azi_coll.Where(
                         t => t.piazihoc != null  &&
                         t.piazihoc.Equals(ten)  &&
                         t.picodtec != null  &&
                         t.picodtec.Trim().Equals(out_model.Tccodice.Trim())
                         ).ToListAsync();
-                    List<AziendaRif> cap = cli;
-                    if (cap.Any())
+                    if (aziende.Any())
                     {
-                        foreach(var a in cap)
+                        foreach(var a in aziende)
                         {
                             string logo = a.pilogurl != null  && !string.IsNullOrEmpty(a.pilogurl) ? a.pilogurl.Trim() : string.Empty;
                             a.pilogurl = logo;
@@ -330,13 +329,12 @@ namespace DalnoVia.Controllers
                     string tecn = tecnico.First().tccodice;
                     _VT_DatiAzi = _VT_DatiAzienda.Dati;
 
-                    List<DatiAzienda> cli = await _VT_DatiAzi.Where(
+                    List<DatiAzienda> aziende = await _VT_DatiAzi.Where(
                         t => t.azienda.Equals(ten2) && t.tecnico.Equals(tecn)
                         ).ToListAsync();
-                    List<DatiAzienda> cap = cli;
-                    if (cap.Any())
+                    if (aziende.Any())
                     {
-                        foreach (var a in cap)
+                        foreach (var a in aziende)
                         {
                             AziendaRif r = new AziendaRif();
                             string logo = a.url_logo != null && !string.IsNullOrEmpty(a.url_logo) ? a.url_logo.Trim() : string.Empty;
@@ -378,10 +376,9 @@ namespace DalnoVia.Controllers
             }
 
             List<Rapp_New> m = await _rapp_new.Where( t => t.azienda_impianto == ten && t.ser_buono != null && t.ser_buono.Trim().Contains(pref)).OrderByDescending(t => t.ser_buono).Take(1).ToListAsync();
-            List<Rapp_New> app = m;
-            if(app != null  && app.Count() > 0 )
+            if(m != null  && m.Count() > 0 )
             {
-                seriale = getNewSerialeBuono(app.First().ser_buono, pref);
+                seriale = getNewSerialeBuono(m.First().ser_buono, pref);
             }
             else
             {
@@ -409,11 +406,10 @@ namespace DalnoVia.Controllers
             List<Chiamate> m = await _chiamate.Where(
                 t => t.chserial.Trim().Equals(i.seriale_chiamata.Trim()) && (getClaimValueByToken(token, "tenant") != "VIRTU" || t.chcodazi == ten)
                 ).OrderBy(t => t.chdtapp).ToListAsync();
-            List<Chiamate> c = m;
             r.seriale_rapportino = newSerial;
             r.tipo_rapportino = string.Empty;
             r.azienda_impianto = ten;
-            r.codice_impianto = c.First().chcodimp;
+            r.codice_impianto = m.First().chcodimp;
             r.azienda_chiamata = ten;
             r.seriale_chiamata = i.seriale_chiamata;
             r.seriale_commessa = string.Empty;
