@@ -12,9 +12,7 @@ namespace DalnoVia.Controllers
         /// Builds the record sent to technicians' apps from a stored call. The tenant code picks
         /// how four derived fields are formatted: the printable address, the plant summary line,
         /// the plant reference block and the extra labelled fields in altri. Every other field is
-        /// copied across unchanged. Tenant codes are matched exactly and case-sensitively. Any code
-        /// not listed in a switch gets that switch's default branch, and for altri that means an
-        /// empty dictionary.
+        /// copied across unchanged.
         /// </summary>
         private Chiamate_out fillChiamateOut (Chiamate i, string tenant)
         {
@@ -39,9 +37,6 @@ namespace DalnoVia.Controllers
             c.imlocali = i.imlocali;
             c.imrefref = i.imrefref;
 
-            // One builder is reused for the address, the plant line and the reference block. It is
-            // cleared after each one, so text from an earlier section never carries into the next.
-            // Keep the Clear calls if sections are reordered or added.
             StringBuilder sb = new StringBuilder();
             string s = string.Empty;
             // LORMEDEX, GITSR and LIFTA all share the Evredex formatter, and DISCO has its own. Text
@@ -75,9 +70,6 @@ namespace DalnoVia.Controllers
                     // string ends with a space only when imindiri5 is empty.
                     sb.Append(string.IsNullOrEmpty(i.imindiri1) ? string.Empty : WebUtility.HtmlEncode(i.imindiri1.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri2) ? string.Empty : WebUtility.HtmlEncode(i.imindiri2.Trim()) + " ");
-                    // imindiri3 is a nullable value rather than a string, so it is tested with
-                    // HasValue. It is written with ToString, which uses the current culture, and
-                    // it is not trimmed.
                     sb.Append(!i.imindiri3.HasValue ? string.Empty : i.imindiri3.ToString() + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim()));
@@ -88,8 +80,6 @@ namespace DalnoVia.Controllers
                     // street by a break tag. The receiving app must render it as markup, not as
                     // plain text.
                     sb.Append("<b>SPETT.LE :</b>");
-                    // With no customer name, the label is followed directly by the street on the
-                    // same line, with no break in between.
                     if (!string.IsNullOrEmpty(i.andescri))
                     {
                         sb.Append(WebUtility.HtmlEncode(i.andescri) + " ");
@@ -103,8 +93,6 @@ namespace DalnoVia.Controllers
                     s = sb.ToString();
                     break;
             }
-            // indirizzo_stampa is only assigned here, after the switch. Every branch must set s,
-            // and an unknown tenant still gets the default address.
             c.indirizzo_stampa = s;
             sb.Clear();
             string il = string.Empty;
@@ -142,8 +130,6 @@ namespace DalnoVia.Controllers
                     // client that splits on single spaces has to allow for this.
                     sb.Append(string.IsNullOrEmpty(i.imcodcap) ? string.Empty : " " + WebUtility.HtmlEncode(i.imcodcap.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imlocali) ? string.Empty : " " + WebUtility.HtmlEncode(i.imlocali.Trim()) + " ");
-                    // The break and the bold plant label are only added when there is a plant
-                    // code, so a call without one ends with the locality text.
                     if (!string.IsNullOrEmpty(i.chcodimp))
                     {
                         sb.Append("<br>");
@@ -178,7 +164,6 @@ namespace DalnoVia.Controllers
                     // The plant number is concatenated without a null check. A null chcodimp still
                     // produces the label with nothing after it, so this line is always present.
                     sb.AppendLine("<b>N. Impianto: </b> " + WebUtility.HtmlEncode(i.chcodimp));
-                    // The location line is omitted, not left blank, when imubicaz is empty.
                     if (!string.IsNullOrEmpty(i.imubicaz))
                         sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
                     // The order number lookup runs only when the call has a reference, so calls
@@ -199,8 +184,6 @@ namespace DalnoVia.Controllers
                     i2 = sb.ToString();
                     break;
             }
-            // riferimento_impianto is set once, after the switch, from whichever branch ran. The
-            // builder is cleared again afterwards even though nothing below uses it.
             c.riferimento_impianto = i2;
             sb.Clear();
             c.imcodcap = i.imcodcap;
@@ -229,9 +212,7 @@ namespace DalnoVia.Controllers
             c.spe_viaggio = i.spe_viaggio;
             c.chnumero = i.chnumero;
             // altri holds the tenant-specific labelled fields, and the key is the label shown to
-            // the technician. Dictionary.Add throws ArgumentException on a repeated key. Every
-            // label within one case must therefore be distinct, or formatting the call fails for
-            // that tenant.
+            // the technician.
             Dictionary<string, string> dict = new Dictionary<string, string>();
             switch( tenant )
             {
@@ -261,13 +242,7 @@ namespace DalnoVia.Controllers
                 case "CALVEBEX":
                     dict.Add( "Esercizio", string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese );
                     dict.Add( "Tipo", string.IsNullOrEmpty(i.chtipo) ? string.Empty : i.chtipo );
-                    // For numeric and date fields, the check is applied to the text from ToString.
-                    // A null nullable value gives an empty string and so maps to empty. A non-null
-                    // value is never empty, so its text, including any zero, is always stored. For
-                    // example, a zero count becomes "0", not empty.
                     dict.Add( "Numero chiamata", string.IsNullOrEmpty(i.chnumero.ToString()) ? string.Empty : i.chnumero.ToString() );
-                    // Dates and times are written with the default ToString, so their format
-                    // follows the server's current culture, not the client's.
                     dict.Add( "Data chiamata", string.IsNullOrEmpty(i.chdata.ToString()) ? string.Empty : i.chdata.ToString() );
                     dict.Add( "Ora inserimento chiamata", string.IsNullOrEmpty(i.chora.ToString()) ? string.Empty : i.chora.ToString() );
                     dict.Add( "Min inserimento chiamata", string.IsNullOrEmpty(i.chmin.ToString()) ? string.Empty : i.chmin.ToString() );
@@ -317,9 +292,6 @@ namespace DalnoVia.Controllers
                     dict.Add( "Pubblico/privato", string.IsNullOrEmpty(i.imflpupr) ? string.Empty : i.imflpupr );
                     dict.Add( "Zona chiamate", string.IsNullOrEmpty(i.imzonchi) ? string.Empty : i.imzonchi );
                     dict.Add( "Zona supervisione", string.IsNullOrEmpty(i.imzonsup) ? string.Empty : i.imzonsup );
-                    // Only this date is tested with HasValue. It gives the same result as the
-                    // ToString check used on the neighbouring dates, because a null nullable
-                    // formats as empty.
                     dict.Add( "Data inizio manutenzione", !i.imdainma.HasValue ? string.Empty : i.imdainma.ToString() );
                     dict.Add( "Data fine manutenzione", string.IsNullOrEmpty(i.imdafima.ToString()) ? string.Empty : i.imdafima.ToString() );
                     dict.Add( "Data costruzione", string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString() );
@@ -330,8 +302,6 @@ namespace DalnoVia.Controllers
                     dict.Add( "Tipo anagrafica", string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon );
                     break;
                 case "LABSE":
-                    // LABSE repeats the CALVEBEX list. The uniqueness rule for keys applies within
-                    // each case separately, so the same labels may appear in several cases.
                     dict.Add( "Esercizio", string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese );
                     dict.Add( "Tipo", string.IsNullOrEmpty(i.chtipo) ? string.Empty : i.chtipo );
                     dict.Add( "Numero chiamata", string.IsNullOrEmpty(i.chnumero.ToString()) ? string.Empty : i.chnumero.ToString() );
@@ -513,10 +483,7 @@ namespace DalnoVia.Controllers
                     dict.Add( "Tipo anagrafica", string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon );
                     break;
             }
-            // The dictionary is assigned even when it is empty. Tenants without a case here send
-            // an empty altri, not null.
             c.altri = dict;
-            // imazirif is copied only at the end, after altri is built. No step above reads it.
             c.imazirif = i.imazirif;
             c.imrefref = i.imrefref;
             return c;

@@ -17,9 +17,6 @@ namespace DalnoVia.Controllers
         /// </summary>
         private Chiamate_out fillChiamateOutVT(Chiamate i, string tenant)
         {
-            // Builds the record sent to field technicians from one stored call. The first block
-            // copies call, customer and address fields one to one. No value is transformed here,
-            // so any null in the source stays null in the output.
             Chiamate_out chiOut = new Chiamate_out();
             chiOut.chcodazi = i.chcodazi;
             chiOut.chserial = i.chserial;
@@ -42,21 +39,11 @@ namespace DalnoVia.Controllers
             chiOut.imlocali = i.imlocali;
             chiOut.imrefref = i.imrefref;
 
-            // One StringBuilder is reused for the address, plant and location blocks. It must be
-            // cleared after each block is read out, or the next block would start with the
-            // previous block's text.
             StringBuilder sb = new StringBuilder();
             string indirizzoStampa = string.Empty;
-            // The printable address is an HTML fragment, so the receiving side must render it as
-            // markup rather than plain text. The bold heading is always present, even when every
-            // address field is empty. In that case the result is only "<b>SPETT.LE :</b>".
             sb.Append("<b>SPETT.LE :</b>");
-            // The customer name and its line break are written only when a name exists. Without
-            // this check an empty name would leave a blank line under the heading.
             if (!String.IsNullOrEmpty(i.andescri))
             {
-                // Each part is trimmed and then followed by one space. For example, a name of "
-                // CONDOMINIO A " becomes "CONDOMINIO A " before the "<br>".
                 sb.Append((string.IsNullOrEmpty(i.andescri) ? string.Empty : WebUtility.HtmlEncode(i.andescri.Trim()) + " "));
                 sb.Append("<br>");
             }
@@ -66,8 +53,6 @@ namespace DalnoVia.Controllers
             // empty, imindiri3 12 and imindiri5 "SCALA B" give "VIA ROMA 12 SCALA B".
             sb.Append((string.IsNullOrEmpty(i.imindiri1) ? string.Empty : WebUtility.HtmlEncode(i.imindiri1.Trim()) + " "));
             sb.Append((string.IsNullOrEmpty(i.imindiri2) ? string.Empty : WebUtility.HtmlEncode(i.imindiri2.Trim()) + " "));
-            // This part is tested only for null and turned into text with ToString, with no trim.
-            // Any padding it carries reaches the output unchanged.
             sb.Append((i.imindiri3 == null ? string.Empty : i.imindiri3.ToString() + " "));
             sb.Append((string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " "));
             // The last part gets no trailing space. The fragment ends with a space only when this
@@ -76,32 +61,22 @@ namespace DalnoVia.Controllers
 
             indirizzoStampa = sb.ToString();
             chiOut.indirizzo_stampa = indirizzoStampa;
-            // The builder must be emptied here because the plant and location blocks reuse it.
             sb.Clear();
 
             string impianto = string.Empty;
-            // The plant text comes entirely from formattaItemChiamateVT and does not use the
-            // shared builder.
             impianto = formattaItemChiamateVT(i);
             chiOut.impianto_list = impianto;
             sb.Clear();
 
             string riferimentoimpianto = string.Empty;
-            // The location line is written only when imubicaz has text. Otherwise
-            // riferimento_impianto is an empty string, not null.
             if (!string.IsNullOrEmpty(i.imubicaz))
             {
-                // AppendLine adds the platform newline after the text. A filled location therefore
-                // always ends with a line break, on top of the HTML markup.
                 sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
             }
             riferimentoimpianto = sb.ToString();
             chiOut.riferimento_impianto = riferimentoimpianto;
-            // The builder is cleared so it holds no text once the method returns.
             sb.Clear();
 
-            // The second block copies plant, report and error fields one to one, with no
-            // formatting.
             chiOut.imcodcap = i.imcodcap;
             chiOut.imcomune = i.imcomune;
             chiOut.improvin = i.improvin;
@@ -130,11 +105,8 @@ namespace DalnoVia.Controllers
 
             // The extra labelled details depend on the client company passed as tenant. The
             // dictionary keys are the labels shown to the technician, and the values are the text
-            // to show. An unknown or null tenant matches no case and leaves the dictionary empty,
-            // never null.
+            // to show.
             Dictionary<string, string> altri = new Dictionary<string, string>();
-            // Matching is exact and case-sensitive, so "lormedex" or "LORMEDEX " would fall through to
-            // an empty set of details.
             switch (tenant)
             {
                 // These tenants get the same four details. Their labels keep a trailing space or
@@ -142,17 +114,12 @@ namespace DalnoVia.Controllers
                 // lists are different keys, so a client that looks labels up by name must use the
                 // exact text.
                 case "LORMEDEX":
-                    // Every value falls back to an empty string, so each label is always present.
-                    // The client can rely on the key existing and only needs to check for empty
-                    // text.
                     altri.Add("Esercizio ", (string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese));
                     altri.Add("REF ", (string.IsNullOrEmpty(i.imrefref) ? string.Empty : i.imrefref));
                     altri.Add("Riferimento:", (string.IsNullOrEmpty(i.chrifer) ? string.Empty : i.chrifer));
                     altri.Add("Telefono rif.:", (string.IsNullOrEmpty(i.chtelef) ? string.Empty : i.chtelef));
                     break;
 
-                // This case has the same content as the one above. A change to one of these
-                // tenants has to be repeated in each case that should share it.
                 case "GITSR":
                     altri.Add("Esercizio ", (string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese));
                     altri.Add("REF ", (string.IsNullOrEmpty(i.imrefref) ? string.Empty : i.imrefref));
@@ -168,23 +135,12 @@ namespace DalnoVia.Controllers
                     break;
 
                 // This tenant gets the long list of call, intervention, plant and customer
-                // details. Dictionary.Add throws on a repeated key, so every label in one case
-                // must stay unique. Labels that differ only by a trailing space count as different
-                // keys.
+                // details.
                 case "CALVEBEX":
                     altri.Add("Esercizio", (string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese));
                     altri.Add("Tipo", (string.IsNullOrEmpty(i.chtipo) ? string.Empty : i.chtipo));
-                    // For numbers and dates, the empty check runs on the text from ToString, not
-                    // on the value itself. A nullable with no value gives empty text and so an
-                    // empty entry, while zero gives "0" and is shown.
                     altri.Add("Numero chiamata", (string.IsNullOrEmpty(i.chnumero.ToString()) ? string.Empty : i.chnumero.ToString()));
-                    // ToString with no format follows the current culture of the running thread.
-                    // The date and number text can therefore change with the server's culture
-                    // settings.
                     altri.Add("Data chiamata", (string.IsNullOrEmpty(i.chdata.ToString()) ? string.Empty : i.chdata.ToString()));
-                    // Hours and minutes are separate entries, each in its own text form. A value
-                    // of 9 shows as "9", not "09", so the client must combine and pad them if
-                    // needed.
                     altri.Add("Ora inserimento chiamata", (string.IsNullOrEmpty(i.chora.ToString()) ? string.Empty : i.chora.ToString()));
                     altri.Add("Min inserimento chiamata", (string.IsNullOrEmpty(i.chmin.ToString()) ? string.Empty : i.chmin.ToString()));
                     altri.Add("Operatore assegnazione", (string.IsNullOrEmpty(i.chopass.ToString()) ? string.Empty : i.chopass.ToString()));
@@ -232,8 +188,6 @@ namespace DalnoVia.Controllers
                     altri.Add("Pubblico/privato", (string.IsNullOrEmpty(i.imflpupr) ? string.Empty : i.imflpupr));
                     altri.Add("Zona chiamate", (string.IsNullOrEmpty(i.imzonchi) ? string.Empty : i.imzonchi));
                     altri.Add("Zona supervisione", (string.IsNullOrEmpty(i.imzonsup) ? string.Empty : i.imzonsup));
-                    // This date alone is tested for null before ToString. The other dates in this
-                    // list are tested on their text form.
                     altri.Add("Data inizio manutenzione", (i.imdainma == null ? string.Empty : i.imdainma.ToString()));
                     altri.Add("Data fine manutenzione", (string.IsNullOrEmpty(i.imdafima.ToString()) ? string.Empty : i.imdafima.ToString()));
                     altri.Add("Data costruzione", (string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString()));
@@ -244,9 +198,6 @@ namespace DalnoVia.Controllers
                     altri.Add("Tipo anagrafica", (string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon));
                     break;
 
-                // This case has the same keys, values and order as the previous long case. The
-                // rules on unique keys, culture-dependent text and empty fallbacks apply here in
-                // the same way.
                 case "LABSE":
                     altri.Add("Esercizio", (string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese));
                     altri.Add("Tipo", (string.IsNullOrEmpty(i.chtipo) ? string.Empty : i.chtipo));
@@ -307,8 +258,6 @@ namespace DalnoVia.Controllers
                     altri.Add("Tipo anagrafica", (string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon));
                     break;
 
-                // This is another copy of the long list. Edits to one of these tenants must be
-                // made in each case that should share the same output.
                 case "DISCO":
                     altri.Add("Esercizio", (string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese));
                     altri.Add("Tipo", (string.IsNullOrEmpty(i.chtipo) ? string.Empty : i.chtipo));
@@ -369,9 +318,6 @@ namespace DalnoVia.Controllers
                     altri.Add("Tipo anagrafica", (string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon));
                     break;
 
-                // This is the last copy of the long list. A tenant added by copying this block
-                // must keep every key unique within its case, or Add throws when the call is
-                // converted.
                 case "VELRIDOR":
                     altri.Add("Esercizio", (string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese));
                     altri.Add("Tipo", (string.IsNullOrEmpty(i.chtipo) ? string.Empty : i.chtipo));
@@ -432,12 +378,8 @@ namespace DalnoVia.Controllers
                     altri.Add("Tipo anagrafica", (string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon));
                     break;
             }
-            // The dictionary is attached only after the tenant switch has filled it. For an
-            // unmatched tenant the record still carries an empty collection.
             chiOut.altri = altri;
             chiOut.imazirif = i.imazirif;
-            // imrefref is set again with the same source value it received in the first block, so
-            // the final value does not change.
             chiOut.imrefref = i.imrefref;
             return chiOut;
         }
