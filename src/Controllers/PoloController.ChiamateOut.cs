@@ -38,23 +38,23 @@ namespace DalnoVia.Controllers
             c.imrefref = i.imrefref;
 
             StringBuilder sb = new StringBuilder();
-            string s = string.Empty;
+            string indirizzoStampa = string.Empty;
             // LORMEDEX, GITSR and LIFTA all share the Evredex formatter, and DISCO has its own. Text
             // produced by those helpers is used as is, without the SPETT.LE prefix added in the
             // branches below.
             switch (tenant )
             {
                 case "LORMEDEX":
-                    s = formattaIndirizzoStampaEvredex(i);
+                    indirizzoStampa = formattaIndirizzoStampaEvredex(i);
                     break;
                 case "GITSR":
-                    s = formattaIndirizzoStampaEvredex(i);
+                    indirizzoStampa = formattaIndirizzoStampaEvredex(i);
                     break;
                 case "LIFTA":
-                    s = formattaIndirizzoStampaEvredex(i);
+                    indirizzoStampa = formattaIndirizzoStampaEvredex(i);
                     break;
                 case "DISCO":
-                    s = formattaIndirizzoStampaDiscovery(i);
+                    indirizzoStampa = formattaIndirizzoStampaDiscovery(i);
                     break;
                 // This branch differs from the default in one way: the line break after the
                 // customer name is written even when the name is empty. A OBVOVIK2 address
@@ -73,7 +73,7 @@ namespace DalnoVia.Controllers
                     sb.Append(!i.imindiri3.HasValue ? string.Empty : i.imindiri3.ToString() + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim()));
-                    s = sb.ToString();
+                    indirizzoStampa = sb.ToString();
                     break;
                 default:
                     // The address is HTML: the label is bold and the name is separated from the
@@ -90,31 +90,31 @@ namespace DalnoVia.Controllers
                     sb.Append(!i.imindiri3.HasValue ? string.Empty : i.imindiri3.ToString() + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim()));
-                    s = sb.ToString();
+                    indirizzoStampa = sb.ToString();
                     break;
             }
-            c.indirizzo_stampa = s;
+            c.indirizzo_stampa = indirizzoStampa;
             sb.Clear();
-            string il = string.Empty;
+            string impianto = string.Empty;
             // The plant summary line is chosen separately from the address. That is why BELRITRO and
             // VIRTU have their own formatters here but fall back to the default address above, and
             // why DISCO uses the default here but not above.
             switch (tenant)
             {
                 case "LORMEDEX":
-                    il = formattaItemChiamateEvredex(i);
+                    impianto = formattaItemChiamateEvredex(i);
                     break;
                 case "GITSR":
-                    il = formattaItemChiamateEvredex(i);
+                    impianto = formattaItemChiamateEvredex(i);
                     break;
                 case "LIFTA":
-                    il = formattaItemChiamateEvredex(i);
+                    impianto = formattaItemChiamateEvredex(i);
                     break;
                 case "BELRITRO":
-                    il = formattaItemChiamateZalvonor(i);
+                    impianto = formattaItemChiamateZalvonor(i);
                     break;
                 case "VIRTU":
-                    il = formattaItemChiamateVT(i);
+                    impianto = formattaItemChiamateVT(i);
                     break;
                 default:
                     // The default plant line is the street parts, then the postcode and locality,
@@ -135,30 +135,30 @@ namespace DalnoVia.Controllers
                         sb.Append("<br>");
                         sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp.Trim()));
                     }
-                    il = sb.ToString();
+                    impianto = sb.ToString();
                     break;
             }
-            c.impianto_list  = il;
+            c.impianto_list = impianto;
             sb.Clear();
-            string i2 = string.Empty;
+            string riferimentoImpianto = string.Empty;
             // The reference block uses a third tenant mapping. CALVEBEX appears here and in altri but
             // takes the defaults for the address and the plant line.
             switch( tenant )
             {
                 case "LORMEDEX":
-                    i2 = formattaRiferimentoImpiantoEvredex(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoEvredex(i);
                     break;
                 case "GITSR":
-                    i2 = formattaRiferimentoImpiantoEvredex(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoEvredex(i);
                     break;
                 case "LIFTA":
-                    i2 = formattaRiferimentoImpiantoEvredex(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoEvredex(i);
                     break;
                 case "DISCO":
-                    i2 = formattaRiferimentoImpiantoDiscovery(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoDiscovery(i);
                     break;
                 case "CALVEBEX":
-                    i2 = formattaRiferimentoImpiantoPriroza(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoPriroza(i);
                     break;
                 case "OBVOVIK2":
                     // The plant number is concatenated without a null check. A null chcodimp still
@@ -175,16 +175,16 @@ namespace DalnoVia.Controllers
                         if (!string.IsNullOrEmpty(commessa))
                             sb.AppendLine("<b>Commessa: </b> " + WebUtility.HtmlEncode(commessa));
                     }
-                    i2 = sb.ToString();
+                    riferimentoImpianto = sb.ToString();
                     break;
                 default:
                     sb.AppendLine("<b>N. Impianto: </b> " + WebUtility.HtmlEncode(i.chcodimp));
                     if (!string.IsNullOrEmpty(i.imubicaz))
                         sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
-                    i2 = sb.ToString();
+                    riferimentoImpianto = sb.ToString();
                     break;
             }
-            c.riferimento_impianto = i2;
+            c.riferimento_impianto = riferimentoImpianto;
             sb.Clear();
             c.imcodcap = i.imcodcap;
             c.imcomune = i.imcomune;

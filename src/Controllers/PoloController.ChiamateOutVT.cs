@@ -40,7 +40,6 @@ namespace DalnoVia.Controllers
             chiOut.imrefref = i.imrefref;
 
             StringBuilder sb = new StringBuilder();
-            string indirizzoStampa = string.Empty;
             sb.Append("<b>SPETT.LE :</b>");
             if (!String.IsNullOrEmpty(i.andescri))
             {
@@ -59,22 +58,17 @@ namespace DalnoVia.Controllers
             // part is empty and an earlier part is filled.
             sb.Append((string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim())));
 
-            indirizzoStampa = sb.ToString();
-            chiOut.indirizzo_stampa = indirizzoStampa;
+            chiOut.indirizzo_stampa = sb.ToString();
             sb.Clear();
 
-            string impianto = string.Empty;
-            impianto = formattaItemChiamateVT(i);
-            chiOut.impianto_list = impianto;
+            chiOut.impianto_list = formattaItemChiamateVT(i);
             sb.Clear();
 
-            string riferimentoimpianto = string.Empty;
             if (!string.IsNullOrEmpty(i.imubicaz))
             {
                 sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
             }
-            riferimentoimpianto = sb.ToString();
-            chiOut.riferimento_impianto = riferimentoimpianto;
+            chiOut.riferimento_impianto = sb.ToString();
             sb.Clear();
 
             chiOut.imcodcap = i.imcodcap;
