@@ -331,10 +331,10 @@ namespace DalnoVia.Controllers
             // Drops the leading letter and parses the remaining digits as an int, then adds one
             // and pads back to nine digits. For example "J000000041" becomes 41, then 42, then
             // "J000000042". Digits that do not parse make int.Parse throw.
-            string ls = lastSerial != null ? lastSerial.Substring(1, lastSerial.Length - 1) : string.Empty;
-            var ll = int.Parse(ls);
-            ll++;
-            serial = ll.ToString();
+            string cifre = lastSerial != null ? lastSerial.Substring(1, lastSerial.Length - 1) : string.Empty;
+            var numero = int.Parse(cifre);
+            numero++;
+            serial = numero.ToString();
             serial = serial.PadLeft(9, '0');
 
             // This letter table has to stay in step with the one in getSeriale. A tenant not
@@ -393,10 +393,10 @@ namespace DalnoVia.Controllers
             // Reads the five characters after a three-character prefix, so lastSerial must be at
             // least eight characters long. For example, with suff "ABC", "ABC00042" gives 42, then
             // 43, then "ABC00043". After 99999 the number is no longer five digits.
-            String ls = lastSerial.Substring(3, 5);
-            var ll = int.Parse(ls);
-            ll++;
-            newSerial = ll.ToString();
+            String cifre = lastSerial.Substring(3, 5);
+            var numero = int.Parse(cifre);
+            numero++;
+            newSerial = numero.ToString();
             newSerial = newSerial.PadLeft(5, '0');
             newSerial = suff + newSerial;
 
@@ -408,10 +408,10 @@ namespace DalnoVia.Controllers
             String newSerial = string.Empty;
             // Same rule as getNewSerialeBuono: five digits starting at index 3, incremented and
             // padded to five, then prefixed with suff.
-            String ls = lastSerial.Substring(3, 5);
-            var ll = int.Parse(ls);
-            ll++;
-            newSerial = ll.ToString();
+            String cifre = lastSerial.Substring(3, 5);
+            var numero = int.Parse(cifre);
+            numero++;
+            newSerial = numero.ToString();
             newSerial = newSerial.PadLeft(5, '0');
             newSerial = suff + newSerial;
 
@@ -420,9 +420,7 @@ namespace DalnoVia.Controllers
 
         private async Task<Chiamate> getChiamataBySerial(string ser_chiamata, string token)
         {
-            String seriale = String.Empty;
-            string ten = string.Empty;
-            ten = getClaimValueByToken(token, "tenant");
+            string ten = getClaimValueByToken(token, "tenant");
             // For VIRTU the shared call table is filtered by the tenant2 claim, which stands in as
             // the company code chcodazi.
             if (ten.Equals("VIRTU"))
