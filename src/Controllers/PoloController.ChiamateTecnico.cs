@@ -129,7 +129,7 @@ namespace DalnoVia.Controllers
 
                         // When the view links intervention types to this closure code, those types are
                         // the suggestion list and the fallback below is skipped.
-                        if (list_pi != null && list_pi.Count<CC_CIWiev>() > 0)
+                        if (list_pi != null && list_pi.Count() > 0)
                         {
                             foreach (var ip in list_pi)
                             {
@@ -157,9 +157,9 @@ namespace DalnoVia.Controllers
                         List<CC_CIWiev> listpp = _ccciView.Where(p=>p.picodint!=null).GroupBy(test => test.cicodice)
                                           .Select(grp => grp.First()).ToList();
 
-                        foreach (var on in listpp)
+                        foreach (var ip in listpp)
                         {
-                            var pimin = !string.IsNullOrEmpty(on.cicodice) ? on.cicodice : "";
+                            var pimin = !string.IsNullOrEmpty(ip.cicodice) ? ip.cicodice : "";
                             item.tipologieMan.Remove(pimin);
                         }
 

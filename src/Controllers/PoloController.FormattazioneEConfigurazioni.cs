@@ -80,8 +80,7 @@ namespace DalnoVia.Controllers
             cc.desc_sup = co.desc_sup;
 
             //Max 254 caratteri
-            String note = String.Empty;
-            note = co.co__note != null && co.co__note.Length > 254 ? co.co__note.Substring(0, 254) : co.co__note;
+            String note = co.co__note != null && co.co__note.Length > 254 ? co.co__note.Substring(0, 254) : co.co__note;
             cc.note = note;
 
             return cc;
@@ -654,7 +653,7 @@ namespace DalnoVia.Controllers
         public async Task<ActionResult<Configurazione_out>> addConfigurazione([FromBody] Configurazioni model, string token)
         {
 
-            string usr = getClaimValueByToken(token, "tenant2");
+            string ten2 = getClaimValueByToken(token, "tenant2");
 
             try
             {
@@ -684,8 +683,8 @@ namespace DalnoVia.Controllers
             Token t = new Token();
 
             //Tenant , usr e token
-            string ten = getClaimValueByToken(tokenLogin, "tenant"); ;
-            string usr = getClaimValueByToken(tokenLogin, "tccodice"); ;
+            string ten = getClaimValueByToken(tokenLogin, "tenant");
+            string usr = getClaimValueByToken(tokenLogin, "tccodice");
 
             t.tenant = ten;
             t.usr = usr;

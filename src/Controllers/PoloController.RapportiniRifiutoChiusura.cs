@@ -82,11 +82,11 @@ public partial class PoloController : Controller {
 		DateTime adesso = DateTime.Now;
 
 		string ten = getClaimValueByToken(token, "tenant");
-		string ten1 = getClaimValueByToken(token, "tenant2");
+		string ten2 = getClaimValueByToken(token, "tenant2");
 		string tecnico = getClaimValueByToken(token, "tccodice");
 		// The voucher serial is taken before ten is swapped, so for "VIRTU" it is requested with
 		// "VIRTU" plus the tenant2 code; moving this below the swap changes its arguments.
-		String sBuono = await getSerBuonoChiamata(ten, co.prefisso_buoni_chia, ten1);
+		String sBuono = await getSerBuonoChiamata(ten, co.prefisso_buoni_chia, ten2);
 
 		if (ten == "VIRTU") {
 			this._chiamate = _VT_chia.Chiamate;
