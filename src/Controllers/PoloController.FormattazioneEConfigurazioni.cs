@@ -37,7 +37,6 @@ namespace DalnoVia.Controllers
 
         private Mag_New saldiartToMag_New(Saldiart co, int riga, String newSerial, String tecnico)
         {
-
             Mag_New cc = new Mag_New();
 
             cc.seriale_rapportino = newSerial;
@@ -55,12 +54,10 @@ namespace DalnoVia.Controllers
             cc.desc_sup = co.desc_sup;
 
             return cc;
-
         }
 
         private Mag_New compo_ImpiaToMag_New(Compo_Impia co, int riga, String newSerial, String tecnico)
         {
-
             Mag_New cc = new Mag_New();
 
             cc.seriale_rapportino = newSerial;
@@ -84,7 +81,6 @@ namespace DalnoVia.Controllers
             cc.note = note;
 
             return cc;
-
         }
 
         public static string getCpccchk(int length)
@@ -95,9 +91,6 @@ namespace DalnoVia.Controllers
 
         public static String formattaItemChiamateEvredex(Chiamate i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Indirizzo
@@ -121,17 +114,11 @@ namespace DalnoVia.Controllers
                 sb.Append("<b>Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaIndirizzoStampaEvredex(Chiamate i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Indirizzo
@@ -148,16 +135,11 @@ namespace DalnoVia.Controllers
                 sb.Append("<b>Numero Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
-            desc = sb.ToString();
-
-            return desc;
+            return sb.ToString();
         }
 
         public static String formattaIndirizzoStampaDiscovery(Chiamate i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Indirizzo
@@ -169,16 +151,11 @@ namespace DalnoVia.Controllers
             sb.Append(!String.IsNullOrEmpty(i.imindiri5) ? WebUtility.HtmlEncode(i.imindiri5.Trim()) + " " : String.Empty);
             sb.Append(!String.IsNullOrEmpty(i.imlocali) ? WebUtility.HtmlEncode(i.imlocali.Trim()) + " " : String.Empty);
 
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaItemChiamateZalvonor(Chiamate i)
         {
-
-            String desc = String.Empty;
             StringBuilder sb = new StringBuilder();
 
             if (!String.IsNullOrEmpty(i.imdescri))
@@ -201,16 +178,11 @@ namespace DalnoVia.Controllers
                 sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp.Trim()));
             }
 
-            desc = sb.ToString();
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaItemChiamateVT(Chiamate i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Cliente
@@ -258,17 +230,11 @@ namespace DalnoVia.Controllers
                 sb.Append("<b>Cod.Segn.</b> : " + WebUtility.HtmlEncode(i.chcodseg.Trim()));
                 sb.Append("<br>");
             }
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaRiferimentoImpiantoEvredex(Chiamate i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
@@ -288,18 +254,11 @@ namespace DalnoVia.Controllers
                 sb.Append(!String.IsNullOrEmpty(i.immatric) ? WebUtility.HtmlEncode(i.immatric.Trim()) + " " : String.Empty);
             }
 
-            //CHIUSURA
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaRiferimentoImpiantoDiscovery(Chiamate i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
@@ -319,18 +278,11 @@ namespace DalnoVia.Controllers
                 sb.Append(!String.IsNullOrEmpty(i.immatric) ? WebUtility.HtmlEncode(i.immatric.Trim()) + " " : String.Empty);
             }
 
-            //CHIUSURA
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaRiferimentoImpiantoPriroza(Chiamate i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Riferimento impianto
@@ -350,18 +302,11 @@ namespace DalnoVia.Controllers
                 sb.Append(!String.IsNullOrEmpty(i.immatric) ? WebUtility.HtmlEncode(i.immatric.Trim()) + " " : String.Empty);
             }
 
-            //CHIUSURA
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaIndirizzoStampaManutEvredex(Manprog i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Indirizzo
@@ -379,17 +324,11 @@ namespace DalnoVia.Controllers
                 sb.Append("<b>Numero Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaIndirizzoStampaManutDiscovery(Manprog i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Indirizzo
@@ -407,17 +346,11 @@ namespace DalnoVia.Controllers
                 sb.Append("<b>Numero Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaItemManutenzioniEvredex(Manprog i)
         {
-
-            String desc = String.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             //Indirizzo
@@ -441,15 +374,11 @@ namespace DalnoVia.Controllers
                 sb.Append("<b>Ref.</b> : " + WebUtility.HtmlEncode(i.imrefref.Trim()));
             }
 
-            desc = sb.ToString();
-
-            return desc;
+            return sb.ToString();
         }
 
         public static String formattaRifImpEvredex(Manprog i)
         {
-
-            String desc = String.Empty;
             StringBuilder sb = new StringBuilder();
 
             if (!String.IsNullOrEmpty(i.ctcodimp))
@@ -467,16 +396,11 @@ namespace DalnoVia.Controllers
                 sb.Append("<b>Ubicazione</b> : " + WebUtility.HtmlEncode(i.imubicaz.Trim()));
             }
 
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         public static String formattaRifImpDiscovery(Manprog i)
         {
-
-            String desc = String.Empty;
             StringBuilder sb = new StringBuilder();
 
             if (!String.IsNullOrEmpty(i.ctcodimp))
@@ -496,10 +420,7 @@ namespace DalnoVia.Controllers
                 sb.AppendLine("<b>Matricola</b> : " + WebUtility.HtmlEncode(i.immatric.Trim()));
             }
 
-            desc = sb.ToString();
-
-            return desc;
-
+            return sb.ToString();
         }
 
         //Creo configurazioni output da trasferire in app per popolamenti vari e settings
@@ -573,13 +494,11 @@ namespace DalnoVia.Controllers
             co_out.abilita_data_rapp_edit = co.abilita_data_rapp_edit;
 
             return co_out;
-
         }
 
         [HttpGet("configurazioni")]
         public async Task<ActionResult<Configurazione_out>> configurazioni(string token)
         {
-
             string ten = getClaimValueByToken(token, "tenant");
             string usr = getClaimValueByToken(token, "tccodice");
 
@@ -611,7 +530,6 @@ namespace DalnoVia.Controllers
 
                 if (logicaColl)
                 {
-
                     _azi_coll = getAziendeRifByTenant(ten);
 
                     var m2 = await _azi_coll
@@ -624,27 +542,21 @@ namespace DalnoVia.Controllers
                         {
                             aziColl.Add(a);
                         }
-
                     }
-
                 }
 
                 output.aziende_coll = aziColl;
 
                 return StatusCode(200, output);
-
             }
             catch (Exception e)
             {
-
                 String msgErr = "Errore: " + e.Message;
                 output.err_detail = msgErr;
                 output.err_title = msgErr;
                 output.err_status_code = "500";
                 return StatusCode(500, output);
-
             }
-
         }
 
         [HttpPost]
@@ -652,12 +564,10 @@ namespace DalnoVia.Controllers
         //Aggiungo conf
         public async Task<ActionResult<Configurazione_out>> addConfigurazione([FromBody] Configurazioni model, string token)
         {
-
             string ten2 = getClaimValueByToken(token, "tenant2");
 
             try
             {
-
                 using (var transaction = _config.Database.BeginTransaction())
                 {
                     await _config.conf.AddAsync(model);
@@ -666,14 +576,11 @@ namespace DalnoVia.Controllers
                 }
 
                 return StatusCode(200, model);
-
             }
             catch (Exception e)
             {
-
                 String msgErr = e.InnerException != null ? e.InnerException.Message : e.Message;
                 return StatusCode(500, msgErr);
-
             }
         }
 
@@ -692,33 +599,26 @@ namespace DalnoVia.Controllers
             t.ts = DateTime.Now;
 
             return t;
-
         }
 
         private async Task deleteToken(Token t)
         {
-
             using (var transaction = _tokens.Database.BeginTransaction())
             {
                 _tokens.tok.Remove(t);
                 await _tokens.SaveChangesAsync();
                 transaction.Commit();
             }
-
         }
 
         private async Task insertToken(Token t)
         {
-
             using (var transaction = _tokens.Database.BeginTransaction())
             {
                 await _tokens.tok.AddAsync(t);
                 await _tokens.SaveChangesAsync();
                 transaction.Commit();
             }
-
         }
-
     }
-
 }
