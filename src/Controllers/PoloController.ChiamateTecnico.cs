@@ -123,8 +123,6 @@ namespace DalnoVia.Controllers
                         item.tipologieMan = new List<string>();
                         var cod= item.cccodice;
 
-                        // Both null checks are needed before Equals, because picodazi and picodchi can
-                        // be null in the view.
                         var list_pi = await _ccciView.Where(c => c.picodazi != null && c.picodazi.Equals(ten) && c.picodchi!=null && c.picodchi.Equals(cod)).ToListAsync();
 
                         // When the view links intervention types to this closure code, those types are
@@ -151,9 +149,7 @@ namespace DalnoVia.Controllers
                         }
 
                         // Every cicodice that already appears with a non-null picodint is then
-                        // removed. What remains are types not tied to any closure code. Remove
-                        // drops only one occurrence; the grouping keeps each value once, so one is
-                        // all there is.
+                        // removed. What remains are types not tied to any closure code.
                         List<CC_CIWiev> listpp = _ccciView.Where(p=>p.picodint!=null).GroupBy(test => test.cicodice)
                                           .Select(grp => grp.First()).ToList();
 
@@ -167,8 +163,6 @@ namespace DalnoVia.Controllers
 
                 }
 
-                // All failures are caught below and returned as HTTP 500 with a plain "Errore: "
-                // message instead of a list.
                 return StatusCode((int)HttpStatusCode.OK, list_chiu);
             }
             catch (Exception e)
@@ -241,8 +235,7 @@ namespace DalnoVia.Controllers
                     _sostituzione = getSostituzioneByTenant(ten);
 
                     // tscodsos is trimmed before comparing, but tecnico is not. A claim value with
-                    // padding will therefore match no substitutions. The query runs lazily, once,
-                    // when the foreach enumerates it.
+                    // padding will therefore match no substitutions.
                     var sosts = _sostituzione.Where(t => t.tscodazi.Equals(ten) && t.tscodsos.Trim().Equals(tecnico));
 
                     foreach (var s in sosts)
@@ -328,8 +321,6 @@ namespace DalnoVia.Controllers
                 int a = await checkChiamataPresa(ten, model.seriale_chiamata,"",ten2);
                 if (a == 0)
                 {
-                    // The configuration is loaded before the report is built, because
-                    // fillRappNewByInput receives it and uses it to fill the new report.
                     _confLette = await readConf(ten);
 
                     string serial = await getSeriale(token);
@@ -342,9 +333,6 @@ namespace DalnoVia.Controllers
                     switch (ten)
                     {
                         case "LORMEDEX":
-                            // Each tenant has its own context and database. The transaction wraps
-                            // a single SaveChanges, so the report row is either stored whole or
-                            // not at all.
                             using (var transaction = this._Lormedex_rapp.Database.BeginTransaction())
                             {
                                 await _Lormedex_rapp.Rapps.AddAsync(r);
