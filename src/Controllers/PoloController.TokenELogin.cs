@@ -79,11 +79,11 @@ namespace DalnoVia.Controllers
                 }
                 return StatusCode(200, t);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                string e2 = e1.InnerException != null ? e1.InnerException.Message : e1.Message;
-                t.err_title = e1.Message;
-                t.err_detail = e2;
+                string errore = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
+                t.err_title = ex.Message;
+                t.err_detail = errore;
                 t.err_status_code = "500";
                 return StatusCode(500, t);
             }
@@ -118,11 +118,11 @@ namespace DalnoVia.Controllers
                 t.response = response;
                 return StatusCode(200, t);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                string e2 = e1.InnerException != null ? e1.InnerException.Message : e1.Message;
-                t.err_title = e1.Message;
-                t.err_detail = e2;
+                string errore = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
+                t.err_title = ex.Message;
+                t.err_detail = errore;
                 t.err_status_code = "500";
                 return StatusCode(500, t);
             }
@@ -352,11 +352,11 @@ namespace DalnoVia.Controllers
 
                 return StatusCode(200, out_model);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                string e2 = "Errore: " + e1.Message;
-                out_model.err_detail = e2;
-                out_model.err_title = e2;
+                string errore = "Errore: " + ex.Message;
+                out_model.err_detail = errore;
+                out_model.err_title = errore;
                 out_model.err_status_code = "500";
                 return StatusCode(500, out_model);
             }
