@@ -410,16 +410,16 @@ namespace DalnoVia.Controllers
             Chiamate_out calltec_out = new Chiamate_out();
             try
             {
-                Rapp_New tmp = await checkChiamataDaRilasciare(ten, model.seriale_rapportino, "", ten2);
+                Rapp_New rapportino = await checkChiamataDaRilasciare(ten, model.seriale_rapportino, "", ten2);
 
-                if (tmp != null)
+                if (rapportino != null)
                 {
                     switch (ten)
                     {
                         case "LORMEDEX":
                             using (var transaction = _Lormedex_rapp.Database.BeginTransaction())
                             {
-                                _Lormedex_rapp.Rapps.Remove(tmp);
+                                _Lormedex_rapp.Rapps.Remove(rapportino);
                                 await _Lormedex_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -427,7 +427,7 @@ namespace DalnoVia.Controllers
                         case "CALVEBEX":
                             using (var transaction = _Calvebex_rapp.Database.BeginTransaction())
                             {
-                                _Calvebex_rapp.Rapps.Remove(tmp);
+                                _Calvebex_rapp.Rapps.Remove(rapportino);
                                 await _Calvebex_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -435,7 +435,7 @@ namespace DalnoVia.Controllers
                         case "VELRIDOR":
                             using (var transaction = _Velridor_rapp.Database.BeginTransaction())
                             {
-                                _Velridor_rapp.Rapps.Remove(tmp);
+                                _Velridor_rapp.Rapps.Remove(rapportino);
                                 await _Velridor_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -443,7 +443,7 @@ namespace DalnoVia.Controllers
                         case "GITSR":
                             using (var transaction = _Telvelio_rapp.Database.BeginTransaction())
                             {
-                                _Telvelio_rapp.Rapps.Remove(tmp);
+                                _Telvelio_rapp.Rapps.Remove(rapportino);
                                 await _Telvelio_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -451,7 +451,7 @@ namespace DalnoVia.Controllers
                         case "QUANEVO":
                             using (var transaction = _Quanevo_rapp.Database.BeginTransaction())
                             {
-                                _Quanevo_rapp.Rapps.Remove(tmp);
+                                _Quanevo_rapp.Rapps.Remove(rapportino);
                                 await _Quanevo_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -459,7 +459,7 @@ namespace DalnoVia.Controllers
                         case "LABSE":
                             using (var transaction = _Sicilia_rapp.Database.BeginTransaction())
                             {
-                                _Sicilia_rapp.Rapps.Remove(tmp);
+                                _Sicilia_rapp.Rapps.Remove(rapportino);
                                 await _Sicilia_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -467,7 +467,7 @@ namespace DalnoVia.Controllers
                         case "DISCO":
                             using (var transaction = _Disco_rapp.Database.BeginTransaction())
                             {
-                                _Disco_rapp.Rapps.Remove(tmp);
+                                _Disco_rapp.Rapps.Remove(rapportino);
                                 await _Disco_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -475,7 +475,7 @@ namespace DalnoVia.Controllers
                         case "OBVOVIK2":
                             using (var transaction = _Obvovik_rapp.Database.BeginTransaction())
                             {
-                                _Obvovik_rapp.Rapps.Remove(tmp);
+                                _Obvovik_rapp.Rapps.Remove(rapportino);
                                 await _Obvovik_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -483,7 +483,7 @@ namespace DalnoVia.Controllers
                         case "DORLELIO00":
                             using (var transaction = _Dorlelio_rapp.Database.BeginTransaction())
                             {
-                                _Dorlelio_rapp.Rapps.Remove(tmp);
+                                _Dorlelio_rapp.Rapps.Remove(rapportino);
                                 await _Dorlelio_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -491,7 +491,7 @@ namespace DalnoVia.Controllers
                         case "VIRTU":
                             using (var transaction = _VT_rapptable.Database.BeginTransaction())
                             {
-                                _VT_rapptable.Rapps.Remove(tmp);
+                                _VT_rapptable.Rapps.Remove(rapportino);
                                 await _VT_rapptable.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -499,7 +499,7 @@ namespace DalnoVia.Controllers
                         case "DEMO":
                             using (var transaction = _LW_rapp.Database.BeginTransaction())
                             {
-                                _LW_rapp.Rapps.Remove(tmp);
+                                _LW_rapp.Rapps.Remove(rapportino);
                                 await _LW_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -507,7 +507,7 @@ namespace DalnoVia.Controllers
                         case "BELRITRO":
                             using (var transaction = _Belritro_rapp.Database.BeginTransaction())
                             {
-                                _Belritro_rapp.Rapps.Remove(tmp);
+                                _Belritro_rapp.Rapps.Remove(rapportino);
                                 await _Belritro_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -515,13 +515,13 @@ namespace DalnoVia.Controllers
                         case "A0001":
                             using (var transaction = _Sys_rapp.Database.BeginTransaction())
                             {
-                                _Sys_rapp.Rapps.Remove(tmp);
+                                _Sys_rapp.Rapps.Remove(rapportino);
                                 await _Sys_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
                             break;
                     }
-                    c = await getChiamataBySerial(tmp.seriale_chiamata, token);
+                    c = await getChiamataBySerial(rapportino.seriale_chiamata, token);
                     calltec_out = fillChiamateOut(c, ten);
                     calltec_out.err_status_code = "200";
                     return StatusCode(200, calltec_out);
