@@ -79,11 +79,11 @@ namespace DalnoVia.Controllers
                 }
                 return StatusCode(200, t);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                string e2 = e1.InnerException != null ? e1.InnerException.Message : e1.Message;
-                t.err_title = e1.Message;
-                t.err_detail = e2;
+                string errore = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
+                t.err_title = ex.Message;
+                t.err_detail = errore;
                 t.err_status_code = "500";
                 return StatusCode(500, t);
             }
@@ -118,11 +118,11 @@ namespace DalnoVia.Controllers
                 t.response = response;
                 return StatusCode(200, t);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                string e2 = e1.InnerException != null ? e1.InnerException.Message : e1.Message;
-                t.err_title = e1.Message;
-                t.err_detail = e2;
+                string errore = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
+                t.err_title = ex.Message;
+                t.err_detail = errore;
                 t.err_status_code = "500";
                 return StatusCode(500, t);
             }
@@ -157,7 +157,6 @@ namespace DalnoVia.Controllers
             }
         }
 
-
         [HttpPost("loginTechnical")]
         public async Task<ActionResult<LoginOut>> loginTechnical([FromBody] LoginModel model)
         {
@@ -183,8 +182,8 @@ namespace DalnoVia.Controllers
                     _tecnici = getTecniciByTenant(model.Tenant);
                     tecnico = await _tecnici.Where(t => t.tcuser == model.Username && t.tcpwd == model.Password && t.tccodazi == model.Tenant).Take(1).ToListAsync();
                 }
-                
-                if (tecnico == null || (tecnico != null && tecnico.Count == 0))
+
+                if (tecnico == null || tecnico.Count == 0)
                 {
                     out_model.err_detail = "Username o Password non trovati.";
                     out_model.err_title = "Username o Password non trovati.";
@@ -272,7 +271,7 @@ namespace DalnoVia.Controllers
                 co.time_sheet = _confLette.time_sheet;
                 co.time_sheet_offline = _confLette.time_sheet_offline;
                 if (model.Tenant.Equals("VIRTU"))
-                { 
+                {
                     string ten2 = tecnico.First().tccodazi;
                     string codTec = tecnico.First().tccodice;
                     _tecTable = _VT_tectable.Tectable;
@@ -307,16 +306,15 @@ namespace DalnoVia.Controllers
                 if(ten == "DISCO")
                 {
                     _azi_coll = getAziendeRifByTenant(ten);
-                    List<AziendaRif> cli = await _azi_coll.Where(
+                    List<AziendaRif> aziende = await _azi_coll.Where(
                         t => t.piazihoc != null  &&
                         t.piazihoc.Equals(ten)  &&
                         t.picodtec != null  &&
                         t.picodtec.Trim().Equals(out_model.Tccodice.Trim())
                         ).ToListAsync();
-                    List<AziendaRif> cap = cli;
-                    if (cap.Any())
+                    if (aziende.Any())
                     {
-                        foreach(var a in cap)
+                        foreach(var a in aziende)
                         {
                             string logo = a.pilogurl != null  && !string.IsNullOrEmpty(a.pilogurl) ? a.pilogurl.Trim() : string.Empty;
                             a.pilogurl = logo;
@@ -331,13 +329,12 @@ namespace DalnoVia.Controllers
                     string tecn = tecnico.First().tccodice;
                     _VT_DatiAzi = _VT_DatiAzienda.Dati;
 
-                    List<DatiAzienda> cli = await _VT_DatiAzi.Where(
+                    List<DatiAzienda> aziende = await _VT_DatiAzi.Where(
                         t => t.azienda.Equals(ten2) && t.tecnico.Equals(tecn)
                         ).ToListAsync();
-                    List<DatiAzienda> cap = cli;
-                    if (cap.Any())
+                    if (aziende.Any())
                     {
-                        foreach (var a in cap)
+                        foreach (var a in aziende)
                         {
                             AziendaRif r = new AziendaRif();
                             string logo = a.url_logo != null && !string.IsNullOrEmpty(a.url_logo) ? a.url_logo.Trim() : string.Empty;
@@ -355,11 +352,11 @@ namespace DalnoVia.Controllers
 
                 return StatusCode(200, out_model);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                string e2 = "Errore: " + e1.Message;
-                out_model.err_detail = e2;
-                out_model.err_title = e2;
+                string errore = "Errore: " + ex.Message;
+                out_model.err_detail = errore;
+                out_model.err_title = errore;
                 out_model.err_status_code = "500";
                 return StatusCode(500, out_model);
             }
@@ -379,13 +376,12 @@ namespace DalnoVia.Controllers
             }
 
             List<Rapp_New> m = await _rapp_new.Where( t => t.azienda_impianto == ten && t.ser_buono != null && t.ser_buono.Trim().Contains(pref)).OrderByDescending(t => t.ser_buono).Take(1).ToListAsync();
-            List<Rapp_New> app = m;
-            if(app != null  && app.Count() > 0 )
+            if(m != null  && m.Count() > 0 )
             {
-                seriale = getNewSerialeBuono(app.First().ser_buono, pref);
+                seriale = getNewSerialeBuono(m.First().ser_buono, pref);
             }
             else
-            {  
+            {
                 seriale = getNewSerialeBuono(seriale, pref);
             }
             return seriale;
@@ -410,11 +406,10 @@ namespace DalnoVia.Controllers
             List<Chiamate> m = await _chiamate.Where(
                 t => t.chserial.Trim().Equals(i.seriale_chiamata.Trim()) && (getClaimValueByToken(token, "tenant") != "VIRTU" || t.chcodazi == ten)
                 ).OrderBy(t => t.chdtapp).ToListAsync();
-            List<Chiamate> c = m;
             r.seriale_rapportino = newSerial;
             r.tipo_rapportino = string.Empty;
             r.azienda_impianto = ten;
-            r.codice_impianto = c.First().chcodimp;
+            r.codice_impianto = m.First().chcodimp;
             r.azienda_chiamata = ten;
             r.seriale_chiamata = i.seriale_chiamata;
             r.seriale_commessa = string.Empty;

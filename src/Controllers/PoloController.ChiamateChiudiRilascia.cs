@@ -19,12 +19,10 @@ namespace DalnoVia.Controllers
     public partial class PoloController : Controller
     {
 
-
         [HttpPost]
         [Route("chiamate/chiudi")]
         public async Task<ActionResult<Chiamate_out>> chiudi([FromBody]Input model, string token)
         {
-
 
             string ten = getClaimValueByToken(token, "tenant");
             string ten2 = getClaimValueByToken(token, "tenant2");
@@ -50,11 +48,8 @@ namespace DalnoVia.Controllers
                         _confLette = await readConf(ten);
                     }
 
-
-
-                    string cc = string.Empty;
-                    cc = await getSeriale(token);
-                    Rapp_New rapp = await fillRappNewChiudiByInput(model, token, cc, _confLette);
+                    string seriale = await getSeriale(token);
+                    Rapp_New rapp = await fillRappNewChiudiByInput(model, token, seriale, _confLette);
 
                     switch (ten)
                     {
@@ -113,8 +108,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Sicilia_mag.Mag.AddAsync(mag);
                                         await _Sicilia_mag.SaveChangesAsync();
                                     }
@@ -128,9 +122,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Sicilia_mag.Mag.AddAsync(mag);
                                         await _Sicilia_mag.SaveChangesAsync();
                                     }
@@ -154,8 +147,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Disco_mag.Mag.AddAsync(mag);
                                         await _Disco_mag.SaveChangesAsync();
                                     }
@@ -169,9 +161,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Disco_mag.Mag.AddAsync(mag);
                                         await _Disco_mag.SaveChangesAsync();
                                     }
@@ -194,8 +185,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Obvovik_mag.Mag.AddAsync(mag);
                                         await _Obvovik_mag.SaveChangesAsync();
                                     }
@@ -209,9 +199,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Obvovik_mag.Mag.AddAsync(mag);
                                         await _Obvovik_mag.SaveChangesAsync();
                                     }
@@ -235,8 +224,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _DORLELIO_mag.Mag.AddAsync(mag);
                                         await _DORLELIO_mag.SaveChangesAsync();
                                     }
@@ -250,9 +238,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _DORLELIO_mag.Mag.AddAsync(mag);
                                         await _DORLELIO_mag.SaveChangesAsync();
                                     }
@@ -284,8 +271,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _LW_mag.Mag.AddAsync(mag);
                                         await _LW_mag.SaveChangesAsync();
                                     }
@@ -299,9 +285,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _LW_mag.Mag.AddAsync(mag);
                                         await _LW_mag.SaveChangesAsync();
                                     }
@@ -324,8 +309,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Belritro_mag.Mag.AddAsync(mag);
                                         await _Belritro_mag.SaveChangesAsync();
                                     }
@@ -339,9 +323,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Belritro_mag.Mag.AddAsync(mag);
                                         await _Belritro_mag.SaveChangesAsync();
                                     }
@@ -365,8 +348,7 @@ namespace DalnoVia.Controllers
                                     foreach (var c in model.compo_add)
                                     {
                                         r = r + 1;
-                                        Mag_New mag = new Mag_New();
-                                        mag = saldiartToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = saldiartToMag_New(c, r, seriale, tecnico);
                                         await _Sys_mag.Mag.AddAsync(mag);
                                         await _Sys_mag.SaveChangesAsync();
                                     }
@@ -380,9 +362,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (var c in model.compo_del)
                                     {
-                                        Mag_New mag = new Mag_New();
                                         r = r + 1;
-                                        mag = compo_ImpiaToMag_New(c, r, cc, tecnico);
+                                        Mag_New mag = compo_ImpiaToMag_New(c, r, seriale, tecnico);
                                         await _Sys_mag.Mag.AddAsync(mag);
                                         await _Sys_mag.SaveChangesAsync();
                                     }
@@ -392,8 +373,7 @@ namespace DalnoVia.Controllers
                             break;
                     }
 
-                    Chiamate tmp = await getChiamataBySerial(rapp.seriale_chiamata, token);
-                    m = tmp;
+                    m = await getChiamataBySerial(rapp.seriale_chiamata, token);
                     calltec_out = fillChiamateOut(m, ten);
                     calltec_out.err_status_code = "200";
                     return StatusCode(200, calltec_out);
@@ -406,8 +386,6 @@ namespace DalnoVia.Controllers
                     return StatusCode(400, calltec_out);
                 }
 
-
-
             }
             catch (Exception ex)
             {
@@ -418,8 +396,6 @@ namespace DalnoVia.Controllers
                 return StatusCode(500, calltec_out);
             }
         }
-
-
 
         [HttpPost]
         [Route("chiamate/rilascia")]
@@ -434,16 +410,16 @@ namespace DalnoVia.Controllers
             Chiamate_out calltec_out = new Chiamate_out();
             try
             {
-                Rapp_New tmp = await checkChiamataDaRilasciare(ten, model.seriale_rapportino, "", ten2);
+                Rapp_New rapportino = await checkChiamataDaRilasciare(ten, model.seriale_rapportino, "", ten2);
 
-                if (tmp != null)
+                if (rapportino != null)
                 {
                     switch (ten)
                     {
                         case "LORMEDEX":
                             using (var transaction = _Lormedex_rapp.Database.BeginTransaction())
                             {
-                                _Lormedex_rapp.Rapps.Remove(tmp);
+                                _Lormedex_rapp.Rapps.Remove(rapportino);
                                 await _Lormedex_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -451,7 +427,7 @@ namespace DalnoVia.Controllers
                         case "CALVEBEX":
                             using (var transaction = _Calvebex_rapp.Database.BeginTransaction())
                             {
-                                _Calvebex_rapp.Rapps.Remove(tmp);
+                                _Calvebex_rapp.Rapps.Remove(rapportino);
                                 await _Calvebex_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -459,7 +435,7 @@ namespace DalnoVia.Controllers
                         case "VELRIDOR":
                             using (var transaction = _Velridor_rapp.Database.BeginTransaction())
                             {
-                                _Velridor_rapp.Rapps.Remove(tmp);
+                                _Velridor_rapp.Rapps.Remove(rapportino);
                                 await _Velridor_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -467,7 +443,7 @@ namespace DalnoVia.Controllers
                         case "GITSR":
                             using (var transaction = _Telvelio_rapp.Database.BeginTransaction())
                             {
-                                _Telvelio_rapp.Rapps.Remove(tmp);
+                                _Telvelio_rapp.Rapps.Remove(rapportino);
                                 await _Telvelio_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -475,7 +451,7 @@ namespace DalnoVia.Controllers
                         case "QUANEVO":
                             using (var transaction = _Quanevo_rapp.Database.BeginTransaction())
                             {
-                                _Quanevo_rapp.Rapps.Remove(tmp);
+                                _Quanevo_rapp.Rapps.Remove(rapportino);
                                 await _Quanevo_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -483,7 +459,7 @@ namespace DalnoVia.Controllers
                         case "LABSE":
                             using (var transaction = _Sicilia_rapp.Database.BeginTransaction())
                             {
-                                _Sicilia_rapp.Rapps.Remove(tmp);
+                                _Sicilia_rapp.Rapps.Remove(rapportino);
                                 await _Sicilia_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -491,7 +467,7 @@ namespace DalnoVia.Controllers
                         case "DISCO":
                             using (var transaction = _Disco_rapp.Database.BeginTransaction())
                             {
-                                _Disco_rapp.Rapps.Remove(tmp);
+                                _Disco_rapp.Rapps.Remove(rapportino);
                                 await _Disco_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -499,7 +475,7 @@ namespace DalnoVia.Controllers
                         case "OBVOVIK2":
                             using (var transaction = _Obvovik_rapp.Database.BeginTransaction())
                             {
-                                _Obvovik_rapp.Rapps.Remove(tmp);
+                                _Obvovik_rapp.Rapps.Remove(rapportino);
                                 await _Obvovik_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -507,7 +483,7 @@ namespace DalnoVia.Controllers
                         case "DORLELIO00":
                             using (var transaction = _Dorlelio_rapp.Database.BeginTransaction())
                             {
-                                _Dorlelio_rapp.Rapps.Remove(tmp);
+                                _Dorlelio_rapp.Rapps.Remove(rapportino);
                                 await _Dorlelio_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -515,7 +491,7 @@ namespace DalnoVia.Controllers
                         case "VIRTU":
                             using (var transaction = _VT_rapptable.Database.BeginTransaction())
                             {
-                                _VT_rapptable.Rapps.Remove(tmp);
+                                _VT_rapptable.Rapps.Remove(rapportino);
                                 await _VT_rapptable.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -523,7 +499,7 @@ namespace DalnoVia.Controllers
                         case "DEMO":
                             using (var transaction = _LW_rapp.Database.BeginTransaction())
                             {
-                                _LW_rapp.Rapps.Remove(tmp);
+                                _LW_rapp.Rapps.Remove(rapportino);
                                 await _LW_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -531,7 +507,7 @@ namespace DalnoVia.Controllers
                         case "BELRITRO":
                             using (var transaction = _Belritro_rapp.Database.BeginTransaction())
                             {
-                                _Belritro_rapp.Rapps.Remove(tmp);
+                                _Belritro_rapp.Rapps.Remove(rapportino);
                                 await _Belritro_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
@@ -539,14 +515,13 @@ namespace DalnoVia.Controllers
                         case "A0001":
                             using (var transaction = _Sys_rapp.Database.BeginTransaction())
                             {
-                                _Sys_rapp.Rapps.Remove(tmp);
+                                _Sys_rapp.Rapps.Remove(rapportino);
                                 await _Sys_rapp.SaveChangesAsync();
                                 transaction.Commit();
                             }
                             break;
                     }
-                    Chiamate app = await getChiamataBySerial(tmp.seriale_chiamata, token);
-                    c = app;
+                    c = await getChiamataBySerial(rapportino.seriale_chiamata, token);
                     calltec_out = fillChiamateOut(c, ten);
                     calltec_out.err_status_code = "200";
                     return StatusCode(200, calltec_out);
@@ -579,7 +554,6 @@ namespace DalnoVia.Controllers
             string ten = getClaimValueByToken(token, "tenant");
             string tecnico = getClaimValueByToken(token, "tccodice");
 
-
             Prese p = new Prese();
 
             p.picodazi = ten;
@@ -589,10 +563,8 @@ namespace DalnoVia.Controllers
             p.pidatman = i.pidatman;
             p.cpccchk = getCpccchk(10);
 
-
             return p;
         }
-
 
     }
 }

@@ -12,9 +12,7 @@ namespace DalnoVia.Controllers
         /// Builds the record sent to technicians' apps from a stored call. The tenant code picks
         /// how four derived fields are formatted: the printable address, the plant summary line,
         /// the plant reference block and the extra labelled fields in altri. Every other field is
-        /// copied across unchanged. Tenant codes are matched exactly and case-sensitively. Any code
-        /// not listed in a switch gets that switch's default branch, and for altri that means an
-        /// empty dictionary.
+        /// copied across unchanged.
         /// </summary>
         private Chiamate_out fillChiamateOut (Chiamate i, string tenant)
         {
@@ -39,27 +37,24 @@ namespace DalnoVia.Controllers
             c.imlocali = i.imlocali;
             c.imrefref = i.imrefref;
 
-            // One builder is reused for the address, the plant line and the reference block. It is
-            // cleared after each one, so text from an earlier section never carries into the next.
-            // Keep the Clear calls if sections are reordered or added.
             StringBuilder sb = new StringBuilder();
-            string s = string.Empty;
+            string indirizzoStampa = string.Empty;
             // LORMEDEX, GITSR and LIFTA all share the Evredex formatter, and DISCO has its own. Text
             // produced by those helpers is used as is, without the SPETT.LE prefix added in the
             // branches below.
             switch (tenant )
             {
                 case "LORMEDEX":
-                    s = formattaIndirizzoStampaEvredex(i);
+                    indirizzoStampa = formattaIndirizzoStampaEvredex(i);
                     break;
                 case "GITSR":
-                    s = formattaIndirizzoStampaEvredex(i);
+                    indirizzoStampa = formattaIndirizzoStampaEvredex(i);
                     break;
                 case "LIFTA":
-                    s = formattaIndirizzoStampaEvredex(i);
+                    indirizzoStampa = formattaIndirizzoStampaEvredex(i);
                     break;
                 case "DISCO":
-                    s = formattaIndirizzoStampaDiscovery(i);
+                    indirizzoStampa = formattaIndirizzoStampaDiscovery(i);
                     break;
                 // This branch differs from the default in one way: the line break after the
                 // customer name is written even when the name is empty. A OBVOVIK2 address
@@ -75,21 +70,16 @@ namespace DalnoVia.Controllers
                     // string ends with a space only when imindiri5 is empty.
                     sb.Append(string.IsNullOrEmpty(i.imindiri1) ? string.Empty : WebUtility.HtmlEncode(i.imindiri1.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri2) ? string.Empty : WebUtility.HtmlEncode(i.imindiri2.Trim()) + " ");
-                    // imindiri3 is a nullable value rather than a string, so it is tested with
-                    // HasValue. It is written with ToString, which uses the current culture, and
-                    // it is not trimmed.
                     sb.Append(!i.imindiri3.HasValue ? string.Empty : i.imindiri3.ToString() + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim()));
-                    s = sb.ToString();
+                    indirizzoStampa = sb.ToString();
                     break;
                 default:
                     // The address is HTML: the label is bold and the name is separated from the
                     // street by a break tag. The receiving app must render it as markup, not as
                     // plain text.
                     sb.Append("<b>SPETT.LE :</b>");
-                    // With no customer name, the label is followed directly by the street on the
-                    // same line, with no break in between.
                     if (!string.IsNullOrEmpty(i.andescri))
                     {
                         sb.Append(WebUtility.HtmlEncode(i.andescri) + " ");
@@ -100,33 +90,31 @@ namespace DalnoVia.Controllers
                     sb.Append(!i.imindiri3.HasValue ? string.Empty : i.imindiri3.ToString() + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri4) ? string.Empty : WebUtility.HtmlEncode(i.imindiri4.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imindiri5) ? string.Empty : WebUtility.HtmlEncode(i.imindiri5.Trim()));
-                    s = sb.ToString();
+                    indirizzoStampa = sb.ToString();
                     break;
             }
-            // indirizzo_stampa is only assigned here, after the switch. Every branch must set s,
-            // and an unknown tenant still gets the default address.
-            c.indirizzo_stampa = s;
+            c.indirizzo_stampa = indirizzoStampa;
             sb.Clear();
-            string il = string.Empty;
+            string impianto = string.Empty;
             // The plant summary line is chosen separately from the address. That is why BELRITRO and
             // VIRTU have their own formatters here but fall back to the default address above, and
             // why DISCO uses the default here but not above.
             switch (tenant)
             {
                 case "LORMEDEX":
-                    il = formattaItemChiamateEvredex(i);
+                    impianto = formattaItemChiamateEvredex(i);
                     break;
                 case "GITSR":
-                    il = formattaItemChiamateEvredex(i);
+                    impianto = formattaItemChiamateEvredex(i);
                     break;
                 case "LIFTA":
-                    il = formattaItemChiamateEvredex(i);
+                    impianto = formattaItemChiamateEvredex(i);
                     break;
                 case "BELRITRO":
-                    il = formattaItemChiamateZalvonor(i);
+                    impianto = formattaItemChiamateZalvonor(i);
                     break;
                 case "VIRTU":
-                    il = formattaItemChiamateVT(i);
+                    impianto = formattaItemChiamateVT(i);
                     break;
                 default:
                     // The default plant line is the street parts, then the postcode and locality,
@@ -142,43 +130,40 @@ namespace DalnoVia.Controllers
                     // client that splits on single spaces has to allow for this.
                     sb.Append(string.IsNullOrEmpty(i.imcodcap) ? string.Empty : " " + WebUtility.HtmlEncode(i.imcodcap.Trim()) + " ");
                     sb.Append(string.IsNullOrEmpty(i.imlocali) ? string.Empty : " " + WebUtility.HtmlEncode(i.imlocali.Trim()) + " ");
-                    // The break and the bold plant label are only added when there is a plant
-                    // code, so a call without one ends with the locality text.
                     if (!string.IsNullOrEmpty(i.chcodimp))
                     {
                         sb.Append("<br>");
                         sb.Append("<b>Impianto</b> : " + WebUtility.HtmlEncode(i.chcodimp.Trim()));
                     }
-                    il = sb.ToString();
+                    impianto = sb.ToString();
                     break;
             }
-            c.impianto_list  = il;
+            c.impianto_list = impianto;
             sb.Clear();
-            string i2 = string.Empty;
+            string riferimentoImpianto = string.Empty;
             // The reference block uses a third tenant mapping. CALVEBEX appears here and in altri but
             // takes the defaults for the address and the plant line.
             switch( tenant )
             {
                 case "LORMEDEX":
-                    i2 = formattaRiferimentoImpiantoEvredex(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoEvredex(i);
                     break;
                 case "GITSR":
-                    i2 = formattaRiferimentoImpiantoEvredex(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoEvredex(i);
                     break;
                 case "LIFTA":
-                    i2 = formattaRiferimentoImpiantoEvredex(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoEvredex(i);
                     break;
                 case "DISCO":
-                    i2 = formattaRiferimentoImpiantoDiscovery(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoDiscovery(i);
                     break;
                 case "CALVEBEX":
-                    i2 = formattaRiferimentoImpiantoPriroza(i);
+                    riferimentoImpianto = formattaRiferimentoImpiantoPriroza(i);
                     break;
                 case "OBVOVIK2":
                     // The plant number is concatenated without a null check. A null chcodimp still
                     // produces the label with nothing after it, so this line is always present.
                     sb.AppendLine("<b>N. Impianto: </b> " + WebUtility.HtmlEncode(i.chcodimp));
-                    // The location line is omitted, not left blank, when imubicaz is empty.
                     if (!string.IsNullOrEmpty(i.imubicaz))
                         sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
                     // The order number lookup runs only when the call has a reference, so calls
@@ -190,18 +175,16 @@ namespace DalnoVia.Controllers
                         if (!string.IsNullOrEmpty(commessa))
                             sb.AppendLine("<b>Commessa: </b> " + WebUtility.HtmlEncode(commessa));
                     }
-                    i2 = sb.ToString();
+                    riferimentoImpianto = sb.ToString();
                     break;
                 default:
                     sb.AppendLine("<b>N. Impianto: </b> " + WebUtility.HtmlEncode(i.chcodimp));
                     if (!string.IsNullOrEmpty(i.imubicaz))
                         sb.AppendLine("<b>Ubicazione: </b> " + WebUtility.HtmlEncode(i.imubicaz));
-                    i2 = sb.ToString();
+                    riferimentoImpianto = sb.ToString();
                     break;
             }
-            // riferimento_impianto is set once, after the switch, from whichever branch ran. The
-            // builder is cleared again afterwards even though nothing below uses it.
-            c.riferimento_impianto = i2;
+            c.riferimento_impianto = riferimentoImpianto;
             sb.Clear();
             c.imcodcap = i.imcodcap;
             c.imcomune = i.imcomune;
@@ -229,9 +212,7 @@ namespace DalnoVia.Controllers
             c.spe_viaggio = i.spe_viaggio;
             c.chnumero = i.chnumero;
             // altri holds the tenant-specific labelled fields, and the key is the label shown to
-            // the technician. Dictionary.Add throws ArgumentException on a repeated key. Every
-            // label within one case must therefore be distinct, or formatting the call fails for
-            // that tenant.
+            // the technician.
             Dictionary<string, string> dict = new Dictionary<string, string>();
             switch( tenant )
             {
@@ -261,13 +242,7 @@ namespace DalnoVia.Controllers
                 case "CALVEBEX":
                     dict.Add( "Esercizio", string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese );
                     dict.Add( "Tipo", string.IsNullOrEmpty(i.chtipo) ? string.Empty : i.chtipo );
-                    // For numeric and date fields, the check is applied to the text from ToString.
-                    // A null nullable value gives an empty string and so maps to empty. A non-null
-                    // value is never empty, so its text, including any zero, is always stored. For
-                    // example, a zero count becomes "0", not empty.
                     dict.Add( "Numero chiamata", string.IsNullOrEmpty(i.chnumero.ToString()) ? string.Empty : i.chnumero.ToString() );
-                    // Dates and times are written with the default ToString, so their format
-                    // follows the server's current culture, not the client's.
                     dict.Add( "Data chiamata", string.IsNullOrEmpty(i.chdata.ToString()) ? string.Empty : i.chdata.ToString() );
                     dict.Add( "Ora inserimento chiamata", string.IsNullOrEmpty(i.chora.ToString()) ? string.Empty : i.chora.ToString() );
                     dict.Add( "Min inserimento chiamata", string.IsNullOrEmpty(i.chmin.ToString()) ? string.Empty : i.chmin.ToString() );
@@ -317,9 +292,6 @@ namespace DalnoVia.Controllers
                     dict.Add( "Pubblico/privato", string.IsNullOrEmpty(i.imflpupr) ? string.Empty : i.imflpupr );
                     dict.Add( "Zona chiamate", string.IsNullOrEmpty(i.imzonchi) ? string.Empty : i.imzonchi );
                     dict.Add( "Zona supervisione", string.IsNullOrEmpty(i.imzonsup) ? string.Empty : i.imzonsup );
-                    // Only this date is tested with HasValue. It gives the same result as the
-                    // ToString check used on the neighbouring dates, because a null nullable
-                    // formats as empty.
                     dict.Add( "Data inizio manutenzione", !i.imdainma.HasValue ? string.Empty : i.imdainma.ToString() );
                     dict.Add( "Data fine manutenzione", string.IsNullOrEmpty(i.imdafima.ToString()) ? string.Empty : i.imdafima.ToString() );
                     dict.Add( "Data costruzione", string.IsNullOrEmpty(i.imdatcos.ToString()) ? string.Empty : i.imdatcos.ToString() );
@@ -330,8 +302,6 @@ namespace DalnoVia.Controllers
                     dict.Add( "Tipo anagrafica", string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon );
                     break;
                 case "LABSE":
-                    // LABSE repeats the CALVEBEX list. The uniqueness rule for keys applies within
-                    // each case separately, so the same labels may appear in several cases.
                     dict.Add( "Esercizio", string.IsNullOrEmpty(i.chcodese) ? string.Empty : i.chcodese );
                     dict.Add( "Tipo", string.IsNullOrEmpty(i.chtipo) ? string.Empty : i.chtipo );
                     dict.Add( "Numero chiamata", string.IsNullOrEmpty(i.chnumero.ToString()) ? string.Empty : i.chnumero.ToString() );
@@ -513,10 +483,7 @@ namespace DalnoVia.Controllers
                     dict.Add( "Tipo anagrafica", string.IsNullOrEmpty(i.antipcon) ? string.Empty : i.antipcon );
                     break;
             }
-            // The dictionary is assigned even when it is empty. Tenants without a case here send
-            // an empty altri, not null.
             c.altri = dict;
-            // imazirif is copied only at the end, after altri is built. No step above reads it.
             c.imazirif = i.imazirif;
             c.imrefref = i.imrefref;
             return c;

@@ -23,8 +23,6 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 
-
-
 namespace DalnoVia.Controllers
 {
     public partial class PoloController : Controller
@@ -38,7 +36,8 @@ namespace DalnoVia.Controllers
         /// when no record matches or lacodcom is empty. lacodcen is appended only when lacodcom is
         /// present.
         /// </summary>
-        private string getCommessaObvovikBySerial(string seriale)        {
+        private string getCommessaObvovikBySerial(string seriale)
+        {
 
             string comm = string.Empty;
 
@@ -109,7 +108,6 @@ namespace DalnoVia.Controllers
                     this._chiusure = getChiusureByTenant(ten);
                 }
 
-
                 // For a VIRTU token, ten now holds the tenant2 claim, so closure codes are read
                 // from the VT set but filtered by the tenant2 company code rather than by "VIRTU".
                 List<Chiusure> list_chiu = await _chiusure.Where(c => c.cccodazi.Equals(ten)).ToListAsync();
@@ -120,27 +118,25 @@ namespace DalnoVia.Controllers
                 {
 
                     this._ccciView = _Disco_ccciView.ccciWiev;
-                        foreach (var item in list_chiu)
+                    foreach (var item in list_chiu)
                     {
                         item.tipologieMan = new List<string>();
                         var cod= item.cccodice;
 
-                    // Both null checks are needed before Equals, because picodazi and picodchi can
-                    // be null in the view.
-                    var list_pi = await _ccciView.Where(c => c.picodazi != null && c.picodazi.Equals(ten) && c.picodchi!=null && c.picodchi.Equals(cod)).ToListAsync();
+                        var list_pi = await _ccciView.Where(c => c.picodazi != null && c.picodazi.Equals(ten) && c.picodchi!=null && c.picodchi.Equals(cod)).ToListAsync();
 
-                    // When the view links intervention types to this closure code, those types are
-                    // the suggestion list and the fallback below is skipped.
-                    if (list_pi != null && list_pi.Count<CC_CIWiev>() > 0)
-                    {
-                        foreach (var ip in list_pi)
+                        // When the view links intervention types to this closure code, those types are
+                        // the suggestion list and the fallback below is skipped.
+                        if (list_pi != null && list_pi.Count() > 0)
                         {
-                            item.tipologieMan.Add(ip.picodint);
+                            foreach (var ip in list_pi)
+                            {
+                                item.tipologieMan.Add(ip.picodint);
+                            }
+                            continue;
                         }
-                        continue;
-                    }
 
-                    //SE NON CI SONO VALORI PER LA TAPPA, PROPONIAMO LE TIPOLOGIE PIÙ UTILIZZATE
+                        //SE NON CI SONO VALORI PER LA TAPPA, PROPONIAMO LE TIPOLOGIE PIÙ UTILIZZATE
                         List<CC_CIWiev> list = _ccciView.GroupBy(test => test.cicodice)
                                           .Select(grp => grp.First()).ToList();
                         foreach (var ip in list)
@@ -153,24 +149,20 @@ namespace DalnoVia.Controllers
                         }
 
                         // Every cicodice that already appears with a non-null picodint is then
-                        // removed. What remains are types not tied to any closure code. Remove
-                        // drops only one occurrence; the grouping keeps each value once, so one is
-                        // all there is.
+                        // removed. What remains are types not tied to any closure code.
                         List<CC_CIWiev> listpp = _ccciView.Where(p=>p.picodint!=null).GroupBy(test => test.cicodice)
                                           .Select(grp => grp.First()).ToList();
 
-                        foreach (var on in listpp)
+                        foreach (var ip in listpp)
                         {
-                            var pimin = !string.IsNullOrEmpty(on.cicodice) ? on.cicodice : "";
-                             item.tipologieMan.Remove(pimin);
+                            var pimin = !string.IsNullOrEmpty(ip.cicodice) ? ip.cicodice : "";
+                            item.tipologieMan.Remove(pimin);
                         }
 
                     }
 
                 }
 
-                // All failures are caught below and returned as HTTP 500 with a plain "Errore: "
-                // message instead of a list.
                 return StatusCode((int)HttpStatusCode.OK, list_chiu);
             }
             catch (Exception e)
@@ -181,7 +173,6 @@ namespace DalnoVia.Controllers
 
         }
         #endregion
-
 
         #region ChiamateEntity
         // GET: api/Polo/Chiamate
@@ -200,8 +191,6 @@ namespace DalnoVia.Controllers
 
                 string tecnico = getClaimValueByToken(token, "tccodice");
 
-
-
                 // A VIRTU token reads calls from the VT set and swaps ten for the tenant2 claim.
                 // tenOut keeps the original claim so each row can still be built with the VT
                 // mapper.
@@ -219,7 +208,7 @@ namespace DalnoVia.Controllers
 
                 foreach (Chiamate c in clt)
                 {
-                    Chiamate_out col = new Chiamate_out();
+                    Chiamate_out col;
 
                     // This branch tests tenOut, not ten, because ten no longer equals "VIRTU"
                     // after the swap above.
@@ -235,22 +224,18 @@ namespace DalnoVia.Controllers
                     ilist.Add(col);
                 }
 
-                bool sostAbilitata = false;
-
                 // Substitution settings are looked up with the effective company code, which is
                 // tenant2 for VIRTU tokens.
-                sostAbilitata = checkSostituzioneAbilitata(ten);
+                bool sostAbilitata = checkSostituzioneAbilitata(ten);
 
-
-                //se sostituzione abilitata per tenant recupero le sostituzioni.                
+                //se sostituzione abilitata per tenant recupero le sostituzioni.
                 if (sostAbilitata)
                 {
 
                     _sostituzione = getSostituzioneByTenant(ten);
 
                     // tscodsos is trimmed before comparing, but tecnico is not. A claim value with
-                    // padding will therefore match no substitutions. The query runs lazily, once,
-                    // when the foreach enumerates it.
+                    // padding will therefore match no substitutions.
                     var sosts = _sostituzione.Where(t => t.tscodazi.Equals(ten) && t.tscodsos.Trim().Equals(tecnico));
 
                     foreach (var s in sosts)
@@ -270,7 +255,7 @@ namespace DalnoVia.Controllers
 
                         foreach (Chiamate c in clt_sost)
                         {
-                            Chiamate_out col = new Chiamate_out();
+                            Chiamate_out col;
 
                             if (tenOut.Equals("VIRTU"))
                             {
@@ -287,11 +272,6 @@ namespace DalnoVia.Controllers
                     }
                 }
 
-
-
-
-
-
                 return StatusCode((int)HttpStatusCode.OK, ilist);
             }
             catch (Exception e)
@@ -301,7 +281,6 @@ namespace DalnoVia.Controllers
 
             }
         }
-
 
         #endregion
 
@@ -328,13 +307,11 @@ namespace DalnoVia.Controllers
             try
             {
                 tec = getClaimValueByToken(token, "tccodice");
-                
-  
 
             }
             catch { }
             Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico1: tenant:{ten} tenant2: {ten2} tecnico:{tec} ");
-          
+
             try
             {
 
@@ -344,15 +321,10 @@ namespace DalnoVia.Controllers
                 int a = await checkChiamataPresa(ten, model.seriale_chiamata,"",ten2);
                 if (a == 0)
                 {
-                    // The configuration is loaded before the report is built, because
-                    // fillRappNewByInput receives it and uses it to fill the new report.
                     _confLette = await readConf(ten);
 
-                    string serial = string.Empty;
-                    string serialTmp = await getSeriale(token);
-                    serial = serialTmp;
+                    string serial = await getSeriale(token);
                     Rapp_New r = await fillRappNewByInput(model, token,serial,_confLette);
-
 
                     // The switch uses the tenant claim itself, without the tenant2 swap, so a
                     // VIRTU token writes to the VT context. A tenant missing from this list
@@ -361,9 +333,6 @@ namespace DalnoVia.Controllers
                     switch (ten)
                     {
                         case "LORMEDEX":
-                            // Each tenant has its own context and database. The transaction wraps
-                            // a single SaveChanges, so the report row is either stored whole or
-                            // not at all.
                             using (var transaction = this._Lormedex_rapp.Database.BeginTransaction())
                             {
                                 await _Lormedex_rapp.Rapps.AddAsync(r);
@@ -456,7 +425,7 @@ namespace DalnoVia.Controllers
                                 transaction.Commit();
                             }
                             break;
-                        
+
                         case "BELRITRO":
                             using (var transaction = this._Belritro_rapp.Database.BeginTransaction())
                             {
@@ -477,12 +446,10 @@ namespace DalnoVia.Controllers
                             break;
                     }
 
-
-Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico2: tenant:{ten} tenant2: {ten2} tecnico:{tec} ");
+                    Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico2: tenant:{ten} tenant2: {ten2} tecnico:{tec} ");
                     // The call is read back after the report is committed, so the returned data
                     // reflects the database state after the new report.
-                    Chiamate c = await getChiamataBySerial(model.seriale_chiamata, token);
-                    calltec = c;
+                    calltec = await getChiamataBySerial(model.seriale_chiamata, token);
 
                     // The response is always built with fillChiamateOut and the unswapped ten,
                     // even for VIRTU tokens. The list endpoint uses fillChiamateOutVT for those
@@ -497,7 +464,6 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                     calltec_out.err_detail = "Chiamata precendentemente presa in carico: " + model.seriale_chiamata;
                     calltec_out.err_status_code = "400";
                 }
-
 
                 return StatusCode((int)HttpStatusCode.OK, calltec_out);
 
@@ -517,7 +483,6 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
 
             }
         }
-
 
         /// <summary>
         /// Stores a refusal report for the call and returns the refreshed call. A call already
@@ -542,13 +507,10 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                 int a = await checkChiamataRifiutata(ten, model.seriale_chiamata, "", ten2);
                 if (a == 0)
                 {
-                    string serial = string.Empty;
-                    string serialTmp = await getSeriale(token);
-                    serial = serialTmp;
+                    string serial = await getSeriale(token);
                     // No readConf call comes first here. The report is built from whatever
                     // _confLette the controller instance already holds.
                     Rapp_New r = await fillRappNewRifiutoByInput(model, token, serial,_confLette);
-
 
                     // Tenant-to-context routing is identical to prendiInCarico. Any tenant added
                     // there must be added here too, or refusals for it are silently not stored.
@@ -647,7 +609,7 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                                 transaction.Commit();
                             }
                             break;
-                        
+
                         case "BELRITRO":
                             using (var transaction = this._Belritro_rapp.Database.BeginTransaction())
                             {
@@ -667,12 +629,9 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                             break;
                     }
 
-
                     // The call is read back after the refusal report is committed, so the response
                     // reflects the new state.
-                    Chiamate c = await getChiamataBySerial(model.seriale_chiamata, token);
-
-                    calltec = c;
+                    calltec = await getChiamataBySerial(model.seriale_chiamata, token);
 
                     calltec_out = fillChiamateOut(calltec, ten);
                     calltec_out.err_status_code = "200";
@@ -685,10 +644,7 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
                     calltec_out.err_status_code = "400";
                 }
 
-
                 return StatusCode((int)HttpStatusCode.OK, calltec_out);
-
-
 
             }
             catch (Exception e)
@@ -705,15 +661,7 @@ Console.WriteLine($"*********** {DateTime.Now.ToString()}  metodo prendiInCarico
             }
         }
 
-
-
         #endregion
-
-
-
-
-
-
 
     }
 }
