@@ -42,9 +42,9 @@ namespace DalnoVia.Controllers
                     return StatusCode(200, o);
                 }
                 _tecnici = _VT_tecnici.Tecnici;
-                List<Tecnici> TB1_List = await _tecnici.Where(t => t.tcuser == model.Username && t.tcpwd == model.Password && t.tccodute == 1).Take(1).ToListAsync();
+                List<Tecnici> tecnico = await _tecnici.Where(t => t.tcuser == model.Username && t.tcpwd == model.Password && t.tccodute == 1).Take(1).ToListAsync();
 
-                if (TB1_List == null || (TB1_List != null && TB1_List.Count == 0))
+                if (tecnico == null || tecnico.Count == 0)
                 {
                     o.err_detail = "Username o Password non trovati.";
                     o.err_title = "Username o Password non trovati.";
@@ -55,8 +55,8 @@ namespace DalnoVia.Controllers
                     new Claim(ClaimTypes.Name, model.Username),
                     new Claim(JwtRegisteredClaimNames.Jti, Guid.NewGuid().ToString()),
                     new Claim("tenant", model.Tenant),
-                    new Claim("tenant2", TB1_List.First().tccodazi),
-                    new Claim("tccodice", TB1_List.First().tccodice)};
+                    new Claim("tenant2", tecnico.First().tccodazi),
+                    new Claim("tccodice", tecnico.First().tccodice)};
 
                 var authSigningKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(_configuration["JWT:Secret"]));
                 var token = new JwtSecurityToken(
@@ -71,12 +71,12 @@ namespace DalnoVia.Controllers
                 _token = resultJWT;
 
                 o.Tok = resultJWT;
-                o.Tcdescri = TB1_List.First().Tcdescri;
-                o.Tccodice = TB1_List.First().tccodice;
-                o.Tcsuper = TB1_List.First().tcsuper;
-                o.Tenant = TB1_List.First().tccodazi;
+                o.Tcdescri = tecnico.First().Tcdescri;
+                o.Tccodice = tecnico.First().tccodice;
+                o.Tcsuper = tecnico.First().tcsuper;
+                o.Tenant = tecnico.First().tccodazi;
                 Conf c = new Conf();
-                _confLette = await readConf(TB1_List.First().tccodazi);
+                _confLette = await readConf(tecnico.First().tccodazi);
                 c.abilita_naviga = _confLette.abilita_naviga;
                 c.abilita_telefona = _confLette.abilita_telefona;
                 c.abilita_chiamate = _confLette.abilita_chiamate;
@@ -294,9 +294,9 @@ namespace DalnoVia.Controllers
 
                 _chiuTable = _VT_chiutable.Chiutable;
 
-                var TEC_List = await _chiuTable.Where(t => t.cccodazi.Equals(ten) && t.codtobso == null).ToListAsync();
+                var chiusure = await _chiuTable.Where(t => t.cccodazi.Equals(ten) && t.codtobso == null).ToListAsync();
 
-                foreach (var item in TEC_List)
+                foreach (var item in chiusure)
                 {
                     ilist.Add(item);
                 }
@@ -390,9 +390,9 @@ namespace DalnoVia.Controllers
 
                 _clientiVT = _VT_anag.Anag;
 
-                var TEC_List = await _clientiVT.Where(t => t.antipcon.Equals("C") && t.andtobso == null && t.ancodazi.Equals(ten)).ToListAsync();
+                var clienti = await _clientiVT.Where(t => t.antipcon.Equals("C") && t.andtobso == null && t.ancodazi.Equals(ten)).ToListAsync();
 
-                foreach (var item in TEC_List)
+                foreach (var item in clienti)
                 {
                     ilist.Add(item);
                 }
