@@ -76,17 +76,15 @@ namespace DalnoVia.Controllers
         {
             // The company code from the token overrides whatever the client sent on all three
             // records, so a caller cannot create data under another company.
-            string t = getClaimValueByToken(token, "tenant2");
+            string tenant = getClaimValueByToken(token, "tenant2");
             model.cli.annumlis = null;
             model.cli.andtobso = null;
-            model.cli.ancodazi = t;
+            model.cli.ancodazi = tenant;
             // Records created through this combined endpoint are always typed as customers ("C"),
             // both in the customer record and in the order's customer type.
             model.cli.antipcon = "C";
-            model.imp.imcodazi = t;
-            
+            model.imp.imcodazi = tenant;
 
-            string tenant = getClaimValueByToken(token, "tenant2");            
             model.comm.latipcli = "C";
             model.comm.lacodazi = tenant;
 
@@ -256,10 +254,10 @@ namespace DalnoVia.Controllers
         {
             // One company code is written into all three company columns of the report, so the
             // call, installation and technician always belong to the caller's company.
-            string aggiorna = getClaimValueByToken(token, "tenant2");
-            model.azienda_chiamata = aggiorna;
-            model.azienda_impianto = aggiorna;
-            model.azienda_tecnico = aggiorna;
+            string tenant = getClaimValueByToken(token, "tenant2");
+            model.azienda_chiamata = tenant;
+            model.azienda_impianto = tenant;
+            model.azienda_tecnico = tenant;
 
             try
             {
@@ -285,16 +283,16 @@ namespace DalnoVia.Controllers
         [Route("rappnew/mod")]
         public async Task<ActionResult<Rapp_New>> modRappnew([FromBody] Rapp_New model, string token)
         {
-            string aggiorna = getClaimValueByToken(token, "tenant2");
-            model.azienda_chiamata = aggiorna;
-            model.azienda_impianto = aggiorna;
-            model.azienda_tecnico = aggiorna;
+            string tenant = getClaimValueByToken(token, "tenant2");
+            model.azienda_chiamata = tenant;
+            model.azienda_impianto = tenant;
+            model.azienda_tecnico = tenant;
 
             try
             {
                 // Ownership is checked against the call's company column; the other two were just
                 // overwritten with the same value.
-                if (await isOtherTenantRecord(_VT_rapptable, model, nameof(Rapp_New.azienda_chiamata), aggiorna))
+                if (await isOtherTenantRecord(_VT_rapptable, model, nameof(Rapp_New.azienda_chiamata), tenant))
                 {
                     return NotFound();
                 }
@@ -422,8 +420,8 @@ namespace DalnoVia.Controllers
         [Route("impianti/add")]
         public async Task<ActionResult<ImpiantoTable>> addImpianto([FromBody] ImpiantoTable model, string token)
         {
-            string aggiorna = getClaimValueByToken(token, "tenant2");
-            model.imcodazi = aggiorna;
+            string tenant = getClaimValueByToken(token, "tenant2");
+            model.imcodazi = tenant;
 
             try
             {
@@ -453,14 +451,14 @@ namespace DalnoVia.Controllers
         [Route("impianto/mod")]
         public async Task<ActionResult<ImpiantoTable>> modImpianto([FromBody] ImpiantoTable model, string token)
         {
-            string aggiorna = getClaimValueByToken(token, "tenant2");
-            model.imcodazi = aggiorna;
+            string tenant = getClaimValueByToken(token, "tenant2");
+            model.imcodazi = tenant;
 
             try
             {
                 // The update is refused with 404 rather than 403, so the caller cannot tell
                 // whether the code exists in another company.
-                if (await isOtherTenantRecord(_VT_impiatable, model, nameof(ImpiantoTable.imcodazi), aggiorna))
+                if (await isOtherTenantRecord(_VT_impiatable, model, nameof(ImpiantoTable.imcodazi), tenant))
                 {
                     return NotFound();
                 }
@@ -580,9 +578,9 @@ namespace DalnoVia.Controllers
         [Route("chiamata/add")]
         public async Task<ActionResult<ChiamateTable>> addChiamata([FromBody] ChiamateTable model, string token)
         {
-            string aggiorna = getClaimValueByToken(token, "tenant2");
+            string tenant = getClaimValueByToken(token, "tenant2");
             // The company code always comes from the token, never from the request body.
-            model.chcodazi = aggiorna;
+            model.chcodazi = tenant;
 
             try
             {
@@ -606,12 +604,12 @@ namespace DalnoVia.Controllers
         [Route("chiamata/mod")]
         public async Task<ActionResult<ChiamateTable>> modChiamata([FromBody] ChiamateTable model, string token)
         {
-            string aggiorna = getClaimValueByToken(token, "tenant2");
-            model.chcodazi = aggiorna;
+            string tenant = getClaimValueByToken(token, "tenant2");
+            model.chcodazi = tenant;
 
             try
             {
-                if (await isOtherTenantRecord(_VT_chiatable, model, nameof(ChiamateTable.chcodazi), aggiorna))
+                if (await isOtherTenantRecord(_VT_chiatable, model, nameof(ChiamateTable.chcodazi), tenant))
                 {
                     return NotFound();
                 }
