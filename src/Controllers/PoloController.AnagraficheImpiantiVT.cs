@@ -104,13 +104,11 @@ namespace DalnoVia.Controllers
                     await _VT_anagtable.Anagtable.AddAsync(model.cli);
                     await _VT_impiatable.Impia.AddAsync(model.imp);
                     await _VT_CommTable.CommTable.AddAsync(model.comm);
-                    
+
                     await _VT_anagtable.SaveChangesAsync();
                     await _VT_impiatable.SaveChangesAsync();
-                    await _VT_CommTable.SaveChangesAsync(); 
-                    
-                    // If Complete is not reached because any SaveChanges throws, disposing the
-                    // scope rolls back all three inserts.
+                    await _VT_CommTable.SaveChangesAsync();
+
                     scope.Complete();
                 });
 
@@ -206,9 +204,7 @@ namespace DalnoVia.Controllers
 
         #endregion ANAGRAFICHE
 
-
-        #region RAPPEW_NEW
-
+        #region RAPPORTINI_NEW
 
         /// <summary>
         /// Elenco dei dati della tabella RAPPORTINI
@@ -239,13 +235,10 @@ namespace DalnoVia.Controllers
             }
             catch (Exception ex)
             {
-                // Only the outer message is returned here, unlike the write endpoints, which
-                // prefer the inner exception.
                 string error = "Errore: " + ex.Message;
                 return StatusCode(500, error);
             }
         }
-
 
         //INSERT
         [HttpPost]
@@ -334,7 +327,6 @@ namespace DalnoVia.Controllers
                 //creo la transazione tramite comando using (...){}
                 using (var transaction = _VT_rapptable.Database.BeginTransaction())
                 {
-                    // The Deleted state issues the DELETE by primary key.
                     _VT_rapptable.Entry(model).State = EntityState.Deleted;
                     await _VT_rapptable.SaveChangesAsync();
                     transaction.Commit();
@@ -350,8 +342,6 @@ namespace DalnoVia.Controllers
         }
 
         #endregion RAPPORTINI_NEW
-
-
 
         #region IMPIANTI
 
@@ -518,8 +508,6 @@ namespace DalnoVia.Controllers
 
         #endregion IMPIANTI
 
-
-
         #region CHIAMATE
 
         [HttpGet("chiamateList")]
@@ -643,8 +631,6 @@ namespace DalnoVia.Controllers
             var keyValues = entry.Metadata.FindPrimaryKey().Properties
                 .Select(p => entry.Property(p.Name).CurrentValue)
                 .ToArray();
-            // FindAsync returns the tracked instance if the context already holds one, and
-            // otherwise reads the row from the database.
             var existing = await ctx.FindAsync<T>(keyValues);
             if (existing == null)
             {
