@@ -71,8 +71,8 @@ namespace DalnoVia.Controllers
                 // These keep the counter values read in the first switch, so the second switch can
                 // store value + 1 after the insert. They are nullable: if a read returns null,
                 // adding 1 still gives null.
-                decimal? progressivoserchiamate_prog_decimal = (decimal)0;
-                decimal? progressivoserchiamate_prog_decimal_tot = (decimal)0;
+                decimal? progressivoserchiamate_prog_decimal = 0;
+                decimal? progressivoserchiamate_prog_decimal_tot = 0;
 
                 // Only the NUMCHI read takes the current year, so that counter is kept per year.
                 // The SERCHI read takes no year.
@@ -179,10 +179,8 @@ namespace DalnoVia.Controllers
                         var _VT_progmodel2 = await _VT_prog.Where(t => t.azienda!.Equals(ten2)).ToListAsync();
                         foreach (Progressivo t in _VT_progmodel2)
                         {
-                            string tipo_prog = string.Empty; // Prendi la serie
-                            tipo_prog = t.tipo_prog; // Prendi la serie
-                            int? progressivo = 0;
-                            progressivo = t.val_prog;
+                            string tipo_prog = t.tipo_prog; // Prendi la serie
+                            int? progressivo = t.val_prog;
                             if (!String.IsNullOrEmpty(tipo_prog) && tipo_prog.Equals("NUM_CHIAMA"))
                             {
                                 serialechiamate_prog = Convert.ToString(progressivo);
@@ -347,8 +345,8 @@ namespace DalnoVia.Controllers
                 _chiamate = getChiamateByTenant(tenant);
                 // The call is read back after taking it in charge, so the response shows the
                 // fields presaInCarico changed. FirstAsync throws when no row has this serial.
-                Chiamate id = await _chiamate.Where(t => t.chserial.Equals(serialeUpdate) && (tenant != "VIRTU" || t.chcodazi == ten2)).FirstAsync();
-                o = fillChiamateOut(id, tenant);
+                Chiamate chiamata = await _chiamate.Where(t => t.chserial.Equals(serialeUpdate) && (tenant != "VIRTU" || t.chcodazi == ten2)).FirstAsync();
+                o = fillChiamateOut(chiamata, tenant);
 
                 ou.err_status_code = "200";
 
@@ -363,10 +361,8 @@ namespace DalnoVia.Controllers
                 // outer message of a wrapped database error is often generic. err_title always
                 // carries the outer message.
                 var errorMessage = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
-                string msg1 = ex.Message;
-                string msg2 = errorMessage;
-                ou.uscita.err_title = msg1;
-                ou.uscita.err_detail = msg2;
+                ou.uscita.err_title = ex.Message;
+                ou.uscita.err_detail = errorMessage;
                 ou.uscita.err_status_code = "500";
                 return StatusCode(StatusCodes.Status500InternalServerError, ou.uscita);
             }
