@@ -14,10 +14,8 @@ using System.Security.Claims;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 
-
 #pragma warning disable CS8629 // Nullable value type may be null.
 #pragma warning disable CS8601 // Possible null reference assignment.
-#pragma warning disable CA1416
 
 namespace DalnoVia.Controllers
 {
@@ -170,14 +168,13 @@ namespace DalnoVia.Controllers
 
                         break;
                     case "VIRTU":
-
                         _VT_prog = _VT_progtable.progr;
 
                         // VIRTU reads its counters from the progr table, filtered by tenant2.
                         // NUM_CHIAMA gives the call number and SER_CHIAMA gives the serial. If a
                         // series has no row, its value stays at the initial empty or zero.
-                        var _VT_progmodel2 = await _VT_prog.Where(t => t.azienda!.Equals(ten2)).ToListAsync();
-                        foreach (Progressivo t in _VT_progmodel2)
+                        var progressivi = await _VT_prog.Where(t => t.azienda!.Equals(ten2)).ToListAsync();
+                        foreach (Progressivo t in progressivi)
                         {
                             string tipo_prog = t.tipo_prog; // Prendi la serie
                             int? progressivo = t.val_prog;
@@ -212,8 +209,6 @@ namespace DalnoVia.Controllers
                         break;
                 }
 
-
-
                 // With no job order, serialechiamate_06 stays empty and the call is saved without
                 // a link.
                 string serialechiamate_06 = String.Empty;
@@ -227,7 +222,6 @@ namespace DalnoVia.Controllers
                     // passes its own code twice.
                     ou.uscita = await inserimentoChiamata2(tenant, tccodice, codimp, codicechiamate_prog, serialechiamate_prog, serialechiamate_06, ten2);
                 }
-
                 else
                 {
                     if (!string.IsNullOrEmpty(codice_commessa))
@@ -235,7 +229,6 @@ namespace DalnoVia.Controllers
                         serialechiamate_06 = await leggiSerialeByCodCommessa(tenant, codice_commessa);
                     }
                     ou.uscita = await inserimentoChiamata2(tenant, tccodice, codimp, codicechiamate_prog, serialechiamate_prog, serialechiamate_06, tenant);
-
                 }
 
                 // A refused insert is answered as it comes back, before any counter is written.
@@ -244,7 +237,6 @@ namespace DalnoVia.Controllers
 
                 string serialeUpdate = String.Empty;
                 float progressivoserchiamate = 0;
-
 
                 // Counters are written only after inserting the call succeeds. If the insert
                 // throws, the catch block returns and no number is used up.
@@ -310,8 +302,6 @@ namespace DalnoVia.Controllers
                         ou.prog_Out = await aggiornaprogressivoDecimal(tenant, progressivoserchiamate_prog_decimal_tot, serialechiamate_tablecode, serialechiamate_warncode);
                         break;
                     case "VIRTU":
-                        // The serial is converted to int with Convert.ToInt32, which throws if the
-                        // value is outside the int range.
                         progressivoserchiamate_prog_decimal = progressivoserchiamate_prog_decimal + 1;
                         int valore_progressivoserchiamate_prog_decimal = Convert.ToInt32(progressivoserchiamate_prog_decimal);
                         await aggiornaprogressivoVT(ten2, "SER_CHIAMA", valore_progressivoserchiamate_prog_decimal);
@@ -353,7 +343,6 @@ namespace DalnoVia.Controllers
                 // The success response returns o. The counter and take-in-charge results gathered
                 // in ou are not sent.
                 return StatusCode(StatusCodes.Status200OK, o);
-
             }
             catch (Exception ex)
             {
@@ -370,9 +359,6 @@ namespace DalnoVia.Controllers
             {
                 _bloccoWChiamate.Release();
             }
-
         }
-
-
     }
 }
