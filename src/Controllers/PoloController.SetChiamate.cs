@@ -31,10 +31,9 @@ namespace DalnoVia.Controllers
             string ten2, 
             string codice_commessa)
         {
-            var outChiamata = new DalnoVia.Models.Chiamate_out();
             string serialeTemplate = string.Empty;
-            _chiatable = this.getChiamateTableByTenant(ten);
-            DalnoVia.Models.ChiamateTable t = new DalnoVia.Models.ChiamateTable();
+            _chiatable = getChiamateTableByTenant(ten);
+            ChiamateTable nuovaChiamata = new ChiamateTable();
             var lstRet = new List<ChiamateTable>();
             // For "VIRTU" the configuration and the template are looked up under ten2 rather than
             // ten, while the call is still saved to the "VIRTU" context below.
@@ -57,81 +56,81 @@ namespace DalnoVia.Controllers
             }
             // Each known tenant writes to its own context, so the lookup context from
             // getChiamateTableByTenant is not reused for the save. A tenant missing from this list
-            // falls to default: nothing is filled or saved, and t stays the empty ChiamateTable
-            // made above.
+            // falls to default: nothing is filled or saved, and nuovaChiamata stays the empty
+            // ChiamateTable made above.
             switch (ten)
             {
                 case "LORMEDEX":
-                    t= this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                     // The insert and SaveChangesAsync run inside one transaction per
                     // tenant. If either step throws, Commit is never reached and disposing
                     // the transaction leaves nothing committed.
                     using (var trans = _Lormedex_chiatable.Database.BeginTransaction())
                     {
-                        await _Lormedex_chiatable.Chi.AddAsync(t);
+                        await _Lormedex_chiatable.Chi.AddAsync(nuovaChiamata);
                         await _Lormedex_chiatable.SaveChangesAsync();
                         trans.Commit();
                     }
                     break;
                 case "OBVOVIK2":
-                    t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                     using (var trans = _Obvovik_chiatable.Database.BeginTransaction())
                     {
-                        await _Obvovik_chiatable.Chi.AddAsync(t);
+                        await _Obvovik_chiatable.Chi.AddAsync(nuovaChiamata);
                         await _Obvovik_chiatable.SaveChangesAsync();
                         trans.Commit();
                     }
                     break;
                 case "LABSE":
-                    t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                     using (var trans = _Sicilia_chiatable.Database.BeginTransaction())
                     {
-                        await _Sicilia_chiatable.Chi.AddAsync(t);
+                        await _Sicilia_chiatable.Chi.AddAsync(nuovaChiamata);
                         await _Sicilia_chiatable.SaveChangesAsync();
                         trans.Commit();
                     }
                     break;
                 case "DORLELIO00":
-                    t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                     using (var trans = _Dorlelio_chiatable.Database.BeginTransaction())
                     {
-                        await _Dorlelio_chiatable.Chi.AddAsync(t);
+                        await _Dorlelio_chiatable.Chi.AddAsync(nuovaChiamata);
                         await _Dorlelio_chiatable.SaveChangesAsync();
                         trans.Commit();
                     }
                     break;
                 case "VIRTU":
-                    t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                     using (var trans = _VT_chiatable.Database.BeginTransaction())
                     {
-                        await _VT_chiatable.Chi.AddAsync(t);
+                        await _VT_chiatable.Chi.AddAsync(nuovaChiamata);
                         await _VT_chiatable.SaveChangesAsync();
                         trans.Commit();
                     }
                     break;
                 case "BELRITRO":
-                    t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                     using (var trans = _Belritro_chiatable.Database.BeginTransaction())
                     {
-                        await _Belritro_chiatable.Chi.AddAsync(t);
+                        await _Belritro_chiatable.Chi.AddAsync(nuovaChiamata);
                         await _Belritro_chiatable.SaveChangesAsync();
                         trans.Commit();
                     }
                     break;
                 case "DEMO":
-                    t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                     using (var trans = _LW_chiatable.Database.BeginTransaction())
                     {
-                        await _LW_chiatable.Chi.AddAsync(t);
+                        await _LW_chiatable.Chi.AddAsync(nuovaChiamata);
                         await _LW_chiatable.SaveChangesAsync();
                         trans.Commit();
                     }
                     break;
                 case "A0001":
-                    t = this.fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
                     using (var trans = _Sys_chiatable.Database.BeginTransaction())
                     {
-                        await _Sys_chiatable.Chi.AddAsync(t);
+                        await _Sys_chiatable.Chi.AddAsync(nuovaChiamata);
                         await _Sys_chiatable.SaveChangesAsync();
                         trans.Commit();
                     }
@@ -142,13 +141,11 @@ namespace DalnoVia.Controllers
             // The call is read back by its serial so the reply shows the stored row
             // rather than the object that was built. If nothing matches, for instance
             // after the default case, chiamata is null when it reaches fillChiamateOut.
-            _chiamate = this.getChiamateByTenant(ten);
-            // This matches on t.chserial and, for VIRTU, on the company ten2 too, since
-            // VIRTU's companies share one call table. Equals is called on each row's
-            // chserial, which needs a non-null value if the filter runs in memory.
-            var chiamata = _chiamate.Where(x => x.chserial.Equals(t.chserial) && (ten != "VIRTU" || x.chcodazi == ten2)).FirstOrDefault();
-            outChiamata = this.fillChiamateOut(chiamata, ten);
-            return outChiamata;
+            _chiamate = getChiamateByTenant(ten);
+            // This matches on nuovaChiamata.chserial and, for VIRTU, on the company ten2 too,
+            // since VIRTU's companies share one call table.
+            var chiamata = _chiamate.Where(x => x.chserial.Equals(nuovaChiamata.chserial) && (ten != "VIRTU" || x.chcodazi == ten2)).FirstOrDefault();
+            return fillChiamateOut(chiamata, ten);
         }
     }
 }
