@@ -23,12 +23,12 @@ namespace DalnoVia.Controllers
         /// names the company whose configuration and template are read and whose call is read back.
         /// </summary>
         [NonAction]
-        public async Task<Chiamate_out> setChiamate(string ten, 
-            string tecnico, 
-            string codimp, 
-            string serLetto, 
-            string progLetto, 
-            string ten2, 
+        public async Task<Chiamate_out> setChiamate(string ten,
+            string tecnico,
+            string codimp,
+            string serLetto,
+            string progLetto,
+            string ten2,
             string codice_commessa)
         {
             string serialeTemplate = string.Empty;
@@ -62,9 +62,6 @@ namespace DalnoVia.Controllers
             {
                 case "LORMEDEX":
                     nuovaChiamata = fillChiamateTableInput(lstRet.FirstOrDefault(), codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
-                    // The insert and SaveChangesAsync run inside one transaction per
-                    // tenant. If either step throws, Commit is never reached and disposing
-                    // the transaction leaves nothing committed.
                     using (var trans = _Lormedex_chiatable.Database.BeginTransaction())
                     {
                         await _Lormedex_chiatable.Chi.AddAsync(nuovaChiamata);
