@@ -10,7 +10,6 @@ namespace DalnoVia.Controllers
 {
     public partial class PoloController : Controller
     {
-
         [HttpGet("ApriMagazzini")]
         public async Task<ActionResult<IEnumerable<Magazzini>>> ApriMagazzini(string token)
         {
@@ -21,8 +20,7 @@ namespace DalnoVia.Controllers
                 return Ok(Magazz);
             }
             _magazzini = getMagazziniByTenant(tenant);
-            var m = await _magazzini.ToListAsync();
-            return m;
+            return await _magazzini.ToListAsync();
         }
         public static class Clienti
         {
@@ -30,17 +28,16 @@ namespace DalnoVia.Controllers
             public const string Priroza = "CALVEBEX";
             public const string Sicilia = "LABSE";
             public const string Discovery = "DISCO";
-             public const string Velridor = "VELRIDOR";
-             public const string Valrano = "SINER";
-             public const string Telvelio = "GITSR";
-             public const string Quanevo = "QUANEVO";
+            public const string Velridor = "VELRIDOR";
+            public const string Valrano = "SINER";
+            public const string Telvelio = "GITSR";
+            public const string Quanevo = "QUANEVO";
             public const string Obvovik = "OBVOVIK2";
             public const string DORLELIO = "DORLELIO00";
             public const string VT = "VIRTU";
             public const string LW = "DEMO";
             public const string Zalvonor = "BELRITRO";
             public const string Calvidor = "A0001";
-
         }
         public static class suffClienti
         {
@@ -61,7 +58,7 @@ namespace DalnoVia.Controllers
         }
         public static class TipoRapportino
         {
-           public const string PresaInCarico = "";
+            public const string PresaInCarico = "";
             public const string ManutenzioneChiusa = "2";
             public const string ChiamataChiusa = "3";
             public const string ChiamataDaCommessa = "4";
@@ -72,19 +69,15 @@ namespace DalnoVia.Controllers
         {
             try
             {
-
-                List<Registrazione> _VT_regis = new List<Registrazione>();
-
-                this._VT_regi = this._VT_reg.Reg;
+                List<Registrazione> ilist = new List<Registrazione>();
+                _VT_regi = _VT_reg.Reg;
                 foreach (Registrazione reg in _VT_regi)
                 {
-                    _VT_regis.Add(reg);
+                    ilist.Add(reg);
                 }
-
-                return StatusCode(200, _VT_regis);
+                return StatusCode(200, ilist);
             }
             catch (Exception er)
-
             {
                 string Errore = "Errore: " + er.Message;
                 return StatusCode(500, Errore);
@@ -96,7 +89,6 @@ namespace DalnoVia.Controllers
             public const string Ok = "200";
             public const string ErroreInterno = "500";
             public const string OperazioneNonAmmessa = "400";
-
         }
     }
 }
