@@ -293,19 +293,17 @@ namespace DalnoVia.Controllers
         [HttpGet("AziendePresentiList")]
         public async Task<ActionResult<IEnumerable<AziendaPres>>> AziendePresentiList()
         {
-                List<AziendaPres> ilist = new List<AziendaPres>();
-                
-                _VT_AziPres.Database.SetCommandTimeout(300);
-                var sqlQuery = "SELECT piazihoc,pidenazi,picodtec,TEB_NAME001,pirifazi" +
-                           " FROM AZI08 INNER JOIN POL05 ON pirifazi = pricodazi " +
-                           "  WHERE piflgcan = 'N' AND pidataan >= '2019-01-01 00:00:00.000' AND pidataan IS NOT NULL";
-                var listpres =  await _VT_AziPres.Aziende.FromSqlRaw(sqlQuery).ToListAsync();
-                foreach (AziendaPres rowric in listpres)
-                {
-                    ilist.Add(rowric);
-                }
-                return StatusCode(200, ilist);
-            
+            List<AziendaPres> ilist = new List<AziendaPres>();
+            _VT_AziPres.Database.SetCommandTimeout(300);
+            var sqlQuery = "SELECT piazihoc,pidenazi,picodtec,TEB_NAME001,pirifazi" +
+                       " FROM AZI08 INNER JOIN POL05 ON pirifazi = pricodazi " +
+                       "  WHERE piflgcan = 'N' AND pidataan >= '2019-01-01 00:00:00.000' AND pidataan IS NOT NULL";
+            var listpres = await _VT_AziPres.Aziende.FromSqlRaw(sqlQuery).ToListAsync();
+            foreach (AziendaPres rowric in listpres)
+            {
+                ilist.Add(rowric);
+            }
+            return StatusCode(200, ilist);
         }
 
         [HttpGet("commesseList")]
@@ -314,10 +312,10 @@ namespace DalnoVia.Controllers
             try
             {
                 List<CommesseVT> ilist = new List<CommesseVT>();
-               
+
                 string ten = getClaimValueByToken(token, "tenant2");
                 _VT_Commesse = _VT_Comm.Comm;
-               
+
                 var listrig = await _VT_Commesse.Where(t => t.lacodazi.Equals(ten)).ToListAsync();
                 foreach (CommesseVT rowric in listrig)
                 {
@@ -340,7 +338,6 @@ namespace DalnoVia.Controllers
             string ten = getClaimValueByToken(token, "tenant2");
             model.latipcli = "C";
             model.lacodazi = ten;
-           
 
             try
             {
@@ -415,7 +412,7 @@ namespace DalnoVia.Controllers
             try
             {
                 List<DatiAzienda> ilist = new List<DatiAzienda>();
-               
+
                 string ten = getClaimValueByToken(token, "tenant2");
                 _VT_DatiAzi = _VT_DatiAzienda.Dati;
 

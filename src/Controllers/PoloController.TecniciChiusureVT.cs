@@ -64,7 +64,7 @@ namespace DalnoVia.Controllers
                     audience: _configuration["JWT:ValidAudience"],
                     expires: DateTime.Now.AddMonths(3),
                     claims: authClaims,
-                     signingCredentials: new SigningCredentials(authSigningKey, SecurityAlgorithms.HmacSha256)
+                    signingCredentials: new SigningCredentials(authSigningKey, SecurityAlgorithms.HmacSha256)
                 );
 
                 var resultJWT = new JwtSecurityTokenHandler().WriteToken(token);
