@@ -53,10 +53,10 @@ namespace DalnoVia.Controllers
                 string ten2 = getClaimValueByToken(token, "tenant2");
 
                 Chiamate_out o = new Chiamate_out();
-                Prog c = new Prog();
-                Prog p = new Prog();
-                Prog2 prx = new Prog2();
-                Prog2 cv = new Prog2();
+                Prog numchi = new Prog();
+                Prog serchi = new Prog();
+                Prog2 serchiDecimal = new Prog2();
+                Prog2 numchiDecimal = new Prog2();
 
                 string serialechiamate_prog = string.Empty;
                 string serialechiamate_tablecode = string.Empty;
@@ -85,27 +85,27 @@ namespace DalnoVia.Controllers
                     case "LABSE":
                         // NUMCHI feeds the call number (serialechiamate_prog). Its table and warn
                         // codes are kept so the same row can be written back after the insert.
-                        cv = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(cv.autonum);
-                        serialechiamate_tablecode = cv.tablecode;
-                        serialechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal_tot = cv.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
                         // SERCHI feeds the call serial (codicechiamate_prog). Its current value is
                         // used as is, and the stored counter is moved on only after the call is
                         // saved.
-                        prx = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(prx.autonum);
-                        codicechiamate_tablecode = prx.tablecode;
-                        codicechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal = prx.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                     case "LORMEDEX":
-                        c = await leggiCpwarnProg(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(c.autonum);
-                        serialechiamate_tablecode = c.tablecode;
-                        serialechiamate_warncode = c.warncode;
+                        numchi = await leggiCpwarnProg(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchi.autonum);
+                        serialechiamate_tablecode = numchi.tablecode;
+                        serialechiamate_warncode = numchi.warncode;
 
                         // LORMEDEX takes the serial from the first row of its own serial table and
                         // reads no SERCHI counter. First() throws if that table has no rows.
@@ -114,57 +114,57 @@ namespace DalnoVia.Controllers
                         break;
                     case "OBVOVIK2":
                         //OBVOVIK 2.0
-                        p = await leggiCpwarnProg(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(p.autonum);
-                        serialechiamate_tablecode = p.tablecode;
-                        serialechiamate_warncode = p.warncode;
+                        numchi = await leggiCpwarnProg(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchi.autonum);
+                        serialechiamate_tablecode = numchi.tablecode;
+                        serialechiamate_warncode = numchi.warncode;
 
-                        c = await leggiCpwarnSeriale(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(c.autonum);
-                        codicechiamate_tablecode = c.tablecode;
-                        codicechiamate_warncode = c.warncode;
+                        serchi = await leggiCpwarnSeriale(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchi.autonum);
+                        codicechiamate_tablecode = serchi.tablecode;
+                        codicechiamate_warncode = serchi.warncode;
 
                         break;
                     case "DORLELIO00":
-                        cv = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(cv.autonum);
-                        serialechiamate_tablecode = cv.tablecode;
-                        serialechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal_tot = cv.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
-                        prx = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(prx.autonum);
-                        codicechiamate_tablecode = prx.tablecode;
-                        codicechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal = prx.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                     case "DEMO":
-                        cv = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(cv.autonum);
-                        serialechiamate_tablecode = cv.tablecode;
-                        serialechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal_tot = cv.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
-                        prx = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(prx.autonum);
-                        codicechiamate_tablecode = prx.tablecode;
-                        codicechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal = prx.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                     case "BELRITRO":
-                        cv = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(cv.autonum);
-                        serialechiamate_tablecode = cv.tablecode;
-                        serialechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal_tot = cv.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
-                        prx = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(prx.autonum);
-                        codicechiamate_tablecode = prx.tablecode;
-                        codicechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal = prx.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                     case "VIRTU":
@@ -192,19 +192,17 @@ namespace DalnoVia.Controllers
 
                         break;
                     case "A0001":
-                        // The same two counters as LABSE, but the two Prog2 variables hold them
-                        // the other way round.
-                        prx = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(prx.autonum);
-                        serialechiamate_tablecode = prx.tablecode;
-                        serialechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal_tot = prx.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
-                        cv = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(cv.autonum);
-                        codicechiamate_tablecode = cv.tablecode;
-                        codicechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal = cv.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                 }
