@@ -14,10 +14,8 @@ using System.Security.Claims;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 
-
 #pragma warning disable CS8629 // Nullable value type may be null.
 #pragma warning disable CS8601 // Possible null reference assignment.
-#pragma warning disable CA1416
 
 namespace DalnoVia.Controllers
 {
@@ -55,10 +53,10 @@ namespace DalnoVia.Controllers
                 string ten2 = getClaimValueByToken(token, "tenant2");
 
                 Chiamate_out o = new Chiamate_out();
-                Prog c = new Prog();
-                Prog p = new Prog();
-                Prog2 prx = new Prog2();
-                Prog2 cv = new Prog2();
+                Prog numchi = new Prog();
+                Prog serchi = new Prog();
+                Prog2 serchiDecimal = new Prog2();
+                Prog2 numchiDecimal = new Prog2();
 
                 string serialechiamate_prog = string.Empty;
                 string serialechiamate_tablecode = string.Empty;
@@ -71,8 +69,8 @@ namespace DalnoVia.Controllers
                 // These keep the counter values read in the first switch, so the second switch can
                 // store value + 1 after the insert. They are nullable: if a read returns null,
                 // adding 1 still gives null.
-                decimal? progressivoserchiamate_prog_decimal = (decimal)0;
-                decimal? progressivoserchiamate_prog_decimal_tot = (decimal)0;
+                decimal? progressivoserchiamate_prog_decimal = 0;
+                decimal? progressivoserchiamate_prog_decimal_tot = 0;
 
                 // Only the NUMCHI read takes the current year, so that counter is kept per year.
                 // The SERCHI read takes no year.
@@ -87,27 +85,27 @@ namespace DalnoVia.Controllers
                     case "LABSE":
                         // NUMCHI feeds the call number (serialechiamate_prog). Its table and warn
                         // codes are kept so the same row can be written back after the insert.
-                        cv = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(cv.autonum);
-                        serialechiamate_tablecode = cv.tablecode;
-                        serialechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal_tot = cv.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
                         // SERCHI feeds the call serial (codicechiamate_prog). Its current value is
                         // used as is, and the stored counter is moved on only after the call is
                         // saved.
-                        prx = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(prx.autonum);
-                        codicechiamate_tablecode = prx.tablecode;
-                        codicechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal = prx.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                     case "LORMEDEX":
-                        c = await leggiCpwarnProg(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(c.autonum);
-                        serialechiamate_tablecode = c.tablecode;
-                        serialechiamate_warncode = c.warncode;
+                        numchi = await leggiCpwarnProg(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchi.autonum);
+                        serialechiamate_tablecode = numchi.tablecode;
+                        serialechiamate_warncode = numchi.warncode;
 
                         // LORMEDEX takes the serial from the first row of its own serial table and
                         // reads no SERCHI counter. First() throws if that table has no rows.
@@ -116,73 +114,70 @@ namespace DalnoVia.Controllers
                         break;
                     case "OBVOVIK2":
                         //OBVOVIK 2.0
-                        p = await leggiCpwarnProg(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(p.autonum);
-                        serialechiamate_tablecode = p.tablecode;
-                        serialechiamate_warncode = p.warncode;
+                        numchi = await leggiCpwarnProg(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchi.autonum);
+                        serialechiamate_tablecode = numchi.tablecode;
+                        serialechiamate_warncode = numchi.warncode;
 
-                        c = await leggiCpwarnSeriale(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(c.autonum);
-                        codicechiamate_tablecode = c.tablecode;
-                        codicechiamate_warncode = c.warncode;
+                        serchi = await leggiCpwarnSeriale(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchi.autonum);
+                        codicechiamate_tablecode = serchi.tablecode;
+                        codicechiamate_warncode = serchi.warncode;
 
                         break;
                     case "DORLELIO00":
-                        cv = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(cv.autonum);
-                        serialechiamate_tablecode = cv.tablecode;
-                        serialechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal_tot = cv.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
-                        prx = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(prx.autonum);
-                        codicechiamate_tablecode = prx.tablecode;
-                        codicechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal = prx.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                     case "DEMO":
-                        cv = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(cv.autonum);
-                        serialechiamate_tablecode = cv.tablecode;
-                        serialechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal_tot = cv.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
-                        prx = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(prx.autonum);
-                        codicechiamate_tablecode = prx.tablecode;
-                        codicechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal = prx.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                     case "BELRITRO":
-                        cv = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(cv.autonum);
-                        serialechiamate_tablecode = cv.tablecode;
-                        serialechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal_tot = cv.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
-                        prx = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(prx.autonum);
-                        codicechiamate_tablecode = prx.tablecode;
-                        codicechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal = prx.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                     case "VIRTU":
-
                         _VT_prog = _VT_progtable.progr;
 
                         // VIRTU reads its counters from the progr table, filtered by tenant2.
                         // NUM_CHIAMA gives the call number and SER_CHIAMA gives the serial. If a
                         // series has no row, its value stays at the initial empty or zero.
-                        var _VT_progmodel2 = await _VT_prog.Where(t => t.azienda!.Equals(ten2)).ToListAsync();
-                        foreach (Progressivo t in _VT_progmodel2)
+                        var progressivi = await _VT_prog.Where(t => t.azienda!.Equals(ten2)).ToListAsync();
+                        foreach (Progressivo t in progressivi)
                         {
-                            string tipo_prog = string.Empty; // Prendi la serie
-                            tipo_prog = t.tipo_prog; // Prendi la serie
-                            int? progressivo = 0;
-                            progressivo = t.val_prog;
+                            string tipo_prog = t.tipo_prog; // Prendi la serie
+                            int? progressivo = t.val_prog;
                             if (!String.IsNullOrEmpty(tipo_prog) && tipo_prog.Equals("NUM_CHIAMA"))
                             {
                                 serialechiamate_prog = Convert.ToString(progressivo);
@@ -197,24 +192,20 @@ namespace DalnoVia.Controllers
 
                         break;
                     case "A0001":
-                        // The same two counters as LABSE, but the two Prog2 variables hold them
-                        // the other way round.
-                        prx = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
-                        serialechiamate_prog = Convert.ToString(prx.autonum);
-                        serialechiamate_tablecode = prx.tablecode;
-                        serialechiamate_warncode = prx.warncode;
-                        progressivoserchiamate_prog_decimal_tot = prx.autonum;
+                        numchiDecimal = await leggiCpwarnProgDecimal(tenant, @"prog\NUMCHI\", anno);
+                        serialechiamate_prog = Convert.ToString(numchiDecimal.autonum);
+                        serialechiamate_tablecode = numchiDecimal.tablecode;
+                        serialechiamate_warncode = numchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal_tot = numchiDecimal.autonum;
 
-                        cv = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
-                        codicechiamate_prog = Convert.ToString(cv.autonum);
-                        codicechiamate_tablecode = cv.tablecode;
-                        codicechiamate_warncode = cv.warncode;
-                        progressivoserchiamate_prog_decimal = cv.autonum;
+                        serchiDecimal = await leggiCpwarnSerialeDecimal(tenant, @"prog\SERCHI\");
+                        codicechiamate_prog = Convert.ToString(serchiDecimal.autonum);
+                        codicechiamate_tablecode = serchiDecimal.tablecode;
+                        codicechiamate_warncode = serchiDecimal.warncode;
+                        progressivoserchiamate_prog_decimal = serchiDecimal.autonum;
 
                         break;
                 }
-
-
 
                 // With no job order, serialechiamate_06 stays empty and the call is saved without
                 // a link.
@@ -229,7 +220,6 @@ namespace DalnoVia.Controllers
                     // passes its own code twice.
                     ou.uscita = await inserimentoChiamata2(tenant, tccodice, codimp, codicechiamate_prog, serialechiamate_prog, serialechiamate_06, ten2);
                 }
-
                 else
                 {
                     if (!string.IsNullOrEmpty(codice_commessa))
@@ -237,7 +227,6 @@ namespace DalnoVia.Controllers
                         serialechiamate_06 = await leggiSerialeByCodCommessa(tenant, codice_commessa);
                     }
                     ou.uscita = await inserimentoChiamata2(tenant, tccodice, codimp, codicechiamate_prog, serialechiamate_prog, serialechiamate_06, tenant);
-
                 }
 
                 // A refused insert is answered as it comes back, before any counter is written.
@@ -246,7 +235,6 @@ namespace DalnoVia.Controllers
 
                 string serialeUpdate = String.Empty;
                 float progressivoserchiamate = 0;
-
 
                 // Counters are written only after inserting the call succeeds. If the insert
                 // throws, the catch block returns and no number is used up.
@@ -312,8 +300,6 @@ namespace DalnoVia.Controllers
                         ou.prog_Out = await aggiornaprogressivoDecimal(tenant, progressivoserchiamate_prog_decimal_tot, serialechiamate_tablecode, serialechiamate_warncode);
                         break;
                     case "VIRTU":
-                        // The serial is converted to int with Convert.ToInt32, which throws if the
-                        // value is outside the int range.
                         progressivoserchiamate_prog_decimal = progressivoserchiamate_prog_decimal + 1;
                         int valore_progressivoserchiamate_prog_decimal = Convert.ToInt32(progressivoserchiamate_prog_decimal);
                         await aggiornaprogressivoVT(ten2, "SER_CHIAMA", valore_progressivoserchiamate_prog_decimal);
@@ -347,15 +333,14 @@ namespace DalnoVia.Controllers
                 _chiamate = getChiamateByTenant(tenant);
                 // The call is read back after taking it in charge, so the response shows the
                 // fields presaInCarico changed. FirstAsync throws when no row has this serial.
-                Chiamate id = await _chiamate.Where(t => t.chserial.Equals(serialeUpdate) && (tenant != "VIRTU" || t.chcodazi == ten2)).FirstAsync();
-                o = fillChiamateOut(id, tenant);
+                Chiamate chiamata = await _chiamate.Where(t => t.chserial.Equals(serialeUpdate) && (tenant != "VIRTU" || t.chcodazi == ten2)).FirstAsync();
+                o = fillChiamateOut(chiamata, tenant);
 
                 ou.err_status_code = "200";
 
                 // The success response returns o. The counter and take-in-charge results gathered
                 // in ou are not sent.
                 return StatusCode(StatusCodes.Status200OK, o);
-
             }
             catch (Exception ex)
             {
@@ -363,10 +348,8 @@ namespace DalnoVia.Controllers
                 // outer message of a wrapped database error is often generic. err_title always
                 // carries the outer message.
                 var errorMessage = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
-                string msg1 = ex.Message;
-                string msg2 = errorMessage;
-                ou.uscita.err_title = msg1;
-                ou.uscita.err_detail = msg2;
+                ou.uscita.err_title = ex.Message;
+                ou.uscita.err_detail = errorMessage;
                 ou.uscita.err_status_code = "500";
                 return StatusCode(StatusCodes.Status500InternalServerError, ou.uscita);
             }
@@ -374,9 +357,6 @@ namespace DalnoVia.Controllers
             {
                 _bloccoWChiamate.Release();
             }
-
         }
-
-
     }
 }
