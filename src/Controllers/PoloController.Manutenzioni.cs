@@ -42,19 +42,16 @@ namespace DalnoVia.Controllers
 
                 // Filters on both technician and tenant code, so a row of another tenant with the
                 // same technician code is never listed.
-                List<Manprog> _list = await _manutprog.Where(t => t.tccodice == tecnico && t.ctcodazi == ten).OrderBy(t => t.ctcodint).ToListAsync();
-                List<Manprog> prog = _list;
+                List<Manprog> prog = await _manutprog.Where(t => t.tccodice == tecnico && t.ctcodazi == ten).OrderBy(t => t.ctcodint).ToListAsync();
                 List<Manprog_out> outlist = new List<Manprog_out>();
 
                 foreach (Manprog man in prog)
                 {
-                    Manprog_out output = new Manprog_out();
-                    output = fillManprogOut(man, ten);
+                    Manprog_out output = fillManprogOut(man, ten);
                     outlist.Add(output);
                 }
 
-                bool isSostEnabled = false;
-                isSostEnabled = checkSostituzioneAbilitata(ten);
+                bool isSostEnabled = checkSostituzioneAbilitata(ten);
 
                 // When standing in is disabled, the reply holds only the technician's own jobs and
                 // no substitution rows are read.
@@ -80,20 +77,17 @@ namespace DalnoVia.Controllers
 
                         // One query runs per substitution row. If two rows name the same
                         // colleague, that colleague's jobs appear twice in the reply.
-                        List<Manprog> _list_sost = await _manutprog.Where(t => t.tccodice == tecnico_sostituito && t.ctcodazi == ten).OrderBy(t => t.ctcodint).ToListAsync();
-                        List<Manprog> prog_sost = _list_sost;
+                        List<Manprog> prog_sost = await _manutprog.Where(t => t.tccodice == tecnico_sostituito && t.ctcodazi == ten).OrderBy(t => t.ctcodint).ToListAsync();
 
                         foreach (Manprog sost_man in prog_sost)
                         {
-                            Manprog_out output = new Manprog_out();
-                            output = fillManprogOut(sost_man, ten);
+                            Manprog_out output = fillManprogOut(sost_man, ten);
                             outlist.Add(output);
                         }
                     }
                 }
 
-                var result = outlist;
-                return StatusCode(200, result);
+                return StatusCode(200, outlist);
             }
             catch (Exception ex)
             {
@@ -115,7 +109,6 @@ namespace DalnoVia.Controllers
             // The token is read outside the try block, so a failure while reading the claims is
             // not turned into the error body built below.
             string ten = getClaimValueByToken(token, "tenant");
-            Manprog _man = new Manprog();
             Manprog_out output = new Manprog_out();
             try
             {
@@ -132,9 +125,6 @@ namespace DalnoVia.Controllers
                     switch (ten)
                     {
                         case "LORMEDEX":
-                            // Saving and committing inside one transaction means an exception
-                            // before the commit leaves no Prese row. Disposing the transaction
-                            // without a commit rolls it back.
                             using (var transaction = _Lormedex_prese.Database.BeginTransaction())
                             {
                                 await _Lormedex_prese.Prese.AddAsync(prese);
@@ -234,8 +224,7 @@ namespace DalnoVia.Controllers
                     // The job is reloaded by the key of the row just saved, so the reply shows the
                     // state after the insert.
                     Manprog man = await getManutenzioneByChiave2(prese, token);
-                    _man = man;
-                    output = fillManprogOut2(_man, ten);
+                    output = fillManprogOut2(man, ten);
                     output.err_status_code = "200";
                     return StatusCode(200, output);
                 }
@@ -273,7 +262,6 @@ namespace DalnoVia.Controllers
             // on the job.
             string ten = getClaimValueByToken(token, "tenant");
             string tecnico = getClaimValueByToken(token, "tccodice");
-            Manprog _man = new Manprog();
             Manprog_out output = new Manprog_out();
 
             try
@@ -287,11 +275,10 @@ namespace DalnoVia.Controllers
                     // The configuration must be loaded before the report is filled, because the
                     // report builder receives it.
                     _confLette = await readConf(ten);
-                    string newSerial = string.Empty;
                     // The serial is taken once, before the report is built. The report and all
                     // stock rows of this closing share it, and that link is what ties them
                     // together.
-                    newSerial = await getSeriale(token);
+                    string newSerial = await getSeriale(token);
 
                     Rapp_New rapp = await fillRappNewChiudiManByInput(model, token, newSerial, _confLette);
                     // Only LABSE, OBVOVIK2, DORLELIO00, DEMO, BELRITRO and A0001 write stock rows.
@@ -352,8 +339,7 @@ namespace DalnoVia.Controllers
                                     foreach (Saldiart s in model.compo_add)
                                     {
                                         riga = riga + 1;
-                                        Mag_New app = new Mag_New();
-                                        app = saldiartToMag_New(s, riga, newSerial, tecnico);
+                                        Mag_New app = saldiartToMag_New(s, riga, newSerial, tecnico);
                                         await _Sicilia_mag.Mag.AddAsync(app);
                                         await _Sicilia_mag.SaveChangesAsync();
                                     }
@@ -369,12 +355,11 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (Compo_Impia c_del in model.compo_del)
                                     {
-                                        Mag_New c = new Mag_New();
                                         // The counter is increased before the row is built, so
                                         // numbering goes on from the last added part instead of
                                         // starting again at 1.
                                         riga = riga + 1;
-                                        c = compo_ImpiaToMag_New(c_del, riga, newSerial, tecnico);
+                                        Mag_New c = compo_ImpiaToMag_New(c_del, riga, newSerial, tecnico);
                                         await _Sicilia_mag.Mag.AddAsync(c);
                                         await _Sicilia_mag.SaveChangesAsync();
                                     }
@@ -424,8 +409,7 @@ namespace DalnoVia.Controllers
                                     foreach (Saldiart s in model.compo_add)
                                     {
                                         rigaObvovik = rigaObvovik + 1;
-                                        Mag_New app = new Mag_New();
-                                        app = saldiartToMag_New(s, rigaObvovik, newSerial, tecnico);
+                                        Mag_New app = saldiartToMag_New(s, rigaObvovik, newSerial, tecnico);
                                         await _Obvovik_mag.Mag.AddAsync(app);
                                         await _Obvovik_mag.SaveChangesAsync();
                                     }
@@ -439,9 +423,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (Compo_Impia c_del in model.compo_del)
                                     {
-                                        Mag_New c = new Mag_New();
                                         rigaObvovik = rigaObvovik + 1;
-                                        c = compo_ImpiaToMag_New(c_del, rigaObvovik, newSerial, tecnico);
+                                        Mag_New c = compo_ImpiaToMag_New(c_del, rigaObvovik, newSerial, tecnico);
                                         await _Obvovik_mag.Mag.AddAsync(c);
                                         await _Obvovik_mag.SaveChangesAsync();
                                     }
@@ -466,8 +449,7 @@ namespace DalnoVia.Controllers
                                     foreach (Saldiart s in model.compo_add)
                                     {
                                         rigapms = rigapms + 1;
-                                        Mag_New app = new Mag_New();
-                                        app = saldiartToMag_New(s, rigapms, newSerial, tecnico);
+                                        Mag_New app = saldiartToMag_New(s, rigapms, newSerial, tecnico);
                                         await _DORLELIO_mag.Mag.AddAsync(app);
                                         await _DORLELIO_mag.SaveChangesAsync();
                                     }
@@ -481,9 +463,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (Compo_Impia cpms_del in model.compo_del)
                                     {
-                                        Mag_New c = new Mag_New();
                                         rigapms = rigapms + 1;
-                                        c = compo_ImpiaToMag_New(cpms_del, rigapms, newSerial, tecnico);
+                                        Mag_New c = compo_ImpiaToMag_New(cpms_del, rigapms, newSerial, tecnico);
                                         await _DORLELIO_mag.Mag.AddAsync(c);
                                         await _DORLELIO_mag.SaveChangesAsync();
                                     }
@@ -506,8 +487,7 @@ namespace DalnoVia.Controllers
                                     foreach (Saldiart s in model.compo_add)
                                     {
                                         rigalw = rigalw + 1;
-                                        Mag_New app = new Mag_New();
-                                        app = saldiartToMag_New(s, rigalw, newSerial, tecnico);
+                                        Mag_New app = saldiartToMag_New(s, rigalw, newSerial, tecnico);
                                         await _LW_mag.Mag.AddAsync(app);
                                         await _LW_mag.SaveChangesAsync();
                                     }
@@ -521,9 +501,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (Compo_Impia c_del in model.compo_del)
                                     {
-                                        Mag_New c = new Mag_New();
                                         rigalw = rigalw + 1;
-                                        c = compo_ImpiaToMag_New(c_del, rigalw, newSerial, tecnico);
+                                        Mag_New c = compo_ImpiaToMag_New(c_del, rigalw, newSerial, tecnico);
                                         await _LW_mag.Mag.AddAsync(c);
                                         await _LW_mag.SaveChangesAsync();
                                     }
@@ -546,8 +525,7 @@ namespace DalnoVia.Controllers
                                     foreach (Saldiart s in model.compo_add)
                                     {
                                         rigatedes = rigatedes + 1;
-                                        Mag_New app = new Mag_New();
-                                        app = saldiartToMag_New(s, rigatedes, newSerial, tecnico);
+                                        Mag_New app = saldiartToMag_New(s, rigatedes, newSerial, tecnico);
                                         await _Belritro_mag.Mag.AddAsync(app);
                                         await _Belritro_mag.SaveChangesAsync();
                                     }
@@ -561,9 +539,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (Compo_Impia ctedes_del in model.compo_del)
                                     {
-                                        Mag_New c = new Mag_New();
                                         rigatedes = rigatedes + 1;
-                                        c = compo_ImpiaToMag_New(ctedes_del, rigatedes, newSerial, tecnico);
+                                        Mag_New c = compo_ImpiaToMag_New(ctedes_del, rigatedes, newSerial, tecnico);
                                         await _Belritro_mag.Mag.AddAsync(c);
                                         await _Belritro_mag.SaveChangesAsync();
                                     }
@@ -586,8 +563,7 @@ namespace DalnoVia.Controllers
                                     foreach (Saldiart s in model.compo_add)
                                     {
                                         rigasys = rigasys + 1;
-                                        Mag_New app = new Mag_New();
-                                        app = saldiartToMag_New(s, rigasys, newSerial, tecnico);
+                                        Mag_New app = saldiartToMag_New(s, rigasys, newSerial, tecnico);
                                         await _Sys_mag.Mag.AddAsync(app);
                                         await _Sys_mag.SaveChangesAsync();
                                     }
@@ -601,9 +577,8 @@ namespace DalnoVia.Controllers
                                 {
                                     foreach (Compo_Impia csys_del in model.compo_del)
                                     {
-                                        Mag_New c = new Mag_New();
                                         rigasys = rigasys + 1;
-                                        c = compo_ImpiaToMag_New(csys_del, rigasys, newSerial, tecnico);
+                                        Mag_New c = compo_ImpiaToMag_New(csys_del, rigasys, newSerial, tecnico);
                                         await _Sys_mag.Mag.AddAsync(c);
                                         await _Sys_mag.SaveChangesAsync();
                                     }
@@ -616,8 +591,7 @@ namespace DalnoVia.Controllers
                     // The job is reloaded using the saved report, so the reply reflects the
                     // closing. This happens even for tenants that wrote no stock rows.
                     Manprog man = await getManutenzioneByChiaveOut(model, token, rapp);
-                    _man = man;
-                    output = fillManprogOut(_man, ten);
+                    output = fillManprogOut(man, ten);
                     output.err_status_code = "200";
                     return StatusCode(200, output);
                 }
