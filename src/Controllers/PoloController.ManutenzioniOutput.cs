@@ -28,13 +28,11 @@ namespace DalnoVia.Controllers
             DateTime adesso = DateTime.Now;
             string ten = getClaimValueByToken(token, "tenant");
             string tecnico = getClaimValueByToken(token, "tccodice");
-            string serialeBuonoStr;
 
             // The voucher serial is fetched before any field is filled, because both ser_buono and
             // the image path below are built from it. The report serial, by contrast, arrives
             // already generated as newSerial.
-            string seriale = await getSerBuonoManutenzione(ten, co.prefisso_buoni_man);
-            serialeBuonoStr = seriale;
+            string serialeBuono = await getSerBuonoManutenzione(ten, co.prefisso_buoni_man);
 
             r.seriale_rapportino = newSerial; // generato dalla classe
             // Type "2" marks a planned-maintenance report. getSerBuonoManutenzione only looks at
@@ -79,8 +77,7 @@ namespace DalnoVia.Controllers
             r.difetti_riscontrati = model.difetti_riscontrati;
             r.lavoro_eseguito = model.lavoro_eseguito;
             r.nuovo_contratto = model.nuovo_contratto;
-            // A missing number of hours stays null instead of becoming zero.
-            r.ore_lavoro = model.ore_lavoro == null ? (decimal?)(null) : (decimal?)(model.ore_lavoro);
+            r.ore_lavoro = model.ore_lavoro;
             r.causale = model.causale;
             r.materiale = model.materiale;
             r.diritto_chiamata = model.diritto_chiamata;
@@ -106,8 +103,8 @@ namespace DalnoVia.Controllers
             // The image path is the configured voucher folder plus the voucher serial and ".jpg".
             // For example, path_buoni "D:\buoni" and serial "MN00012" give "D:\buoni\MN00012.jpg".
             // The file name and ser_buono therefore always carry the same serial.
-            r.immagine = string.Format("{0}\\{1}.jpg", co.path_buoni, serialeBuonoStr.ToString());
-            r.ser_buono = serialeBuonoStr.ToString();
+            r.immagine = string.Format("{0}\\{1}.jpg", co.path_buoni, serialeBuono);
+            r.ser_buono = serialeBuono;
             return r;
         }
 
@@ -163,7 +160,6 @@ namespace DalnoVia.Controllers
             o.imlocali = m.imlocali;
             o.imcodcap = m.imcodcap;
             o.imcomune = m.imcomune;
-            o.improvin = m.improvin;
             o.improvin = m.improvin;
             o.immatric = m.immatric;
             o.imnumimp = m.imnumimp;
@@ -464,9 +460,6 @@ namespace DalnoVia.Controllers
             o.imlocali = m.imlocali;
             o.imcodcap = m.imcodcap;
             o.imcomune = m.imcomune;
-            o.improvin = m.improvin;
-            o.improvin = m.improvin;
-            o.improvin = m.improvin;
             o.improvin = m.improvin;
             o.immatric = m.immatric;
             o.imnumimp = m.imnumimp;
