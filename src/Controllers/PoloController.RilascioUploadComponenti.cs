@@ -22,7 +22,7 @@ namespace DalnoVia.Controllers
         public async Task<ActionResult<Manprog_out>> rilasciaMan([FromBody]Input model, string token)
         {
             string ten = getClaimValueByToken(token, "tenant");
-            string i = getClaimValueByToken(token, "tccodice");
+            string tecnico = getClaimValueByToken(token, "tccodice");
             Manprog m = new Manprog();
             Manprog_out output = new Manprog_out();
             Prese pre;
@@ -135,12 +135,10 @@ namespace DalnoVia.Controllers
                             break;
                     }
 
-                    Manprog add;
                     // This runs after the removal is committed and takes its key from the removed
                     // entity. The entity is still in memory, so its key fields remain readable,
                     // and the job returned reflects the released state.
-                    add = await getManutenzioneByChiave2(pre, token);
-                    m = add;
+                    m = await getManutenzioneByChiave2(pre, token);
                     // The tenant is passed along so the output mapping can depend on which company
                     // the job belongs to.
                     output = fillManprogOut(m, ten);
@@ -489,14 +487,13 @@ namespace DalnoVia.Controllers
 
             _compoTable = getComponentiTableByTenant(ten);
 
-            List<Compo_Impia_Table> lennum;
             // Rows for the installation are sorted by cprownum, highest first, so the first
             // element holds the current maximum.
-            lennum = await _compoTable.Where(t => t.cocodimp == i.cocodimp).OrderByDescending(t => t.cprownum).ToListAsync();
+            List<Compo_Impia_Table> righe = await _compoTable.Where(t => t.cocodimp == i.cocodimp).OrderByDescending(t => t.cprownum).ToListAsync();
             int? newRow = 0;
-            if (lennum != null && lennum.Count() > 0)
+            if (righe != null && righe.Count() > 0)
             {
-                newRow = lennum.First().cprownum;
+                newRow = righe.First().cprownum;
             }
             // The new row number is the current maximum plus one. With rows 1, 2 and 5 it is 6.
             // With no rows it is 1.
@@ -565,14 +562,10 @@ namespace DalnoVia.Controllers
         {
             string ten = getClaimValueByToken(token, "tenant");
 
-            Compo_Impia_Table createObj = new Compo_Impia_Table();
-            Compo_Impia_out co_out = new Compo_Impia_out();
-            Compo_Impia_Table add;
-            add = await fillCompoImpiaByInput(model, token);
-            createObj = add;
+            Compo_Impia_Table createObj = await fillCompoImpiaByInput(model, token);
             // The response object is built from the row before saving. On success it echoes the
             // row as stored; on failure the error fields are added to the same object.
-            co_out = fillCompoImpiaOUTByInput(createObj);
+            Compo_Impia_out co_out = fillCompoImpiaOUTByInput(createObj);
 
             try
             {
