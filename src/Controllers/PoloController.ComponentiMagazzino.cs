@@ -20,15 +20,13 @@ namespace DalnoVia.Controllers
 
             // The tenant from the token also filters on cocodazi, so a caller cannot reach another
             // company's component rows even within a shared table.
-            var m = await  _compoTable.Where(t => t.cocodimp == model.cocodimp && t.cprownum == model.cprownum && t.cocodazi == ten).ToListAsync();
-            var i = m;
+            var righe = await _compoTable.Where(t => t.cocodimp == model.cocodimp && t.cprownum == model.cprownum && t.cocodazi == ten).ToListAsync();
             var co_out = new Compo_Impia_out();
-            if (i != null && i.Count() > 0)
+            if (righe != null && righe.Count() > 0)
             {
-                var co = new Compo_Impia_Table();
                 // Only the first matching row is deleted. Its data is copied into the response first, so
                 // the reply describes the removed component.
-                co = i.First();
+                var co = righe.First();
                 co_out = fillCompoImpiaOUTByInput(co);
                 try
                 {
@@ -39,9 +37,6 @@ namespace DalnoVia.Controllers
                         case "LABSE":
                             using (var transaction = _Sicilia_compTable.Database.BeginTransaction())
                             {
-                                // Marking the entity Deleted issues the delete without loading it again through
-                                // this context. SaveChangesAsync then runs inside the explicit transaction, which
-                                // is committed only if saving succeeds.
                                 _Sicilia_compTable.Entry(co).State = EntityState.Deleted; // Remove
                                 await _Sicilia_compTable.SaveChangesAsync();
                                 transaction.Commit();
@@ -141,37 +136,35 @@ namespace DalnoVia.Controllers
                 }
                 string codlis = string.Empty;
                 _clienti = getClientiByTenant(ten);
-                var cl = await _clienti.Where(t => t.ancodice == codcli).ToListAsync();
-                var co = cl;
+                var clienti = await _clienti.Where(t => t.ancodice == codcli).ToListAsync();
                 // If the customer code matches no customer, the configured default price list is used. The
                 // same default applies when the customer has no price list of its own.
-                if (co != null && co.Count() == 0)
+                if (clienti != null && clienti.Count() == 0)
                 {
                     codlis = conf.listino;
                 }
                 else
                 {
-                    codlis = string.IsNullOrEmpty(co.First().annumlis) ? conf.listino : co.First().annumlis;
+                    codlis = string.IsNullOrEmpty(clienti.First().annumlis) ? conf.listino : clienti.First().annumlis;
                 }
                 // Only warehouse and price list are filtered in the database. The text filters below run
                 // in memory and ignore case. For example, art "ab" matches code "XAB12".
-                var m = await _saldi.Where(t => t.slcodmag != null && t.slcodmag.Equals(maga) && t.licodlis != null && t.licodlis.Equals(codlis)).ToListAsync();
-                var i = m;
+                var saldi = await _saldi.Where(t => t.slcodmag != null && t.slcodmag.Equals(maga) && t.licodlis != null && t.licodlis.Equals(codlis)).ToListAsync();
                 if (!string.IsNullOrEmpty(art))
                 {
-                    i = i.Where(t => t.slcodice != null && t.slcodice.ToUpper().Contains(art.ToUpper())).ToList();
+                    saldi = saldi.Where(t => t.slcodice != null && t.slcodice.ToUpper().Contains(art.ToUpper())).ToList();
                 }
                 if (!string.IsNullOrEmpty(desart))
                 {
-                    i = i.Where(t => t.ardesart != null && t.ardesart.ToUpper().Contains(desart.ToUpper())).ToList();
+                    saldi = saldi.Where(t => t.ardesart != null && t.ardesart.ToUpper().Contains(desart.ToUpper())).ToList();
                 }
                 if (!string.IsNullOrEmpty(matric))
                 {
-                    i = i.Where(t => t.amcodice != null && t.amcodice.ToUpper().Contains(matric.ToUpper())).ToList();
+                    saldi = saldi.Where(t => t.amcodice != null && t.amcodice.ToUpper().Contains(matric.ToUpper())).ToList();
                 }
-                if (i != null && i.Count() > 0)
+                if (saldi != null && saldi.Count() > 0)
                 {
-                    foreach (var it in i)
+                    foreach (var it in saldi)
                     {
 
                         // Rows whose gest_matr is "S" are serial-tracked, so each one reports a quantity of
@@ -184,9 +177,9 @@ namespace DalnoVia.Controllers
                 }
                 // The row limit is applied after all filters, so it caps the filtered result rather than
                 // the raw balances.
-                i = i.Take<Saldiart>(max_record).ToList();
+                saldi = saldi.Take(max_record).ToList();
 
-                return StatusCode(StatusCodes.Status200OK, i);
+                return StatusCode(StatusCodes.Status200OK, saldi);
             }
             catch (Exception ex)
             {
@@ -212,12 +205,11 @@ namespace DalnoVia.Controllers
             _mag = getMag_NewByTenant(ten);
             // The next row number is the highest existing riga plus one. Rows 1, 2 and 5 give 6. A
             // report with no rows starts at 1.
-            var m = await _mag.Where(t => t.seriale_rapportino == i.seriale_rapportino).OrderByDescending(t => t.riga).ToListAsync();
-            var c = m;
+            var righe = await _mag.Where(t => t.seriale_rapportino == i.seriale_rapportino).OrderByDescending(t => t.riga).ToListAsync();
             int? ri = 0;
-            if (c != null && c.Count() > 0)
+            if (righe != null && righe.Count() > 0)
             {
-                ri = c.First().riga;
+                ri = righe.First().riga;
                 ri = ri + 1;
             }
             else
@@ -271,12 +263,8 @@ namespace DalnoVia.Controllers
         public async Task<ActionResult<Mag_New_out>> addrapportino([FromBody] Mag_New model, string token)
         {
             string ten = getClaimValueByToken(token, "tenant");
-            Mag_New i = new Mag_New();
-
-            Mag_New_out co_out = new Mag_New_out();
-            var co = await fillMag_NewByInput(model, token);
-            i = co;
-            co_out = fillMag_NewOUTByInput(i);
+            Mag_New i = await fillMag_NewByInput(model, token);
+            Mag_New_out co_out = fillMag_NewOUTByInput(i);
             try
             {
                 switch (ten)
