@@ -20,8 +20,7 @@ namespace DalnoVia.Controllers
     {
         /// <summary>
         /// Builds the display form of one stored report. The three header strings and the report
-        /// date are copied for every tenant, and the detail rows depend on the tenant code. i must
-        /// not be null, since its first member read would throw NullReferenceException. An
+        /// date are copied for every tenant, and the detail rows depend on the tenant code. An
         /// unrecognised tenant is not an error; it just gets the short row set.
         /// </summary>
         private Sto_Rapp_out fillSto_Rapp_Out(Sto_Rapp i, String tenant)
@@ -39,15 +38,11 @@ namespace DalnoVia.Controllers
             // stored report holds is passed through.
             s.data_rapportino = i.data_rapportino;
 
-            // Each label is both the display text and the dictionary key. Add throws
-            // ArgumentException on a repeated key, so a branch may add each label only once. Rows
-            // are added in display order. Dictionary does not promise to keep that order, but it
-            // does in practice when entries are only added.
+            // Each label is both the display text and the dictionary key, so a branch may add each
+            // label only once. Rows are added in display order.
             Dictionary<String, String> d = new Dictionary<string, string>();
             // Tenant codes match exactly and are case-sensitive. A lower-case or padded code, or
-            // any code not listed, falls to the default branch and gets the short list. A null
-            // tenant also lands in default rather than throwing, because a switch on a null string
-            // matches no case.
+            // any code not listed, falls to the default branch and gets the short list.
             switch (tenant)
             {
                 // The LORMEDEX, GITSR, LIFTA, CALVEBEX, LABSE and VELRIDOR branches build the same labels
@@ -2534,8 +2529,7 @@ namespace DalnoVia.Controllers
                     }
 
                     break;
-                // Same full list as LORMEDEX. The only textual difference is the null test on the
-                // maintenance date, which behaves the same.
+                // Same full list as LORMEDEX.
                 case "VELRIDOR":
 
                     if (!String.IsNullOrEmpty(i.codice_segnalazione) && !i.codice_segnalazione.Trim().Equals(String.Empty))
@@ -2565,8 +2559,6 @@ namespace DalnoVia.Controllers
                     }
 
 
-                    // For a nullable value, != null is the same test as HasValue in the other
-                    // branches.
                     if (i.data_manutenzione != null)
                     {
                         d.Add("Data manutenzione", i.data_manutenzione.Value.ToString());
@@ -2955,7 +2947,6 @@ namespace DalnoVia.Controllers
                     // without earlier ones.
                     if (!String.IsNullOrEmpty(i.codice_chiusura_1) && !i.codice_chiusura_1.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         // Only cc is appended, with no ccds. Code "A" with cc "B" gives "A - B";
                         // with no cc it is just "A".
                         append = (String.IsNullOrEmpty(i.cc1) ? String.Empty : " - " + i.cc1);
@@ -2964,63 +2955,54 @@ namespace DalnoVia.Controllers
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_2) && !i.codice_chiusura_2.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc2) ? String.Empty : " - " + i.cc2);
                         d.Add("Cod. Chiusura 2", i.codice_chiusura_2.Trim() + append);
                     }
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_3) && !i.codice_chiusura_3.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc3) ? String.Empty : " - " + i.cc3);
                         d.Add("Cod. Chiusura 3", i.codice_chiusura_3.Trim() + append);
                     }
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_4) && !i.codice_chiusura_4.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc4) ? String.Empty : " - " + i.cc4);
                         d.Add("Cod. Chiusura 4", i.codice_chiusura_4.Trim() + append);
                     }
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_5) && !i.codice_chiusura_5.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc5) ? String.Empty : " - " + i.cc5);
                         d.Add("Cod. Chiusura 5", i.codice_chiusura_5.Trim() + append);
                     }
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_6) && !i.codice_chiusura_6.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc6) ? String.Empty : " - " + i.cc6);
                         d.Add("Cod. Chiusura 6", i.codice_chiusura_6.Trim() + append);
                     }
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_7) && !i.codice_chiusura_7.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc7) ? String.Empty : " - " + i.cc7);
                         d.Add("Cod. Chiusura 7", i.codice_chiusura_7.Trim() + append);
                     }
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_8) && !i.codice_chiusura_8.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc8) ? String.Empty : " - " + i.cc8);
                         d.Add("Cod. Chiusura 8", i.codice_chiusura_8.Trim() + append);
                     }
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_9) && !i.codice_chiusura_9.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc9) ? String.Empty : " - " + i.cc9);
                         d.Add("Cod. Chiusura 9", i.codice_chiusura_9.Trim() + append);
                     }
 
                     if (!String.IsNullOrEmpty(i.codice_chiusura_10) && !i.codice_chiusura_10.Trim().Equals(String.Empty))
                     {
-                        append = String.Empty;
                         append = (String.IsNullOrEmpty(i.cc10) ? String.Empty : " - " + i.cc10);
                         d.Add("Cod. Chiusura 10", i.codice_chiusura_10.Trim() + append);
                     }
