@@ -130,8 +130,7 @@ namespace DalnoVia.Controllers
                 List<Impianto_out> impianti_out = new List<Impianto_out>();
                 foreach (Impianto impia in impianti)
                 {
-                    Impianto_out impiOut = new Impianto_out();
-                    impiOut = fillImpianto_out(impia);
+                    Impianto_out impiOut = fillImpianto_out(impia);
                     impianti_out.Add(impiOut);
                 }
 
@@ -186,9 +185,8 @@ namespace DalnoVia.Controllers
                 List<Sto_Rapp_out> rapp_out = new List<Sto_Rapp_out>();
                 foreach (Sto_Rapp rapp in rapporti)
                 {
-                    Sto_Rapp_out rappOut = new Sto_Rapp_out();
                     // cod_azi here is already the tenant2 value when the tenant is "VIRTU".
-                    rappOut = fillSto_Rapp_Out(rapp, cod_azi);
+                    Sto_Rapp_out rappOut = fillSto_Rapp_Out(rapp, cod_azi);
                     rapp_out.Add(rappOut);
                 }
                 return StatusCode(StatusCodes.Status200OK, rapp_out);
@@ -210,7 +208,7 @@ namespace DalnoVia.Controllers
             try
             {
                 var cod_azi = getClaimValueByToken(token, "tenant");
-                Anag sto_rapp_out = new Anag();
+                Anag anag = new Anag();
                 if (cod_azi == "VIRTU")
                 {
                     String tenant2 = getClaimValueByToken(token, "tenant2");
@@ -221,18 +219,17 @@ namespace DalnoVia.Controllers
                     // If no customer matches, First throws, and the caller receives a 500 with the
                     // exception message.
                     AnagVT anagrafica = cliVT.First();
-                    sto_rapp_out.antipcon = anagrafica.antipcon;
-                    sto_rapp_out.ancodice = anagrafica.ancodice;
-                    sto_rapp_out.ancodfis = anagrafica.ancodfis;
-                    sto_rapp_out.anpariva = anagrafica.anpariva;
-                    sto_rapp_out.annumlis = anagrafica.annumlis;
-                    sto_rapp_out.an_email = anagrafica.an_email;
-                    sto_rapp_out.an_empec = anagrafica.an_empec;
-                    sto_rapp_out.andescri = anagrafica.andescri;
-                    sto_rapp_out.anindiri = anagrafica.anindiri;
-                    sto_rapp_out.annumcel = anagrafica.annumcel;
-                    sto_rapp_out.antelefo = anagrafica.antelefo;
-                    sto_rapp_out.annumlis = anagrafica.annumlis;
+                    anag.antipcon = anagrafica.antipcon;
+                    anag.ancodice = anagrafica.ancodice;
+                    anag.ancodfis = anagrafica.ancodfis;
+                    anag.anpariva = anagrafica.anpariva;
+                    anag.annumlis = anagrafica.annumlis;
+                    anag.an_email = anagrafica.an_email;
+                    anag.an_empec = anagrafica.an_empec;
+                    anag.andescri = anagrafica.andescri;
+                    anag.anindiri = anagrafica.anindiri;
+                    anag.annumcel = anagrafica.annumcel;
+                    anag.antelefo = anagrafica.antelefo;
                 }
                 else
                 {
@@ -240,9 +237,9 @@ namespace DalnoVia.Controllers
                     // Other tenants have a database of their own, so the customer is matched on
                     // its code alone, without a company filter.
                     List<Anag> cli = await _clienti.Where(t => t.ancodice == codcli).ToListAsync();
-                    sto_rapp_out = cli.First();
+                    anag = cli.First();
                 }
-                return StatusCode(StatusCodes.Status200OK, sto_rapp_out);
+                return StatusCode(StatusCodes.Status200OK, anag);
             }
             catch (Exception ex)
             {
@@ -307,8 +304,7 @@ namespace DalnoVia.Controllers
             var cod_tec = getClaimValueByToken(token, "tccodice");
             if (cod_azi.Equals("VIRTU"))
             {
-                string t2 = getClaimValueByToken(token, "tenant2");
-                cod_azi = t2;
+                cod_azi = getClaimValueByToken(token, "tenant2");
             }
             // The id is requested before the row is saved. It is also what the response reports
             // back as the new entry's id.
@@ -351,14 +347,12 @@ namespace DalnoVia.Controllers
             }
             // DayOfWeek is cast to its integer value, where Sunday is 0 and Saturday is 6.
             timOut.giorno = (int?)Convert.ToDateTime(i.data_timbratura).DayOfWeek;
-            // The argument 10 is passed to getCpccchk for the cpccchk value stored on each new
-            // row.
             timOut.cpccchk = getCpccchk(10);
             timOut.note = i.note;
             return timOut;
         }
 
-        private Timbratura_out fillTimbraturaOut(Timbratura i, string token, int id)
+        private Timbratura_out fillTimbraturaOut(Timbratura i, string cod_azi, int id)
         {
             Timbratura_out timOut = new Timbratura_out();
             timOut.azienda = i.azienda;
@@ -415,8 +409,7 @@ namespace DalnoVia.Controllers
                 {
                     _comm = getCommesseByTenant(cod_azi);                    
                     // Other tenants' commesse are returned newest first, ordered by ladatchi.
-                    List<Commessa> comm_out = await _comm.OrderByDescending(t => t.ladatchi).ToListAsync();
-                    commesse = comm_out;
+                    commesse = await _comm.OrderByDescending(t => t.ladatchi).ToListAsync();
                 }
                 return StatusCode(StatusCodes.Status200OK, commesse);
             }
@@ -450,9 +443,6 @@ namespace DalnoVia.Controllers
                     switch (cod_azi)
                     {
                         case "LABSE":
-                            // Each insert runs in its own transaction, committed only after
-                            // SaveChangesAsync succeeds. If an exception is thrown first,
-                            // disposing the transaction without a commit discards the insert.
                             using (var transaction = _Sicilia_timbr.Database.BeginTransaction())
                             {
                                 await _Sicilia_timbr.Timbr.AddAsync(timIn);
