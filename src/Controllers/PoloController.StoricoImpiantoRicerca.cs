@@ -34,9 +34,6 @@ namespace DalnoVia.Controllers
             s.tipo_movimento = !string.IsNullOrEmpty(i.tipo_movimento) ? i.tipo_movimento.Trim() : string.Empty;
             s.articolo = (!string.IsNullOrEmpty(i.articolo) ? i.articolo.Trim() : string.Empty);
             s.data_rapportino = i.data_rapportino;
-            // Keys are added with Add, so each label must stay unique within this method or Add
-            // throws ArgumentException. The map is built in label order, but JSON consumers should
-            // not rely on key order.
             Dictionary<string, string> dic = new Dictionary<string, string>();
             switch (tenant)
             {
@@ -189,7 +186,7 @@ namespace DalnoVia.Controllers
             return s;
 
         }
-#endregion
+        #endregion
         #region storico impianto 
         [HttpGet("storico_impianto")]
         public async Task<ActionResult<IEnumerable<Sto_Imp_out>>> storico_impianto(string token, string codimp)
@@ -205,8 +202,7 @@ namespace DalnoVia.Controllers
 
                 // Only rows for the caller's own tenant are loaded. The whole set is materialised
                 // before the plant code filter, so large histories are fully read into memory.
-                List<Sto_Imp> listaStoricoImpianto = await _sto_imp.Where(t => t.azienda_impianto != null && t.azienda_impianto.Equals(tenant)).ToListAsync();
-                List<Sto_Imp> listaStorico = listaStoricoImpianto;
+                List<Sto_Imp> listaStorico = await _sto_imp.Where(t => t.azienda_impianto != null && t.azienda_impianto.Equals(tenant)).ToListAsync();
                 if (!string.IsNullOrEmpty(codimp))
                 {
                     // The plant code match is exact and case-sensitive. If codimp is empty, the
@@ -216,8 +212,7 @@ namespace DalnoVia.Controllers
                 List<Sto_Imp_out> lista = new List<Sto_Imp_out>();
                 foreach (Sto_Imp i in listaStorico )
                 {
-                    Sto_Imp_out s = new Sto_Imp_out();
-                    s = fillSto_Imp_Out(i,tenant);
+                    Sto_Imp_out s = fillSto_Imp_Out(i, tenant);
                     lista.Add(s);
                 }
                 return StatusCode(200, lista);
@@ -246,7 +241,7 @@ namespace DalnoVia.Controllers
         {
             Output_Ricerca uscita = new Output_Ricerca();
             int sc = 200;
-                List<Output_Ricerca> lis = new List<Output_Ricerca>();
+            List<Output_Ricerca> lis = new List<Output_Ricerca>();
             switch (tipo)
             {
                 //commesse
@@ -261,9 +256,6 @@ namespace DalnoVia.Controllers
                         {
                             string lacodazi = getClaimValueByToken(token, "tenant2");
                             _VT_Commesse = _VT_Comm.Comm;
-                            // This matches with Equals on lacodazi without a null check, so a null
-                            // lacodazi in a row would throw while the query runs in memory rather
-                            // than in SQL.
                             List<CommesseVT> listaComm = await _VT_Commesse.Where(t => t.lacodazi.Equals(lacodazi)).ToListAsync();
                             if (!string.IsNullOrEmpty(codimp))
                             {
@@ -289,8 +281,7 @@ namespace DalnoVia.Controllers
                             listaComm = listaComm.Take(300).ToList();
                             foreach (CommesseVT i in listaComm)
                             {
-                                Output_Ricerca o = new Output_Ricerca();
-                                o = fillOutputRicercaVT(i);
+                                Output_Ricerca o = fillOutputRicercaVT(i);
                                 lis.Add(o);
                             }
                             sc = 200;
@@ -302,8 +293,7 @@ namespace DalnoVia.Controllers
 
                         // For non-VIRTU tenants, every job row is loaded with no tenant filter in
                         // the query. All filtering happens in memory after that.
-                        List<Commessa> listaComme = await _comm.ToListAsync();
-                        List<Commessa> lista =listaComme;
+                        List<Commessa> lista = await _comm.ToListAsync();
                         if (!string.IsNullOrEmpty(codimp))
                         {
                             lista = lista.Where(t => t.imcodimp != null && t.imcodimp.Contains(codimp)).ToList();
@@ -323,8 +313,7 @@ namespace DalnoVia.Controllers
                         lista = lista.Take(300).ToList();
                         foreach (Commessa i in lista)
                         {
-                            Output_Ricerca o = new Output_Ricerca();
-                            o = fillOutputRicerca(i);
+                            Output_Ricerca o = fillOutputRicerca(i);
                             lis.Add(o);
                         }
                         sc = 200;
@@ -363,8 +352,7 @@ namespace DalnoVia.Controllers
                             listaImpi = listaImpi.Take(300).ToList();
                             foreach (Impianto i in listaImpi)
                             {
-                                Output_Ricerca o = new Output_Ricerca();
-                                o = fillOutputRicercaByImpianto(i);
+                                Output_Ricerca o = fillOutputRicercaByImpianto(i);
                                 lis.Add(o);
                             }
                             sc = 200;
@@ -374,8 +362,7 @@ namespace DalnoVia.Controllers
 
                         // Unlike the job search, non-VIRTU plants are limited to rows whose
                         // imcodazi equals the tenant value.
-                        List<Impianto> listaImp = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(tenant)).ToListAsync();
-                        List<Impianto> lista = listaImp;
+                        List<Impianto> lista = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(tenant)).ToListAsync();
                         if (!string.IsNullOrEmpty(codimp))
                         {
                             lista = lista.Where(t => t.imcodimp != null && t.imcodimp.Contains(codimp)).ToList();
@@ -387,8 +374,7 @@ namespace DalnoVia.Controllers
                         lista = lista.Take(300).ToList();
                         foreach (Impianto i in lista)
                         {
-                            Output_Ricerca o = new Output_Ricerca();
-                            o = fillOutputRicercaByImpianto(i);
+                            Output_Ricerca o = fillOutputRicercaByImpianto(i);
                             lis.Add(o);
                         }
                         sc = 200;
