@@ -9,10 +9,8 @@ using System.Threading.Tasks;
 
 namespace DalnoVia.Controllers
 {
-
     public partial class PoloController : Controller
     {
-
         /// <summary>
         /// Search endpoint. tipo 1 searches contracts by plant code, address, client or contract.
         /// tipo 2 searches plants by client description. tipo 3 searches plants by code or address.
@@ -23,519 +21,463 @@ namespace DalnoVia.Controllers
         public async Task<ActionResult<IEnumerable<Output_Ricerca>>> ricerca_commessa_impianto2(int tipo, string token,  string? codimp,  string? indirizzo_imp,  string? cli,  string? comm)
         {
             Output_Ricerca output_Ricerca = new Output_Ricerca();
-             string ten = getClaimValueByToken(token, "tenant");
-             int p = 200;
-             List<Output_Ricerca> lista = new List<Output_Ricerca>();
-
-
-             switch (tipo)
-             {
-                 case 1:
-                     try
-                     {
-                         // The "VIRTU" tenant is routed to separate data sets filtered by the
-                         // tenant2 claim. Every other tenant uses the sets returned for its tenant
-                         // name.
-                         if (ten.Equals("VIRTU"))
-                         {
-                             var ten2 = getClaimValueByToken(token, "tenant2");
-
-                             this._VT_Commesse = _VT_Comm.Comm;
-                             // Only the company filter runs in the database. The text filters
-                             // below run in memory on the full list, so the 300 cap is applied
-                             // after all matching rows have been loaded.
-                             List<CommesseVT> c = await _VT_Commesse.Where(t=>t.lacodazi.Equals(ten2)).ToListAsync();
-
-
-                             if (!String.IsNullOrEmpty(codimp))
-                                 {
-                                     // Matches are case-insensitive substrings, done with ToUpper
-                                     // on both sides. Rows with a null field are dropped only when
-                                     // that filter is given. An empty or null parameter leaves the
-                                     // list unfiltered.
-                                     c = c.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
-                                 }
-
-                                 if (!String.IsNullOrEmpty(indirizzo_imp))
-                                 {
-                                     c = c.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
-                                 }
-
-
-                                 if (!String.IsNullOrEmpty(cli))
-                                 {
-                                     c = c.Where(t => t.andescri != null && t.andescri.ToUpper().Contains(cli.ToUpper())).ToList();
-                                 }
-
-                                 if (!String.IsNullOrEmpty(comm))
-                                 {
-                                     c = c.Where(t => t.lacodcom != null && t.lacodcom.ToUpper().Contains(comm.ToUpper())).ToList();
-                                 }
-
-                                 // The cap is applied after filtering, so up to 300 matches are
-                                 // returned in the order the query gave them.
-                                 c = c.Take(300).ToList();
-
-                                 foreach (var item in c)
-                                 {
-                                     Output_Ricerca w = new Output_Ricerca();
-                                     w = fillOutputRicercaVT(item);
-                                     lista.Add(w);
-                                 }
-                                 p = 200;
-
-                             
-                         }
-                         else
-                         {
-
-                             this._comm = getCommesseByTenant(ten);
-                             
-
-                             // The whole contract set for the tenant is loaded before filtering.
-                             // No company filter is applied here beyond what getCommesseByTenant
-                             // returns.
-                             List<Commessa> org = await _comm.ToListAsync();
-                             List<Commessa> cda = org;
-
-                             
-                             if (!String.IsNullOrEmpty(codimp))
-                             {
-                                 cda = cda.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
-                             }
-
-                             if (!String.IsNullOrEmpty(indirizzo_imp))
-                             {
-                                 cda = cda.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
-                             }
-
-
-                             if (!String.IsNullOrEmpty(cli))
-                             {
-                                 cda = cda.Where(t => t.andescri != null && t.andescri.ToUpper().Contains(cli.ToUpper())).ToList();
-                             }
-
-                             if (!String.IsNullOrEmpty(comm))
-                             {
-                                 cda = cda.Where(t => t.lacodcom != null && t.lacodcom.ToUpper().Contains(comm.ToUpper())).ToList();
-                             }
-
-                             cda = cda.Take(300).ToList();
-                             foreach (var item in cda)
-                             {
-                                 Output_Ricerca w = new Output_Ricerca();
-                                 w = fillOutputRicerca(item);
-                                 lista.Add(w);
-                             }
-                             p = 200;
-
-                         }
-
-
-
-                     }
-                     catch (Exception e)
-                     {
-                         // On error the list holds a single record with only the error fields set,
-                         // and the HTTP status becomes 500.
-                         output_Ricerca.err_title = "Errore in ricerca_commessa_impianto2.";
-                         output_Ricerca.err_detail = e.Message;
-                         output_Ricerca.err_status_code = "500";
-                         p = 500;
-                         lista.Add(output_Ricerca);
-
-                     }
-                     break;
-
-                 case 3:
-                     try
-                     {
-
-                         if (ten.Equals("VIRTU"))
-                         {
-                             var ten2 = getClaimValueByToken(token, "tenant2");
-                             List<Impianto> os = await _VT_impia.Impia.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten2)).ToListAsync();
-                             if (!String.IsNullOrEmpty(codimp))
-                                 {
-                                     os = os.Where(t=>t.imcodimp!=null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
-                                 }
-
-                                 if (!String.IsNullOrEmpty(indirizzo_imp))
-                                 {
-                                     os=os.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
-                                 }
-
-                                 os= os.Take(300).ToList();
-
-                                 foreach (var item in os)
-                                 {
-                                     Output_Ricerca w = new Output_Ricerca();
-                                     w = fillOutputRicercaByImpianto(item);
-                                     lista.Add(w);
-                                 }
-                                 p = 200;
-                             
-                         }
-                         else
-                         {
-                             this._impianto = getImpiantiByTenant(ten);
-                             // Plants are restricted to imcodazi equal to the tenant name, on top
-                             // of the tenant-specific set.
-                             List<Impianto> org = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
-                             List<Impianto> cp = org;
-                             if (!String.IsNullOrEmpty(codimp))
-                             {
-                                 cp = cp.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
-                             }
-
-                             if (!String.IsNullOrEmpty(indirizzo_imp))
-                             {
-                                 cp = cp.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
-                             }
-
-                             cp = cp.Take(300).ToList();
-
-                             foreach (var item in cp)
-                             {
-                                 Output_Ricerca w = new Output_Ricerca();
-                                 w = fillOutputRicercaByImpianto(item);
-                                 lista.Add(w);
-                             }
-                             p = 200;
-                             
-                         }
-
-                     }
-                     catch (Exception e)
-                     {
-                         Output_Ricerca errori = output_Ricerca;
-                         errori.err_title = "Errore in ricerca impianti2.";
-                         errori.err_detail = e.Message;
-                         errori.err_status_code = "500";
-                         p = 500;
-                         lista.Add(output_Ricerca);
-                     }
-                     break;
-
-
-                 case 2:
-
-
-
-                     try
-                     { 
-                     
-
-                     if (ten.Equals("VIRTU"))
-                     {
-                         var ten2 = getClaimValueByToken(token, "tenant2");
-                         List<Impianto> cr = await _VT_impia.Impia.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten2)).ToListAsync();
-                         if (!String.IsNullOrEmpty(cli))
-                         {
-
-                             // In the VIRTU branch the client match ignores case.
-                             cr = cr.Where(t=>t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
-
-                         }
-
-                         cr = cr.Take(300).ToList();
-
-                         foreach (var item in cr)
-                         {
-                             Output_Ricerca w = new Output_Ricerca();
-                             w = fillOutputRicercaByImpianto(item);
-                             lista.Add(w);
-                         }
-
-                         p = 200;
-                     }
-                     else
-                     {
-                         this._impianto = getImpiantiByTenant(ten);
-                         List<Impianto> cs = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
-                         if (!String.IsNullOrEmpty(cli))
-                         {
-                             // As in the VIRTU branch, the client match ignores case.
-                             cs = cs.Where(t => t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
-                         }
-                         cs = cs.Take(300).ToList();
-
-                         foreach (var item in cs)
-                         {
-                             Output_Ricerca w = new Output_Ricerca();
-                             w = fillOutputRicercaByImpianto(item);
-                             lista.Add(w);
-                         }
-
-                         p = 200;
-
-                     }
-
-                 }
-                 catch (Exception e)
-                 {
-                     Output_Ricerca errori = output_Ricerca;
-                     errori.err_title = "Errore in ricerca impianti2.";
-                     errori.err_detail = e.Message;
-                     errori.err_status_code = "500";
-                     p = 500;
-                     lista.Add(output_Ricerca);
-                 }
-                     break;
-                 default:
-                     // An unknown tipo returns a single error record with status 400.
-                     output_Ricerca.err_title = "Errore in ricerca_commessa_impianto2.";
-                     output_Ricerca.err_detail = "Tipo Ricerca non corretto";
-                     output_Ricerca.err_status_code = "400";
-                     p = 400;
-                     lista.Add(output_Ricerca);
-                     break;
-             }
-             
-             
-                 
-                 // The HTTP status always matches p. The body is always a list, even when there is
-                 // an error.
-                 return StatusCode((int)p, lista);
-             
-             
-             
-         }
-
-
-         /// <summary>
-         /// Opens a service call for a plant under a contract, numbered from the last recorded
-         /// call. When the contract is missing, the body carries "400" while the HTTP status stays
-         /// 200. Only the outer catch sets status 500.
-         /// </summary>
-         [HttpPost]
-         [Route("chiamata/inserisci")]
-         public async Task<ActionResult<Chiamate_out>> Chiamata_Insert(string token,   string codimp,  string codice_commessa)
-         {
-             Chiamate_out uscita = new Chiamate_out();
-             int p = 200;
-             string ten = string.Empty;
-             string tecnico=string.Empty;
-             bool esiste = false;
-             string commessa=string.Empty;
-             decimal tecnico2 = 0;
-             string lacodcli = string.Empty;
-             string lacodage= string.Empty;
-             string analisiContrattoDescr=string.Empty;
-             string analisisDescrizione = string.Empty;
-             decimal commCategoria = 0;
-             string codvalfat= string.Empty;
-             string desvalfat = string.Empty;
-             string res_codcon=string.Empty;
-             string analisiIsTipo = string.Empty;
-             string ten2 = string.Empty;
-
-        try
-             {
-                 ten = getClaimValueByToken(token, "tenant");
-                 tecnico= getClaimValueByToken(token, "tccodice");
-
-
-                 Console.WriteLine("Tenant " + ten);
-                 if (ten.Equals("VIRTU"))
-                 {
-                     ten2= getClaimValueByToken(token, "tenant2");
-                     // For VIRTU the contract must match the code, the plant and the ten2 company
-                     // in the Comm set. The row is then read again with the same filter to get its
-                     // fields.
-                     esiste = await this._VT_Comm.Comm.AnyAsync(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp) && t.lacodazi.Equals(ten2));
-                     if(esiste)
-                     {
-                         var risultato = await this._VT_Comm.Comm.Where(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp) && t.lacodazi.Equals(ten2)).FirstOrDefaultAsync();
-                         if (risultato is not null)
-                         {
-
-                             lacodcli = risultato.lacodcli;
-
-                             lacodage = risultato.averagent;
-
-                             analisiContrattoDescr = risultato.analisiContrattoDescr;
-         
-                             // lacodcat is cast to decimal. If the value is null, the cast throws,
-                             // and the outer catch turns that into a 500.
-                             commCategoria = (decimal)risultato.lacodcat;
-
-                             // The billing valuation is looked up by category. When null is
-                             // returned, codvalfat and desvalfat stay empty.
-                             Tuple<string, string> descval = await recuperaValorizzazione(commCategoria);
-
-                             if (descval != null)
-                             {
-                                 codvalfat = descval.Item1;
-                                 desvalfat = descval.Item2;
-                             }
-
-                             res_codcon = risultato.rescodcon;
-                             analisiIsTipo = risultato.analisiIsTipo;
-
-                         }
-                     }
-                 }
-                 else
-                 {
-                     Console.WriteLine("PRENDO COMMESSA TITANIUM");
-                     this._comm = getCommesseByTenant(ten);
-                     // For other tenants the contract is matched only on contract code and plant
-                     // code, inside the set returned for the tenant. The record counts as existing
-                     // only when that code is non-empty.
-                     commessa = await this._comm.Where(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp)).Select(t => t.lacodcom).FirstOrDefaultAsync();
-
-                     if (!string.IsNullOrEmpty(commessa))
-                     {
-                         esiste = true;
-                     }
-
-                     if (esiste)
-                     {
-                         var risultato = await this._comm.Where(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
-                         if (risultato is not null)
-                         {
-                             // latecass is read in a separate query but is not used in the
-                             // response.
-                             tecnico2 = await this._comm.Where(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp)).Select(t => t.latecass).FirstOrDefaultAsync();
-                             lacodcli = risultato.lacodcli;
-
-                             lacodage = risultato.averagent;
-
-                             analisiContrattoDescr = risultato.analisiContrattoDescr;
-                             analisisDescrizione = risultato.analisisDescrizione;
-                             commCategoria = (decimal)risultato.lacodcat;
-
-                             Tuple<string, string> descval = await recuperaValorizzazione(commCategoria);
-
-                             if (descval != null)
-                             {
-                                 codvalfat = descval.Item1;
-                                 desvalfat = descval.Item2;
-                             }
-
-                             res_codcon = risultato.rescodcon;
-                             analisiIsTipo = risultato.analisiIsTipo;
-  
-
-
-                         }
-                     }
-                 }
-                
-             
-
-
-                 // Serial and progressive are read before inserting and are only used when both
-                 // are non-empty. The VIRTU serial and progressive are those of the company ten2.
-                 if (esiste)
-                 {
-                     DateTime d = DateTime.Now;
-                     string serLetto = string.Empty;
-                     if (ten.Equals("VIRTU"))
-                     {
-                         var recupero = await recuperaBaseoLastSerialeVT(ten2);
-                         serLetto = recupero.Item1;
-
-                     }
-                     else
-                     {
-
-
-                         serLetto = await recuperaLastSeriale(ten);
-                         
-                     }
-                         // This runs for both tenant kinds, after the serial has been chosen.
-                         string progLetto = await recuperaLastProgressivoSeriale(ten, ten2);
-
-                         // If either value is empty, no row is written and a "400" body goes back
-                         // with the HTTP status still 200.
-                         if (!String.IsNullOrEmpty(serLetto) && !String.IsNullOrEmpty(progLetto))
-                         {
-                             if (ten.Equals("VIRTU"))
-                             {
-                                 uscita = await inserimentoChiamata2(ten, tecnico, codimp, serLetto, progLetto, codice_commessa, ten2);
-                                 // The response is filled from the contract values read earlier.
-                                 // In the VIRTU branch analisisDescrizione is never read, so q_str
-                                 // stays empty. Both t_str and tr_str carry the technician from
-                                 // the token.
-                                 uscita.ht_str = azzeraOreMinutiDate(d);
-                                 uscita.val_str = desvalfat;
-                                 uscita.t_str = tecnico;
-                                 uscita.c_str = lacodcli;
-                                 uscita.a_str = lacodage;
-                                 uscita.d_str = analisiContrattoDescr;
-                                 uscita.q_str = analisisDescrizione;
-                                 uscita.tr_str = tecnico;
-                                 uscita.coa_str = res_codcon;
-                                 uscita.anIsTipo = analisiIsTipo;
-
-                                 p = 200;
-                             }
-                             else
-                             {
-
-                                 try
-                                 {
-                                     uscita = await inserimentoChiamata2(ten, tecnico, codimp, serLetto, progLetto, codice_commessa, String.Empty);
-                                     uscita.ht_str = azzeraOreMinutiDate(d);
-                                     uscita.val_str = desvalfat;
-                                     uscita.t_str = tecnico;
-                                     uscita.c_str = lacodcli;
-                                     uscita.a_str = lacodage;
-                                     uscita.d_str = analisiContrattoDescr;
-                                     uscita.q_str = analisisDescrizione;
-                                     uscita.tr_str = tecnico;
-                                     uscita.coa_str = res_codcon;
-                                     uscita.anIsTipo = analisiIsTipo;
-
-                                     p = 200;
-                                 }catch(Exception e)
-                                 {
-                                     Commessa_out lX = new Commessa_out();
-                                     lX.err_title = "Errore inserimento chiamata.";
-                                     lX.err_detail = e.Message;
-                                     lX.err_status_code = "500";
-                                     p = 500;
-
-                                 uscita.err_title = "Errore Inserimento.";
-                                 uscita.err_detail = e.Message;
-                                 uscita.err_status_code = "500";
-                             }
-                             }
-                         }
-                         else
-                         {
-                             uscita.err_title = "Errore Inserimento.";
-                             uscita.err_detail = "Errore recupera Seriali - serLetto: " + serLetto + ", progLetto: " + progLetto;
-                             uscita.err_status_code = "400";
-                         }
-
-
-
-                     
-
-
-                 }
-                 else
-                 {
-                     uscita.err_title = "Errore recupero commesse.";
-                     uscita.err_detail = "Non esiste commessa con codice " + codice_commessa;
-                     uscita.err_status_code = "400";
-                 }
-
-             }
-             catch (Exception e)
-             {
-                 uscita.err_title = "Errore Inserimento.";
-                 uscita.err_detail = e.Message;
-                 uscita.err_status_code = "500";
-                 p = 500;
-             }
-             return StatusCode((int)p, uscita);
-         }
-
-
+            string ten = getClaimValueByToken(token, "tenant");
+            int p = 200;
+            List<Output_Ricerca> lista = new List<Output_Ricerca>();
+
+            switch (tipo)
+            {
+                case 1:
+                    try
+                    {
+                        // The "VIRTU" tenant is routed to separate data sets filtered by the
+                        // tenant2 claim. Every other tenant uses the sets returned for its tenant
+                        // name.
+                        if (ten.Equals("VIRTU"))
+                        {
+                            var ten2 = getClaimValueByToken(token, "tenant2");
+
+                            this._VT_Commesse = _VT_Comm.Comm;
+                            // Only the company filter runs in the database. The text filters
+                            // below run in memory on the full list, so the 300 cap is applied
+                            // after all matching rows have been loaded.
+                            List<CommesseVT> c = await _VT_Commesse.Where(t=>t.lacodazi.Equals(ten2)).ToListAsync();
+
+                            if (!String.IsNullOrEmpty(codimp))
+                            {
+                                // Matches are case-insensitive substrings, done with ToUpper
+                                // on both sides. Rows with a null field are dropped only when
+                                // that filter is given. An empty or null parameter leaves the
+                                // list unfiltered.
+                                c = c.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
+                            }
+
+                            if (!String.IsNullOrEmpty(indirizzo_imp))
+                            {
+                                c = c.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
+                            }
+
+                            if (!String.IsNullOrEmpty(cli))
+                            {
+                                c = c.Where(t => t.andescri != null && t.andescri.ToUpper().Contains(cli.ToUpper())).ToList();
+                            }
+
+                            if (!String.IsNullOrEmpty(comm))
+                            {
+                                c = c.Where(t => t.lacodcom != null && t.lacodcom.ToUpper().Contains(comm.ToUpper())).ToList();
+                            }
+
+                            // The cap is applied after filtering, so up to 300 matches are
+                            // returned in the order the query gave them.
+                            c = c.Take(300).ToList();
+
+                            foreach (var item in c)
+                            {
+                                Output_Ricerca w = new Output_Ricerca();
+                                w = fillOutputRicercaVT(item);
+                                lista.Add(w);
+                            }
+                            p = 200;
+                        }
+                        else
+                        {
+                            this._comm = getCommesseByTenant(ten);
+
+                            // The whole contract set for the tenant is loaded before filtering.
+                            // No company filter is applied here beyond what getCommesseByTenant
+                            // returns.
+                            List<Commessa> org = await _comm.ToListAsync();
+                            List<Commessa> cda = org;
+
+                            if (!String.IsNullOrEmpty(codimp))
+                            {
+                                cda = cda.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
+                            }
+
+                            if (!String.IsNullOrEmpty(indirizzo_imp))
+                            {
+                                cda = cda.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
+                            }
+
+                            if (!String.IsNullOrEmpty(cli))
+                            {
+                                cda = cda.Where(t => t.andescri != null && t.andescri.ToUpper().Contains(cli.ToUpper())).ToList();
+                            }
+
+                            if (!String.IsNullOrEmpty(comm))
+                            {
+                                cda = cda.Where(t => t.lacodcom != null && t.lacodcom.ToUpper().Contains(comm.ToUpper())).ToList();
+                            }
+
+                            cda = cda.Take(300).ToList();
+                            foreach (var item in cda)
+                            {
+                                Output_Ricerca w = new Output_Ricerca();
+                                w = fillOutputRicerca(item);
+                                lista.Add(w);
+                            }
+                            p = 200;
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        // On error the list holds a single record with only the error fields set,
+                        // and the HTTP status becomes 500.
+                        output_Ricerca.err_title = "Errore in ricerca_commessa_impianto2.";
+                        output_Ricerca.err_detail = e.Message;
+                        output_Ricerca.err_status_code = "500";
+                        p = 500;
+                        lista.Add(output_Ricerca);
+                    }
+                    break;
+
+                case 3:
+                    try
+                    {
+                        if (ten.Equals("VIRTU"))
+                        {
+                            var ten2 = getClaimValueByToken(token, "tenant2");
+                            List<Impianto> os = await _VT_impia.Impia.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten2)).ToListAsync();
+                            if (!String.IsNullOrEmpty(codimp))
+                            {
+                                os = os.Where(t=>t.imcodimp!=null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
+                            }
+
+                            if (!String.IsNullOrEmpty(indirizzo_imp))
+                            {
+                                os=os.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
+                            }
+
+                            os= os.Take(300).ToList();
+
+                            foreach (var item in os)
+                            {
+                                Output_Ricerca w = new Output_Ricerca();
+                                w = fillOutputRicercaByImpianto(item);
+                                lista.Add(w);
+                            }
+                            p = 200;
+                        }
+                        else
+                        {
+                            this._impianto = getImpiantiByTenant(ten);
+                            // Plants are restricted to imcodazi equal to the tenant name, on top
+                            // of the tenant-specific set.
+                            List<Impianto> org = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
+                            List<Impianto> cp = org;
+                            if (!String.IsNullOrEmpty(codimp))
+                            {
+                                cp = cp.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
+                            }
+
+                            if (!String.IsNullOrEmpty(indirizzo_imp))
+                            {
+                                cp = cp.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
+                            }
+
+                            cp = cp.Take(300).ToList();
+
+                            foreach (var item in cp)
+                            {
+                                Output_Ricerca w = new Output_Ricerca();
+                                w = fillOutputRicercaByImpianto(item);
+                                lista.Add(w);
+                            }
+                            p = 200;
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        Output_Ricerca errori = output_Ricerca;
+                        errori.err_title = "Errore in ricerca impianti2.";
+                        errori.err_detail = e.Message;
+                        errori.err_status_code = "500";
+                        p = 500;
+                        lista.Add(output_Ricerca);
+                    }
+                    break;
+
+                case 2:
+
+                    try
+                    {
+                        if (ten.Equals("VIRTU"))
+                        {
+                            var ten2 = getClaimValueByToken(token, "tenant2");
+                            List<Impianto> cr = await _VT_impia.Impia.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten2)).ToListAsync();
+                            if (!String.IsNullOrEmpty(cli))
+                            {
+                                // In the VIRTU branch the client match ignores case.
+                                cr = cr.Where(t=>t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
+                            }
+
+                            cr = cr.Take(300).ToList();
+
+                            foreach (var item in cr)
+                            {
+                                Output_Ricerca w = new Output_Ricerca();
+                                w = fillOutputRicercaByImpianto(item);
+                                lista.Add(w);
+                            }
+
+                            p = 200;
+                        }
+                        else
+                        {
+                            this._impianto = getImpiantiByTenant(ten);
+                            List<Impianto> cs = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
+                            if (!String.IsNullOrEmpty(cli))
+                            {
+                                // As in the VIRTU branch, the client match ignores case.
+                                cs = cs.Where(t => t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
+                            }
+                            cs = cs.Take(300).ToList();
+
+                            foreach (var item in cs)
+                            {
+                                Output_Ricerca w = new Output_Ricerca();
+                                w = fillOutputRicercaByImpianto(item);
+                                lista.Add(w);
+                            }
+
+                            p = 200;
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        Output_Ricerca errori = output_Ricerca;
+                        errori.err_title = "Errore in ricerca impianti2.";
+                        errori.err_detail = e.Message;
+                        errori.err_status_code = "500";
+                        p = 500;
+                        lista.Add(output_Ricerca);
+                    }
+                    break;
+                default:
+                    // An unknown tipo returns a single error record with status 400.
+                    output_Ricerca.err_title = "Errore in ricerca_commessa_impianto2.";
+                    output_Ricerca.err_detail = "Tipo Ricerca non corretto";
+                    output_Ricerca.err_status_code = "400";
+                    p = 400;
+                    lista.Add(output_Ricerca);
+                    break;
+            }
+
+            // The HTTP status always matches p. The body is always a list, even when there is
+            // an error.
+            return StatusCode((int)p, lista);
+        }
+
+        /// <summary>
+        /// Opens a service call for a plant under a contract, numbered from the last recorded
+        /// call. When the contract is missing, the body carries "400" while the HTTP status stays
+        /// 200. Only the outer catch sets status 500.
+        /// </summary>
+        [HttpPost]
+        [Route("chiamata/inserisci")]
+        public async Task<ActionResult<Chiamate_out>> Chiamata_Insert(string token,   string codimp,  string codice_commessa)
+        {
+            Chiamate_out uscita = new Chiamate_out();
+            int p = 200;
+            string ten = string.Empty;
+            string tecnico=string.Empty;
+            bool esiste = false;
+            string commessa=string.Empty;
+            decimal tecnico2 = 0;
+            string lacodcli = string.Empty;
+            string lacodage= string.Empty;
+            string analisiContrattoDescr=string.Empty;
+            string analisisDescrizione = string.Empty;
+            decimal commCategoria = 0;
+            string codvalfat= string.Empty;
+            string desvalfat = string.Empty;
+            string res_codcon=string.Empty;
+            string analisiIsTipo = string.Empty;
+            string ten2 = string.Empty;
+
+            try
+            {
+                ten = getClaimValueByToken(token, "tenant");
+                tecnico= getClaimValueByToken(token, "tccodice");
+
+                Console.WriteLine("Tenant " + ten);
+                if (ten.Equals("VIRTU"))
+                {
+                    ten2= getClaimValueByToken(token, "tenant2");
+                    // For VIRTU the contract must match the code, the plant and the ten2 company
+                    // in the Comm set. The row is then read again with the same filter to get its
+                    // fields.
+                    esiste = await this._VT_Comm.Comm.AnyAsync(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp) && t.lacodazi.Equals(ten2));
+                    if(esiste)
+                    {
+                        var risultato = await this._VT_Comm.Comm.Where(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp) && t.lacodazi.Equals(ten2)).FirstOrDefaultAsync();
+                        if (risultato is not null)
+                        {
+                            lacodcli = risultato.lacodcli;
+
+                            lacodage = risultato.averagent;
+
+                            analisiContrattoDescr = risultato.analisiContrattoDescr;
+
+                            // lacodcat is cast to decimal. If the value is null, the cast throws,
+                            // and the outer catch turns that into a 500.
+                            commCategoria = (decimal)risultato.lacodcat;
+
+                            // The billing valuation is looked up by category. When null is
+                            // returned, codvalfat and desvalfat stay empty.
+                            Tuple<string, string> descval = await recuperaValorizzazione(commCategoria);
+
+                            if (descval != null)
+                            {
+                                codvalfat = descval.Item1;
+                                desvalfat = descval.Item2;
+                            }
+
+                            res_codcon = risultato.rescodcon;
+                            analisiIsTipo = risultato.analisiIsTipo;
+                        }
+                    }
+                }
+                else
+                {
+                    Console.WriteLine("PRENDO COMMESSA TITANIUM");
+                    this._comm = getCommesseByTenant(ten);
+                    // For other tenants the contract is matched only on contract code and plant
+                    // code, inside the set returned for the tenant. The record counts as existing
+                    // only when that code is non-empty.
+                    commessa = await this._comm.Where(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp)).Select(t => t.lacodcom).FirstOrDefaultAsync();
+
+                    if (!string.IsNullOrEmpty(commessa))
+                    {
+                        esiste = true;
+                    }
+
+                    if (esiste)
+                    {
+                        var risultato = await this._comm.Where(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
+                        if (risultato is not null)
+                        {
+                            // latecass is read in a separate query but is not used in the
+                            // response.
+                            tecnico2 = await this._comm.Where(t => t.lacodcom.Equals(codice_commessa) && t.imcodimp.Equals(codimp)).Select(t => t.latecass).FirstOrDefaultAsync();
+                            lacodcli = risultato.lacodcli;
+
+                            lacodage = risultato.averagent;
+
+                            analisiContrattoDescr = risultato.analisiContrattoDescr;
+                            analisisDescrizione = risultato.analisisDescrizione;
+                            commCategoria = (decimal)risultato.lacodcat;
+
+                            Tuple<string, string> descval = await recuperaValorizzazione(commCategoria);
+
+                            if (descval != null)
+                            {
+                                codvalfat = descval.Item1;
+                                desvalfat = descval.Item2;
+                            }
+
+                            res_codcon = risultato.rescodcon;
+                            analisiIsTipo = risultato.analisiIsTipo;
+                        }
+                    }
+                }
+
+                // Serial and progressive are read before inserting and are only used when both
+                // are non-empty. The VIRTU serial and progressive are those of the company ten2.
+                if (esiste)
+                {
+                    DateTime d = DateTime.Now;
+                    string serLetto = string.Empty;
+                    if (ten.Equals("VIRTU"))
+                    {
+                        var recupero = await recuperaBaseoLastSerialeVT(ten2);
+                        serLetto = recupero.Item1;
+                    }
+                    else
+                    {
+                        serLetto = await recuperaLastSeriale(ten);
+                    }
+                    // This runs for both tenant kinds, after the serial has been chosen.
+                    string progLetto = await recuperaLastProgressivoSeriale(ten, ten2);
+
+                    // If either value is empty, no row is written and a "400" body goes back
+                    // with the HTTP status still 200.
+                    if (!String.IsNullOrEmpty(serLetto) && !String.IsNullOrEmpty(progLetto))
+                    {
+                        if (ten.Equals("VIRTU"))
+                        {
+                            uscita = await inserimentoChiamata2(ten, tecnico, codimp, serLetto, progLetto, codice_commessa, ten2);
+                            // The response is filled from the contract values read earlier.
+                            // In the VIRTU branch analisisDescrizione is never read, so q_str
+                            // stays empty. Both t_str and tr_str carry the technician from
+                            // the token.
+                            uscita.ht_str = azzeraOreMinutiDate(d);
+                            uscita.val_str = desvalfat;
+                            uscita.t_str = tecnico;
+                            uscita.c_str = lacodcli;
+                            uscita.a_str = lacodage;
+                            uscita.d_str = analisiContrattoDescr;
+                            uscita.q_str = analisisDescrizione;
+                            uscita.tr_str = tecnico;
+                            uscita.coa_str = res_codcon;
+                            uscita.anIsTipo = analisiIsTipo;
+
+                            p = 200;
+                        }
+                        else
+                        {
+                            try
+                            {
+                                uscita = await inserimentoChiamata2(ten, tecnico, codimp, serLetto, progLetto, codice_commessa, String.Empty);
+                                uscita.ht_str = azzeraOreMinutiDate(d);
+                                uscita.val_str = desvalfat;
+                                uscita.t_str = tecnico;
+                                uscita.c_str = lacodcli;
+                                uscita.a_str = lacodage;
+                                uscita.d_str = analisiContrattoDescr;
+                                uscita.q_str = analisisDescrizione;
+                                uscita.tr_str = tecnico;
+                                uscita.coa_str = res_codcon;
+                                uscita.anIsTipo = analisiIsTipo;
+
+                                p = 200;
+                            }catch(Exception e)
+                            {
+                                Commessa_out lX = new Commessa_out();
+                                lX.err_title = "Errore inserimento chiamata.";
+                                lX.err_detail = e.Message;
+                                lX.err_status_code = "500";
+                                p = 500;
+
+                                uscita.err_title = "Errore Inserimento.";
+                                uscita.err_detail = e.Message;
+                                uscita.err_status_code = "500";
+                            }
+                        }
+                    }
+                    else
+                    {
+                        uscita.err_title = "Errore Inserimento.";
+                        uscita.err_detail = "Errore recupera Seriali - serLetto: " + serLetto + ", progLetto: " + progLetto;
+                        uscita.err_status_code = "400";
+                    }
+                }
+                else
+                {
+                    uscita.err_title = "Errore recupero commesse.";
+                    uscita.err_detail = "Non esiste commessa con codice " + codice_commessa;
+                    uscita.err_status_code = "400";
+                }
+            }
+            catch (Exception e)
+            {
+                uscita.err_title = "Errore Inserimento.";
+                uscita.err_detail = e.Message;
+                uscita.err_status_code = "500";
+                p = 500;
+            }
+            return StatusCode((int)p, uscita);
+        }
 
         /// <summary>
         /// Maps a contract row to a search result. desc_commessa is given the contract code as
@@ -629,15 +571,15 @@ namespace DalnoVia.Controllers
         private Output_Ricerca fillOutputRicercaByImpianto(Impianto input)
         {
             Output_Ricerca outP = new Output_Ricerca();
-             outP.codice_impianto   =input.imcodimp;
-             outP.descrizione_impianto  = input.imdescri;
-             outP.imindiri1 = input.imindiri1;
-             outP.imindiri2 = input.imindiri2;
-             outP.imindiri3 = input.imindiri3;
-             outP.imindiri4 = input.imindiri4;
-             outP.imindiri5 = input.imindiri5;
-             outP.cap_impianto = input.imcodcap;
-             outP.provincia_impianto = input.improvin;
+            outP.codice_impianto   =input.imcodimp;
+            outP.descrizione_impianto  = input.imdescri;
+            outP.imindiri1 = input.imindiri1;
+            outP.imindiri2 = input.imindiri2;
+            outP.imindiri3 = input.imindiri3;
+            outP.imindiri4 = input.imindiri4;
+            outP.imindiri5 = input.imindiri5;
+            outP.cap_impianto = input.imcodcap;
+            outP.provincia_impianto = input.improvin;
 
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("<b>Imp: <b>" + input.imcodimp);
@@ -645,7 +587,6 @@ namespace DalnoVia.Controllers
             {
                 sb.AppendLine(input.imdescri);
             }
-
 
             string imindiri1 = !String.IsNullOrEmpty(input.imindiri1) ? input.imindiri1.Trim() : String.Empty;
             string imindiri2 = !String.IsNullOrEmpty(input.imindiri2) ? input.imindiri2.Trim() : String.Empty;
@@ -674,28 +615,23 @@ namespace DalnoVia.Controllers
                 // Example of the address: "Via", "Roma", 12, "3", "B" gives "Via Roma ,12 Int: 3
                 // Scala: B". When the first part is empty, the text starts with a space.
                 full = full + " " + imindiri2;
-
             }
             if (!String.IsNullOrEmpty(imindiri3))
             {
                 full = full + " ," + imindiri3;
-
             }
             if (!String.IsNullOrEmpty(imindiri4))
             {
                 full = full + " Int: "+ imindiri4;
-                
             }
             if (!String.IsNullOrEmpty(imindiri5))
             {
-                 full = full + " Scala: " + imindiri5;
-
+                full = full + " Scala: " + imindiri5;
             }
 
             sb.AppendLine(full);
 
             outP.itemList = sb.ToString();
-
 
             sb.Clear();
 
@@ -711,12 +647,9 @@ namespace DalnoVia.Controllers
         {
             DateTime d = DateTime.Now;
             ChiamateTable ch = new ChiamateTable();
-         
 
             string anno = string.Empty;
             anno = Convert.ToString(d.Year);
-
-
 
             string nuovoSeriale = string.Empty;
 
@@ -787,26 +720,26 @@ namespace DalnoVia.Controllers
 
             return ch;
         }
-         /// <summary>
-         /// Increments a numeric serial and left-pads it to 10 digits. For example, "0000000041"
-         /// becomes "0000000042". int.Parse throws on an empty or non-numeric value, or one above
-         /// int.MaxValue. A result that is already longer than 10 digits is not cut.
-         /// </summary>
-         private string getNuovoSerialeChiamata(string lastSerial)
-         {
-             string val = string.Empty;
+        /// <summary>
+        /// Increments a numeric serial and left-pads it to 10 digits. For example, "0000000041"
+        /// becomes "0000000042". int.Parse throws on an empty or non-numeric value, or one above
+        /// int.MaxValue. A result that is already longer than 10 digits is not cut.
+        /// </summary>
+        private string getNuovoSerialeChiamata(string lastSerial)
+        {
+            string val = string.Empty;
 
-             int numero = int.Parse(lastSerial);
+            int numero = int.Parse(lastSerial);
 
-             numero++;
+            numero++;
 
-             val= numero.ToString();
+            val= numero.ToString();
 
-             val = val.PadLeft(10, '0');
+            val = val.PadLeft(10, '0');
 
-             return val;
-         }
-    
+            return val;
+        }
+
         /// <summary>
         /// Billing valuation (code, description) of a job-order category, from the Valorizzazioni table
         /// of the API database, or null when the category has none.
@@ -876,7 +809,6 @@ namespace DalnoVia.Controllers
         {
             int numRighe = 0;
 
-
             try
             {
                 Chiamate_out e = new Chiamate_out();
@@ -904,7 +836,6 @@ namespace DalnoVia.Controllers
 
                     ChiamateTable chiamate = new ChiamateTable();
                     chiamate = fillChiamateTableInput(val, codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
-
 
                     try
                     {
@@ -951,12 +882,9 @@ namespace DalnoVia.Controllers
                     e.chcodimp = chiamate.chcodimp;
                     e.chora = chiamate.chora;
                     e.chmin = chiamate.chmin;
-
                 }
                 else
                 {
-                   
-
                     // For VIRTU the call table is chosen by ten2. The template row is the first
                     // call of the company ten2 in that table.
                     this._schedaTecnicoVT = getChiamateTableVTByTenant(ten2);
@@ -972,7 +900,7 @@ namespace DalnoVia.Controllers
                     }
 
                     ChiamateTable val = ct;
-         
+
                     ChiamateTable chiamate = new ChiamateTable();
                     chiamate = fillChiamateTableInput(val, codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
 
@@ -982,21 +910,18 @@ namespace DalnoVia.Controllers
                         // set. Any failure is only logged, and the insert still goes ahead.
                         var tus = await _VT_impia.Impia.Where(t => t.imcodazi == ten2 && t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
                         if (tus is not null)
-                        { 
-                         chiamate.chdescr1 = tus.imdescri1;
-                        chiamate.chdescr2 = tus.imdescri2;
-                        chiamate.chcodcli = tus.imcodcli;
+                        {
+                            chiamate.chdescr1 = tus.imdescri1;
+                            chiamate.chdescr2 = tus.imdescri2;
+                            chiamate.chcodcli = tus.imcodcli;
                         }
                     }catch(Exception e0)
                     {
                         Console.WriteLine("Errore recupero impianto. " + e0.Message);
                     }
 
-
                     using (var scope = new System.Transactions.TransactionScope(System.Transactions.TransactionScopeAsyncFlowOption.Enabled))
                     {
-               
-
                         this._schedaTecnicoVT.Add(chiamate);
 
                         numRighe = await this._schedaTecnicoVT.CountAsync();
@@ -1016,11 +941,7 @@ namespace DalnoVia.Controllers
                     e.chcodimp = chiamate.chcodimp;
                     e.chora = chiamate.chora;
                     e.chmin = chiamate.chmin;
-
                 }
-
-
-
 
                 return e;
             }
