@@ -22,7 +22,7 @@ namespace DalnoVia.Controllers
         {
             Output_Ricerca output_Ricerca = new Output_Ricerca();
             string ten = getClaimValueByToken(token, "tenant");
-            int p = 200;
+            int sc = 200;
             List<Output_Ricerca> lista = new List<Output_Ricerca>();
 
             switch (tipo)
@@ -41,7 +41,7 @@ namespace DalnoVia.Controllers
                             // Only the company filter runs in the database. The text filters
                             // below run in memory on the full list, so the 300 cap is applied
                             // after all matching rows have been loaded.
-                            List<CommesseVT> c = await _VT_Commesse.Where(t=>t.lacodazi.Equals(ten2)).ToListAsync();
+                            List<CommesseVT> commesse = await _VT_Commesse.Where(t => t.lacodazi.Equals(ten2)).ToListAsync();
 
                             if (!String.IsNullOrEmpty(codimp))
                             {
@@ -49,35 +49,34 @@ namespace DalnoVia.Controllers
                                 // on both sides. Rows with a null field are dropped only when
                                 // that filter is given. An empty or null parameter leaves the
                                 // list unfiltered.
-                                c = c.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
+                                commesse = commesse.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
                             }
 
                             if (!String.IsNullOrEmpty(indirizzo_imp))
                             {
-                                c = c.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
+                                commesse = commesse.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
                             }
 
                             if (!String.IsNullOrEmpty(cli))
                             {
-                                c = c.Where(t => t.andescri != null && t.andescri.ToUpper().Contains(cli.ToUpper())).ToList();
+                                commesse = commesse.Where(t => t.andescri != null && t.andescri.ToUpper().Contains(cli.ToUpper())).ToList();
                             }
 
                             if (!String.IsNullOrEmpty(comm))
                             {
-                                c = c.Where(t => t.lacodcom != null && t.lacodcom.ToUpper().Contains(comm.ToUpper())).ToList();
+                                commesse = commesse.Where(t => t.lacodcom != null && t.lacodcom.ToUpper().Contains(comm.ToUpper())).ToList();
                             }
 
                             // The cap is applied after filtering, so up to 300 matches are
                             // returned in the order the query gave them.
-                            c = c.Take(300).ToList();
+                            commesse = commesse.Take(300).ToList();
 
-                            foreach (var item in c)
+                            foreach (var item in commesse)
                             {
-                                Output_Ricerca w = new Output_Ricerca();
-                                w = fillOutputRicercaVT(item);
-                                lista.Add(w);
+                                Output_Ricerca o = fillOutputRicercaVT(item);
+                                lista.Add(o);
                             }
-                            p = 200;
+                            sc = 200;
                         }
                         else
                         {
@@ -86,37 +85,35 @@ namespace DalnoVia.Controllers
                             // The whole contract set for the tenant is loaded before filtering.
                             // No company filter is applied here beyond what getCommesseByTenant
                             // returns.
-                            List<Commessa> org = await _comm.ToListAsync();
-                            List<Commessa> cda = org;
+                            List<Commessa> commesse = await _comm.ToListAsync();
 
                             if (!String.IsNullOrEmpty(codimp))
                             {
-                                cda = cda.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
+                                commesse = commesse.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
                             }
 
                             if (!String.IsNullOrEmpty(indirizzo_imp))
                             {
-                                cda = cda.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
+                                commesse = commesse.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
                             }
 
                             if (!String.IsNullOrEmpty(cli))
                             {
-                                cda = cda.Where(t => t.andescri != null && t.andescri.ToUpper().Contains(cli.ToUpper())).ToList();
+                                commesse = commesse.Where(t => t.andescri != null && t.andescri.ToUpper().Contains(cli.ToUpper())).ToList();
                             }
 
                             if (!String.IsNullOrEmpty(comm))
                             {
-                                cda = cda.Where(t => t.lacodcom != null && t.lacodcom.ToUpper().Contains(comm.ToUpper())).ToList();
+                                commesse = commesse.Where(t => t.lacodcom != null && t.lacodcom.ToUpper().Contains(comm.ToUpper())).ToList();
                             }
 
-                            cda = cda.Take(300).ToList();
-                            foreach (var item in cda)
+                            commesse = commesse.Take(300).ToList();
+                            foreach (var item in commesse)
                             {
-                                Output_Ricerca w = new Output_Ricerca();
-                                w = fillOutputRicerca(item);
-                                lista.Add(w);
+                                Output_Ricerca o = fillOutputRicerca(item);
+                                lista.Add(o);
                             }
-                            p = 200;
+                            sc = 200;
                         }
                     }
                     catch (Exception e)
@@ -126,7 +123,7 @@ namespace DalnoVia.Controllers
                         output_Ricerca.err_title = "Errore in ricerca_commessa_impianto2.";
                         output_Ricerca.err_detail = e.Message;
                         output_Ricerca.err_status_code = "500";
-                        p = 500;
+                        sc = 500;
                         lista.Add(output_Ricerca);
                     }
                     break;
@@ -137,62 +134,58 @@ namespace DalnoVia.Controllers
                         if (ten.Equals("VIRTU"))
                         {
                             var ten2 = getClaimValueByToken(token, "tenant2");
-                            List<Impianto> os = await _VT_impia.Impia.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten2)).ToListAsync();
+                            List<Impianto> impianti = await _VT_impia.Impia.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten2)).ToListAsync();
                             if (!String.IsNullOrEmpty(codimp))
                             {
-                                os = os.Where(t=>t.imcodimp!=null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
+                                impianti = impianti.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
                             }
 
                             if (!String.IsNullOrEmpty(indirizzo_imp))
                             {
-                                os=os.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
+                                impianti = impianti.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
                             }
 
-                            os= os.Take(300).ToList();
+                            impianti = impianti.Take(300).ToList();
 
-                            foreach (var item in os)
+                            foreach (var item in impianti)
                             {
-                                Output_Ricerca w = new Output_Ricerca();
-                                w = fillOutputRicercaByImpianto(item);
-                                lista.Add(w);
+                                Output_Ricerca o = fillOutputRicercaByImpianto(item);
+                                lista.Add(o);
                             }
-                            p = 200;
+                            sc = 200;
                         }
                         else
                         {
                             this._impianto = getImpiantiByTenant(ten);
                             // Plants are restricted to imcodazi equal to the tenant name, on top
                             // of the tenant-specific set.
-                            List<Impianto> org = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
-                            List<Impianto> cp = org;
+                            List<Impianto> impianti = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
                             if (!String.IsNullOrEmpty(codimp))
                             {
-                                cp = cp.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
+                                impianti = impianti.Where(t => t.imcodimp != null && t.imcodimp.ToUpper().Contains(codimp.ToUpper())).ToList();
                             }
 
                             if (!String.IsNullOrEmpty(indirizzo_imp))
                             {
-                                cp = cp.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
+                                impianti = impianti.Where(t => t.imindiri2 != null && t.imindiri2.ToUpper().Contains(indirizzo_imp.ToUpper())).ToList();
                             }
 
-                            cp = cp.Take(300).ToList();
+                            impianti = impianti.Take(300).ToList();
 
-                            foreach (var item in cp)
+                            foreach (var item in impianti)
                             {
-                                Output_Ricerca w = new Output_Ricerca();
-                                w = fillOutputRicercaByImpianto(item);
-                                lista.Add(w);
+                                Output_Ricerca o = fillOutputRicercaByImpianto(item);
+                                lista.Add(o);
                             }
-                            p = 200;
+                            sc = 200;
                         }
                     }
                     catch (Exception e)
                     {
-                        Output_Ricerca errori = output_Ricerca;
-                        errori.err_title = "Errore in ricerca impianti2.";
-                        errori.err_detail = e.Message;
-                        errori.err_status_code = "500";
-                        p = 500;
+                        output_Ricerca.err_title = "Errore in ricerca impianti2.";
+                        output_Ricerca.err_detail = e.Message;
+                        output_Ricerca.err_status_code = "500";
+                        sc = 500;
                         lista.Add(output_Ricerca);
                     }
                     break;
@@ -204,52 +197,49 @@ namespace DalnoVia.Controllers
                         if (ten.Equals("VIRTU"))
                         {
                             var ten2 = getClaimValueByToken(token, "tenant2");
-                            List<Impianto> cr = await _VT_impia.Impia.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten2)).ToListAsync();
+                            List<Impianto> impianti = await _VT_impia.Impia.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten2)).ToListAsync();
                             if (!String.IsNullOrEmpty(cli))
                             {
                                 // In the VIRTU branch the client match ignores case.
-                                cr = cr.Where(t=>t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
+                                impianti = impianti.Where(t => t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
                             }
 
-                            cr = cr.Take(300).ToList();
+                            impianti = impianti.Take(300).ToList();
 
-                            foreach (var item in cr)
+                            foreach (var item in impianti)
                             {
-                                Output_Ricerca w = new Output_Ricerca();
-                                w = fillOutputRicercaByImpianto(item);
-                                lista.Add(w);
+                                Output_Ricerca o = fillOutputRicercaByImpianto(item);
+                                lista.Add(o);
                             }
 
-                            p = 200;
+                            sc = 200;
                         }
                         else
                         {
                             this._impianto = getImpiantiByTenant(ten);
-                            List<Impianto> cs = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
+                            List<Impianto> impianti = await _impianto.Where(t => t.imcodazi != null && t.imcodazi.Equals(ten)).ToListAsync();
                             if (!String.IsNullOrEmpty(cli))
                             {
                                 // As in the VIRTU branch, the client match ignores case.
-                                cs = cs.Where(t => t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
+                                impianti = impianti.Where(t => t.descCliente != null && t.descCliente.ToUpper().Contains(cli.ToUpper())).ToList();
                             }
-                            cs = cs.Take(300).ToList();
+                            impianti = impianti.Take(300).ToList();
 
-                            foreach (var item in cs)
+                            foreach (var item in impianti)
                             {
-                                Output_Ricerca w = new Output_Ricerca();
-                                w = fillOutputRicercaByImpianto(item);
-                                lista.Add(w);
+                                Output_Ricerca o = fillOutputRicercaByImpianto(item);
+                                lista.Add(o);
                             }
 
-                            p = 200;
+                            sc = 200;
                         }
                     }
                     catch (Exception e)
                     {
-                        Output_Ricerca errori = output_Ricerca;
-                        errori.err_title = "Errore in ricerca impianti2.";
-                        errori.err_detail = e.Message;
-                        errori.err_status_code = "500";
-                        p = 500;
+                        output_Ricerca.err_title = "Errore in ricerca impianti2.";
+                        output_Ricerca.err_detail = e.Message;
+                        output_Ricerca.err_status_code = "500";
+                        sc = 500;
                         lista.Add(output_Ricerca);
                     }
                     break;
@@ -258,14 +248,14 @@ namespace DalnoVia.Controllers
                     output_Ricerca.err_title = "Errore in ricerca_commessa_impianto2.";
                     output_Ricerca.err_detail = "Tipo Ricerca non corretto";
                     output_Ricerca.err_status_code = "400";
-                    p = 400;
+                    sc = 400;
                     lista.Add(output_Ricerca);
                     break;
             }
 
-            // The HTTP status always matches p. The body is always a list, even when there is
+            // The HTTP status always matches sc. The body is always a list, even when there is
             // an error.
-            return StatusCode((int)p, lista);
+            return StatusCode(sc, lista);
         }
 
         /// <summary>
@@ -278,7 +268,7 @@ namespace DalnoVia.Controllers
         public async Task<ActionResult<Chiamate_out>> Chiamata_Insert(string token,   string codimp,  string codice_commessa)
         {
             Chiamate_out uscita = new Chiamate_out();
-            int p = 200;
+            int sc = 200;
             string ten = string.Empty;
             string tecnico=string.Empty;
             bool esiste = false;
@@ -422,7 +412,7 @@ namespace DalnoVia.Controllers
                             uscita.coa_str = res_codcon;
                             uscita.anIsTipo = analisiIsTipo;
 
-                            p = 200;
+                            sc = 200;
                         }
                         else
                         {
@@ -440,14 +430,14 @@ namespace DalnoVia.Controllers
                                 uscita.coa_str = res_codcon;
                                 uscita.anIsTipo = analisiIsTipo;
 
-                                p = 200;
+                                sc = 200;
                             }catch(Exception e)
                             {
                                 Commessa_out lX = new Commessa_out();
                                 lX.err_title = "Errore inserimento chiamata.";
                                 lX.err_detail = e.Message;
                                 lX.err_status_code = "500";
-                                p = 500;
+                                sc = 500;
 
                                 uscita.err_title = "Errore Inserimento.";
                                 uscita.err_detail = e.Message;
@@ -474,9 +464,9 @@ namespace DalnoVia.Controllers
                 uscita.err_title = "Errore Inserimento.";
                 uscita.err_detail = e.Message;
                 uscita.err_status_code = "500";
-                p = 500;
+                sc = 500;
             }
-            return StatusCode((int)p, uscita);
+            return StatusCode(sc, uscita);
         }
 
         /// <summary>
