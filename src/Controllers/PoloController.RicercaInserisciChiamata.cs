@@ -433,10 +433,6 @@ namespace DalnoVia.Controllers
                                 sc = 200;
                             }catch(Exception e)
                             {
-                                Commessa_out lX = new Commessa_out();
-                                lX.err_title = "Errore inserimento chiamata.";
-                                lX.err_detail = e.Message;
-                                lX.err_status_code = "500";
                                 sc = 500;
 
                                 uscita.err_title = "Errore Inserimento.";
@@ -638,12 +634,9 @@ namespace DalnoVia.Controllers
             DateTime d = DateTime.Now;
             ChiamateTable ch = new ChiamateTable();
 
-            string anno = string.Empty;
-            anno = Convert.ToString(d.Year);
+            string anno = Convert.ToString(d.Year);
 
-            string nuovoSeriale = string.Empty;
-
-            nuovoSeriale = getNuovoSerialeChiamata(serialeLetto);
+            string nuovoSeriale = getNuovoSerialeChiamata(serialeLetto);
 
             ch.chcodazi = t.chcodazi  ;
             ch.chserial = nuovoSeriale;
@@ -822,10 +815,7 @@ namespace DalnoVia.Controllers
                         return e;
                     }
 
-                    ChiamateTable val = ct;
-
-                    ChiamateTable chiamate = new ChiamateTable();
-                    chiamate = fillChiamateTableInput(val, codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    ChiamateTable chiamate = fillChiamateTableInput(ct, codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
 
                     try
                     {
@@ -833,22 +823,19 @@ namespace DalnoVia.Controllers
                         // with no tenant filter. A failure here is only logged, so the call is
                         // still saved without chdescr1, chdescr2 and chcodcli.
                         this._impianto = getImpiantiByTenant(ten);
-                        var tus = await this._impianto.Where(t => t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
-                        if (tus is not null)
+                        var impianto = await this._impianto.Where(t => t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
+                        if (impianto is not null)
                         {
-                            chiamate.chdescr1 = tus.imdescri1;
-                            chiamate.chdescr2 = tus.imdescri2;
-                            chiamate.chcodcli = tus.imcodcli;
+                            chiamate.chdescr1 = impianto.imdescri1;
+                            chiamate.chdescr2 = impianto.imdescri2;
+                            chiamate.chcodcli = impianto.imcodcli;
                         }
                     }
-                    catch (Exception i0)
+                    catch (Exception ex)
                     {
-                        Console.WriteLine("Errore recupero impianto. " + i0.Message);
+                        Console.WriteLine("Errore recupero impianto. " + ex.Message);
                     }
 
-                    // TransactionScopeAsyncFlowOption.Enabled lets the ambient transaction follow
-                    // the awaits. Without it the scope would not flow across them. If Complete is
-                    // not reached, the scope is disposed without committing.
                     using (var scope = new System.Transactions.TransactionScope(System.Transactions.TransactionScopeAsyncFlowOption.Enabled))
                     {
                         this._schedaTecnico.Add(chiamate);
@@ -889,25 +876,23 @@ namespace DalnoVia.Controllers
                         return e;
                     }
 
-                    ChiamateTable val = ct;
-
-                    ChiamateTable chiamate = new ChiamateTable();
-                    chiamate = fillChiamateTableInput(val, codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
+                    ChiamateTable chiamate = fillChiamateTableInput(ct, codimp, tecnico, ten, serLetto, progLetto, codice_commessa);
 
                     try
                     {
                         // The VIRTU branch reads the plant of the company ten2 from the VIRTU plant
                         // set. Any failure is only logged, and the insert still goes ahead.
-                        var tus = await _VT_impia.Impia.Where(t => t.imcodazi == ten2 && t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
-                        if (tus is not null)
+                        var impianto = await _VT_impia.Impia.Where(t => t.imcodazi == ten2 && t.imcodimp.Equals(codimp)).FirstOrDefaultAsync();
+                        if (impianto is not null)
                         {
-                            chiamate.chdescr1 = tus.imdescri1;
-                            chiamate.chdescr2 = tus.imdescri2;
-                            chiamate.chcodcli = tus.imcodcli;
+                            chiamate.chdescr1 = impianto.imdescri1;
+                            chiamate.chdescr2 = impianto.imdescri2;
+                            chiamate.chcodcli = impianto.imcodcli;
                         }
-                    }catch(Exception e0)
+                    }
+                    catch (Exception ex)
                     {
-                        Console.WriteLine("Errore recupero impianto. " + e0.Message);
+                        Console.WriteLine("Errore recupero impianto. " + ex.Message);
                     }
 
                     using (var scope = new System.Transactions.TransactionScope(System.Transactions.TransactionScopeAsyncFlowOption.Enabled))
