@@ -46,166 +46,132 @@ namespace DalnoVia.Controllers
         /// </summary>
         private async Task<Chiamate_out> presaInCarico(DalnoVia.Models.Input model, string token)
         {
-            string tenan = getClaimValueByToken(token, "tenant");
-            string tenantSecondario;
-            string chk_ripetuta;
-
-            tenantSecondario = getClaimValueByToken(token, "tenant2");
-            chk_ripetuta = "";
+            string ten = getClaimValueByToken(token, "tenant");
+            string tenantSecondario = getClaimValueByToken(token, "tenant2");
+            string chk_ripetuta = "";
 
             Chiamate_out calltec_out = new Chiamate_out();
-            Chiamate ct = new Chiamate();
-            int check;
             // The check has to run before the report is built and saved. A nonzero result means
             // the call is already taken, and the whole insert is skipped.
-            check = await checkChiamataPresa(tenan, model.seriale_chiamata, chk_ripetuta, tenantSecondario);
+            int check = await checkChiamataPresa(ten, model.seriale_chiamata, chk_ripetuta, tenantSecondario);
 
             if (check == 0)
             {
                 // The company configuration is reloaded on every call and kept in _confLette,
                 // which fillRappNewByInput reads.
-                _confLette = await readConf(tenan);
+                _confLette = await readConf(ten);
 
                 var serial = await getSeriale(token);
 
-                Rapp_New rapp_new;
-
-                string serialeComm = serial;
-                rapp_new = await fillRappNewByInput(model, token, serialeComm, _confLette);
+                Rapp_New rapp_new = await fillRappNewByInput(model, token, serial, _confLette);
 
                 // Each company has its own report context, so the insert and its commit go to that
                 // company's database only. A tenant value not listed here saves no report, but the
                 // call is still read back below.
-                switch (tenan)
+                switch (ten)
                 {
                     case "LORMEDEX":
                         using (var transaction = _Lormedex_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Lormedex_rapp.Rapps.AddAsync(rapp_new);
-                                await _Lormedex_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Lormedex_rapp.Rapps.AddAsync(rapp_new);
+                            await _Lormedex_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "CALVEBEX":
                         using (var transaction = _Calvebex_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Calvebex_rapp.Rapps.AddAsync(rapp_new);
-                                await _Calvebex_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Calvebex_rapp.Rapps.AddAsync(rapp_new);
+                            await _Calvebex_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "LABSE":
                         using (var transaction = _Sicilia_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Sicilia_rapp.Rapps.AddAsync(rapp_new);
-                                await _Sicilia_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Sicilia_rapp.Rapps.AddAsync(rapp_new);
+                            await _Sicilia_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "DISCO":
                         using (var transaction = _Disco_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Disco_rapp.Rapps.AddAsync(rapp_new);
-                                await _Disco_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Disco_rapp.Rapps.AddAsync(rapp_new);
+                            await _Disco_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "VELRIDOR":
                         using (var transaction = _Velridor_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Velridor_rapp.Rapps.AddAsync(rapp_new);
-                                await _Velridor_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Velridor_rapp.Rapps.AddAsync(rapp_new);
+                            await _Velridor_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "GITSR":
                         using (var transaction = _Telvelio_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Telvelio_rapp.Rapps.AddAsync(rapp_new);
-                                await _Telvelio_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Telvelio_rapp.Rapps.AddAsync(rapp_new);
+                            await _Telvelio_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "QUANEVO":
                         using (var transaction = _Quanevo_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Quanevo_rapp.Rapps.AddAsync(rapp_new);
-                                await _Quanevo_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Quanevo_rapp.Rapps.AddAsync(rapp_new);
+                            await _Quanevo_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "OBVOVIK2":
                         using (var transaction = _Obvovik_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Obvovik_rapp.Rapps.AddAsync(rapp_new);
-                                await _Obvovik_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Obvovik_rapp.Rapps.AddAsync(rapp_new);
+                            await _Obvovik_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "DORLELIO00":
                         using (var transaction = _Dorlelio_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Dorlelio_rapp.Rapps.AddAsync(rapp_new);
-                                await _Dorlelio_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Dorlelio_rapp.Rapps.AddAsync(rapp_new);
+                            await _Dorlelio_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "VIRTU":
                         using (var transaction = _VT_rapptable.Database.BeginTransaction())
                         {
-                            {
-                                await _VT_rapptable.Rapps.AddAsync(rapp_new);
-                                await _VT_rapptable.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _VT_rapptable.Rapps.AddAsync(rapp_new);
+                            await _VT_rapptable.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "DEMO":
                         using (var transaction = _LW_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _LW_rapp.Rapps.AddAsync(rapp_new);
-                                await _LW_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _LW_rapp.Rapps.AddAsync(rapp_new);
+                            await _LW_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "BELRITRO":
                         using (var transaction = _Belritro_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Belritro_rapp.Rapps.AddAsync(rapp_new);
-                                await _Belritro_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Belritro_rapp.Rapps.AddAsync(rapp_new);
+                            await _Belritro_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                     case "A0001":
                         using (var transaction = _Sys_rapp.Database.BeginTransaction())
                         {
-                            {
-                                await _Sys_rapp.Rapps.AddAsync(rapp_new);
-                                await _Sys_rapp.SaveChangesAsync();
-                                transaction.Commit();
-                            }
+                            await _Sys_rapp.Rapps.AddAsync(rapp_new);
+                            await _Sys_rapp.SaveChangesAsync();
+                            transaction.Commit();
                         }
                         break;
                 }
@@ -213,8 +179,7 @@ namespace DalnoVia.Controllers
                 // The call is read again after the insert, so the output reflects what is stored
                 // now, not the input model.
                 Chiamate call = await getChiamataBySerial(model.seriale_chiamata, token);
-                ct = call;
-                calltec_out = fillChiamateOut(ct, tenan);
+                calltec_out = fillChiamateOut(call, ten);
 
                 calltec_out.err_status_code = "200";
             }
@@ -377,11 +342,11 @@ namespace DalnoVia.Controllers
                     {
                         _cpwarns = getCpwarnByTenant(tenant);
 
-                        Prog2 tmp_prog_sicilia = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
-                        tmp_prog_sicilia.autonum = nuovoProg;
-                        tmp_prog_sicilia.cpccchk = cpccchk;
+                        Prog2 tmp_prog_dorlelio = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
+                        tmp_prog_dorlelio.autonum = nuovoProg;
+                        tmp_prog_dorlelio.cpccchk = cpccchk;
 
-                        _DORLELIO_cpwarn.Entry(tmp_prog_sicilia).State = EntityState.Modified;
+                        _DORLELIO_cpwarn.Entry(tmp_prog_dorlelio).State = EntityState.Modified;
                         await _DORLELIO_cpwarn.SaveChangesAsync();
                         transactionDorlelio.Commit();
                     }
@@ -391,11 +356,11 @@ namespace DalnoVia.Controllers
                     {
                         _cpwarns = getCpwarnByTenant(tenant);
 
-                        Prog2 tmp_prog_sicilia = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
-                        tmp_prog_sicilia.autonum = nuovoProg;
-                        tmp_prog_sicilia.cpccchk = cpccchk;
+                        Prog2 tmp_prog_lw = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
+                        tmp_prog_lw.autonum = nuovoProg;
+                        tmp_prog_lw.cpccchk = cpccchk;
 
-                        _LW_cpwarn.Entry(tmp_prog_sicilia).State = EntityState.Modified;
+                        _LW_cpwarn.Entry(tmp_prog_lw).State = EntityState.Modified;
                         await _LW_cpwarn.SaveChangesAsync();
                         transactionDemo.Commit();
                     }
@@ -405,11 +370,11 @@ namespace DalnoVia.Controllers
                     {
                         _cpwarns = getCpwarnByTenant(tenant);
 
-                        Prog2 tmp_prog_sicilia = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
-                        tmp_prog_sicilia.autonum = nuovoProg;
-                        tmp_prog_sicilia.cpccchk = cpccchk;
+                        Prog2 tmp_prog_belritro = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
+                        tmp_prog_belritro.autonum = nuovoProg;
+                        tmp_prog_belritro.cpccchk = cpccchk;
 
-                        _Belritro_cpwarn.Entry(tmp_prog_sicilia).State = EntityState.Modified;
+                        _Belritro_cpwarn.Entry(tmp_prog_belritro).State = EntityState.Modified;
                         await _Belritro_cpwarn.SaveChangesAsync();
                         transactionBelritro.Commit();
                     }
@@ -419,11 +384,11 @@ namespace DalnoVia.Controllers
                     {
                         _cpwarns = getCpwarnByTenant(tenant);
 
-                        Prog2 tmp_prog_sicilia = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
-                        tmp_prog_sicilia.autonum = nuovoProg;
-                        tmp_prog_sicilia.cpccchk = cpccchk;
+                        Prog2 tmp_prog_sys = _cpwarns.Where(p => p.tablecode.Equals(tablecode) && p.warncode.Equals(warncode)).FirstOrDefault();
+                        tmp_prog_sys.autonum = nuovoProg;
+                        tmp_prog_sys.cpccchk = cpccchk;
 
-                        _Sys_cpwarn.Entry(tmp_prog_sicilia).State = EntityState.Modified;
+                        _Sys_cpwarn.Entry(tmp_prog_sys).State = EntityState.Modified;
                         await _Sys_cpwarn.SaveChangesAsync();
                         transactionSys.Commit();
                     }
@@ -432,18 +397,16 @@ namespace DalnoVia.Controllers
             return cso;
         }
 
-        //Virtual Test
+        //VIRTU
         private async Task<Progressivo_out> aggiornaprogressivoVT(string tenant, string tipoProg, int valore)
         {
             Progressivo_out cso = new Progressivo_out();
             string cpccchk = getCpccchk(10);
-            Progressivo model = new Progressivo();
-
             // Rows are filtered by azienda, because the VT progressive table holds the counters of
             // several companies.
             List<Progressivo> prog = await _VT_progtable.progr.Where(t => t.azienda.Equals(tenant) && t.tipo_prog.Equals(tipoProg)).ToListAsync();
 
-            model = prog.FirstOrDefault();
+            Progressivo model = prog.FirstOrDefault();
             model.val_prog = valore;
 
             try
@@ -474,11 +437,7 @@ namespace DalnoVia.Controllers
         {
             _chiamateprogr = getChiamateProgressiviByTenant(tenant);
 
-            Prog prog;
-
-            prog = await _chiamateprogr.Where(p => p.tablecode != null && p.tablecode.Contains(tablecode) && p.tablecode.Contains(tenant)).FirstAsync();
-
-            return prog;
+            return await _chiamateprogr.Where(p => p.tablecode != null && p.tablecode.Contains(tablecode) && p.tablecode.Contains(tenant)).FirstAsync();
         }
 
         //legge cpwarnd
@@ -486,11 +445,7 @@ namespace DalnoVia.Controllers
         {
             _chiamateprogr = getChiamateProgressiviByTenant(tenant);
 
-            Prog prog;
-
-            prog = await _chiamateprogr.Where(p => p.tablecode != null && p.tablecode.Contains(tablecode) && p.tablecode.Contains(codiceEsercizio) && p.tablecode.Contains(tenant)).FirstAsync();
-
-            return prog;
+            return await _chiamateprogr.Where(p => p.tablecode != null && p.tablecode.Contains(tablecode) && p.tablecode.Contains(codiceEsercizio) && p.tablecode.Contains(tenant)).FirstAsync();
         }
 
         //legge cpwarn decimal
@@ -498,11 +453,7 @@ namespace DalnoVia.Controllers
         {
             _cpwarns = getCpwarnByTenant(tenant);
 
-            Prog2 prog;
-
-            prog = await _cpwarns.Where(p => p.tablecode != null && p.tablecode.Contains(tablecode) && p.tablecode.Contains(codiceEsercizio) && p.tablecode.Contains(tenant)).FirstAsync();
-
-            return prog;
+            return await _cpwarns.Where(p => p.tablecode != null && p.tablecode.Contains(tablecode) && p.tablecode.Contains(codiceEsercizio) && p.tablecode.Contains(tenant)).FirstAsync();
         }
 
         //legge cpwarns decimal
@@ -510,36 +461,26 @@ namespace DalnoVia.Controllers
         {
             _cpwarns = getCpwarnByTenant(tenant);
 
-            Prog2 prog;
-
-            prog = await _cpwarns.Where(p => p.tablecode != null && p.tablecode.Contains(tablecode) && p.tablecode.Contains(tenant)).FirstAsync();
-
-            return prog;
+            return await _cpwarns.Where(p => p.tablecode != null && p.tablecode.Contains(tablecode) && p.tablecode.Contains(tenant)).FirstAsync();
         }
 
         //legge il seriale da codcommessa  
         private async Task<string> leggiSerialeByCodCommessa(string tenant, string codice_commessa)
         {
-            string serial = string.Empty;
             _comm = getCommesseByTenant(tenant);
 
-            Commessa comm;
-            comm = await _comm.Where(p => p.lacodcom != null && p.lacodcom.Equals(codice_commessa)).FirstAsync();
-            serial = comm.laserial;
+            Commessa comm = await _comm.Where(p => p.lacodcom != null && p.lacodcom.Equals(codice_commessa)).FirstAsync();
 
-            return serial;
+            return comm.laserial;
         }
 
         //legge il seriale da codcommessa  VT
         private async Task<string> leggiSerialeByCodCommessaVT(string tenant, string codice_commessa)
         {
-            string serial = string.Empty;
             _VT_Commesse = _VT_Comm.Comm;
-            CommesseVT comm;
-            comm = await _VT_Commesse.Where(p => p.lacodcom != null && p.lacodcom.Equals(codice_commessa) && p.lacodazi.Equals(tenant)).FirstAsync();
-            serial = comm.laserial;
+            CommesseVT comm = await _VT_Commesse.Where(p => p.lacodcom != null && p.lacodcom.Equals(codice_commessa) && p.lacodazi.Equals(tenant)).FirstAsync();
 
-            return serial;
+            return comm.laserial;
         }
 
     }
