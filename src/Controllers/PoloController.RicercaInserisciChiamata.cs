@@ -710,17 +710,11 @@ namespace DalnoVia.Controllers
         /// </summary>
         private string getNuovoSerialeChiamata(string lastSerial)
         {
-            string val = string.Empty;
-
             int numero = int.Parse(lastSerial);
 
             numero++;
 
-            val= numero.ToString();
-
-            val = val.PadLeft(10, '0');
-
-            return val;
+            return numero.ToString().PadLeft(10, '0');
         }
 
         /// <summary>
