@@ -189,8 +189,7 @@ namespace DalnoVia.Controllers
             // One StringBuilder is reused for all three fragments. Each section must be followed
             // by sb.Clear, otherwise the next fragment would start with the previous one's text.
             StringBuilder sb = new StringBuilder();
-            // Each key is added only once per case, so Dictionary.Add does not throw. Tenants that
-            // reach default get an empty dictionary.
+            // Tenants that reach default get an empty dictionary.
             Dictionary<string, string> d = new Dictionary<string, string>();
             string indirizzoStampa = string.Empty;
 
