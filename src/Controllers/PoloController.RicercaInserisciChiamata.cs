@@ -18,7 +18,7 @@ namespace DalnoVia.Controllers
         /// </summary>
         [HttpGet]
         [Route("ricerca_commessa_impianto2")]
-        public async Task<ActionResult<IEnumerable<Output_Ricerca>>> ricerca_commessa_impianto2(int tipo, string token,  string? codimp,  string? indirizzo_imp,  string? cli,  string? comm)
+        public async Task<ActionResult<IEnumerable<Output_Ricerca>>> ricerca_commessa_impianto2(int tipo, string token, string? codimp, string? indirizzo_imp, string? cli, string? comm)
         {
             Output_Ricerca output_Ricerca = new Output_Ricerca();
             string ten = getClaimValueByToken(token, "tenant");
@@ -265,35 +265,35 @@ namespace DalnoVia.Controllers
         /// </summary>
         [HttpPost]
         [Route("chiamata/inserisci")]
-        public async Task<ActionResult<Chiamate_out>> Chiamata_Insert(string token,   string codimp,  string codice_commessa)
+        public async Task<ActionResult<Chiamate_out>> Chiamata_Insert(string token, string codimp, string codice_commessa)
         {
             Chiamate_out uscita = new Chiamate_out();
             int sc = 200;
             string ten = string.Empty;
-            string tecnico=string.Empty;
+            string tecnico = string.Empty;
             bool esiste = false;
-            string commessa=string.Empty;
+            string commessa = string.Empty;
             decimal tecnico2 = 0;
             string lacodcli = string.Empty;
-            string lacodage= string.Empty;
-            string analisiContrattoDescr=string.Empty;
+            string lacodage = string.Empty;
+            string analisiContrattoDescr = string.Empty;
             string analisisDescrizione = string.Empty;
             decimal commCategoria = 0;
-            string codvalfat= string.Empty;
+            string codvalfat = string.Empty;
             string desvalfat = string.Empty;
-            string res_codcon=string.Empty;
+            string res_codcon = string.Empty;
             string analisiIsTipo = string.Empty;
             string ten2 = string.Empty;
 
             try
             {
                 ten = getClaimValueByToken(token, "tenant");
-                tecnico= getClaimValueByToken(token, "tccodice");
+                tecnico = getClaimValueByToken(token, "tccodice");
 
                 Console.WriteLine("Tenant " + ten);
                 if (ten.Equals("VIRTU"))
                 {
-                    ten2= getClaimValueByToken(token, "tenant2");
+                    ten2 = getClaimValueByToken(token, "tenant2");
                     // For VIRTU the contract must match the code, the plant and the ten2 company
                     // in the Comm set. The row is then read again with the same filter to get its
                     // fields.
@@ -557,8 +557,8 @@ namespace DalnoVia.Controllers
         private Output_Ricerca fillOutputRicercaByImpianto(Impianto input)
         {
             Output_Ricerca outP = new Output_Ricerca();
-            outP.codice_impianto   =input.imcodimp;
-            outP.descrizione_impianto  = input.imdescri;
+            outP.codice_impianto = input.imcodimp;
+            outP.descrizione_impianto = input.imdescri;
             outP.imindiri1 = input.imindiri1;
             outP.imindiri2 = input.imindiri2;
             outP.imindiri3 = input.imindiri3;
@@ -638,68 +638,68 @@ namespace DalnoVia.Controllers
 
             string nuovoSeriale = getNuovoSerialeChiamata(serialeLetto);
 
-            ch.chcodazi = t.chcodazi  ;
+            ch.chcodazi = t.chcodazi;
             ch.chserial = nuovoSeriale;
-            ch.chtipo = "X"  ;
+            ch.chtipo = "X";
             // The year of the current date goes in as text. For example, 2024 becomes "2024".
             ch.chcodese = anno;
             // The call number is the last progressive plus one. For example, progLetto "41" gives
             // chnumero 42. A non-numeric progLetto throws FormatException.
-            ch.chnumero = Convert.ToDecimal(progLetto) + 1 ;
-            ch.chdata = d.Date   ;
-            ch.chora = d.Hour ;
-            ch.chmin = d.Minute  ;
-            ch.chopins = t.chopins    ;
-            ch.chopass = t.chopass   ;
-            ch.chopchi = t.chopchi     ;
-            ch.chcodimp = codimp     ;
-            ch.chaziimp = t.chaziimp  ;
-            ch.chtchiam = tecnico         ;
-            ch.chtmanut = t.chtmanut  ;
-            ch.chstato = "C"  ;
-            ch.chdtapp = d.Date   ;
-            ch.choraapi = d.Hour ;
+            ch.chnumero = Convert.ToDecimal(progLetto) + 1;
+            ch.chdata = d.Date;
+            ch.chora = d.Hour;
+            ch.chmin = d.Minute;
+            ch.chopins = t.chopins;
+            ch.chopass = t.chopass;
+            ch.chopchi = t.chopchi;
+            ch.chcodimp = codimp;
+            ch.chaziimp = t.chaziimp;
+            ch.chtchiam = tecnico;
+            ch.chtmanut = t.chtmanut;
+            ch.chstato = "C";
+            ch.chdtapp = d.Date;
+            ch.choraapi = d.Hour;
             ch.chminapi = d.Minute;
-            ch.choraapf = d.AddHours(1).Hour ;
-            ch.chminapf = d.Minute ;
-            ch.chrifer = seriale_commessa ;
-            ch.chtelef = t.chtelef  ;
-            ch.chcodseg = t.chcodseg  ;
-            ch.chstopi = t.chstopi ;
-            ch.chnote = t.chnote  ;
-            ch.chdtass = d.Date   ;
-            ch.chorass = d.Hour   ;
-            ch.chminass = d.Minute   ;
-            ch.chdtchi = t.chdtchi  ;
-            ch.chorachi = t.chorachi  ;
-            ch.chminchi = t.chminchi  ;
-            ch.chdtlin = t.chdtlin  ;
-            ch.chorali = t.chorali   ;
-            ch.chminli = t.chminli   ;
-            ch.chdtlfi = t.chdtlfi  ;
-            ch.choralf = t.choralf   ;
-            ch.chminlf = t.chminlf   ;
-            ch.chvalfat = t.chvalfat ;
+            ch.choraapf = d.AddHours(1).Hour;
+            ch.chminapf = d.Minute;
+            ch.chrifer = seriale_commessa;
+            ch.chtelef = t.chtelef;
+            ch.chcodseg = t.chcodseg;
+            ch.chstopi = t.chstopi;
+            ch.chnote = t.chnote;
+            ch.chdtass = d.Date;
+            ch.chorass = d.Hour;
+            ch.chminass = d.Minute;
+            ch.chdtchi = t.chdtchi;
+            ch.chorachi = t.chorachi;
+            ch.chminchi = t.chminchi;
+            ch.chdtlin = t.chdtlin;
+            ch.chorali = t.chorali;
+            ch.chminli = t.chminli;
+            ch.chdtlfi = t.chdtlfi;
+            ch.choralf = t.choralf;
+            ch.chminlf = t.chminlf;
+            ch.chvalfat = t.chvalfat;
             // The check value comes from getCpccchk with a length of 10.
             ch.cpccchk = getCpccchk(10);
-            ch.chnrap1 = t.chnrap1   ;
-            ch.chsrap1 = t.chsrap1   ;
-            ch.chnrap2 = t.chnrap2  ;
-            ch.chsrap2 = t.chsrap2   ;
-            ch.chmodrac = t.chmodrac  ;
-            ch.chprgann = t.chprgann   ;
-            ch.chserchi = t.chserchi   ;
-            ch.chdesfat = t.chdesfat  ;
-            ch.chdessup = t.chdessup ;
-            ch.chimpofa = t.chimpofa ;
-            ch.chserdoc = t.chserdoc   ;
-            ch.chimpmat = t.chimpmat ;
-            ch.chimpman = t.chimpman    ;
-            ch.chperman = t.chperman   ;
-            ch.chfleste = t.chfleste ;
-            ch.chflstim = t.chflstim  ;
-            ch.chserext = t.chserext  ;
-            ch.chrifiutata = t.chrifiutata ;
+            ch.chnrap1 = t.chnrap1;
+            ch.chsrap1 = t.chsrap1;
+            ch.chnrap2 = t.chnrap2;
+            ch.chsrap2 = t.chsrap2;
+            ch.chmodrac = t.chmodrac;
+            ch.chprgann = t.chprgann;
+            ch.chserchi = t.chserchi;
+            ch.chdesfat = t.chdesfat;
+            ch.chdessup = t.chdessup;
+            ch.chimpofa = t.chimpofa;
+            ch.chserdoc = t.chserdoc;
+            ch.chimpmat = t.chimpmat;
+            ch.chimpman = t.chimpman;
+            ch.chperman = t.chperman;
+            ch.chfleste = t.chfleste;
+            ch.chflstim = t.chflstim;
+            ch.chserext = t.chserext;
+            ch.chrifiutata = t.chrifiutata;
 
             return ch;
         }
@@ -782,7 +782,7 @@ namespace DalnoVia.Controllers
         /// table selected by ten2. Failures come back as a Chiamate_out with err_status_code "500"
         /// and are not thrown. A missing template row returns "400".
         /// </summary>
-        private async Task<Chiamate_out> inserimentoChiamata2(string ten, string tecnico, string codimp, string serLetto, string progLetto,  string codice_commessa,string ten2)
+        private async Task<Chiamate_out> inserimentoChiamata2(string ten, string tecnico, string codimp, string serLetto, string progLetto, string codice_commessa, string ten2)
         {
             int numRighe = 0;
 
